@@ -1,0 +1,69 @@
+using System;
+
+using System.Windows;
+
+
+using System.Windows.Controls;
+
+using Forms;
+using CoreInfo;
+using CoreFormModel;
+using CoreEventManager;
+using WinSkatt.Guides.VerktygInstallningar;
+
+using WorksheetInit;
+
+namespace FormsInit
+{
+	public partial class P_2191_1_Init : System.Windows.ResourceDictionary
+	{
+	    /// <summary>
+	    /// Static, so one form object is kept between loads and shared by every copy of this
+	    /// template.
+	    /// </summary>
+	    static P_2191_1 form = null;
+	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
+        {
+            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Only the sub tab tagged 198000 goes on; a null or non-numeric tag throws.
+            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 198000)
+            {
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                // The form number is the worksheet number times 1000, so worksheet 198 gives
+                // 198000.
+                Int64 formNo = (worksheetNumeric * 1000);
+                // A missing root tab tag gives declaration id 0.
+                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                // A null result, also from a failed cast, skips restoring the last focused field.
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_2191_1;
+                if (form != null)
+                {
+                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_2191_1;
+                }
+            }
+        }    
+        public void CanvasUnloaded(System.Object sender, RoutedEventArgs e)
+        {
+            // Unload is skipped while the settings dialog is open, so the form is not released.
+            if (GuideInstallningar.isDialogOpen == true)
+                return; 
+            form = GeneralFunctions.OnUnloaded(form) as P_2191_1;
+        }
+
+	    public P_2191_1 ActiveForm
+        {
+            get{return form;}
+            set{form = value;}
+        }
+        
+        static FormModel model;
+        public FormModel Model
+        {
+            get { return P_2191_1_Init.model; }
+            set { P_2191_1_Init.model = value; }
+        }
+    }
+}

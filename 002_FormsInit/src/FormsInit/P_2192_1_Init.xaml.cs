@@ -1,0 +1,69 @@
+using System;
+
+using System.Windows;
+
+
+using System.Windows.Controls;
+
+using Forms;
+using CoreInfo;
+using CoreFormModel;
+using CoreEventManager;
+using WinSkatt.Guides.VerktygInstallningar;
+
+using WorksheetInit;
+
+namespace FormsInit
+{
+	public partial class P_2192_1_Init : System.Windows.ResourceDictionary
+	{
+	    /// <summary>
+	    /// Static, so the form object outlives each canvas and is shared by all copies of this
+	    /// template.
+	    /// </summary>
+	    static P_2192_1 form = null;
+	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
+        {
+            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Only the sub tab tagged 199000 goes on; a null or non-numeric tag throws.
+            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 199000)
+            {
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                // The form number is the worksheet number times 1000, so worksheet 199 gives
+                // 199000.
+                Int64 formNo = (worksheetNumeric * 1000);
+                // A missing root tab tag falls back to declaration id 0.
+                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                // A null result, also from a failed cast, skips restoring the last focused field.
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_2192_1;
+                if (form != null)
+                {
+                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_2192_1;
+                }
+            }
+        }    
+        public void CanvasUnloaded(System.Object sender, RoutedEventArgs e)
+        {
+            // While the settings dialog is open the form is kept rather than released.
+            if (GuideInstallningar.isDialogOpen == true)
+                return; 
+            form = GeneralFunctions.OnUnloaded(form) as P_2192_1;
+        }
+
+	    public P_2192_1 ActiveForm
+        {
+            get{return form;}
+            set{form = value;}
+        }
+        
+        static FormModel model;
+        public FormModel Model
+        {
+            get { return P_2192_1_Init.model; }
+            set { P_2192_1_Init.model = value; }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+
+using System.Windows;
+
+
+using System.Windows.Controls;
+
+using Forms;
+using CoreInfo;
+using CoreFormModel;
+using CoreEventManager;
+using WinSkatt.Guides.VerktygInstallningar;
+
+using WorksheetInit;
+
+namespace FormsInit
+{
+	public partial class P_4S_1_Init : System.Windows.ResourceDictionary
+	{
+	    /// <summary>
+	    /// Static, so one form object is shared by every load of this template and reused between
+	    /// loads.
+	    /// </summary>
+	    static P_4S_1 form = null;
+	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
+        {
+            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Only the sub tab tagged 209000 creates the form; a null or non-numeric tag throws.
+            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 209000)
+            {
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                // The form number is the worksheet number times 1000, with no offset for this
+                // first page.
+                Int64 formNo = (worksheetNumeric * 1000);
+                // A missing root tab tag gives declaration id 0.
+                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                // A null result, also from a failed cast, leaves the form null and skips restoring
+                // focus.
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_4S_1;
+                if (form != null)
+                {
+                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_4S_1;
+                }
+            }
+        }    
+        public void CanvasUnloaded(System.Object sender, RoutedEventArgs e)
+        {
+            // Unload is ignored while the settings dialog is open, so the form survives the
+            // dialog.
+            if (GuideInstallningar.isDialogOpen == true)
+                return; 
+            form = GeneralFunctions.OnUnloaded(form) as P_4S_1;
+        }
+
+	    public P_4S_1 ActiveForm
+        {
+            get{return form;}
+            set{form = value;}
+        }
+        
+        static FormModel model;
+        public FormModel Model
+        {
+            get { return P_4S_1_Init.model; }
+            set { P_4S_1_Init.model = value; }
+        }
+    }
+}

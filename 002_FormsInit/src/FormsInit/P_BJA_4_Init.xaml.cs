@@ -1,0 +1,69 @@
+using System;
+
+using System.Windows;
+
+
+using System.Windows.Controls;
+
+using Forms;
+using CoreInfo;
+using CoreFormModel;
+using CoreEventManager;
+using WinSkatt.Guides.VerktygInstallningar;
+
+using WorksheetInit;
+
+namespace FormsInit
+{
+	public partial class P_BJA_4_Init : System.Windows.ResourceDictionary
+	{
+	    /// <summary>
+	    /// Static, so the form object is kept across loads and shared by all copies of this
+	    /// template.
+	    /// </summary>
+	    static P_BJA_4 form = null;
+	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
+        {
+            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // The fourth page of the worksheet uses sub tab 630015.
+            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 630015)
+            {
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                // The offset 15 must match the tag above: worksheet 630 gives 630000 + 15 =
+                // 630015.
+                Int64 formNo = (worksheetNumeric * 1000) + 15;
+                // A missing root tab tag gives declaration id 0.
+                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                // A null result, also from a failed cast, skips restoring focus.
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_BJA_4;
+                if (form != null)
+                {
+                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_BJA_4;
+                }
+            }
+        }    
+        public void CanvasUnloaded(System.Object sender, RoutedEventArgs e)
+        {
+            // While the settings dialog is open the form is kept rather than released.
+            if (GuideInstallningar.isDialogOpen == true)
+                return; 
+            form = GeneralFunctions.OnUnloaded(form) as P_BJA_4;
+        }
+
+	    public P_BJA_4 ActiveForm
+        {
+            get{return form;}
+            set{form = value;}
+        }
+        
+        static FormModel model;
+        public FormModel Model
+        {
+            get { return P_BJA_4_Init.model; }
+            set { P_BJA_4_Init.model = value; }
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using CoreEventManager;
+using CoreInfo;
+using WorksheetInit;
+using WinSkatt.Guides.VerktygInstallningar;
+using WinSkattMainClass;
+
+namespace FormsInit
+{
+	[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+	public class P_BUFS_1_Init : ResourceDictionary, IComponentConnector, IStyleConnector
+	{
+		private bool _contentLoaded;
+
+		public Forms.P_BUFS_1 ActiveForm
+		{
+			get
+			{
+				return P_BUFS_1_Init.form;
+			}
+			set
+			{
+				P_BUFS_1_Init.form = value;
+			}
+		}
+
+		public CoreFormModel.FormModel Model
+		{
+			get
+			{
+				return P_BUFS_1_Init.model;
+			}
+			set
+			{
+				P_BUFS_1_Init.model = value;
+			}
+		}
+
+		public P_BUFS_1_Init()
+		{
+		}
+
+		public void CanvasLoaded(object sender, RoutedEventArgs e)
+		{
+			TabItem rootTabItem = WinSkattMain.Instance.GetRootTabItem();
+			TabItem subTabItem = WinSkattMain.Instance.GetSubTabItem();
+			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == (long)560000)
+			{
+				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
+				long num = worksheetNo * (long)1000;
+				long froutFormCounter = rootTabItem.Tag != null ? (long)rootTabItem.Tag : (long)0;
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, froutFormCounter, num);
+				P_BUFS_1_Init.form = (GeneralFunctions.OnLoadedCreateInstance(num, froutFormCounter, P_BUFS_1_Init.form, sender) as Forms.P_BUFS_1);
+				if (P_BUFS_1_Init.form != null)
+				{
+					P_BUFS_1_Init.form = (GeneralFunctions.OnLoaded(num, froutFormCounter, lastFocusedElement, P_BUFS_1_Init.form, sender, e) as Forms.P_BUFS_1);
+				}
+			}
+		}
+
+		public void CanvasUnloaded(object sender, RoutedEventArgs e)
+		{
+			if (GuideInstallningar.isDialogOpen)
+			{
+				return;
+			}
+			P_BUFS_1_Init.form = (GeneralFunctions.OnUnloaded(P_BUFS_1_Init.form) as Forms.P_BUFS_1);
+		}
+
+		[DebuggerNonUserCode]
+		public void InitializeComponent()
+		{
+			if (this._contentLoaded)
+			{
+				return;
+			}
+			this._contentLoaded = true;
+			Application.LoadComponent(this, new Uri("/VallaVan;component/1.%20forms%20xaml/ber%c3%a4kningsbilagor/fastighetsskatt/p_bufs_1.xaml", UriKind.Relative));
+		}
+
+		[DebuggerNonUserCode]
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+		{
+			this._contentLoaded = true;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		[DebuggerNonUserCode]
+		void IStyleConnector.Connect(int connectionId, object target)
+		{
+			int num = connectionId;
+			if (num != 1)
+			{
+				return;
+			}
+			((Canvas)target).Loaded += new RoutedEventHandler(this.CanvasLoaded);
+			((Canvas)target).Unloaded += new RoutedEventHandler(this.CanvasUnloaded);
+		}
+
+		private static Forms.P_BUFS_1 form;
+
+		private static CoreFormModel.FormModel model;
+	}
+}

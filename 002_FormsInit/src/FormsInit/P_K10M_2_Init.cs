@@ -1,0 +1,101 @@
+#pragma warning disable 1591
+
+namespace FormsInit {
+    using CoreFormModel;
+    using CoreInfo;
+    using CoreMainForm;
+    using CoreUtilities;
+    using CoreWarningManager;
+    using System;
+    using System.Windows;
+    using WinSkattMainClass;
+    
+    
+    /// <summary>
+    /// Page hooks for one capital income form page. The form field is static, so every instance of
+    /// this class shares one live form.
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+    public class P_K10M_2_Init : ResourceDictionary, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+        private static FormModel model;
+
+        private static Forms.P_K10M_2 form = null;
+
+        private bool _contentLoaded;
+
+        public P_K10M_2_Init() {
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e) {
+            var rootTabItem = WinSkattMain.Instance.GetRootTabItem();
+            var subTabItem = (WinSkattMain.Instance.GetSubTabItem());
+            // Runs only when the selected sub tab is tagged 211005. long.Parse throws if that tag
+            // is missing or not numeric.
+            if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 211005) {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
+                // The sheet number is the worksheet number times 1000 plus this page's offset, 5
+                // here. For example, worksheet 12 gives 12005.
+                long miniNo = worksheetNo * 1000 + 5;
+                // An untagged root tab counts as row 0. The cast throws if the tag holds anything
+                // other than a boxed long.
+                long rowNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                // The last focused field is read before the form is created, so focus can be
+                // restored.
+                long elementNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, rowNo, miniNo);
+
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(miniNo, rowNo, form, sender) as Forms.P_K10M_2;
+                // OnLoaded runs only when the created form is a P_K10M_2, since `as` gives null
+                // for any other type.
+                if (form != null)
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(miniNo, rowNo, elementNo, form, sender, e) as Forms.P_K10M_2;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e) {
+            // Releases the form on every unload, whether or not a settings dialog is open.
+            form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as Forms.P_K10M_2;
+        }
+
+        public Forms.P_K10M_2 ActiveForm {
+            get { return form; }
+            set { form = value; }
+        }
+
+        public FormModel Model {
+            get { return model; }
+            set { model = value; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/VallaVan;component/1.%20forms%20xaml/kapital/p_k10m_2.xaml", System.UriKind.Relative);
+            Application.LoadComponent(this, resourceLocater);
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this._contentLoaded = true;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+                {
+                // Connection 1 is the page canvas from the style. Its load and unload events drive
+                // this class, and other ids are ignored.
+                case 1:
+                    ((System.Windows.Controls.Canvas)(target)).Loaded += new System.Windows.RoutedEventHandler(this.CanvasLoaded);
+                    ((System.Windows.Controls.Canvas)(target)).Unloaded += new System.Windows.RoutedEventHandler(this.CanvasUnloaded);
+                    break;
+                }
+        }
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,69 @@
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace FormsInit {
+    public partial class P_K2_1_Init : ResourceDictionary {
+
+        #region GLOBALS
+
+        /// <summary>
+        /// Reads and writes the static field, so every instance of this dictionary shares one form.
+        /// </summary>
+        public Forms.P_K2_1 ActiveForm {
+            get { return P_K2_1_Init.form; }
+            set { P_K2_1_Init.form = value; }
+        }
+
+        private static CoreFormModel.FormModel model;
+        public CoreFormModel.FormModel Model {
+            get { return P_K2_1_Init.model; }
+            set { P_K2_1_Init.model = value; }
+        }
+
+        /// <summary>
+        /// Static, so the form outlives the dictionary instance that loaded it and is reused on the
+        /// next load.
+        /// </summary>
+        private static Forms.P_K2_1 form = null;
+
+        #endregion
+
+        public P_K2_1_Init()
+        { 
+        }
+
+        //när canvas är inladdat
+        public void CanvasLoaded(object sender, RoutedEventArgs e) {
+            TabItem rootTab = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+            // subTab and its Tag must be non-null and parse as a long, since only rootTab is
+            // checked. Any other sub tab leaves the form untouched.
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 240000) {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                // Page 1 has no offset, e.g. worksheet 12 gives 12000.
+                long formNo = worksheetNo * 1000;
+                // A non-null Tag must hold a boxed long or the cast throws; a null Tag gives 0.
+                long uppgNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long focused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, uppgNo, formNo);
+                P_K2_1_Init.form = (WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, uppgNo, P_K2_1_Init.form, sender)) as Forms.P_K2_1;
+                if (P_K2_1_Init.form != null) {//kolla för inläsning
+                    // Runs only when an instance exists, and restores the last focused field.
+                    P_K2_1_Init.form = (WorksheetInit.GeneralFunctions.OnLoaded(formNo, uppgNo, focused, P_K2_1_Init.form, sender, e)) as Forms.P_K2_1;
+                }
+            }
+            
+        }//CanvasLoaded()
+
+        /// <summary>
+        /// Stängs formuläret kommer formuläret att Remove:as från minnet och alla knappar kommer dessudan att Unloadas.
+        /// </summary>
+        public void CanvasUnloaded(object sender, RoutedEventArgs e) {
+            // While the settings dialog is open the form is kept, so its state survives the
+            // unload.
+            if (!WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) {
+                P_K2_1_Init.form = (WorksheetInit.GeneralFunctions.OnUnloaded(P_K2_1_Init.form)) as Forms.P_K2_1;
+            }
+        }//CanvasUnloaded()
+    }//P_K2_1_Init
+}

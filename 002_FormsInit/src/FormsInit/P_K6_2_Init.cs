@@ -1,0 +1,68 @@
+using System.Windows;
+using System.Windows.Controls;
+using WorksheetInit;
+
+namespace FormsInit
+{
+    public partial class P_K6_2_Init : ResourceDictionary
+    {
+        /// <summary>
+        /// Static, so every instance of this dictionary shares one model and one form.
+        /// </summary>
+        private static CoreFormModel.FormModel model;
+        private static Forms.P_K6_2 form = null;
+
+        public P_K6_2_Init()
+        {
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem tRoot = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Only the sub tab tagged 195005 loads this form; any other tab or no root tab leaves
+            // the form untouched.
+            if (tRoot == null || long.Parse(tSub.Tag.ToString()) != 195005) return;
+
+            long worksheetNoTag = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(tRoot.Name);
+            // Second page: worksheet number times 1000 plus 5; worksheet 12 gives 12005.
+            long formNo = (worksheetNoTag * 1000) + 5;
+
+            // Without a root tag the first copy, 0, is used.
+            long multNo = tRoot.Tag != null ? (long)tRoot.Tag : 0;
+            long realRow = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNoTag, multNo, formNo);
+
+            form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_K6_2;
+            // Loading runs only when an instance was found or created.
+            if (form != null) form = GeneralFunctions.OnLoaded(formNo, multNo, realRow, form, sender, e) as Forms.P_K6_2;
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // While the settings dialog is open the form is kept, not released.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) return;
+
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_K6_2;
+        }
+
+        public Forms.P_K6_2 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+
+        public CoreFormModel.FormModel Model
+        {
+            get
+            {
+                return model;
+            }
+            set
+            {
+                model = value;
+            }
+        }
+    }
+    
+}

@@ -1,0 +1,111 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Forms;
+using CoreInfo = CoreInfo;
+using CoreMain = CoreMain;
+using CoreMainForm = CoreMainForm;
+using CoreFormModel = CoreFormModel;
+using CoreFormMode = CoreFormMode;
+using CoreMainFormMisc = CoreMainFormMisc;
+using CoreConversionManager = CoreConversionManager;
+using CoreConversions = CoreConversions;
+using CoreDataBase = CoreDataBase;
+using CoreEventManager = CoreEventManager;
+using CoreUpdateManager = CoreUpdateManager;
+using CoreWarningManager = CoreWarningManager;
+using CoreFinance = CoreFinance;
+using CorePrintEngine = CorePrintEngine;
+using CoreTableModel = CoreTableModel;
+using WorksheetInit = WorksheetInit;
+
+namespace FormsInit
+{
+    public partial class P_LON_10_Init : ResourceDictionary
+    {
+        /// <summary>
+        /// Static, so every instance of this class loaded from the dictionary shares one form, and
+        /// a later load sees what the last load or unload left here.
+        /// </summary>
+        private static Forms.P_LON_10 form = null;
+
+        #region Properties
+
+        public Forms.P_LON_10 ActiveForm
+        {
+            get { return P_LON_10_Init.form; }
+            set { P_LON_10_Init.form = value; }
+        }
+
+        static CoreFormModel.FormModel model;
+
+        public CoreFormModel.FormModel Model
+        {
+            get { return P_LON_10_Init.model; }
+            set { P_LON_10_Init.model = value; }
+        }
+
+        #endregion Properties
+
+        public P_LON_10_Init() { }
+
+        #region Win/WPF-Events
+
+        /// <summary>
+        /// Runs each time a canvas from the P_LON_10 template loads; it does nothing unless a root
+        /// tab exists and the sub-tab Tag parses to 774045.
+        /// </summary>
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem tabControlSubItem = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Kolla om detta blankett-fönstret som laddas är rätt.
+
+            if (rootTab != null && (Int64.Parse(tabControlSubItem.Tag.ToString()) == 774045L))
+            {
+                long blankettNummer = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+
+                // The page offset 45 matches the last digits of the sub-tab Tag checked above; for
+                // example, worksheet 12 gives form number 12045.
+                long formNo = (Int64)blankettNummer * 1000 + 45;
+
+                // Falls back to 0 when the root tab has no Tag; a Tag that is not a boxed long
+                // throws on unboxing.
+                long weId = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
+
+                // Looked up with the same worksheet, id and form number that are passed on, so the
+                // field focused last on this page is restored.
+                long elementNo =
+                    CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, weId, formNo);
+
+
+                // Nedan skapas en instans av formuläret, ska göras innan man kan använda formulärets metoder och properties
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance
+                    (formNo, weId, form, sender) as Forms.P_LON_10;
+
+                // OnLoaded runs only when creation gave a P_LON_10, since "as" turns any other
+                // result into null.
+                if (form != null)
+                {
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, weId, elementNo, form,
+                        sender, e) as Forms.P_LON_10;
+                }
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // While the settings dialog is open, the form is kept so it is still here when the
+            // canvas loads again.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen)
+            {
+                return;
+            }
+
+            form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as Forms.P_LON_10;
+        }
+
+        #endregion Win/WPF-Events
+    }
+}

@@ -1,0 +1,88 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using CoreFormModel;
+using CoreInfo;
+using CoreEventManager;
+using CoreUtilities;
+using CommonTypes;
+using CoreDataAccess;
+using WorksheetInit;
+using WinSkattMainClass;
+using CoreSharedResources;
+using CoreTableModel;
+using Forms;
+using CoreMain;
+using CoreConversionManager;
+
+namespace FormsInit
+{
+	/// <summary>
+	/// Interaction logic for P_1233_1.xaml
+	/// </summary>
+    public class P_1233_1_Init : ResourceDictionary
+	{
+        /// <summary>
+        /// Static, so every instance of this dictionary shares one form; the load and unload
+        /// handlers below swap it in place.
+        /// </summary>
+        static P_1233_1 form = null;
+        public P_1233_1_Init()
+        {
+        }
+
+        private static FormModel model;
+
+        // ************************************************************************************************
+        public P_1233_1 ActiveForm
+        {
+            get { return form; }
+            set { form = (P_1233_1)value; }
+        }
+
+        // ************************************************************************************************
+        public FormModel Model { get { return model; } set { model = value; } }
+
+        /// <summary>
+        /// Runs for every canvas load, so the sub-tab tag check keeps other tabs from creating this
+        /// form.
+        /// </summary>
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+
+            // Only the sub-tab tagged 330000 owns this form. The tag must hold a number, because
+            // long.Parse throws otherwise.
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 330000)
+            {
+                long subNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                // Worksheet number scaled by 1000; worksheet 7 gives id 7000.
+                long id = subNo * 1000;
+                // A root tab with no tag maps to content number 0.
+                long contentNumber = rootTab.Tag != null ? (long) rootTab.Tag : 0;
+
+                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(subNo, contentNumber, id);
+
+                // The focus tag is read before the instance is created or restored. OnLoaded runs
+                // only when a form exists.
+                form = GeneralFunctions.OnLoadedCreateInstance(id, contentNumber, form, sender) as P_1233_1;
+                if (form != null)
+                {
+                    form = GeneralFunctions.OnLoaded(id, contentNumber, focusedElementTag, form, sender, e) as P_1233_1;
+                }
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // While the settings dialog is open, the unload is ignored so the form survives the
+            // dialog.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen)
+                return;
+
+            form = GeneralFunctions.OnUnloaded(form) as P_1233_1;
+        }
+	}
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using CoreMainForm;
+using CoreInfo;
+using CoreEventManager;
+using CorePrintEngine;
+using CoreMainForm.Utilities;
+using WorksheetInit;
+
+using Forms;
+using CoreFormModel;
+
+namespace FormsInit
+{
+    /// <summary>
+    /// Interaction logic for p_2011_4.xaml
+    /// </summary>
+    public partial class P_2011_4_Init : ResourceDictionary
+    {
+        /// <summary>
+        /// Static, so every instance of this dictionary shares one form; loading the page again
+        /// passes this same reference back in, so the instance is reused rather than rebuilt.
+        /// </summary>
+        static private P_2011_4 form = null;
+        static FormModel model;
+
+        public P_2011_4_Init()
+        {
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTabItem = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTabItem = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            // Only runs when a root tab exists and the sub tab's Tag parses to this page's number,
+            // 360015; the sub tab's Tag must hold a numeric string.
+            if (rootTabItem != null && Int64.Parse(subTabItem.Tag.ToString()) == 360015)
+            {
+                long currentWS = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
+                // The worksheet number times 1000 plus this page's offset; worksheet 360 gives
+                // 360015.
+                long formNo = currentWS * 1000 + 15;
+
+                // A root tab without a Tag counts as number 0; otherwise the Tag must be a boxed
+                // long for this cast.
+                long no = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+
+                long lastInForm = EventManager.Instance.GetLastFocusedElement(currentWS, no, formNo);
+
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, no, form, sender) as P_2011_4;
+
+                // Sets the values and function classes
+                if (form != null)
+                {
+                    // Runs only when an instance exists; it receives the focus position read above
+                    // so focus can be restored.
+                    form = GeneralFunctions.OnLoaded(formNo, no, lastInForm, form, sender, e) as P_2011_4;
+                }
+            }
+        }
+
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // It takes some time to move focus from the Canvas/ResourceDictionary,
+            // this shold not lead to an on lost focus-action...
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen)
+                return;
+
+            // The result replaces the stored form, so a later load works from whatever OnUnloaded
+            // returns.
+            form = GeneralFunctions.OnUnloaded(form) as P_2011_4;
+        }
+
+        public P_2011_4 ActiveForm
+        {
+            get
+            {
+                return form;
+            }
+            set
+            {
+                form = value;
+            }
+        }
+
+        public FormModel Model
+        {
+            get
+            {
+                return model;
+            }
+            set
+            {
+                model = value;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,125 @@
+#pragma warning disable 1591
+
+namespace FormsInit {
+    
+    
+    /// <summary>
+    /// P_BJA_17_Init
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+    public class P_BJA_17_Init : System.Windows.ResourceDictionary, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+
+        /// <summary>
+        /// Static, so every instance of this class shares one model, and setting Model through any
+        /// instance replaces it for all of them.
+        /// </summary>
+        private static CoreFormModel.FormModel model;
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// P_BJA_17_Init Constructor
+        /// </summary>
+        public P_BJA_17_Init() {
+        }
+
+        /// <summary>
+        /// Acts only when a root tab exists and the sub tab's Tag parses to 630080. A null sub tab,
+        /// a null Tag or a non-numeric Tag throws.
+        /// </summary>
+        public void CanvasLoaded(object sender, System.Windows.RoutedEventArgs e) {
+            System.Windows.Controls.TabItem root = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            System.Windows.Controls.TabItem subTab = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
+
+            if (root != null && long.Parse(subTab.Tag.ToString()) == 630080) {
+
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(root.Name);
+                // Form number is the worksheet number times 1000 plus 80. For example, worksheet
+                // 630 gives 630080.
+                long formNo = worksheetNo * 1000L + 80;
+                // A null root Tag gives sub sequence 0. Otherwise the Tag must be a boxed long, or
+                // the unboxing throws.
+                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+
+                // The current form is passed in and the result replaces it. If the result is not a
+                // P_BJA_17, the cast gives null and OnLoaded is skipped.
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_17;
+
+                if (form != null) {
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_17;
+                }
+            }
+        }
+
+        /// <summary>
+        /// While the settings dialog is open, unloading the canvas does not close the form.
+        /// </summary>
+        public void CanvasUnloaded(object sender, System.Windows.RoutedEventArgs e) {
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen == true) {
+                return;
+            }
+
+            form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as Forms.P_BJA_17;
+        }
+
+        /// <summary>
+        /// Static, so one active form is shared across every instance for this page.
+        /// </summary>
+        static private Forms.P_BJA_17 form = null;
+        public Forms.P_BJA_17 ActiveForm { get { return form; } set { form = value; } }
+        public CoreFormModel.FormModel Model { get { return model; } set { model = value; } }
+
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/VallaVan;component/1.%20forms%20xaml/ber%c3%a4kningsbilagor/p_bja_17.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\1. forms xaml\beräkningsbilagor\p_bja_17.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            this._contentLoaded = true;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            // Connection 1 is the styled canvas, which receives both handlers. Other ids have no
+            // effect.
+            case 1:
+            
+            #line 9 "..\..\..\1. forms xaml\beräkningsbilagor\p_bja_17.xaml"
+            ((System.Windows.Controls.Canvas)(target)).Loaded += new System.Windows.RoutedEventHandler(this.CanvasLoaded);
+            
+            #line default
+            #line hidden
+            
+            #line 16 "..\..\..\1. forms xaml\beräkningsbilagor\p_bja_17.xaml"
+            ((System.Windows.Controls.Canvas)(target)).Unloaded += new System.Windows.RoutedEventHandler(this.CanvasUnloaded);
+            
+            #line default
+            #line hidden
+            break;
+            }
+        }
+    }
+}
+
+#pragma warning restore 1591

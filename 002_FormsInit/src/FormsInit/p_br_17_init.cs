@@ -1,0 +1,121 @@
+namespace FormsInit
+{
+    #region Using Directives
+
+    using System.Windows;
+    using System.Windows.Controls;
+    using CoreFormModel;
+    using System;
+    using WinSkattMainClass;
+    using Forms;
+    using CoreInfo;
+    using System.Windows.Controls.Primitives;
+    using CoreBotManager;
+    using CoreEventManager;
+    using CoreBotManagerForms;
+    using CoreMainForm;
+    using CoreFormMode;
+    using CoreSkatt13;
+    using CoreUtilities;
+    using CoreSkattFunctions;
+    using CoreFormMode.FormModeManager;
+    using CoreDataBase;
+    using CoreValidationManager;
+    using CoreFormModel.FormModelHelpers;
+    using CoreCommonTypes;
+    using CoreInfo.Enums;
+    using WinSkatt.Guides;
+    
+    #endregion
+
+    /// <summary> Namnrymdsklass för formuläret: P_BR_17 </summary>
+    public partial class P_BR_17_Init
+    {
+        #region Member Variables
+
+        /// <summary> Referensen till formuläret </summary>
+        private static P_BR_17 form = null;
+        /// <summary>
+        /// Static: every instance of this class shares one form and one model.
+        /// </summary>
+        private static FormModel model;
+
+        #endregion
+
+        #region Properties
+        
+        /// <summary> Access to current active form. </summary>
+        public P_BR_17 ActiveForm
+        {
+            get
+            {
+                return form;
+            }
+            set
+            {
+                form = value;
+            }
+        }
+
+        public FormModel Model
+        {
+            get
+            {
+                return model;
+            }
+            set
+            {
+                model = value;
+            }
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Rendera editerbart formulär
+        /// </summary>
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            var root = WinSkattMain.Instance.GetRootTabItem();
+            var sheet = WinSkattMain.Instance.GetSubTabItem();
+
+            // The root check comes first, so the sub tab tag is parsed only when a root tab
+            // exists. It must then hold a numeric string.
+            if (root != null && Int64.Parse(sheet.Tag.ToString()) == 586080)
+            {
+                long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(root.Name);
+                // Worksheet number times 1000 plus 80. Worksheet 586 gives 586080, the value the
+                // tag is checked against.
+                long formID = wsNo * 1000 + 80;
+                // The root tag must be a boxed long, or the unboxing cast fails. No tag means
+                // instance 0.
+                long instansNo = (root.Tag != null) ? (long)root.Tag : 0;
+
+                // Last focused field for this worksheet, instance and page, passed on so focus can
+                // be restored.
+                long cbMessageCode = EventManager.Instance.GetLastFocusedElement(wsNo, instansNo, formID);
+
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formID, instansNo, form, sender) as P_BR_17;
+                // The as cast gives null for any other type, and OnLoaded is then skipped.
+                if (form != null)
+                {
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formID, instansNo, cbMessageCode, form, sender, e)
+                           as P_BR_17;
+                }
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // While a guide dialog is open, the form reference is kept as it is.
+            if (!VerktygInstallningar.GuideInstallningar.isDialogOpen)
+            {
+                form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as P_BR_17;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,74 @@
+using System.Windows;
+using System.Windows.Controls;
+using CoreEventManager;
+using Forms;
+using CoreInfo;
+using CoreConversionManager;
+using WorksheetInit;
+using WinSkattMainClass;
+
+namespace FormsInit
+{
+    /// <summary>
+    /// Interaction logic for p_ingaendevardenfaab_1.xaml
+    /// </summary>
+    public partial class P_INGAENDEVARDENFAAB_1_Init : ResourceDictionary
+    {
+        /// <summary>
+        /// The page instance is static, so every instance of this dictionary shares one page; the
+        /// load and unload handlers below replace it in place.
+        /// </summary>
+        static P_INGAENDEVARDENFAAB_1 form = null;
+        static CoreFormModel.FormModel model;
+
+        public P_INGAENDEVARDENFAAB_1_Init()
+        {
+            InitializeComponent();
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTabItem = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTabItem = WinSkattMain.Instance.GetSubTabItem();
+
+            // Only acts when the selected sub-tab is this page (tag 779000); any other tab leaves
+            // the page untouched. A sub-tab with no tag throws here.
+            if (rootTabItem is TabItem && long.Parse(subTabItem.Tag.ToString()) == 779000)
+            {
+                long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
+                // This is the worksheet's first page, so there is no offset: worksheet 779 gives
+                // 779000.
+                long formId = worksheetNo * 1000;
+                long grupp = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                var senasteFokusElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, grupp, formId);
+
+                form = GeneralFunctions.OnLoadedCreateInstance(formId, grupp, form, sender) as P_INGAENDEVARDENFAAB_1;
+
+                // A failed create or cast leaves the page null, so setup is skipped.
+                if (form is P_INGAENDEVARDENFAAB_1)
+                {
+                    form = GeneralFunctions.OnLoaded(formId, grupp, senasteFokusElement, form, sender, e) as P_INGAENDEVARDENFAAB_1;
+                }
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // Unlike the other pages, this one is released on every unload, even while the
+            // settings dialog is open.
+            form = GeneralFunctions.OnUnloaded(form) as P_INGAENDEVARDENFAAB_1;
+        }
+
+        public P_INGAENDEVARDENFAAB_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+
+        public CoreFormModel.FormModel Model
+        {
+            get { return model; }
+            set { model = value; }
+        }
+    }
+}

@@ -1,0 +1,78 @@
+namespace SkatteberakningsInit
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using CoreInfo;
+    using CoreEventManager;
+    using CoreWarningManager;
+    using ClassLibrary1;
+    using WorksheetInit;
+    using WinSkattMainClass;
+    using CoreFormModel;
+    using System.Windows.Ink;
+    using Microsoft.Windows;
+
+    public partial class P_BSCU_2_Init : ResourceDictionary
+    {
+        /// <summary>
+        /// Static, so one form instance is shared across all instances of this dictionary between
+        /// loads.
+        /// </summary>
+        private static Forms.P_BSCU_2 form = null;
+        private static FormModel model;
+
+        public P_BSCU_2_Init()
+        {
+        }
+
+
+        public void CanvasLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            // Without a root tab the page loads with no form logic attached.
+            TabItem rootTabItem = WinSkattMain.Instance.GetRootTabItem();
+            if (rootTabItem == null)
+                return;
+
+            long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
+            // Offset 5 separates this page's key from sibling pages of the same worksheet;
+            // worksheet 7 gives 7005.
+            long searchHelp1 = worksheetNo * 1000 + 5;
+            // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
+            long currRow = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, currRow, searchHelp1);
+
+            // The existing form is handed back for reuse; a null result skips OnLoaded.
+            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, currRow, form, sender) as Forms.P_BSCU_2;
+            if (form != null)
+            {
+                form = GeneralFunctions.OnLoaded(searchHelp1, currRow, lastFocusedElement, form, sender, e) as Forms.P_BSCU_2;
+            }
+
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            // The returned value replaces the stored form and is what the next load starts from.
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_BSCU_2;
+        }
+
+
+        #region Properties
+
+        public Forms.P_BSCU_2 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+
+        public FormModel Model
+        {
+            get { return model; }
+            set { model = value; }
+        }
+
+
+
+        #endregion
+    }
+}
