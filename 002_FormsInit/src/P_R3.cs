@@ -4,30 +4,16 @@ using System.Windows.Media;
 using CoreCommonTypes;
 using CoreMainForm;
 using CoreInfo;
-using CTControls;
 using CoreSharedResources;
-using StandardEvents;
 using CommonWinSkattFunctions;
-using ActiproSoftware.Windows.Controls.Grids.Scrolling;
-using ActiproSoftware.Windows.Controls.Grids.Print;
-using ActiproSoftware.Windows.Controls.Grids.Primitives;
 using CoreEventManager;
 using CoreDataBase;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using ActiproSoftware.Windows.Controls.Ribbon.Managers;
 using WinSkattMainClass;
 using CoreSharedResources.Dialogs;
 using System.Xml.XPath;
 using CoreSharedResources.Controls;
 using ActiproSoftware.Windows;
-using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.RichTextBoxPanel;
-using ActiproSoftware.Windows.Input;
-using ActiproSoftware.Windows.Data;
-using ActiproSoftware.Windows.Controls.Grids;
-using CoreLicensing;
-using CommonWinSkattFunctionsF;
-using CoreErrorArealeManager;
 
 /// <summary>
 /// Base class for both R3 worksheet pages. It holds the sums and linked-form updates that P_R3_1

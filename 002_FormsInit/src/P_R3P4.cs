@@ -20,7 +20,6 @@ using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 
 using WinSkattMainClass;
-using WinSkattCommonFormWorksheets;
 using CommonWinSkattFunctions;
 
 /// <summary>

@@ -11,7 +11,13 @@ namespace CoreEventManager
         NOTE_TREE_CHANGE,
         NOTE_TREE_DELETE,
         FORM_TREE_CHANGE,
-        FORM_TREE_DELETE
+        FORM_TREE_DELETE,
+        SetField = SET_FIELD,
+        Action = SET_FIELD,
+        TreeChange = FORM_TREE_CHANGE,
+        Tree_Change = FORM_TREE_CHANGE,
+        TreeDelete = FORM_TREE_DELETE,
+        Tree_Delete = FORM_TREE_DELETE
     }
     /// <summary>
     /// Keeps form navigation history, per-form undo and redo lists and last focused fields;

@@ -16,7 +16,7 @@ namespace CoreFileSerializer
             string guid = Guid.NewGuid().ToString().Replace("-", "");
             // The random guid makes a fresh temporary name each save, so two saves into the same
             // folder do not share one file.
-            string savePath = path + "\\saveInfo_" + guid + Path.GetExtension(fileName);
+            string savePath = Path.Combine(path, "saveInfo_" + guid + Path.GetExtension(fileName));
             //torli ha elozo torlese nem sikerult es benne van az uj guid-del
             if (File.Exists(savePath + ".tmp")) FileUtilities.DeleteFile(savePath + ".tmp");
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
@@ -177,7 +177,7 @@ namespace CoreFileSerializer
                     else current.Extract(path, ExtractExistingFileAction.OverwriteSilently);
                     if (tellProgress) zip.ExtractProgress -= ZipFile_ExtractProgress;
 
-                    return path + "\\" + current.FileName;
+                    return Path.Combine(path, current.FileName);
                 }
             }
             catch

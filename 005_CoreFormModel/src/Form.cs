@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using CoreFileSerializer.FileSerializer;
+using static CoreFileSerializer.FileSerializer;
 
 namespace CoreFormModel
 {
@@ -174,7 +174,7 @@ namespace CoreFormModel
                 string tmpWsName = wsName + "_" + tmpskipper;
                 try
                 {
-                    if ((System.Windows.Controls.ControlTemplate)rw.FindResource(tmpWsName) != null)
+                    if ((System.Windows.FrameworkTemplate)rw.FindResource(tmpWsName) != null)
                     {
                         loop = true;
                     }

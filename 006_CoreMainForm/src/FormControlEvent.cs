@@ -127,5 +127,9 @@ namespace CoreMainForm
         public virtual void SumAll()
         {
         }
+
+        public virtual void UpdateCtrls()
+        {
+        }
     }
 }

@@ -9,7 +9,6 @@ using CoreSharedConstants;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
 using CoreWarningManager;
-using CoreWarningManager.Controls;
 using System.Windows.Threading;
 using Neodynamic.WPF;
 

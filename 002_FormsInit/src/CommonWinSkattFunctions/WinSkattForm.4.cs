@@ -14,13 +14,8 @@ namespace CommonWinSkattFunctions
     /// Each method reads only instance 1 of the source forms. When the source form or the selector
     /// value is missing, no field is written and earlier values stay in place.
     /// </summary>
-    public class WinSkattForm : MainForm
+    public partial class WinSkattForm : MainForm
     {
-        public override FormModel FormModel
-        {
-            get;
-        }
-
         public void InitializeValues(string type)
         {
             // "SB" writes the main return's 9000xxxxx fields. Any other value, null included,

@@ -9,13 +9,10 @@ using CoreConstants;
 using CoreTableModel;
 using CoreDataBase;
 using CorePrintEngine;
-using CorePrintEngineService;
 using CoreFileSerializer;
 using CoreImportExport;
 using WinSkattMainClass;
 using WinSkattConstants;
-using SolbetoSolutionDK.Pages.CoreInfoDialogBox;
-using TaxHelpDialogBox;
 
 namespace CommonWinSkattFunctions
 {

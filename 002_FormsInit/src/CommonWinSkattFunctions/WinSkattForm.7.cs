@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 
-using OfficeOpenXml;
 
 using CoreMainForm;
 using CoreMain;

@@ -16,7 +16,7 @@ using System.Resources;
 
 namespace CommonWinSkattFunctions
 {
-	public class WinSkattForm : MainForm
+	public partial class WinSkattForm : MainForm
 	{
         /// <summary>
         /// Writes the taxpayer's details into the fixed header fields of the given form, choosing

@@ -26,7 +26,7 @@ namespace CommonWinSkattFunctions
             if (!appData.FormsInitialized.Contains(formInitKey))
                 appData.FormsInitialized.Add(formInitKey);
         }
-        public virtual void SumAll() { }
+        public override void SumAll() { }
         public virtual void GetBasuppgifter() { }
         public override int PreProcessForm()
         {

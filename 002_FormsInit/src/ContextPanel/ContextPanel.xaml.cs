@@ -30,6 +30,14 @@ namespace ContextPanel
 {
 	public partial class Callbacks : ResourceDictionary
 	{
+		/// <summary>
+		/// Loads the context panel templates of ContextPanel.xaml, whose buttons call the methods below.
+		/// </summary>
+		public Callbacks()
+		{
+			InitializeComponent();
+		}
+
 		#region Callback methods for the named buttons
 
 		#region BAS

@@ -16,7 +16,7 @@ namespace FormInformation
         /// </summary>
         private List<string[]> worksheetList = new List<string[]>();
 
-        public enum Serie { DIALOGS, FORMS, GENERALFORMS, SPECIALFORMS, DIALOGFORM }
+        public enum Serie { DIALOGS, FORMS, GENERALFORMS, SPECIALFORMS, DIALOGFORM, BERAKNINGSHJALP = SPECIALFORMS, Deklaration = FORMS }
         public enum SubSerie { SERIE_1, SERIE_2, SERIE_3, SERIE_4, SERIE_5 }
         public enum Period { P1, P2, P3, P4 }
 

@@ -2,9 +2,7 @@
 using System;
 using System.Windows;
 
-using Forms.GeneratedCode;
 using CommonWinSkattFunctions;
-using CommonFunctions;
 using CoreInfo;
 using CoreCommonTypes;
 using WinSkattMainClass;

@@ -15,7 +15,6 @@ using CoreUtilities;
 using CorePrintEngine;
 
 using WinSkattMainClass;
-using WinSkattCommonFormWorksheets;
 using CommonWinSkattFunctions;
 
 namespace Forms {

@@ -3,30 +3,16 @@ using System.Windows.Controls;
 using CoreCommonTypes;
 using CoreMainForm;
 using CoreInfo;
-using CTControls;
 using CoreSharedResources;
-using StandardEvents;
 using CommonWinSkattFunctions;
-using ActiproSoftware.Windows.Controls.Grids.Scrolling;
-using ActiproSoftware.Windows.Controls.Grids.Print;
-using ActiproSoftware.Windows.Controls.Grids.Primitives;
 using CoreEventManager;
 using CoreDataBase;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using ActiproSoftware.Windows.Controls.Ribbon.Managers;
 using WinSkattMainClass;
 using CoreSharedResources.Dialogs;
 using System.Xml.XPath;
 using CoreSharedResources.Controls;
 using ActiproSoftware.Windows;
-using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.RichTextBoxPanel;
-using ActiproSoftware.Windows.Input;
-using ActiproSoftware.Windows.Data;
-using ActiproSoftware.Windows.Controls.Grids;
-using CoreLicensing;
-using CommonWinSkattFunctionsF;
-using CoreErrorArealeManager;
 
 namespace Forms
 {

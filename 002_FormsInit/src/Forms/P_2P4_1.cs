@@ -9,7 +9,6 @@ using CoreBotManager;
 using CoreWarningManager;
 using SkatteberakningMain;
 using CoreEventManager;
-using WinSkattWarningManager;
 using CoreSharedResources.Dialogs;
 using WinSkattMainClass;
 

@@ -20,7 +20,6 @@ using CoreSharedResources.Dialogs;
 using CoreEventManager;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using WinSkattWarningManager;
 using System.Windows.Controls.Primitives;
 using CoreCommonTypes;
 using CoreFileSerializer;

@@ -25,8 +25,6 @@ using CoreWarningManager;
 using CoreEventManager;
 using WinSkattEventManager;
 using WinSkattMainClass;
-using Forms.GeneralFormsInit;
-using ProjectToPortal.ApplicationMain;
 using Action = CoreEventManager.Action;
 
 namespace Forms

@@ -17,7 +17,7 @@ using CoreEventManager;
 
 using WinSkattMainClass;
 using CommonWinSkattFunctions;
-using WinSkattDialogs.PreviewDialog;
+using static WinSkattDialogs.PreviewDialog;
 
 namespace Forms
 {

@@ -5,7 +5,6 @@ using CoreMainForm;
 using CoreCommonTypes;
 using CoreFormModel;
 using CoreInfo;
-using CoreMainInterface;
 using WinSkattMainClass;
 using CoreWarningManager;
 using CoreSharedResources.Dialogs;

@@ -4,7 +4,6 @@ using CoreMainForm;
 using CoreCommonTypes;
 using CoreFormModel;
 using CoreInfo;
-using CoreMainInterface;
 using WinSkattMainClass;
 
 

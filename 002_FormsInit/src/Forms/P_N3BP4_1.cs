@@ -3,7 +3,6 @@
 using System;
 using System.Windows;
 
-using Forms.CommonWinSkattFunctions;
 using CommonWinSkattFunctions;
 using CoreConversionManager;
 using CoreDataBase;
@@ -14,10 +13,7 @@ using CoreTableModel;
 using CoreInfo;
 using CoreCommonTypes;
 
-using Forms.GeneratedCode;
-using Forms.ExtraCode;
 using WinSkattMainClass;
-using PrintEngine;
 using CoreUtilities;
 using CoreWarningManager;
 using CoreFormMode;

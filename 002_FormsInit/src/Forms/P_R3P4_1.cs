@@ -18,7 +18,6 @@ using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 
 using WinSkattMainClass;
-using WinSkattCommonFormWorksheets;
 using CommonWinSkattFunctions;
 
 namespace Forms {

@@ -4,10 +4,7 @@ namespace Forms
     using System.Windows.Controls;
     using System.Windows.Media.Effects;
     using CoreConversionManager;
-    using ClassLibrary1;
     using WinSkattMainClass;
-    using SharedMethods.DataLayer;
-    using SharedMethods.Forms;
     using CommonWinSkattFunctions;
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace FormsInit
 	/// <summary>
 	/// Loads and unloads the shared form instance when its canvas is shown under sub tab 196015.
 	/// </summary>
-	public class P_N3A_4_Init : ResourceDictionary
+	public partial class P_N3A_4_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -97,7 +97,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling as above, for sub tab 197000.
 	/// </summary>
-	public class P_N3B_1_Init : ResourceDictionary
+	public partial class P_N3B_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -155,7 +155,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 241000.
 	/// </summary>
-	public class P_N3BP4_1_Init : ResourceDictionary
+	public partial class P_N3BP4_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -212,7 +212,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 250000.
 	/// </summary>
-	public class P_N4_1_Init : ResourceDictionary
+	public partial class P_N4_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -269,7 +269,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 242000.
 	/// </summary>
-	public class P_N4P4_1_Init : ResourceDictionary
+	public partial class P_N4P4_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -326,7 +326,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 186000.
 	/// </summary>
-	public class P_N7_1_Init : ResourceDictionary
+	public partial class P_N7_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -383,7 +383,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 222000.
 	/// </summary>
-	public class P_N7P4_1_Init : ResourceDictionary
+	public partial class P_N7P4_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -440,7 +440,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 189000.
 	/// </summary>
-	public class P_N8_1_Init : ResourceDictionary
+	public partial class P_N8_1_Init : ResourceDictionary
 	{
 		#region Init
 
@@ -497,7 +497,7 @@ namespace FormsInit
 	/// <summary>
 	/// Same load and unload handling, for sub tab 223000.
 	/// </summary>
-	public class P_N8P4_1_Init : ResourceDictionary
+	public partial class P_N8P4_1_Init : ResourceDictionary
 	{
 		#region Init
 

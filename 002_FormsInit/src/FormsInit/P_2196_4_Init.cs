@@ -1,14 +1,13 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CoreInfo.ApplicationInfo;
+using static CoreInfo.ApplicationInfo;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using WorksheetInit;
 using Forms;
 using WinSkatt.Guides.VerktygInstallningar;
 using CoreFormModel;
-using WinSkatt.Guides.GuideManager;
-using WinSkatt.Guides.Installningar;
 using WinSkattMainClass;
 
 namespace FormsInit

@@ -7,6 +7,7 @@ using System.Windows.Markup;
 
 using CoreInfo;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreWarningManager;
 using CoreCommonTypes;
 using CoreFormModel;

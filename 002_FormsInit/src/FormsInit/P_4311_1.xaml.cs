@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 
 using CoreFormMode;
-using CoreCommonTypes.Printing;
 
 using CoreEventManager;
-using CoreInfo.ApplicationInfo;
+using static CoreInfo.ApplicationInfo;
 
 using System.CodeDom.Compiler;
 using System.ComponentModel;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreInfo;
 using WorksheetInit;
 using WinSkatt.Guides.VerktygInstallningar;

@@ -9,6 +9,7 @@ using Forms;
 using CoreInfo;
 using CoreFormModel;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using WinSkatt.Guides.VerktygInstallningar;
 
 using WorksheetInit;

@@ -10,6 +10,7 @@ namespace FormsInit
 	using Forms;
 	using WorksheetInit;
 	using CoreEventManager;
+	using EventManager = CoreEventManager.EventManager;
 	using CoreInfo;
 	using WinSkattMainClass;
 	

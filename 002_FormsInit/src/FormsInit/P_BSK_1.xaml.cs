@@ -7,6 +7,7 @@ using CoreBotManager;
 using CoreConversionManager;
 using CoreCommonTypes;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreFormModel;
 using CoreInfo;
 using CoreMain;

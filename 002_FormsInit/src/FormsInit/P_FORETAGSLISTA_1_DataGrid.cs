@@ -3,6 +3,7 @@ using System.Windows.Automation;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
+using GeneralFormsInit;
 
 namespace FormsInit
 {

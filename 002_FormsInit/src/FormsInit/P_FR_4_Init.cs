@@ -1,5 +1,4 @@
 using System.Windows;
-using WorksheetInit.WSControl;
 using Forms;
 
 namespace FormsInit

@@ -2,7 +2,6 @@
 
 namespace FormsInit {
     using CoreFormModel;
-    using CoreInfo;
     using CoreMainForm;
     using CoreUtilities;
     using CoreWarningManager;

@@ -9,17 +9,13 @@ using CoreMain;
 using CoreMainForm;
 using CoreFormModel;
 using CoreFormMode;
-using CoreMainFormMisc;
 using CoreConversionManager;
-using CoreConversions;
 using CoreDataBase;
 using CoreEventManager;
 using Forms;
 using CoreInfo;
 using CoreTableModel;
-using CoreUpdateManager;
 using CoreWarningManager;
-using CoreFinance;
 using CorePrintEngine;
 using WorksheetInit;
 

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 
 
-using WorksheetInit.Forms;
 using WorksheetInit;
 using Forms;
 

@@ -1,10 +1,9 @@
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreInfo;
 using System.Windows;
 using System.Windows.Controls;
-using WinSkatt.AppInfoManager;
 using WorksheetInit;
-using WorksheetInterface;
 
 namespace FormsInit
 {

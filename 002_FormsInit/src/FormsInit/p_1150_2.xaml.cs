@@ -4,9 +4,8 @@ using System.Windows.Markup;
 using CoreFormModel;
 using CoreInfo;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreUtilities;
-using CommonTypes;
-using CoreDataAccess;
 using WorksheetInit;
 using WinSkattMainClass;
 using CoreSharedResources;
@@ -20,7 +19,7 @@ namespace FormsInit
 	/// <summary>
 	/// Interaction logic for P_1150_2.xaml
 	/// </summary>
-    public class P_1150_2_Init : ResourceDictionary
+    public partial class P_1150_2_Init : ResourceDictionary
 	{
         /// <summary>
         /// Static, so every instance of this dictionary shares one form; the load and unload

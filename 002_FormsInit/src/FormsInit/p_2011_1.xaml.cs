@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using CoreMainForm;
 using CoreInfo;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CorePrintEngine;
-using CoreMainForm.Utilities;
 using WorksheetInit;
 
 using Forms;

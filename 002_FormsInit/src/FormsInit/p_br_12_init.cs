@@ -12,18 +12,12 @@ namespace FormsInit
     using System.Windows.Controls.Primitives;
     using CoreBotManager;
     using CoreEventManager;
-    using CoreBotManagerForms;
+    using EventManager = CoreEventManager.EventManager;
     using CoreMainForm;
     using CoreFormMode;
-    using CoreSkatt13;
     using CoreUtilities;
-    using CoreSkattFunctions;
-    using CoreFormMode.FormModeManager;
     using CoreDataBase;
-    using CoreValidationManager;
-    using CoreFormModel.FormModelHelpers;
     using CoreCommonTypes;
-    using CoreInfo.Enums;
     using WinSkatt.Guides;
     
     #endregion

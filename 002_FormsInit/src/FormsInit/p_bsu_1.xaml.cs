@@ -4,6 +4,7 @@ using System.Timers;
 
 using CoreConversionManager;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreFormModel;
 using CoreInfo;
 using CoreMain;

@@ -4,9 +4,8 @@ using System.Windows.Markup;
 using CoreFormModel;
 using CoreInfo;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreUtilities;
-using CommonTypes;
-using CoreDataAccess;
 using WorksheetInit;
 using WinSkattMainClass;
 using CoreSharedResources;
@@ -21,7 +20,7 @@ namespace FormsInit
 	/// <summary>
 	/// Interaction logic for P_BUFI_1.xaml
 	/// </summary>
-    public class P_BUFI_1_Init : ResourceDictionary
+    public partial class P_BUFI_1_Init : ResourceDictionary
 	{
         /// <summary>
         /// Static, so every instance of this dictionary shares one form; the load and unload

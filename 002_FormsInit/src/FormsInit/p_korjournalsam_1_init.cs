@@ -7,6 +7,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Media.TextFormatting;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreInfo;
 using CoreFormModel;
 using CoreTableModel;

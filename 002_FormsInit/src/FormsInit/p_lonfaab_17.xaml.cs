@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreInfo;
 using WorksheetInit;
 using Forms;

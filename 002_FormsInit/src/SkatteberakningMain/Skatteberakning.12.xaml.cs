@@ -17,23 +17,6 @@ namespace SkatteberakningMain
     public partial class Skatteberakning : Window
     {
         /// <summary>
-        /// Each NY value follows its base type at the next number. Forms used per type in this
-        /// file: Fysiker 900, FysikerNY 910, Aktiebolag 905, AktiebolagNY 915, Stiftelse 920,
-        /// StiftelseNY 925, Handelsbolag 370, HandelsbolagNY 375.
-        /// </summary>
-        public enum TypeOfBerakning
-        {
-            Fysiker = 0,
-            FysikerNY = 1,
-            Aktiebolag = 2,
-            AktiebolagNY = 3,
-            Stiftelse = 4,
-            StiftelseNY = 5,
-            Handelsbolag = 6,
-            HandelsbolagNY = 7
-        }
-
-        /// <summary>
         /// Calculate 370
         /// </summary>
         /// <param name="aChoice"></param>

@@ -52,7 +52,7 @@ namespace SkatteberakningMain
                         // typeOfdebitering and the visible debit list are always set together.
                         // ThisYear goes with the first-year panels and NextYear with the NY
                         // panels.
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
                         this.Aktiebolag_Debiteringsforteckning.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
@@ -64,7 +64,7 @@ namespace SkatteberakningMain
                         this.Aktiebolag_Skatteavdrag.IsEnabled = false;
                         this.PRELIMINARSKATT_HYPERLINK.IsEnabled = true;
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.Aktiebolag_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -84,7 +84,7 @@ namespace SkatteberakningMain
                         {
                             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField( 920000015, 00, 1 );
                         }
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
                         this.Stiftelse_Debiteringsforteckning.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
@@ -96,7 +96,7 @@ namespace SkatteberakningMain
                         this.Stiftelse_Skatteavdrag.IsEnabled = false;
                         this.PRELIMINARSKATT_HYPERLINK_SS.IsEnabled = true;
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.Stiftelse_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -116,7 +116,7 @@ namespace SkatteberakningMain
                         {
                             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField( 370000032, 00, 1 );
                         }
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
                         this.HB_Debiteringsforteckning.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
@@ -128,7 +128,7 @@ namespace SkatteberakningMain
                         this.HB_Skatteavdrag.IsEnabled = false;
                         this.HBPRELIMINAR_HL.IsEnabled = true;
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.HB_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -145,7 +145,7 @@ namespace SkatteberakningMain
                         this.Aktiebloag_Header2.Text = "Skatteberäkning INK2 besk.år 2013";
                         this.AktiebolagNY_Header2.Text = "Skatteberäkning PD " + valuePair[0] + " besk.år 2014";
 
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
                         this.Aktiebolag_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
@@ -156,7 +156,7 @@ namespace SkatteberakningMain
                         this.Aktiebloag_Header2.Text = "Skatteberäkning INK2 besk.år 2013";
                         this.AktiebolagNY_Header2.Text = "Skatteberäkning INK2 besk.år 2014";
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.Aktiebolag_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -171,7 +171,7 @@ namespace SkatteberakningMain
                         this.StiftelseNY_Header2.Text = "Skatteberäkning PD " + valuePair[0] + " besk.år 2014";
                         this.Stiftelse_SkatteavdragNY.IsEnabled = false;
 
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
                         this.Stiftelse_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Visible;
                     }
                     else
@@ -182,7 +182,7 @@ namespace SkatteberakningMain
                         this.Stiftelse_Header2.Text = "Skatteberäkning INK3 besk.år 2013";
                         this.StiftelseNY_Header2.Text = "Skatteberäkning INK3 besk.år 2014";
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.Stiftelse_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -196,7 +196,7 @@ namespace SkatteberakningMain
                         this.HB_Header2.Text = "Skatteberäkning INK4 besk.år 2013";
                         this.HB_HeaderNY2.Text = "Skatteberäkning PD " + valuePair[0] + " besk.år 2014";
 
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
                         this.HB_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Visible;
                         // For HandelsbolagNY the link and deduction controls are disabled after
                         // the debit list is shown. Order does not matter here because these are
@@ -213,7 +213,7 @@ namespace SkatteberakningMain
                         this.HB_Header2.Text = "Skatteberäkning INK4 besk.år 2013";
                         this.HB_HeaderNY2.Text = "Skatteberäkning INK4 besk.år 2014";
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.HB_DebiteringsforteckningNY.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     break;
@@ -267,7 +267,7 @@ namespace SkatteberakningMain
                         {
                             this.Fysiker_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                         }
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringThisYear;
                     }
                     else
                     {
@@ -277,7 +277,7 @@ namespace SkatteberakningMain
                         this.FysikerNY_Header2.Text = "Skatteberäkning INK1 ink.år 2014";
                         this.FYSIKER_PRELIMINAR_HL.IsEnabled = true;
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.Fysiker_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                         if ( WinSkattMainClass.WinSkattMain.Instance.AnyForm.FormExist( 900, 1 ) )
                         {
@@ -311,7 +311,7 @@ namespace SkatteberakningMain
                         }
                         // In this branch typeOfdebitering is set before the visibility is decided,
                         // unlike the Fysiker case. The result is the same either way.
-                        this.typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
+                        typeOfdebitering = DebiteringsForteckning.DebiteringNextYear;
                         if ( valuePair[0].Trim() != "4301" && valuePair[0].Trim() != "4302" )
                         {
                             this.FysikerNY_Debiteringsforteckning.Visibility = System.Windows.Visibility.Visible;
@@ -329,7 +329,7 @@ namespace SkatteberakningMain
                         this.FysikerNY_Header2.Text = "Skatteberäkning INK1 ink.år 2014";
                         this.FYSIKERNY_PRELIMINAR_HL.IsEnabled = true;
 
-                        this.typeOfdebitering = DebiteringsForteckning.None;
+                        typeOfdebitering = DebiteringsForteckning.None;
                         this.FysikerNY_Debiteringsforteckning.Visibility = System.Windows.Visibility.Collapsed;
                         if ( WinSkattMainClass.WinSkattMain.Instance.AnyForm.FormExist( 910, 1 ) )
                         {
@@ -344,7 +344,7 @@ namespace SkatteberakningMain
         /// moves to the matching tab or attachment. year1 is checked against 2013 for the
         /// first-year types, and year2 against the second year for the NY types.
         /// </summary>
-        void SetVisibleElements( long year1, long year2, bool prelxist, bool focus )
+        void SetVisibleElements( long year1, long year2, bool prelxist, bool focus = false )
         {
             switch ( this.typeOfBerakning )
             {

@@ -10,18 +10,6 @@ namespace SkatteberakningMain
     {
         #region " xaml Methods "
 
-        public enum TypeOfBerakning
-        {
-            Fysiker,
-            FysikerNY,
-            Aktiebolag,
-            AktiebolagNY,
-            Stiftelse,
-            StiftelseNY,
-            Handelsbolag,
-            HandelsbolagNY
-        }
-
         /// <summary>
         /// Runs on every tab focus, but each case only does work when the tab differs from the
         /// current typeOfBerakning, so refocusing the same tab leaves colours, checkboxes and

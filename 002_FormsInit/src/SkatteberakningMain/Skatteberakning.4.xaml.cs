@@ -6,7 +6,6 @@ namespace SkatteberakningMain
     using System.Windows.Controls;
     using System.Xml.Serialization;
     using System.Windows.Media.Animation;
-    using CoreCommonTypes.Forms;
     using WinSkattMainClass;
     using CoreFormModel;
 

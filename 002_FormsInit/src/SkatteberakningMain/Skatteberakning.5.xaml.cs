@@ -613,7 +613,7 @@ namespace SkatteberakningMain
         /// </summary>
         private void Forhandsgranska_Click(object sender, RoutedEventArgs e)
         {
-            ModifyRegistry myReg = WinSkattMain.Instance.GetRegistry("Software\\Northwind\\Northwind App\\Northwind App besk 2013\\installningar");
+            ModifyRegistry myReg = WinSkattMain.Instance.GetRegistry(@"Software\BL\FenraRex\FenraRex besk 2013\installningar");
 
             CheckBox s = sender as CheckBox;
             if (s.IsChecked == true)
@@ -690,7 +690,7 @@ namespace SkatteberakningMain
                     break;
             }
 
-            ModifyRegistry myReg = WinSkattMain.Instance.GetRegistry("Software\\Northwind\\Northwind App\\Northwind App besk 2013\\installningar");
+            ModifyRegistry myReg = WinSkattMain.Instance.GetRegistry(@"Software\BL\FenraRex\FenraRex besk 2013\installningar");
 
             // A missing setting is stored as "0" on the first print, so by default the document
             // goes straight to the printer.

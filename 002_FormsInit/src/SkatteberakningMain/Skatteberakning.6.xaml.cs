@@ -9,7 +9,6 @@ using WinSkattMainClass;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Navigation;
-using ActiproSoftware.Windows.Input;
 using CTypes = CoreCommonTypes.CTypes;
 using MainApp = CoreMain.Main;
 

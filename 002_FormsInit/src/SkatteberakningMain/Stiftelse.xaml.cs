@@ -6,14 +6,12 @@ namespace SkatteberakningMain {
     using ActiproSoftware.Windows;
     using ActiproSoftware.Windows.Controls;
     using ActiproSoftware.Windows.Controls.Ribbon;
-    using ActiproSoftware.Windows.Extensions;
     using System.Windows.Markup;
     using System.Security.Policy;
     using System.Windows.Ink;
     using System.Windows.Input.StylusPlugIns;
     using XamlTreeDialog;
     using System.Windows.Documents;
-    using ActiproSoftware.Windows.Media.Imaging;
     using System.Windows.Shell;
     using System.Windows.Interop;
     using CoreMainForm;

@@ -4,8 +4,8 @@ namespace SkatteberakningsInit
     using System.Windows.Controls;
     using CoreInfo;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using CoreWarningManager;
-    using ClassLibrary1;
     using WorksheetInit;
     using WinSkattMainClass;
     using CoreFormModel;

@@ -7,7 +7,6 @@ namespace SkatteberakningsInit
     using System.CodeDom.Compiler;
     using System.Windows.Markup;
     using System.Diagnostics;
-    using Forms = global::SkatteberakningsForms;
     using CoreFormModel;
 
     /// <summary>

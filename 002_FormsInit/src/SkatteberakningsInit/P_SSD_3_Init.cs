@@ -11,7 +11,6 @@ namespace SkatteberakningsInit
     using System.Windows.Media.Animation;
     using System.Windows.Threading;
     using System.Windows.Automation;
-    using Forms = global::SkatteberakningsForms;
     using CoreFormModel;
 
     /// <summary>

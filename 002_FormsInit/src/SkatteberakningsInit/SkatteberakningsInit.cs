@@ -1,6 +1,7 @@
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -121,6 +122,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -241,6 +243,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -361,6 +364,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -480,6 +484,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -599,6 +604,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -718,6 +724,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -837,6 +844,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -956,6 +964,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;
@@ -1075,6 +1084,7 @@ namespace SkatteberakningsInit {
 namespace SkatteberakningsInit {
     using System;
     using CoreEventManager;
+    using EventManager = CoreEventManager.EventManager;
     using System.Windows.Controls;
     using System.Windows;
     using CoreInfo;

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using CoreMainForm;
 using CoreTableModel;
 using CoreFormModel;
-using CoreGeneratedFormModel;
 using CoreEventManager;
+using EventManager = CoreEventManager.EventManager;
 using CoreApplicationInfo = CoreInfo.ApplicationInfo;
 using WinSkattMainClass;
 

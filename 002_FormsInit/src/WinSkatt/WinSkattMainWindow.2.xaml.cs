@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using ActiproSoftware.Windows.Interop;
 
-using WinSkatt.WinSkattMainClass;
+using WinSkattMainClass;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using Microsoft.Win32;
 using CoreUtilities;
@@ -16,7 +15,6 @@ using CoreMainForm;
 using System.Windows.Input;
 using SkatteberakningMain;
 using CoreSharedResources.Dialogs;
-using WinSkatt.WinSkattDialogs;
 using WinSkattEventManager;
 using CoreMain;
 using WinSkattWarningManager;

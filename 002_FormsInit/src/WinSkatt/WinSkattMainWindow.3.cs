@@ -12,20 +12,17 @@ namespace WinSkatt
   using System.Windows.Markup;
   using ActiproSoftware.Windows.Controls;
   using ActiproSoftware.Windows.Controls.Ribbon;
-  using ActiproSoftware.Windows.Data;
 
   using WinSkattMainClass;
-  using CoreFormModels;
   using System.Globalization;
   using CoreMain;
   using CoreUtilities;
   using CoreFormMode;
-  using StringResources;
 
   /// <summary>
   /// MainWindow characteristics.
   /// </summary>
-  public partial class WinSkattMainWindow : RibbonWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+  public partial class WinSkattMainWindow : RibbonWindow
   {
     /// <summary>
     ///Sätt fokus i sista textfält som har öppnats

@@ -5,21 +5,18 @@ using System.Windows.Media.Animation;
 using System.Timers;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using BokslutBot;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls.Primitives;
 using ActiproSoftware.Windows.Controls.Navigation;
-using CoreAppXmlConfiguration;
 using CoreCommonTypes;
 using CoreMain;
 using CoreInfo;
 using CoreTableModel;
 using CorePrintEngine;
 using CoreMainForm;
-using CoreForm;
 using CoreFileSerializer;
 using CoreFormModel;
 using CoreConversionManager;
@@ -326,10 +323,13 @@ namespace WinSkatt
             // the visual tree.
             RibbonControls.Button openButton1 = new RibbonControls.Button();
             openButton1.Click += Open;
+            layoutLocals.Add("openButton1", openButton1);
             RibbonControls.Button openButton2 = new RibbonControls.Button();
             openButton2.Click += Open;
+            layoutLocals.Add("openButton2", openButton2);
             RibbonControls.Button openButton3 = new RibbonControls.Button();
             openButton3.Click += Open;
+            layoutLocals.Add("openButton3", openButton3);
             rbClose = new RibbonControls.Button();
             rbClose.Click += Close;
             rbRemove = new RibbonControls.Button();
@@ -344,6 +344,7 @@ namespace WinSkatt
             rbUSBBackup.Click += USBBackup;
             RibbonControls.Button schemalagdBackupButton = new RibbonControls.Button();
             schemalagdBackupButton.Click += SchemalagdBackup;
+            layoutLocals.Add("schemalagdBackupButton", schemalagdBackupButton);
             rbImportSIE = new RibbonControls.Button();
             rbImportSIE.Click += OnGuideSIEClick;
             rbImportSRU = new RibbonControls.Button();
@@ -362,6 +363,7 @@ namespace WinSkatt
             rbPrint.Click += Print;
             RibbonControls.Button quitButton = new RibbonControls.Button();
             quitButton.Click += Quit;
+            layoutLocals.Add("quitButton", quitButton);
 
             // Quick access toolbar
             qatBtnSave = new RibbonControls.Button();
@@ -370,8 +372,10 @@ namespace WinSkatt
             qatBtnPrint.Click += Print;
             RibbonControls.Button calcButton = new RibbonControls.Button();
             calcButton.Click += Calc;
+            layoutLocals.Add("calcButton", calcButton);
             RibbonControls.Button installningarButton = new RibbonControls.Button();
             installningarButton.Click += GuideInstallningar;
+            layoutLocals.Add("installningarButton", installningarButton);
 
             BotManagerProgressBar = new WpfControls.ProgressBar();
             BotManagerProgressBarText = new WpfControls.TextBlock();
@@ -383,6 +387,7 @@ namespace WinSkatt
             // ShowForm serves many controls on several tabs. Adding another caller means the
             // handler has to be able to recognise it.
             foretagsuppgifterButton.Click += ShowDialog;
+            layoutLocals.Add("foretagsuppgifterButton", foretagsuppgifterButton);
             rgOvrigt = new RibbonControls.Group();
             rbAnteckningar = new RibbonControls.Button();
             rbAnteckningar.Click += ShowForm;
@@ -567,11 +572,13 @@ namespace WinSkatt
             rgReko = new RibbonControls.Group();
             RibbonControls.Button rekoFormButton = new RibbonControls.Button();
             rekoFormButton.Click += ShowForm;
+            layoutLocals.Add("rekoFormButton", rekoFormButton);
             rbCheckList = new RibbonControls.Button();
             rbCheckList.Click += ShowChecklist;
             rgUserInfo = new RibbonControls.Group();
             RibbonControls.Button userInfoFormButton = new RibbonControls.Button();
             userInfoFormButton.Click += ShowForm;
+            layoutLocals.Add("userInfoFormButton", userInfoFormButton);
 
             // Hjalp tab
             rtHjalp = new RibbonControls.Tab();
@@ -586,19 +593,24 @@ namespace WinSkatt
             WpfControls.Image bookImage1 = new WpfControls.Image();
             // The images are wired with MouseLeftButtonDown because Image has no Click event.
             bookImage1.MouseLeftButtonDown += ShowBook;
+            layoutLocals.Add("bookImage1", bookImage1);
             WpfControls.Image bookImage2 = new WpfControls.Image();
             bookImage2.MouseLeftButtonDown += ShowBook;
+            layoutLocals.Add("bookImage2", bookImage2);
             rbMailSupport = new RibbonControls.Button();
             rbMailSupport.Click += Online;
             rbFjarrsupport = new RibbonControls.PopupButton();
             RibbonControls.Button fjarrsupportButton1 = new RibbonControls.Button();
             fjarrsupportButton1.Click += Online;
+            layoutLocals.Add("fjarrsupportButton1", fjarrsupportButton1);
             RibbonControls.Button fjarrsupportButton2 = new RibbonControls.Button();
             fjarrsupportButton2.Click += Online;
+            layoutLocals.Add("fjarrsupportButton2", fjarrsupportButton2);
             rbGuides = new RibbonControls.Button();
             rbGuides.Click += this.Guides;
             RibbonControls.Button aboutButton = new RibbonControls.Button();
             aboutButton.Click += About;
+            layoutLocals.Add("aboutButton", aboutButton);
             rgOnline = new RibbonControls.Group();
             rbOnline = new RibbonControls.Button();
             rbOnline.Click += Online;
@@ -638,16 +650,22 @@ namespace WinSkatt
             _4.Click += Open;
             System.Windows.Documents.Hyperlink guideNyLink = new System.Windows.Documents.Hyperlink();
             guideNyLink.Click += OnGuideNyClick;
+            layoutLinks.Add("guideNyLink", guideNyLink);
             System.Windows.Documents.Hyperlink openLink1 = new System.Windows.Documents.Hyperlink();
             openLink1.Click += Open;
+            layoutLinks.Add("openLink1", openLink1);
             System.Windows.Documents.Hyperlink openLink2 = new System.Windows.Documents.Hyperlink();
             openLink2.Click += Open;
+            layoutLinks.Add("openLink2", openLink2);
             System.Windows.Documents.Hyperlink guideSieLink = new System.Windows.Documents.Hyperlink();
             guideSieLink.Click += OnGuideSIEClick;
+            layoutLinks.Add("guideSieLink", guideSieLink);
             WpfControls.Image startBookImage1 = new WpfControls.Image();
             startBookImage1.MouseLeftButtonDown += ShowBook;
+            layoutLocals.Add("startBookImage1", startBookImage1);
             WpfControls.Image startBookImage2 = new WpfControls.Image();
             startBookImage2.MouseLeftButtonDown += ShowBook;
+            layoutLocals.Add("startBookImage2", startBookImage2);
 
             nnpArbetsgang = new NavigationPane();
             nnpArbetsgangExpander = new AnimatedExpander();

@@ -6,19 +6,15 @@ using System.Windows.Media.Animation;
 using System.Threading;
 using System.IO;
 
-using ActiproSoftware.Windows.Extensions;
 
 using CoreCommonTypes;
 using CoreEventManager;
-using CoreEventManager.Eventpattern;
 using CoreInfo;
 using CoreMain;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
-using CoreSharedResources.MenuItems;
 using CoreUtilities;
 
-using PersonListModel;
 
 using WinSkattMainClass;
 using WinSkattDialogs;
@@ -27,14 +23,8 @@ using WinSkattEventManager;
 
 using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Ribbon.Controls;
-using ActiproSoftware.Windows.Controls.Ribbon.Gallery;
-using ActiproSoftware.Windows.Controls.Ribbon.Serialization;
-using ActiproSoftware.Windows.Controls.Ribbon.Utility;
-using ActiproSoftware.Windows.Media;
-using ActiproSoftware.Windows.Media.Imaging;
 using ActiproSoftware.Windows.Themes;
 
-using ScreenUtils = CoreSharedResources.ScreenUtils;
 
 namespace WinSkatt
 {
@@ -228,8 +218,6 @@ namespace WinSkatt
             }
     
         }
-
-        private bool MainWindowLoaded { get; set; }
 
         #endregion        
 

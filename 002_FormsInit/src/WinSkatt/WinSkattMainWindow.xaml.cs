@@ -6,37 +6,17 @@ using ActiproSoftware.Windows.Themes;
 using ActiproSoftware.Windows.Controls.Ribbon.Themes;
 using ActiproSoftware.Windows.Controls.Wizard.Themes;
 using ActiproSoftware.Windows.Controls.Navigation.Themes;
-using ActiproSoftware.ExceptionHandling;
-using ActiproSoftware.Windows.Controls.StatusBar.Themes;
 using System.Windows.Threading;
-using CoreSharedResources.Events;
-using ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.Themes;
 using System.Windows.Controls;
-using ActiproSoftware.Windows.Controls.SyntaxEditor;
 using ActiproSoftware.Windows.Controls;
-using ActiproSoftware.Windows.Controls.StatusBar;
-using ActiproSoftware.Windows.Controls.DocumentManager;
-using ActiproSoftware.Windows.Themes.Metro;
 using ActiproSoftware.Windows.Controls.Wizard;
-using ActiproSoftware.Windows.Data;
-using ActiproSoftware.Windows.Controls.ItemsControl;
 using ActiproSoftware.Windows.Controls.Navigation;
 using WinSkattMainClass;
 using System.Collections.Generic;
-using ActiproSoftware.Windows.Controls.Ribbon.Shortcuts;
-using ActiproSoftware.Windows.Extensions;
-using ActiproSoftware.Windows.Controls.Shortcuts;
-using CoreSharedResources.Classes;
-using ActiproSoftware.Windows.Controls.SyntaxEditor.IntelliPrompt.UI;
 using System.Windows.Controls.Primitives;
 using CoreSharedResources;
-using ActiproSoftware.Windows.Controls.PropertyGrid;
-using CoreSharedResources.Classes.Public;
 using CoreCommonTypes;
 using CoreDataBase;
-using CoreSharedResources.Interfaces;
-using FenraRex2013.Classes;
-using CoreSharedResources.Interfaces.Files;
 
 namespace WinSkatt
 {

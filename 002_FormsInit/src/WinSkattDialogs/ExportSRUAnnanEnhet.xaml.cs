@@ -3,7 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using GeneralDialogFunctions;
+using static WinSkattDialogs.GeneralDialogFunctions;
+using static WinSkatt.Guides.GeneralGuideFunctions;
 
 namespace WinSkattDialogs
 {
@@ -85,7 +86,7 @@ namespace WinSkattDialogs
             CoreUtilities.ModifyRegistry reg = new CoreUtilities.ModifyRegistry();
             reg.BaseRegistryKey = Microsoft.Win32.Registry.CurrentUser;
             // The export folder is stored per user under HKEY_CURRENT_USER.
-            Text1.Text = this.GetRegValue(reg, @"Software\Vendor\TaxSuite\TaxSuite 2013\basuppgifterSRU\enhet", "enhet");
+            Text1.Text = this.GetRegValue(reg, "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\basuppgifterSRU\\enhet", "enhet");
         }
 
         // Sets the global variables according to the control values
@@ -95,7 +96,7 @@ namespace WinSkattDialogs
             reg.BaseRegistryKey = Microsoft.Win32.Registry.CurrentUser;
             // The text is saved as typed, with no check that the folder exists. An empty text is
             // saved as empty.
-            SetRegValue(reg, @"Software\Vendor\TaxSuite\TaxSuite 2013\basuppgifterSRU\enhet", "enhet", Text1.Text);
+            SetRegValue(reg, "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\basuppgifterSRU\\enhet", "enhet", Text1.Text);
         }
 
         #region Subwindow content events.
@@ -111,18 +112,18 @@ namespace WinSkattDialogs
 
             if (e.Key == Key.Return)
             {
-                GeneralDialogFunctions.GeneralDialogFunctions.FocusNextCtrl(this.LayoutRoot.Children);
+                GeneralDialogFunctions.FocusNextCtrl(this.LayoutRoot.Children);
                 // Marked handled so the key does not reach the textbox.
                 e.Handled = true;
             }
             else if (e.Key == Key.Up)
             {
-                GeneralDialogFunctions.GeneralDialogFunctions.FocusNextCtrl_Limited(this.LayoutRoot.Children, FocusNavigationDirection.Previous);
+                GeneralDialogFunctions.FocusNextCtrl_Limited(this.LayoutRoot.Children, FocusNavigationDirection.Previous);
                 e.Handled = true;
             }
             else if (e.Key == Key.Down)
             {
-                GeneralDialogFunctions.GeneralDialogFunctions.FocusNextCtrl_Limited(this.LayoutRoot.Children);
+                GeneralDialogFunctions.FocusNextCtrl_Limited(this.LayoutRoot.Children);
                 e.Handled = true;
             }
         }

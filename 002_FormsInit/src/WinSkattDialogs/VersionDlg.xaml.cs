@@ -5,7 +5,8 @@ using System.Windows.Input;
 using CoreInfo;
 using CoreUtilities;
 using WinSkattMainClass;
-using GeneralDialogFunctions;
+using static WinSkattDialogs.GeneralDialogFunctions;
+using static WinSkatt.Guides.GeneralGuideFunctions;
 
 namespace WinSkattDialogs
 {                     
@@ -14,7 +15,7 @@ namespace WinSkattDialogs
     /// </summary>
     public partial class VersionDlg : Window
     {
-        public enum ReturnValue { Yes, No, Cancel, NeverShown };
+        public enum ReturnValue { Hamta, No, Cancel, NeverShown };
 
         public bool ignoreBotManager;
 
@@ -78,7 +79,7 @@ namespace WinSkattDialogs
         private void WindowClosed(object sender, EventArgs e)
         {
             // Closing through the window frame leaves Cancel. The buttons close first and then
-            // overwrite this with Yes or No.
+            // overwrite this with Hamta or No.
             Return = ReturnValue.Cancel;
             HasBeenInitialized = false;
             DialogZoomManager.Instance.Deinitialize(this);
@@ -143,7 +144,7 @@ namespace WinSkattDialogs
         private void ButtonJa(object sender, RoutedEventArgs e)
         {
             this.Close();
-            Return = ReturnValue.Yes;
+            Return = ReturnValue.Hamta;
         }
 
         private void ButtonNej(object sender, RoutedEventArgs e)

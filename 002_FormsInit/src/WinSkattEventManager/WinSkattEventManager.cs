@@ -421,7 +421,7 @@ namespace WinSkattEventManager
         /// The single instance is created on first access and stored in the base class field, so
         /// EventManager.instance and this property refer to the same object.
         /// </summary>
-        public static EventManager Instance
+        public static new WinSkattEventManager Instance
         {
 			get
 			{
@@ -429,7 +429,7 @@ namespace WinSkattEventManager
 				{
 					EventManager.instance = new WinSkattEventManager();
 				}
-				return EventManager.instance;
+				return (WinSkattEventManager)EventManager.instance;
 			}
         }
     }

@@ -6,12 +6,9 @@ using System.IO;
 using System.Collections;
 
 using WinSkattMainClass;
-using ereg.skatt.schema.inkomstdeklaration.datatypes._2013._1;
-using se.skatteverket.skatt.science.domain.bankkonto._2010._09;
 using CommonWinSkattFunctions;
 
 using CoreMain;
-using CommonTableFunctions;
 using CoreFormModel;
 using CoreTableModel;
 using CoreMainForm;
@@ -21,7 +18,6 @@ using CoreInfo;
 using CoreWarningManager;
 
 using CoreBotManager;
-using CoreComputeManager;
 using CoreConversionManager;
 
 using CoreSharedResources;

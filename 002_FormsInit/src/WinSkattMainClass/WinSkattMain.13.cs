@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Skatteverket;
 using System.Printing;
 using System.Printing.Interop;
 using System.Windows;
@@ -9,10 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using CommonWinSkattFunctions;
 using CoreMain;
-using CoreCommonTypes.Common;
 using CoreFormModel;
 using CoreTableModel;
-using CoreTableModel.Common;
 using WinSkattMainClass;
 using CoreConversionManager;
 using CorePrintEngine;
@@ -20,7 +17,6 @@ using CoreFileSerializer;
 using CoreInfo;
 using CoreImportExport.SIE;
 using CoreSharedResources.Dialogs;
-using CoreSharedResources.EventHandlers;
 
 namespace WinSkattMainClass
 {

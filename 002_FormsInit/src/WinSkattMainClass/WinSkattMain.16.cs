@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 
-using BlockhusManagers;
 
 using CoreMain;
 
@@ -27,7 +26,6 @@ using CoreUtilities;
 
 using System.Windows.Input;
 
-using WinSkattSokalleApp.Options;
 using CoreWarningManager;
 using ActiproSoftware.Windows.Controls;
 

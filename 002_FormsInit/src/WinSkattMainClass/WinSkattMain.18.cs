@@ -13,7 +13,6 @@ using CoreDataBase;
 
 using CommonWinSkattFunctions;
 
-using WinSkattPrintModule;
 using WinSkattDialogs;
 using WinSkattFaab;
 using WinSkattInfo;

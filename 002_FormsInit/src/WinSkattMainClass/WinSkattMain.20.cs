@@ -11,11 +11,7 @@ using CoreEventManager;
 
 using CoreWarningManager;
 
-using CoreFormLayer;
-using CoreInformationLayer;
-using CoreApplicationLayer;
 using CommonWinSkattFunctions;
-using CommonWinSkattFunctionsInfo;
 
 using WinSkattInfo;
 using System.Printing.IndexedProperties;

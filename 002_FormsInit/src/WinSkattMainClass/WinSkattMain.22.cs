@@ -13,7 +13,7 @@ namespace WinSkattMainClass
     using CoreTableModel;
     using CoreUtilities;
     using DocumentSettings;
-    using Forms.P_BILAGEHANTERARE;
+    using static Forms.P_BILAGEHANTERARE;
     using Microsoft.Win32;
     using SkatteberakningMain;
     using System;
@@ -39,7 +39,7 @@ namespace WinSkattMainClass
         private static string focusField = "";
         private static bool _updateActiveForm = false;
 
-        public void ImportToK10FromFAAB(WinSkattFaab.ForetagFAAB foretagFAAB)
+        public void ImportToK10FromFAAB(ForetagFAAB foretagFAAB)
         {
             if (WinSkattMain.Instance.ActiveForm != null)
             {
@@ -693,7 +693,7 @@ namespace WinSkattMainClass
             set { foretagListFAAB = value; }
         }
 
-        public WinSkattFaab.ForetagFAAB ActiveForetagFAAB
+        public ForetagFAAB ActiveForetagFAAB
         {
             get { return activeForetagFAAB; }
             set { activeForetagFAAB = value; }

@@ -16,40 +16,17 @@ namespace WinSkattMainClass
 	using System.Xml.Serialization;
 	using CommonWinSkattFunctions;
 	using CoreBotManager;
-	using CorePrintEngine.WPFContent;
-	using CorePrintEngine.WPFContent.BmpObjects;
-	using CorePrintEngine.XML;
+	using static CorePrintEngine.WPFContent;
 	using CoreFileSerializer;
 	using CoreFormModel;
-	using CoreFormModel.XMLReader;
 	using CoreMain;
-	using CoreMain.Constants;
 	using CoreMainForm;
-	using CommonInfo;
 	using CoreSharedResources;
-	using CoreSharedResources.Entities;
-	using CoreSharedResources.Enums;
-	using CoreSharedResources.Global;
-	using CoreSharedResources.Locale;
-	using CoreSharedResources.UI;
 	using CoreTableModel;
 	using CoreUtilities;
 	using CoreWarningManager;
 	using CorePrintEngine;
-	using CoreEventManager.Operator;
-	using CoreEventManager.XML;
 	using CoreCommonTypes;
-	using CoreUtilities.Debug;
-	using CoreUtilities.Delegates;
-	using CommonSystemStyles;
-	using CommonErrorReflector;
-	using CoreUtilities.Security.Cryptography;
-	using CommonClientInformation;
-	using CommonClientInformationExtensions;
-	using CommonUserInformation;
-	using CommonExporter;
-	using CommonExporter.XML;
-	using CommonThreads.Internal;
 
 	public partial class WinSkattMain : MainCore
 	{

@@ -12,7 +12,6 @@ using CoreCommonTypes;
 using CoreConversionManager;
 using CoreWarningManager;
 using CoreSharedResources;
-using ActiproSoftware.Windows.Documents;
 using CoreBotManager;
 
 namespace WinSkattMainClass

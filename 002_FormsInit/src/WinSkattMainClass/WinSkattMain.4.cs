@@ -1,13 +1,11 @@
 namespace WinSkattMainClass
 {
     using ActiproSoftware.Windows.Controls.Ribbon;
-    using ActiproSoftware.Windows.Controls.Ribbon.Collections;
     using CoreEventManager;
     using CoreMain;
     using CorePrintEngine;
     using CoreTableModel;
     using CoreUtilities;
-    using Neodynamic.WPF.Barcode;
     using System;
     using System.Collections;
     using System.Data;

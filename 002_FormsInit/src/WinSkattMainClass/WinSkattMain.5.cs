@@ -25,26 +25,6 @@ namespace WinSkattMainClass
     public partial class WinSkattMain : MainCore
     {
         /// <summary>
-        /// Its elements are the nine group lists below, not MenuItemDescription objects, so code
-        /// reading it must treat each element as an ArrayList.
-        /// </summary>
-        public ArrayList _arrayBerakningsbilagor { get; set; }
-        public ArrayList _arrayBerakningsbilagor1 { get; set; }
-        public ArrayList _arrayBerakningsbilagor2 { get; set; }
-        public ArrayList _arrayBerakningsbilagor3 { get; set; }
-        public ArrayList _arrayBerakningsbilagor4 { get; set; }
-        public ArrayList _arrayBerakningsbilagor5 { get; set; }
-        public ArrayList _arrayBerakningsbilagor6 { get; set; }
-        public ArrayList _arrayBerakningsbilagor7 { get; set; }
-        public ArrayList _arrayBerakningsbilagor8 { get; set; }
-        public ArrayList _arrayBerakningsbilagor9 { get; set; }
-        /// <summary>
-        /// Same shape as _arrayBerakningsbilagor, but with one inner list instead of nine.
-        /// </summary>
-        public ArrayList _arrayForberedandeDeklaration { get; set; }
-        public ArrayList _arrayForberedandeDeklaration1 { get; set; }
-
-        /// <summary>
         /// Rebuilds all ten lists from scratch on every call. Calling it again after the
         /// declaration type changes leaves no entries from the previous type and adds no
         /// duplicates. Each property is given a new ArrayList rather than cleared, so anything that

@@ -1,17 +1,10 @@
 using System.Windows;
 using CoreBotManager;
-using CoreCommonTypes.CommonTypes;
-using CoreFileSerializer.FileSerializer;
+using static CoreFileSerializer.FileSerializer;
 using CoreInfo;
 using CoreMain;
-using CoreMain.LicenseManager;
-using CoreMainForm.CoreForms;
-using CoreMainForm.StartPageFiles;
 using CorePrintEngine;
-using CoreSharedResources.Helpers;
 using CoreTableModel;
-using CoreUtilities.Logging;
-using Neodynamic.WPF.Barcode;
 
 namespace WinSkattMainClass
 {

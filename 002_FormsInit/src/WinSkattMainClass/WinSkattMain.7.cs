@@ -13,12 +13,9 @@ using System.Collections.Generic;
 using Forms = System.Windows.Forms;
 
 using WinSkatt;
-using WinSkattTag;
 using WinSkattInfo;
 using CoreDataBase;
 using CoreMain;
-using CoreXMl;
-using CoreScript;
 using CoreFormModel;
 using CorePrintEngine;
 using CoreTableModel;
@@ -34,14 +31,7 @@ using WinSkattFaab;
 
 using CoreSharedResources.Dialogs;
 
-using ActiproSoftware.Shared;
-using ActiproSoftware.Navigation;
 using ActiproSoftware.Windows.Controls.Ribbon;
-using ActiproSoftware.Wizard;
-using ActiproSoftware.Wizard.Providers;
-using ActiproSoftware.Editors;
-using ActiproSoftware.Editors.TextMarkup;
-using CoreDataBase.BackupManager;
 
 namespace WinSkattMainClass
 {

@@ -14,23 +14,16 @@ using System.Threading;
 
 using CoreMain;
 using DocumentSettings;
-using SIECommandUI;
 using CoreInfo;
 using WinSkattInfo;
 
-using WinSkattLicensesUI;
-using WinSkattRuntimeUpdateUI;
-using StandardForms;
 
 using GeneralFormsInit;
 
 using CoreFormModel;
 using CommonWinSkattFunctions;
-using Guides;
 using FormsInit;
-using FormVerktyg;
 
-using TableTools;
 using CoreTableModel;
 using System.Windows.Forms;
 
@@ -38,29 +31,20 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 
 using System.ComponentModel;
 using System.Windows.Threading;
-using WinSkattHjalpredaBeraknare;
-using WinSkattCheckLists;
 using System.Collections;
 
 using System.Net.NetworkInformation;
 
-using WinSkattScriptVerktygUI;
 using SkatteberakningMain;
-using WinSkattRutinVardepapper;
-using WinSkattDirectives;
 
-using WinSkattExceptions;
-using Directives;
 
 using WinSkattDialogs;
 
 using System.Windows.Shapes;
 
 using CoreDataBase;
-using ActiproSoftware.Windows.Data;
 using Microsoft.Win32;
 
-using WinSkattRutinFAAB;
 
 namespace WinSkattMainClass
 {

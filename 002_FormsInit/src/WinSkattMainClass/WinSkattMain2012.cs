@@ -8,17 +8,12 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using CommonWinSkattFunctions;
 using CoreMain;
-using CoreMenuItem;
 using CoreMainForm;
-using winSKATT.Forms;
 using CoreInfo;
 using CoreFormModel;
-using CoreModelCollection;
 using CoreConversionManager;
 using CoreWarningManager;
 using CoreFileSerializer;
-using Actipro.WPF.Window;
-using Actipro.WPF.Utilities;
 using System.Windows.Resources;
 using System.Reflection;
 using CoreMainForm;
@@ -26,48 +21,13 @@ using CorePrintEngine;
 using System.Windows.Forms;
 using CoreSharedResources;
 using CoreUtilities;
-using CorePrintInterface;
-using Actipro.WPF.Controls;
 using System.Windows.Forms.Integration;
-using PixNoteFilePicker;
 using CoreBotManager;
-using WinSkattTools;
-using CommonWinSkattFormCode;
-using CorePrintOperations;
 using CoreEventManager;
-using CoreWarningManager.Forms.APPYTAXWarningForm;
-using CoreWarningManager.Forms;
-using CoreConversionManager.Forms.APPYTAXConversionEditorForm;
-using CoreConversionManager.Forms;
-using CoreIAB2;
-using IABUpdate2012;
-using Actipro.WPF.Utilities.Serialization;
-using CoreMainForm.Forms.CalculationFactorDialog;
-using CoreMainForm.Forms;
-using SySet.Text;
-using PixNoteFilePickerClasses;
 using System.Windows.Media.Animation;
-using CoreCalendar;
 using CoreCommonTypes;
-using CoreInputViewer;
-using CoreMain.Forms;
-using CoreNavigationView;
-using CoreInputManager;
-using CoreMenuItem.Controls;
-using CoreNewsView;
-using CorePrintInterface.Forms;
-using CoreSentenceEditor;
-using CoreTipOfTheDay;
-using CoreUDDataControl;
-using CoreConversionManager.Forms.WinSkattConversionEditorForm;
 using CoreTableModel;
-using CoreInfo.NewsList;
-using CoreInfo.ListInfo;
-using CoreMainAccounting2012;
 using WinSkattFaab;
-using WinSkattStatics;
-using TableControlPresenter;
-using FenraRex2013;
 
 namespace WinSkattMainClass
 {
@@ -274,6 +234,7 @@ namespace WinSkattMainClass
                         #endregion Anskaffningsår
 
                         #region Utdelning
+                        bool utdBorttagning = false;
                         {
                             int fromDate = 0;
                             // year holds the last value assigned above. That is field 779000008
@@ -294,7 +255,6 @@ namespace WinSkattMainClass
                                 fromDate = instance.ActiveForetagFAAB.KopDatumAktier.Length > 4 ? Int32.Parse(instance.ActiveForetagFAAB.KopDatumAktier.Substring(0, 4)) : 0;
                             }
 
-                            bool utdBorttagning = false;
                             copyTable = WinSkattMain.Instance.ActiveForetagFAAB.TableModel.GetTable("FaabUttagenUtdelning");
                             copyTable.Rows.Clear();
                             iRowCount = 1;

@@ -19,7 +19,6 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using WinSkattDialogs;
 using Microsoft.Win32;
-using Odf;
 using CommonWinSkattFunctions;
 using CoreSharedResources.Dialogs;
 using System.Windows.Ink;
@@ -38,8 +37,6 @@ using System.IO;
 using WinSkatt.Guides.NyFåab;
 using System.Windows.Documents;
 using ActiproSoftware.Windows.Themes;
-using CoreCommonTypes.Enums.Geometry;
-using Document;
 using System.Xml.Xsl;
 using System.Xml.Serialization;
 

@@ -23,7 +23,6 @@ namespace WinSkattMainClass
     using System.Printing;
     using System.Windows.Xps.Packaging;
     using FormInformation;
-    using CoreInfo;
     using CoreSharedResources;
     using System.Windows.Markup;
     using System.Windows.Xps.Serialization;

@@ -9,30 +9,16 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Controls.Navigation;
 using ActiproSoftware.Windows.Controls.Editors;
 using CoreInfo;
-using CoreCalc;
-using CoreInfo.MainSchemaInfo;
-using CoreInfo.Properties;
-using CoreInfo.FormInformation;
 using CoreTableModel;
-using CoreUISubSystem;
 using CoreMain;
 using CoreFormModel;
 using CoreBotManager;
 using CoreWarningManager;
 using CommonWinSkattFunctions;
 using CoreDataBase;
-using CoreSettings;
-using VallaVan;
-using CoreCommonClasses;
-using CorePrintBase;
 using FormInformation;
 using CoreConversionManager;
-using ImportExport;
-using CoreProject;
-using CoreEnterpriseModel;
-using CoreProjectBase;
 using CoreCommonTypes;
-using CoreRegistry;
 using CoreUtilities;
 using CoreEventManager;
 
@@ -41,12 +27,6 @@ namespace WinSkattMainClass
     public partial class WinSkattMain : MainCore
     {
 
-        public static WinSkattMain Instance
-        {
-    	    get { return MainInstance as WinSkattMain; }
-	    }
-        
-        public CommonWinSkattFunctions.WinSkattFormWorksheet AnyForm { get; set; }
 		
 		/// <summary>
 		/// True only for the listed form numbers; every other value, including zero and negatives,

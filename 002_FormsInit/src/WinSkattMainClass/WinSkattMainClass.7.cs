@@ -22,7 +22,6 @@ using CoreSharedResources;
 using CoreSharedResources.Dialogs;
 using CoreTableModel;
 using CoreUtilities;
-using FTPLib;
 using WinSkatt;
 using WinSkattDialogs;
 using WinSkattInfo;
@@ -1013,13 +1012,6 @@ namespace WinSkattMainClass
             catch (Exception)
             {
             }
-        }
-
-        private static string EscapeFilterValue(string value)
-        {
-            // Doubling single quotes keeps the value a single literal in the filter. Null stays
-            // null and concatenates as an empty literal.
-            return value == null ? null : value.Replace("'", "''");
         }
 
         /// <summary>

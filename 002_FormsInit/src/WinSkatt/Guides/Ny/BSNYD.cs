@@ -1,10 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using WinSkattMainClass;
-using MenuCreator;
 using CommonWinSkattFunctions;
 using CoreSharedResources;
-using CommonGuideFunctions;
 using Forms;
 using CoreCommonTypes;
 

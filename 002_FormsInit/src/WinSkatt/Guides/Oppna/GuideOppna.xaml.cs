@@ -20,9 +20,9 @@ using CoreUtilities;
 using Microsoft.Win32 ;
 using CoreSharedResources.Dialogs;
 using CoreConversionManager;
-using WinSkattBackgroundWorker;
 using CorePrintEngine;
 using WinSkattMainClass;
+using WinSkatt.Guides.ImportFranFil;
 using CoreSharedResources;
 using CoreFileSerializer;
 

@@ -15,7 +15,7 @@ using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Wizard;
 using CoreMain;
 using CoreMainForm;
-using CorePrintEngine.WPFContent;
+using static CorePrintEngine.WPFContent;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
 using CoreUtilities;

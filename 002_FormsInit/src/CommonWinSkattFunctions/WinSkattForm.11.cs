@@ -1,0 +1,166 @@
+using System.Windows;
+using System.Windows.Controls;
+using CoreFormModel;
+using CoreMainForm;
+
+namespace CommonWinSkattFunctions
+{
+    public partial class WinSkattForm : MainForm
+    {
+        public WinSkattForm(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+
+        /// <summary>
+        /// Form numbers of the sub-forms that the summary return reads (FormInfo: P_4314 is 410,
+        /// P_4620 is 412).
+        /// </summary>
+        private static class Forms
+        {
+            public const long skat4314 = 410;
+            public const long skat4620 = 412;
+        }
+
+        /// <summary>
+        /// True while the page computes without being shown (a far process): the page then shows
+        /// no messages and asks nothing.
+        /// </summary>
+        public bool IsFarProcess { get; set; }
+
+        public int FarProcessControl(long controlNo)
+        {
+            IsFarProcess = true;
+            int result = ProcessControl(controlNo);
+            IsFarProcess = false;
+            return result;
+        }
+
+        public int FarPreProcessForm()
+        {
+            IsFarProcess = true;
+            int result = PreProcessForm();
+            IsFarProcess = false;
+            return result;
+        }
+
+        public void FarSumAll()
+        {
+            IsFarProcess = true;
+            SumAll();
+            IsFarProcess = false;
+        }
+
+        /// <summary>
+        /// Gives each listed control, and every stepSize:th control after it up to controlNoEnd, a
+        /// context menu with the items; choosing item i calls ProcessRightMouseButtonDown with
+        /// choice i.
+        /// </summary>
+        public void InitializePopupMenu(long[] stepSizeArray, long controlNoEnd, string[] items, params long[] controlNoList)
+        {
+            for (int i = 0; i < controlNoList.Length; i++)
+            {
+                long step = i < stepSizeArray.Length && stepSizeArray[i] > 0 ? stepSizeArray[i] : 1;
+                for (long controlNo = controlNoList[i]; controlNo <= controlNoEnd; controlNo += step)
+                {
+                    FrameworkElement element = GetControlObject(controlNo) as FrameworkElement;
+                    if (element == null)
+                        continue;
+                    ContextMenu menu = new ContextMenu();
+                    for (int choice = 0; choice < items.Length; choice++)
+                    {
+                        MenuItem item = new MenuItem();
+                        item.Header = items[choice];
+                        long itemControlNo = controlNo;
+                        long itemChoice = choice;
+                        item.Click += (sender, e) => ProcessRightMouseButtonDown(itemControlNo, itemChoice);
+                        menu.Items.Add(item);
+                    }
+                    element.ContextMenu = menu;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The field of a control number in the given multiple (0: this page's multiple) of the
+        /// model (null: the program's model), or null when the form, page or field is missing.
+        /// </summary>
+        private Field FindField(long controlNo, long multNo, FormModel model)
+        {
+            if (model == null)
+                model = FormModel;
+            if (model == null)
+                return null;
+            Form form = model.GetForm(ControlNoToFormNo(controlNo), multNo == 0 ? MultNo : multNo);
+            if (form == null)
+                return null;
+            CoreFormModel.Page page = form.GetPage(ControlNoToPageNo(controlNo));
+            return page != null ? page.GetField(ControlNoToFieldNo(controlNo)) : null;
+        }
+
+        /// <summary>
+        /// True when the form, page and field of the control number exist in the model.
+        /// </summary>
+        public bool GetIsFieldValid(long controlNo, long multNo, FormModel model = null)
+        {
+            return FindField(controlNo, multNo, model) != null;
+        }
+
+        /// <summary>
+        /// True for a field that holds a number: one whose value is set, or whose text is empty or
+        /// reads as a number.
+        /// </summary>
+        public bool IsNumericFld(long controlNo, long multNo, FormModel model = null)
+        {
+            Field field = FindField(controlNo, multNo, model);
+            if (field == null)
+                return false;
+            FieldObject value = field.GetCurrent();
+            double number;
+            return value.Value != null || value.Text.Trim().Length == 0
+                || double.TryParse(value.Text.Replace(" ", ""), out number);
+        }
+
+        public bool IsShowZero(long controlNo, long multNo)
+        {
+            Field field = FindField(controlNo, multNo, null);
+            return field != null && field.GetCurrent().ShowZero;
+        }
+
+        /// <summary>
+        /// True when the field holds a non-zero number or any text.
+        /// </summary>
+        public bool IsAnythingInField(long controlNo, long multNo = 0)
+        {
+            Field field = FindField(controlNo, multNo, null);
+            if (field == null)
+                return false;
+            FieldObject value = field.GetCurrent();
+            return (value.Value != null && value.Value != 0) || value.Text.Trim().Length != 0;
+        }
+
+        public bool IsAnythingInFields(long multNo, long firstControlNo, long lastControlNo)
+        {
+            for (long controlNo = firstControlNo; controlNo <= lastControlNo; controlNo++)
+            {
+                if (IsAnythingInField(controlNo, multNo))
+                    return true;
+            }
+            return false;
+        }
+
+        public long GetFormNo()
+        {
+            return FormNo;
+        }
+
+        public long GetLastMultNoInForm(long formNo)
+        {
+            return FormModel.GetLastMultNo(formNo);
+        }
+
+        public long NofMultiples(long formNo)
+        {
+            return FormModel.GetNoOfFormMults(formNo);
+        }
+    }
+}

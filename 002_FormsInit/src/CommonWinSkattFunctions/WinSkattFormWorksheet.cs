@@ -1,0 +1,292 @@
+using System.Windows.Controls;
+using System.Windows.Media;
+using CoreCommonTypes;
+using CoreMainForm;
+using WinSkattMainClass;
+
+namespace CommonWinSkattFunctions
+{
+    /// <summary>
+    /// Base of the form pages that are shown on a worksheet tab. It adds the helpers that the
+    /// pages share: sums over runs of fields, date, year and percent checks, X check boxes that
+    /// exclude each other, the three popup menu slots, and the temporary worksheets that compute
+    /// a form without showing it.
+    /// </summary>
+    public class WinSkattFormWorksheet : WinSkattForm
+    {
+        public WinSkattFormWorksheet(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+
+        /// <summary>
+        /// True once InitControls has run for this page.
+        /// </summary>
+        public bool Initialized { get; set; }
+
+        #region Popup menus
+        public bool PopupMenu1Used;
+        public long[] PopupMenu1Elements;
+        public long[] PopupMenu1StepSize;
+        public long PopupMenu1EndElement;
+        public bool PopupMenu2Used;
+        public long[] PopupMenu2Elements;
+        public long[] PopupMenu2StepSize;
+        public long PopupMenu2EndElement;
+        public bool PopupMenu3Used;
+        public long[] PopupMenu3Elements;
+        public long[] PopupMenu3StepSize;
+        public long PopupMenu3EndElement;
+        #endregion
+
+        #region Temporary worksheets
+        /// <summary>
+        /// Prepares a worksheet that computes a form without showing it: the form number follows
+        /// the page number, and the page runs as a far process, so it shows no messages.
+        /// </summary>
+        public static WinSkattFormWorksheet SetupTemporary(WinSkattFormWorksheet worksheet)
+        {
+            worksheet.FormNo = MainForm.PageNoToFormNo(worksheet.PageNo);
+            worksheet.IsFarProcess = true;
+            return worksheet;
+        }
+
+        /// <summary>
+        /// Creates the page class of the given page through CreateTemplateForm and prepares it as
+        /// a temporary worksheet.
+        /// </summary>
+        public static WinSkattFormWorksheet SetupTemporary(long pageNo, long multNo)
+        {
+            WinSkattFormWorksheet worksheet = WinSkattMain.Instance.CreateTemplateForm(pageNo, multNo) as WinSkattFormWorksheet;
+            if (worksheet == null)
+                worksheet = new WinSkattFormWorksheet(pageNo, multNo);
+            return SetupTemporary(worksheet);
+        }
+
+        public static void CleanTemporary(WinSkattFormWorksheet worksheet)
+        {
+            if (worksheet == null)
+                return;
+            worksheet.IsFarProcess = false;
+            worksheet.Canvas = null;
+        }
+        #endregion
+
+        #region Dialog text boxes
+        /// <summary>
+        /// A text box of a dialog (the tax calculation) keeps its value in the form model like a
+        /// page control: leaving it stores the value and runs the page's ProcessControl.
+        /// </summary>
+        public void SetupDialogTextboxEvents(TextBox textBox)
+        {
+            ClearDialogTextboxEvents(textBox);
+            textBox.LostFocus += DialogControl_LostFocus;
+        }
+
+        public void ClearDialogTextboxEvents(TextBox textBox)
+        {
+            textBox.LostFocus -= DialogControl_LostFocus;
+        }
+
+        public void SetupDialogRichTextBoxEvents(RichTextBox richTextBox)
+        {
+            ClearDialogRichTextBoxEvents(richTextBox);
+            richTextBox.LostFocus += DialogControl_LostFocus;
+        }
+
+        public void ClearDialogRichTextBoxEvents(RichTextBox richTextBox)
+        {
+            richTextBox.LostFocus -= DialogControl_LostFocus;
+        }
+
+        private void DialogControl_LostFocus(object sender, System.Windows.RoutedEventArgs e)
+        {
+            WinSkattForm form = WinSkattMain.Instance.ActiveFormDialog ?? this;
+            if (form.StoreCtrlData(sender))
+                form.ProcessControl(MainForm.MakeControlNo(form.PageNo, ControlNoToFieldNo(form.ControlNo)));
+        }
+        #endregion
+
+        #region Sums
+        /// <summary>
+        /// Sums the numeric fields from firstControlNo to lastControlNo, both included, taking
+        /// every step:th field, for example every seventh field down a table column.
+        /// </summary>
+        public double GetLoopValues(long firstControlNo, long lastControlNo, long step = 1, long multNo = 0)
+        {
+            if (multNo == 0)
+                multNo = MultNo;
+            if (step < 1)
+                step = 1;
+            double sum = 0;
+            for (long controlNo = firstControlNo; controlNo <= lastControlNo; controlNo += step)
+                sum += GetField(controlNo, multNo, null);
+            return sum;
+        }
+
+        public double SumFields(params long[] controlNos)
+        {
+            return SumFieldsMultNo(MultNo, controlNos);
+        }
+
+        /// <summary>
+        /// Sums the fields in the multiple given as text, for example "1".
+        /// </summary>
+        public double SumFields(string multNo, params long[] controlNos)
+        {
+            return SumFieldsMultNo(FormatString.StringToLong(multNo), controlNos);
+        }
+
+        public void ConstMultiply(long targetControlNo, long sourceControlNo, double factor)
+        {
+            SetField(targetControlNo, GetField(sourceControlNo) * factor);
+        }
+        #endregion
+
+        #region Checks
+        /// <summary>
+        /// A date field takes YYMMDD, YYYYMMDD or YYYY-MM-DD and is stored as YYYY-MM-DD. Any
+        /// other text is cleared.
+        /// </summary>
+        public bool CheckDate(long controlNo, int mode = 0)
+        {
+            string text = GetXField(controlNo).Trim().Replace("-", "");
+            if (text.Length == 0)
+                return true;
+            if (text.Length == 6)
+                text = "20" + text;
+            System.DateTime date;
+            if (text.Length == 8 && System.DateTime.TryParseExact(text, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date))
+            {
+                SetField(controlNo, date.ToString("yyyy-MM-dd"));
+                return true;
+            }
+            SetField(controlNo, "");
+            return false;
+        }
+
+        /// <summary>
+        /// A year field takes a four digit year, or two digits read as 20YY. Any other text is
+        /// cleared.
+        /// </summary>
+        public bool CheckYear(long controlNo, int mode = 0)
+        {
+            string text = GetXField(controlNo).Trim();
+            if (text.Length == 0)
+                return true;
+            if (text.Length == 2)
+                text = "20" + text;
+            int year;
+            if (text.Length == 4 && int.TryParse(text, out year))
+            {
+                SetField(controlNo, text);
+                return true;
+            }
+            SetField(controlNo, "");
+            return false;
+        }
+
+        /// <summary>
+        /// Checks a date of the fiscal year. With an end field, a start date that lies after the
+        /// end date is cleared.
+        /// </summary>
+        public bool CheckRYear(long controlNo, long endControlNo = 0)
+        {
+            if (!CheckDate(controlNo))
+                return false;
+            if (endControlNo != 0 && endControlNo != controlNo)
+            {
+                string start = GetXField(controlNo).Replace("-", "");
+                string end = GetXField(endControlNo).Replace("-", "");
+                if (start.Length == 8 && end.Length == 8 && string.CompareOrdinal(start, end) > 0)
+                {
+                    SetField(controlNo, "");
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A percent over 100 is cleared.
+        /// </summary>
+        public bool CheckPercent(long controlNo, int mode = 0)
+        {
+            if (FormBasic.ValidatePercent(GetField(controlNo)))
+                return true;
+            SetField(controlNo, "");
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the taxation year, the end year of the fiscal year in the application data,
+        /// into the field. With overwrite false a year already there is kept.
+        /// </summary>
+        public void SetBeskattningsAr(long controlNo, bool overwrite = true)
+        {
+            if (!overwrite && GetXField(controlNo).Length != 0)
+                return;
+            string rakenAr = WinSkattMain.Instance.AppData.RakenAr;
+            if (rakenAr != null && rakenAr.Length > 16)
+                SetField(controlNo, rakenAr.Substring(9, 4));
+        }
+        #endregion
+
+        #region Check boxes and colours
+        /// <summary>
+        /// The X fields of a group exclude each other: when controlNo is set, the others are
+        /// cleared.
+        /// </summary>
+        public void ToggleCheckBoxStatusX(long controlNo, params long[] group)
+        {
+            if (!IsXSet(controlNo))
+                return;
+            foreach (long other in group)
+            {
+                if (other != controlNo)
+                    SetField(other, "");
+            }
+        }
+
+        /// <summary>
+        /// The check boxes of a group exclude each other: when controlNo is checked, the others
+        /// are unchecked.
+        /// </summary>
+        public void ToggleCheckBoxStatus(long controlNo, long[] group)
+        {
+            if (!IsXSet(controlNo))
+                return;
+            foreach (long other in group)
+            {
+                if (other != controlNo)
+                    SetCheckBoxStatus(other, false);
+            }
+        }
+
+        public void SetControlForegroundBrush(long controlNo, Brush brush)
+        {
+            Control control = GetControlObject(controlNo) as Control;
+            if (control != null && brush != null)
+                control.Foreground = brush;
+        }
+        #endregion
+
+        /// <summary>
+        /// The right click choices that the pages share: a field that the user changed by hand
+        /// goes back to its computed value.
+        /// </summary>
+        public static void ProcessRightMouseButtonDown_External(long controlNo, long choice, WinSkattFormWorksheet form)
+        {
+            form.SetUserChangedField(controlNo, false);
+            form.ProcessControl(controlNo);
+            form.SumAll();
+        }
+
+        /// <summary>
+        /// Sets the popup menu that lets the user return one computed field to its computed value.
+        /// </summary>
+        public void InitializePopupMenu(long controlNo)
+        {
+            WinSkattMain.Instance.InitializePopupMenu(1, controlNo, new string[] { "Återställ beräknat värde" }, controlNo);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using CommonWinSkattFunctions;
+
+namespace Forms
+{
+    public class P_K2_1 : WinSkattFormWorksheet
+    {
+        public P_K2_1(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+    }
+
+    public class P_K2_2 : WinSkattFormWorksheet
+    {
+        public P_K2_2(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using CommonWinSkattFunctions;
+
+namespace Forms
+{
+    public class P_R4_1 : WinSkattFormWorksheet
+    {
+        public P_R4_1(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+    }
+
+    public class P_R4_2 : WinSkattFormWorksheet
+    {
+        public P_R4_2(long pageNo, long multNo) : base(pageNo, multNo)
+        {
+        }
+    }
+}

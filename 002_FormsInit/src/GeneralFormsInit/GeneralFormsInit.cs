@@ -1,0 +1,276 @@
+using System.Windows;
+using System.Windows.Controls;
+using WinSkatt.Guides.VerktygInstallningar;
+using WinSkattMainClass;
+using WorksheetInit;
+
+namespace GeneralFormsInit
+{
+    /// <summary>
+    /// Page glue of the general forms: their templates' canvases create the page class on load
+    /// and release it on unload, and GetActiveForm gives the page that is shown.
+    /// </summary>
+    public partial class P_BILAGEHANTERARE_1_Init : ResourceDictionary
+    {
+        private static Forms.P_BILAGEHANTERARE_1 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_BILAGEHANTERARE_1 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 1000)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 0;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BILAGEHANTERARE_1;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_BILAGEHANTERARE_1;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_1;
+        }
+
+        public Forms.P_BILAGEHANTERARE_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+    }
+
+    public partial class P_BILAGEHANTERARE_2_Init : ResourceDictionary
+    {
+        private static Forms.P_BILAGEHANTERARE_2 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_BILAGEHANTERARE_2 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 1005)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 5;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BILAGEHANTERARE_2;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_BILAGEHANTERARE_2;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_2;
+        }
+
+        public Forms.P_BILAGEHANTERARE_2 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+    }
+
+    public partial class P_FTGSBASUPPG_1_Init : ResourceDictionary
+    {
+        private static Forms.P_FTGSBASUPPG_1 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_FTGSBASUPPG_1 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 3000)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 0;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FTGSBASUPPG_1;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FTGSBASUPPG_1;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FTGSBASUPPG_1;
+        }
+
+        public Forms.P_FTGSBASUPPG_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+    }
+
+    public partial class P_FORETAGSLISTA_1_Init : ResourceDictionary
+    {
+        private static Forms.P_FORETAGSLISTA_1 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_FORETAGSLISTA_1 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 771000)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 0;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FORETAGSLISTA_1;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FORETAGSLISTA_1;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FORETAGSLISTA_1;
+        }
+
+        public Forms.P_FORETAGSLISTA_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+
+        /// <summary>
+        /// Set by the list's grid when it moves the focus itself, so that the next focus change
+        /// in the grid is not taken as the user's.
+        /// </summary>
+        public static bool skipNextFocusInGridChangedEvent;
+    }
+
+    public partial class P_FAABFORANDRING_1_Init : ResourceDictionary
+    {
+        private static Forms.P_FAABFORANDRING_1 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_FAABFORANDRING_1 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 773000)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 0;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FAABFORANDRING_1;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FAABFORANDRING_1;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FAABFORANDRING_1;
+        }
+
+        public Forms.P_FAABFORANDRING_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+    }
+
+    public partial class P_SRUKONTROLL_1_Init : ResourceDictionary
+    {
+        private static Forms.P_SRUKONTROLL_1 form = null;
+
+        public long PageNo { get; set; }
+        public long FieldNo { get; set; }
+        public long MultNo { get; set; }
+
+        public static Forms.P_SRUKONTROLL_1 GetActiveForm()
+        {
+            return form;
+        }
+
+        public void CanvasLoaded(object sender, RoutedEventArgs e)
+        {
+            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
+            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
+            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 800000)
+            {
+                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long formNo = worksheetNo * 1000 + 0;
+                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
+                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_SRUKONTROLL_1;
+                if (form != null)
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_SRUKONTROLL_1;
+            }
+        }
+
+        public void CanvasUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (GuideInstallningar.isDialogOpen)
+                return;
+            form = GeneralFunctions.OnUnloaded(form) as Forms.P_SRUKONTROLL_1;
+        }
+
+        public Forms.P_SRUKONTROLL_1 ActiveForm
+        {
+            get { return form; }
+            set { form = value; }
+        }
+    }
+}

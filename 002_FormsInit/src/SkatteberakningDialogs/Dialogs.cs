@@ -1,0 +1,1016 @@
+using System.Collections.Generic;
+using System.Windows;
+
+namespace SkatteberakningDialogs
+{
+    /// <summary>
+    /// Kommunal inkomstskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class KommunalInkomstskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public KommunalInkomstskatt(Window owner)
+            : base(owner, "Kommunal inkomstskatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Kommunal skattesats (%)", 8),
+                new Falt("Församlingens skattesats (%)", 105),
+                new Falt("Begravningsavgift (%)", 104),
+                new Falt("Medlem i Svenska kyrkan", 16, kryss: true),
+                new Falt("Egna belopp för kommunala skatter", 65, kryss: true),
+                new Falt("Kommunal inkomstskatt", 101),
+                new Falt("Kyrkoavgift", 102),
+                new Falt("Begravningsavgift", 103),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Statlig inkomstskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class StatligInkomstskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public StatligInkomstskatt(Window owner)
+            : base(owner, "Statlig inkomstskatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Beskattningsbar förvärvsinkomst", 5002, baraVisa: true),
+                new Falt("Underlag 20 %", 143, baraVisa: true),
+                new Falt("Skatt 20 %", 144, baraVisa: true),
+                new Falt("Underlag 25 %", 145, baraVisa: true),
+                new Falt("Skatt 25 %", 146, baraVisa: true),
+                new Falt("Statlig inkomstskatt", 5008, baraVisa: true),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Specifikation av kapitalinkomst: the rows the tax calculation reads for it.
+    /// </summary>
+    public class SpecfranINK1Kapital : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public SpecfranINK1Kapital()
+            : base(null, "Specifikation av kapitalinkomst")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Överskott/underskott av kapital", 22),
+                new Falt("Ränteintäkter", 154),
+                new Falt("Räntekostnader", 155),
+                new Falt("Investeraravdrag", 190),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Egenavgifter: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Egenavgifter : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Egenavgifter(Window owner)
+            : base(owner, "Egenavgifter")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, bool enableControls)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Karensdagar", 49),
+                new Falt("Stödområde (%)", 30),
+                new Falt("Underlag regionalt stöd", 53),
+                new Falt("Sjukpenning i aktiv näringsverksamhet", 71),
+                new Falt("Inga egenavgifter", 66, kryss: true),
+                new Falt("Hel ålderspension", 67, kryss: true),
+                new Falt("Sjuk- eller aktivitetsersättning", 68, kryss: true),
+                new Falt("Avliden under året", 31, kryss: true),
+                new Falt("Generell nedsättning automatiskt", 178, kryss: true),
+                new Falt("Generell nedsättning, eget belopp", 179),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Särskild löneskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class LoneskattINK1 : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public LoneskattINK1(Window owner)
+            : base(owner, "Särskild löneskatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, bool enableControls)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Underlag pensionskostnader", 26),
+                new Falt("Underlag pensionspremier", 25),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Expansionsfond: the rows the tax calculation reads for it.
+    /// </summary>
+    public class ExpansionsfondNew : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public ExpansionsfondNew(Window owner)
+            : base(owner, "Expansionsfond")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, bool enableControls)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Ökning av expansionsfond", 61),
+                new Falt("Minskning av expansionsfond", 74),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Allmän pensionsavgift: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Pensionsavgift : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Pensionsavgift(Window owner)
+            : base(owner, "Allmän pensionsavgift")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog()
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Lön och förmåner", 123),
+                new Falt("Avdrag, anställning", 124),
+                new Falt("Annat förvärvsarbete", 126),
+                new Falt("Avdrag, annat förvärvsarbete", 127),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Skattereduktioner: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Skattereduktion : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Skattereduktion(Window owner)
+            : base(owner, "Skattereduktioner")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog()
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Underlag jobbskatteavdrag", 158),
+                new Falt("Husarbete (ROT/RUT)", 159),
+                new Falt("Preliminärt tillgodoförd HUS-reduktion", 27),
+                new Falt("Gåvor", 10109),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Preliminär skatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class PreliminarSkatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public PreliminarSkatt(Window owner)
+            : base(owner, "Preliminär skatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Debiterad preliminär skatt", 32),
+                    new Falt("Betalt senast 12 februari", 34),
+                    new Falt("Betalt senast 3 maj", 36),
+                    new Falt("Saldo på skattekontot", 38),
+                };
+            }
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Debiterad preliminär skatt", 15),
+                    new Falt("Betalt senast 12 februari", 16),
+                    new Falt("Betalt senast 3 maj", 17),
+                    new Falt("Betalt senast 30 juni", 18),
+                };
+            }
+            return new Falt[]
+            {
+                new Falt("Preliminär A-skatt", 32),
+                new Falt("Preliminär F-skatt", 33),
+                new Falt("Preliminär K-skatt", 69),
+                new Falt("Övrig preliminär skatt", 5047),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Preliminär skatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class PreliminarskattINK1 : PreliminarSkatt
+    {
+        public PreliminarskattINK1(Window owner)
+            : base(owner)
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Preliminär A-skatt", 32),
+                new Falt("Preliminär F-skatt", 33),
+                new Falt("Preliminär K-skatt", 69),
+                new Falt("F-skatt", 5030),
+                new Falt("Särskild A-skatt", 5031),
+                new Falt("Skatt enligt kontrolluppgift", 5032),
+                new Falt("Skatt på ränta och utdelning", 5034),
+                new Falt("Övrig preliminär skatt", 5047),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Inkomster: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Inkomstuppgifter : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Inkomstuppgifter(Window owner)
+            : base(owner, "Inkomster")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, bool enableControls)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Inkomst av tjänst", 17),
+                new Falt("Varav pension", 12),
+                new Falt("Aktiv näringsverksamhet", 18),
+                new Falt("Passiv näringsverksamhet", 19),
+                new Falt("Allmänna avdrag", 20),
+                new Falt("Privat pensionsförsäkring", 100),
+                new Falt("Kapital", 22),
+                new Falt("Underlag jobbskatteavdrag", 158),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Kommun och grunddata: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Grunddata : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Grunddata(Window owner)
+            : base(owner, "Kommun och grunddata")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog()
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Kommun", 5, textfalt: true),
+                new Falt("Församling", 6, textfalt: true),
+                new Falt("Kommunal skattesats (%)", 8),
+                new Falt("Månader i Sverige", 9),
+                new Falt("Ensamstående", 14, kryss: true),
+                new Falt("Dödsbo", 15, kryss: true),
+                new Falt("Medlem i Svenska kyrkan", 16, kryss: true),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Kommun och grunddata nästa år: the rows the tax calculation reads for it.
+    /// </summary>
+    public class GrunddataNextYear : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public GrunddataNextYear(Window owner)
+            : base(owner, "Kommun och grunddata nästa år")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog()
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Kommun", 5, textfalt: true),
+                new Falt("Församling", 6, textfalt: true),
+                new Falt("Kommunal skattesats (%)", 8),
+                new Falt("Månader i Sverige", 9),
+                new Falt("Ensamstående", 14, kryss: true),
+                new Falt("Dödsbo", 15, kryss: true),
+                new Falt("Medlem i Svenska kyrkan", 16, kryss: true),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Utländsk skatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class UtlandskSkattINK1 : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public UtlandskSkattINK1(Window owner)
+            : base(owner, "Utländsk skatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, int typeOfDebitering, bool enableControls)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning, int typeOfDebitering)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Utländsk förvärvsinkomst", 77),
+                new Falt("Utländsk kapitalinkomst", 78),
+                new Falt("Betald utländsk skatt på kapital", 80),
+                new Falt("Betald utländsk övrig skatt", 147),
+                new Falt("Avräkning (credit)", 81, kryss: true),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Ackumulerad inkomst: the rows the tax calculation reads for it.
+    /// </summary>
+    public class AckumuleradInkomst : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public AckumuleradInkomst(Window owner)
+            : base(owner, "Ackumulerad inkomst")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Inkomst att fördela", 48),
+                new Falt("Antal fördelningsår", 46),
+                new Falt("Framtida fördelningsår", 47),
+                new Falt("Beskattningsbar inkomst år 1 före", 37),
+                new Falt("Beskattningsbar inkomst år 2 före", 38),
+                new Falt("Beskattningsbar inkomst år 3 före", 39),
+                new Falt("Beskattningsbar inkomst år 4 före", 40),
+                new Falt("Beskattningsbar inkomst år 5 före", 41),
+                new Falt("Beskattningsbar inkomst år 6 före", 42),
+                new Falt("Beskattningsbar inkomst år 7 före", 43),
+                new Falt("Beskattningsbar inkomst år 8 före", 44),
+                new Falt("Beskattningsbar inkomst år 9 före", 45),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Avkastningsskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Avkastningsskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Avkastningsskatt(Window owner)
+            : base(owner, "Avkastningsskatt")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Underlag avkastningsskatt 15 %", 3),
+                    new Falt("Underlag avkastningsskatt 27 %", 2),
+                };
+            }
+            return new Falt[]
+            {
+                new Falt("Underlag avkastningsskatt 15 %", 60),
+                new Falt("Underlag avkastningsskatt 27 %", 95),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Inkomstskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Inkomstskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Inkomstskatt(Window owner)
+            : base(owner, "Inkomstskatt")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Överskott (underlag för inkomstskatt)", 1),
+                    new Falt("Allmännyttig stiftelse", 33, kryss: true),
+                };
+            }
+            return new Falt[]
+            {
+            };
+        }
+    }
+
+    /// <summary>
+    /// Särskild löneskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Loneskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Loneskatt(Window owner)
+            : base(owner, "Särskild löneskatt")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Underlag särskild löneskatt", 15),
+                };
+            }
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Underlag 24,26 %", 20),
+                    new Falt("Underlag 17,89 %", 12),
+                };
+            }
+            return new Falt[]
+            {
+            };
+        }
+    }
+
+    /// <summary>
+    /// Utländsk skatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class UtlandskSkatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public UtlandskSkatt(Window owner)
+            : base(owner, "Utländsk skatt")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning, int typeOfDebitering)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning, int typeOfDebitering)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Utländsk inkomstskatt", 115),
+                    new Falt("Utländsk avkastningsskatt", 116),
+                    new Falt("Utländsk inkomst", 118),
+                    new Falt("Ej avräknad skatt från tidigare år", 127),
+                    new Falt("Avräkning, manuellt belopp", 131),
+                };
+            }
+            return new Falt[]
+            {
+            };
+        }
+    }
+
+    /// <summary>
+    /// Fastighetsskatt: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Fastighetsskatt : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Fastighetsskatt(Window owner)
+            : base(owner, "Fastighetsskatt")
+        {
+        }
+
+        public void Initialize(bool enableControls, int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, enableControls);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Tomt hyreshus", 170),
+                    new Falt("Småhus, hel", 60),
+                    new Falt("Småhus, halv", 61),
+                    new Falt("Tomt småhus", 62),
+                    new Falt("Hyreshus, hel", 63),
+                    new Falt("Hyreshus, halv", 64),
+                    new Falt("Lokaler", 65),
+                    new Falt("Industri", 66),
+                    new Falt("Vattenkraft", 67),
+                    new Falt("Vindkraft", 68),
+                };
+            }
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Småhus, hel avgift", 40),
+                    new Falt("Småhus, halv avgift", 41),
+                    new Falt("Tomt småhus under uppförande", 42),
+                    new Falt("Hyreshus, hel avgift", 43),
+                    new Falt("Hyreshus, halv avgift", 44),
+                    new Falt("Lokaler", 45),
+                    new Falt("Industri", 46),
+                    new Falt("Vattenkraft", 47),
+                    new Falt("Vindkraft", 48),
+                    new Falt("Tomt hyreshus under uppförande", 49),
+                };
+            }
+            return new Falt[]
+            {
+                new Falt("Taxeringsvärde småhus", 132),
+                new Falt("Antal värdeenheter", 133),
+                new Falt("Hel avgift (1) eller halv", 107),
+                new Falt("Småhus, hel skatt", 52),
+                new Falt("Småhus, halv skatt", 82),
+                new Falt("Hyreshus, hel skatt", 55),
+                new Falt("Hyreshus, halv skatt", 56),
+                new Falt("Tomt småhus under uppförande", 54),
+                new Falt("Tomt hyreshus under uppförande", 51),
+                new Falt("Lokaler", 73),
+                new Falt("Industri", 72),
+                new Falt("Vattenkraft", 171),
+                new Falt("Vindkraft", 170),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Kostnads- och intäktsränta: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Ranta : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Ranta(Window owner)
+            : base(owner, "Kostnads- och intäktsränta")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Beräkna räntan automatiskt", 158, kryss: true),
+                    new Falt("Basränta", 155),
+                    new Falt("Basräntedatum", 150, textfalt: true),
+                    new Falt("Beslutsdatum", 152, textfalt: true),
+                    new Falt("Betalningsdatum", 153, textfalt: true),
+                    new Falt("Ränta", 159),
+                };
+            }
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Beräkna räntan automatiskt", 99, kryss: true),
+                    new Falt("Basränta", 96),
+                    new Falt("Basräntedatum", 110, textfalt: true),
+                    new Falt("Beslutsdatum", 112, textfalt: true),
+                    new Falt("Betalningsdatum", 113, textfalt: true),
+                    new Falt("Ränta", 19),
+                };
+            }
+            return new Falt[]
+            {
+                new Falt("Beräkna räntan automatiskt", 99, kryss: true),
+                new Falt("Basränta", 96),
+                new Falt("Basräntedatum", 110, textfalt: true),
+                new Falt("Beslutsdatum", 112, textfalt: true),
+                new Falt("Betalningsdatum", 113, textfalt: true),
+                new Falt("Ränta", 70),
+            };
+        }
+    }
+
+    /// <summary>
+    /// Kompletteringsbetalning: the rows the tax calculation reads for it.
+    /// </summary>
+    public class Komplpetteringsbetalning : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public Komplpetteringsbetalning(Window owner)
+            : base(owner, "Kompletteringsbetalning")
+        {
+        }
+
+        public void Initialize(int typeOfBerakning)
+        {
+            Ladda(typeOfBerakning, true);
+        }
+
+        public void ProcessDialog(int typeOfBerakning)
+        {
+            Spara();
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Betalt senast 12 februari", 34),
+                    new Falt("Betalt senast 3 maj", 36),
+                    new Falt("Saldo på skattekontot", 38),
+                };
+            }
+            if (ArBolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Betalt senast 12 februari", 16),
+                    new Falt("Betalt senast 3 maj", 17),
+                    new Falt("Betalt senast 30 juni", 18),
+                    new Falt("Saldo på skattekontot", 10050),
+                };
+            }
+            return new Falt[]
+            {
+                new Falt("Betalt senast 12 februari", 57),
+                new Falt("Betalt senast 3 maj", 58),
+                new Falt("Betalt senast 30 juni", 59),
+                new Falt("Saldo på skattekontot", 119),
+            };
+        }
+    }
+}

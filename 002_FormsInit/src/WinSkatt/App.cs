@@ -1,0 +1,31 @@
+using System;
+using System.Windows;
+
+namespace WinSkatt
+{
+    /// <summary>
+    /// The program's start: shows the splash screen, keeps the command line for the main window
+    /// (a .sk3 file given as first argument is opened once the window has loaded) and runs the
+    /// main window.
+    /// </summary>
+    public class App : Application
+    {
+        /// <summary>
+        /// Closed by WinSkattMainWindow.WindowLoaded once the main window is up.
+        /// </summary>
+        public static SplashScreen splashScreen;
+
+        public static string[] StartupArgs = new string[0];
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            StartupArgs = args;
+            splashScreen = new SplashScreen("src/WinSkatt/Resources/Images/splash.png");
+            splashScreen.Show(false);
+
+            App app = new App();
+            app.Run(new WinSkattMainWindow());
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Actipro cancelable routed event data: a routed event whose handler may cancel
+// the sender's default action.
+using System.Windows;
+
+namespace ActiproSoftware.Windows
+{
+    public delegate void CancelRoutedEventHandler(object sender, CancelRoutedEventArgs e);
+
+    public class CancelRoutedEventArgs : RoutedEventArgs
+    {
+        public CancelRoutedEventArgs()
+        {
+        }
+
+        public CancelRoutedEventArgs(RoutedEvent routedEvent, object source)
+            : base(routedEvent, source)
+        {
+        }
+
+        public bool Cancel { get; set; }
+    }
+}

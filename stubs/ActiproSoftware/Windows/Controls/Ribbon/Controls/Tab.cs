@@ -1,0 +1,55 @@
+// Stand-in for the Actipro ribbon tab: a WPF TabItem whose content is its Items, the groups,
+// laid out side by side.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
+{
+    [System.Windows.Markup.ContentProperty("Items")]
+    public class Tab : TabItem
+    {
+        public static readonly RoutedEvent ClickEvent = EventManager.RegisterRoutedEvent(
+            "Click", RoutingStrategy.Bubble, typeof(ExecuteRoutedEventHandler), typeof(Tab));
+
+        private readonly ObservableCollection<Group> items = new ObservableCollection<Group>();
+
+        public Tab()
+        {
+            ItemsControl groups = new ItemsControl();
+            FrameworkElementFactory panel = new FrameworkElementFactory(typeof(System.Windows.Controls.StackPanel));
+            panel.SetValue(System.Windows.Controls.StackPanel.OrientationProperty, Orientation.Horizontal);
+            groups.ItemsPanel = new ItemsPanelTemplate(panel);
+            groups.ItemsSource = items;
+            Content = groups;
+        }
+
+        public event ExecuteRoutedEventHandler Click
+        {
+            add { AddHandler(ClickEvent, value); }
+            remove { RemoveHandler(ClickEvent, value); }
+        }
+
+        public Collection<Group> Items
+        {
+            get { return items; }
+        }
+
+        /// <summary>
+        /// Selects the tab and raises Click, as a click on its header does.
+        /// </summary>
+        public void RaiseClickEvent(ExecuteRoutedEventArgs e)
+        {
+            IsSelected = true;
+            e.RoutedEvent = ClickEvent;
+            e.Source = this;
+            RaiseEvent(e);
+        }
+
+        protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            RaiseEvent(new ExecuteRoutedEventArgs(ExecuteReason.Click) { RoutedEvent = ClickEvent, Source = this });
+        }
+    }
+}

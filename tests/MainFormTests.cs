@@ -1,0 +1,175 @@
+using CoreFormModel;
+using CoreMainForm;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// A form page's values in the form model, as the page classes read and write them by
+    /// control number while no control is shown.
+    /// </summary>
+    public class MainFormTests
+    {
+        /// <summary>
+        /// A page of the program, working on its own model as WinSkattForm works on the
+        /// program's.
+        /// </summary>
+        private class TestPage : MainForm
+        {
+            private readonly FormModel model;
+
+            public TestPage(FormModel model, long pageNo, long multNo) : base(pageNo, multNo)
+            {
+                this.model = model;
+            }
+
+            public override FormModel FormModel
+            {
+                get { return model; }
+            }
+        }
+
+        private static Form AddForm(FormModel model, long formNo, long multNo, int pages)
+        {
+            Form form = new Form();
+            form.FormNo = formNo;
+            form.MultNo = multNo;
+            for (int i = 0; i < pages; i++)
+            {
+                form.CreateStaticPage(formNo * 1000 + i * 5, 1);
+            }
+            model.Formlist.Add(form);
+            return form;
+        }
+
+        [Fact]
+        public void ControlNumbersJoinFormPageAndField()
+        {
+            long controlNo = MainForm.FormNoToControlNo(102, 2, 42);
+
+            Assert.Equal(102005042, controlNo);
+            Assert.Equal(controlNo, MainForm.MakeControlNo(102005, 42));
+            Assert.Equal(102, MainForm.ControlNoToFormNo(controlNo));
+            Assert.Equal(102005, MainForm.ControlNoToPageNo(controlNo));
+            Assert.Equal(42, MainForm.ControlNoToFieldNo(controlNo));
+            Assert.Equal(102, MainForm.PageNoToFormNo(102005));
+            Assert.Equal(42, MainForm.ControlNoToFieldNo(controlNo.ToString()));
+            Assert.Equal(19, MainForm.ControlNoToFieldNo("P_N3A_2_19"));
+            Assert.Equal(19, MainForm.ControlNoToFieldNo("P_N3A_2_19_PERIOD"));
+        }
+
+        [Fact]
+        public void FieldValuesGoToTheModelAndBack()
+        {
+            FormModel model = new FormModel();
+            Form form = AddForm(model, 102, 1, 2);
+            TestPage page = new TestPage(model, 102000, 1);
+
+            page.SetField(102005042, 1500.0);
+            page.SetField(102000010, "Anna Andersson");
+            page.SetField(102000011, "X");
+            page.SetField(102000012, "1 234");
+
+            Assert.Equal(1500, page.GetField(102005042));
+            Assert.Equal(1500, ((CoreFormModel.Page)form.PageList[1]).GetField(42).GetCurrent().Value);
+            Assert.Equal("Anna Andersson", page.GetXField(102000010));
+            Assert.Equal(0, page.GetField(102000010));
+            Assert.True(page.IsXSet(102000011));
+            Assert.Equal(1, page.GetField(102000011));
+            Assert.Equal(1234, page.GetField(102000012));
+
+            page.SetField(102005042, null);
+            Assert.Equal(0, page.GetField(102005042));
+            Assert.Equal("", page.GetXField(102005042));
+        }
+
+        [Fact]
+        public void FieldsAreKeptInFieldNumberOrder()
+        {
+            FormModel model = new FormModel();
+            Form form = AddForm(model, 102, 1, 1);
+            TestPage page = new TestPage(model, 102000, 1);
+
+            page.SetField(102000030, 3.0);
+            page.SetField(102000010, 1.0);
+            page.SetField(102000020, 2.0);
+            page.SetField(102000010, 4.0);
+
+            CoreFormModel.Page modelPage = (CoreFormModel.Page)form.PageList[0];
+            Assert.Equal(3, modelPage.FieldList.Count);
+            Assert.Equal(new long[] { 10, 20, 30 }, new[] { ((Field)modelPage.FieldList[0]).FieldNo, ((Field)modelPage.FieldList[1]).FieldNo, ((Field)modelPage.FieldList[2]).FieldNo });
+            Assert.Equal(4, page.GetField(102000010));
+        }
+
+        [Fact]
+        public void MultiplesKeepTheirOwnValues()
+        {
+            FormModel model = new FormModel();
+            AddForm(model, 187, 1, 1);
+            AddForm(model, 187, 3, 1);
+            TestPage first = new TestPage(model, 187000, 1);
+            TestPage third = new TestPage(model, 187000, 3);
+
+            first.SetField(187000950, 1.0);
+            third.SetField(187000950, 2.0, 0);
+            first.SetField(187000951, 5.0, 3);
+
+            Assert.Equal(1, first.GetField(187000950));
+            Assert.Equal(2, first.GetField(187000950, 3));
+            Assert.Equal(2, third.GetField(187000950));
+            Assert.Equal(5, third.GetField(187000951));
+            Assert.Equal(0, first.GetField(187000951));
+
+            Assert.Equal(1, first.GetFirstMultNoInForm(187));
+            Assert.Equal(3, first.GetNextMultNoInForm(187, 1));
+            Assert.Equal(0, first.GetNextMultNoInForm(187, 3));
+            Assert.Equal(2, first.GetFirstFreeMultNoInForm(187));
+            Assert.True(first.FormExist(187));
+            Assert.False(first.FormExist(187, 2));
+            Assert.False(first.FormExist(188));
+        }
+
+        [Fact]
+        public void MissingFormPageOrFieldGivesEmptyValuesAndTakesNone()
+        {
+            FormModel model = new FormModel();
+            AddForm(model, 102, 1, 1);
+            TestPage page = new TestPage(model, 102000, 1);
+
+            page.SetField(110000026, 7.0);
+            page.SetField(102010005, 7.0);
+
+            Assert.Equal(0, page.GetField(110000026));
+            Assert.Equal("", page.GetXField(110000026));
+            Assert.Equal(0, page.GetField(102010005));
+            Assert.Equal(0, page.GetField(102000099));
+            Assert.False(page.IsUserChangedField(102000099));
+        }
+
+        [Fact]
+        public void FieldStatesAreKeptInTheModel()
+        {
+            FormModel model = new FormModel();
+            Form form = AddForm(model, 135, 1, 1);
+            TestPage page = new TestPage(model, 135000, 1);
+
+            page.SetUserChangedField(135000007, true);
+            page.SetZeroField(135000052);
+            page.SetReadOnlyOnControls(true, true, 135000052, 135000062);
+            page.EnableControls(false, 135000062);
+
+            Assert.True(page.IsUserChangedField(135000007));
+            FieldObject zero = ((CoreFormModel.Page)form.PageList[0]).GetField(52).GetCurrent();
+            FieldObject disabled = ((CoreFormModel.Page)form.PageList[0]).GetField(62).GetCurrent();
+            Assert.True(zero.ShowZero);
+            Assert.True(zero.IsReadOnly);
+            Assert.True(disabled.IsReadOnly);
+            Assert.False(disabled.IsEnabled);
+
+            page.SetShowZero(false, 135000052);
+            page.SetReadOnlyOnControl(135000052, false);
+            Assert.False(zero.ShowZero);
+            Assert.False(zero.IsReadOnly);
+        }
+    }
+}
