@@ -191,8 +191,8 @@ namespace WinSkatt
 
             // Basuppgifter
             rtBasuppgifter.Header = "Basuppgifter";
-            AddChildren(rgForetagsuppgifter, Labelled((RibbonControls.Button)Local("foretagsuppgifterButton"), "Företagsuppgifter"));
-            AddChildren(rgOvrigt, Labelled(rbAnteckningar, "Anteckningar"));
+            AddChildren(rgForetagsuppgifter, FormEntry(Labelled((RibbonControls.Button)Local("foretagsuppgifterButton"), "Företagsuppgifter"), "P_FTGSBASUPPG"));
+            AddChildren(rgOvrigt, FormEntry(Labelled(rbAnteckningar, "Anteckningar"), "P_ANTECKNINGAR"));
             foreach (string theme in WinSkattMain.Instance.ThemeManager.AvailableThemes)
             {
                 themeComboBox.Items.Add(theme);
@@ -223,15 +223,16 @@ namespace WinSkatt
             // Beräkningar
             rtBerakningar.Header = "Beräkningar";
             AddChildren(rgSkatteberakning, Labelled(rbSkatteberakning, "Skatteberäkning"));
-            AddChildren(rgKontoberakning, Labelled(rbKontoberakning, "Kontoberäkning"));
+            AddChildren(rgKontoberakning, FormEntry(Labelled(rbKontoberakning, "Kontoberäkning"), "P_BERAKNINGSHJALP"));
             AddChildren(rgBil, Labelled(rbBil, "Bil"));
             AddChildren(rtBerakningar, rgSkatteberakning, rgKontoberakning, rgBil);
 
             // Värdepapper
             rtVärdepapper.Header = "Värdepapper";
-            AddChildren(rgInnehav, Labelled(rbInnehav, "Innehav"));
+            AddChildren(rgInnehav, FormEntry(Labelled(rbInnehav, "Innehav"), "P_AKTUELLPORTFOLJ"));
             AddChildren(rmVardepapperTransaktioner, Labelled(rpbAktiermmKop, "Aktier m.m."), Labelled(rbOptionerKop, "Optioner"), Labelled(rbObligationerKop, "Obligationer"));
             AddMenus(rbTransaktioner, "Transaktioner", rmVardepapperTransaktioner);
+            FormEntry(rbTransaktioner, "P_BAT");
             AddChildren(rgVardepapper, rbTransaktioner);
             rpbRapporter.Label = "Rapporter";
             rpbRapporter.PopupContent = (Stack(Orientation.Vertical, Labelled(rbVardepapperBerakning, "Beräkning"), Labelled(rbVardepapperTransaktioner, "Transaktioner")));
@@ -257,8 +258,8 @@ namespace WinSkatt
 
             // Reko
             rtReko.Header = "Reko";
-            AddChildren(rgReko, Labelled((RibbonControls.Button)Local("rekoFormButton"), "Reko"), Labelled(rbCheckList, "Checklista"));
-            AddChildren(rgUserInfo, Labelled((RibbonControls.Button)Local("userInfoFormButton"), "Användaruppgifter"));
+            AddChildren(rgReko, FormEntry(Labelled((RibbonControls.Button)Local("rekoFormButton"), "Följebrev"), "P_FOLJEBREVREKO"), Labelled(rbCheckList, "Checklista"));
+            AddChildren(rgUserInfo, FormEntry(Labelled((RibbonControls.Button)Local("userInfoFormButton"), "Användaruppgifter"), "P_ANVANDARINFO"));
             AddChildren(rtReko, rgReko, rgUserInfo);
 
             // Hjälp: the Online handler picks its target from the button's Tag.
@@ -299,12 +300,50 @@ namespace WinSkatt
             Local("startBookImage1").Tag = "manual";
             Local("startBookImage2").Tag = "versionsnytt";
             AddChildren(nnpSnabbstart, nnpSnabbstartExpander);
+            FormEntry(tviBasuppg, "P_FTGSBASUPPG", "Basuppgifter");
+            tviArsbokslut.Header = "Årsbokslut";
+            tviMallbokslut.Header = "Mall bokslut";
+            tviKontoSaldoReg.Header = "Kontosaldon";
+            tviAnlReg.Header = "Anläggningsregister";
+            tviBilagor.Header = "Bilagor";
+            tviVerifikat.Header = "Verifikat";
+            tviArsredovising.Header = "Årsredovisning";
+            tviMallAR.Header = "Mall årsredovisning";
+            tviPersonforteckning.Header = "Personförteckning";
+            tviOrtdatum.Header = "Ort och datum";
+            tviOversiktRB.Header = "Översikt resultat och balans";
+            tviForvaltning.Header = "Förvaltningsberättelse";
+            tviNoter.Header = "Noter";
+            tviFastintyg.Header = "Fastställelseintyg";
+            tviRevberattelse.Header = "Revisionsberättelse";
+            tviArsstammo.Header = "Årsstämmoprotokoll";
+            tviPrint.Header = "Utskrift";
             AddChildren(tviArsbokslut, tviMallbokslut, tviKontoSaldoReg, tviAnlReg, tviBilagor, tviVerifikat);
             AddChildren(tviArsredovising, tviMallAR, tviPersonforteckning, tviOrtdatum, tviOversiktRB, tviForvaltning, tviNoter, tviFastintyg, tviRevberattelse, tviArsstammo);
             AddChildren(tvContent1, tviBasuppg, tviArsbokslut, tviArsredovising, tviPrint);
             nnpArbetsgangHeader.Text = "Arbetsgång";
             AddChildren(nnpArbetsgangExpander, Stack(Orientation.Vertical, nnpArbetsgangHeader, tvContent1));
             AddChildren(nnpArbetsgang, nnpArbetsgangExpander);
+            // The shortcuts in the order CreateLayoutElements made them: form entries, and
+            // entries 6, 10 and 11 that select a ribbon tab by its name.
+            string[] shortCuts = { "P_1", "P_2", "P_3", "P_4", "P_R2", "rtBlanketter", "P_K4", "P_K10", "P_NE", "rtBerakningar", "rtVärdepapper",
+                "P_K5", "P_K6", "P_K7", "P_K8", "P_N3A", "P_BAA", "P_BN6", "P_BNE", "P_BPF", "P_1200" };
+            for (int i = 0; i < shortCuts.Length && i < tvContent2.Items.Count; i++)
+            {
+                TreeViewItem item = (TreeViewItem)tvContent2.Items[i];
+                if (shortCuts[i].StartsWith("P_"))
+                {
+                    FormEntry(item, shortCuts[i], "Blankett " + shortCuts[i].Substring(2));
+                }
+                else
+                {
+                    item.Tag = shortCuts[i];
+                    item.Header = ((RibbonControls.Tab)FindName(shortCuts[i])).Header;
+                }
+            }
+            nnpSnabbstart.Header = "Snabbstart";
+            nnpArbetsgang.Header = "Arbetsgång";
+            nnpShortCut.Header = "Genvägar";
             AddChildren(nnpShortCut, tvContent2);
             AddChildren(nnbLeft, nnpSnabbstart, nnpArbetsgang, nnpShortCut);
             nnbLeft.Title = "Snabbstart";
@@ -379,6 +418,37 @@ namespace WinSkatt
         }
 
         /// <summary>
+        /// A form menu entry opens its form: the button takes the page name of its entry as its
+        /// Name, which is what ShowForm reads the form number from.
+        /// </summary>
+        private void MenuItemClick(object sender, RoutedEventArgs e)
+        {
+            FrameworkElement button = (FrameworkElement)sender;
+            MenuItemDescription item = button.DataContext as MenuItemDescription;
+            if (item != null)
+            {
+                button.Name = item.Name;
+                ShowForm(sender, e);
+            }
+        }
+
+        /// <summary>
+        /// Names a control or tree entry after the form it opens ("P_" and the form code), as
+        /// ShowForm, ShowDialog and the tree's selection read it.
+        /// </summary>
+        private static T FormEntry<T>(T element, string pageName, string header = null) where T : FrameworkElement
+        {
+            element.Name = pageName;
+            element.Tag = pageName;
+            HeaderedItemsControl treeItem = element as HeaderedItemsControl;
+            if (treeItem != null)
+            {
+                treeItem.Header = header ?? pageName.Substring(2);
+            }
+            return element;
+        }
+
+        /// <summary>
         /// Fills a popup button with its menus and gives each menu a template that shows a
         /// MenuItemDescription as a button opening its form through ShowForm.
         /// </summary>
@@ -394,7 +464,7 @@ namespace WinSkatt
                     button.SetBinding(ContentControl.ContentProperty, new Binding("Label"));
                     button.SetBinding(FrameworkElement.TagProperty, new Binding("Name"));
                     button.SetBinding(UIElement.IsEnabledProperty, new Binding("IsEnabled"));
-                    button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(ShowForm));
+                    button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(MenuItemClick));
                     ribbonMenu.ItemTemplate = new DataTemplate { VisualTree = button };
                 }
             }
