@@ -15,8 +15,6 @@ using CoreCommonTypes;
 using CorePrintEngine;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
-using CoreWarningManager.Base;
-using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 
 using WinSkattMainClass;

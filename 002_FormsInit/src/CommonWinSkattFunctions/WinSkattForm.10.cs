@@ -26,7 +26,7 @@ namespace CommonWinSkattFunctions
             string taxYear = GetXField(196000002, null);
 
             List<object> list = new List<object>();
-            if (File.Exists(fileName) && WinSkattMain.Instance.ImportFile(fileName, out list))
+            if (File.Exists(fileName) && WinSkattMain.Instance.ImportFile(fileName, ref list))
             {
                 // Only list[0] and list[1] are read; an import that succeeds with fewer than two
                 // entries throws here, and a null info or fm throws further on.

@@ -22,6 +22,33 @@ namespace CommonWinSkattFunctions
         }
 
         /// <summary>
+        /// The declaration types as AppData.TypeOfDeclaration holds them (WinSkattMain's P1 to P4).
+        /// </summary>
+        private enum DeclarationType
+        {
+            Ordinary = 1,
+            AB = 2,
+            Foundation = 3,
+            Partnership = 4
+        }
+
+        /// <summary>
+        /// Form numbers of the forms that hold the tax office's address, named after the form.
+        /// </summary>
+        private enum FormInfoLeaf : long
+        {
+            Intäkter_i_utlandet_102 = 102,
+            Överskott_i_utländsk_verksamhet_135 = 135,
+            Uppgifter_om_allmän_pensionsavgift_140 = 140,
+            BK_Intäkter_i_utlandet_182 = 182,
+            BK_Inkomst_av_utländsk_rörelse_190 = 190,
+            BK_Överskott_i_utländsk_verksamhet_214 = 214,
+            O7_Uppgifter_om_resejuridik_217 = 217,
+            VP_Väsentliga_uppgifter_380 = 380,
+            FA_Uppgifter_om_betalningar_422 = 422
+        }
+
+        /// <summary>
         /// True while the page computes without being shown (a far process): the page then shows
         /// no messages and asks nothing.
         /// </summary>

@@ -9,7 +9,6 @@ using CoreInfo;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;
 using WinSkattDialogs;
-using CoreSharedResources.Lists;
 using System.Windows;
 using WinSkattInfo;
 

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CoreCommonTypes;
@@ -267,6 +268,32 @@ namespace CommonWinSkattFunctions
             Control control = GetControlObject(controlNo) as Control;
             if (control != null && brush != null)
                 control.Foreground = brush;
+        }
+        #endregion
+
+        #region Context panel
+        /// <summary>
+        /// The choices of the context panel's "get value from form" button; a page that offers
+        /// them overrides this.
+        /// </summary>
+        public virtual string[] GetContextButtonPopupItems()
+        {
+            return new string[0];
+        }
+
+        /// <summary>
+        /// Fetches the value of the index:th choice of GetContextButtonPopupItems (0: none).
+        /// </summary>
+        public virtual void GetValueFromForm(long index)
+        {
+        }
+
+        /// <summary>
+        /// The securities list of a page that shows one, else null.
+        /// </summary>
+        public virtual ObservableCollection<Forms.VardepapperCollectionObject> GetVardepapperCollection()
+        {
+            return null;
         }
         #endregion
 

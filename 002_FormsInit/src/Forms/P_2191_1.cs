@@ -9,8 +9,6 @@ using CoreImportExport;
 using CoreBotManager;
 using CoreCommonTypes;
 using CoreSharedResources.Dialogs;
-using CoreWarningManager.Base;
-using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 using CorePrintEngine;
 

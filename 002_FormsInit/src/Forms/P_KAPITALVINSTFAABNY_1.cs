@@ -15,8 +15,6 @@ using CorePrintEngine;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
 using CoreBotManager;
-using CoreWarningManager.Base;
-using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 using CoreImportExport;
 

@@ -13,8 +13,6 @@ using CoreBotManager;
 using CoreCommonTypes;
 using CorePrintEngine;
 using CoreSharedResources.Dialogs;
-using CoreWarningManager.Base;
-using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 
 using WinSkattMainClass;

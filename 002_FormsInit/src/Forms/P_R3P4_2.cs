@@ -11,8 +11,6 @@ using CoreCommonTypes;
 using CoreBotManager;
 using CoreImportExport;
 using CoreSharedResources.Dialogs;
-using CoreWarningManager.Base;
-using CoreWarningManager.Rules.Common;
 using CoreUtilities;
 
 using WinSkattMainClass;

@@ -12,7 +12,6 @@ using ActiproSoftware.Windows.Controls.Ribbon;
 using WinSkattMainClass;
 using CoreSharedResources.Dialogs;
 using System.Xml.XPath;
-using CoreSharedResources.Controls;
 using ActiproSoftware.Windows;
 
 namespace Forms

@@ -2,22 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Forms;
-using CoreInfo = CoreInfo;
-using CoreMain = CoreMain;
-using CoreMainForm = CoreMainForm;
-using CoreFormModel = CoreFormModel;
-using CoreFormMode = CoreFormMode;
-using CoreMainFormMisc = CoreMainFormMisc;
-using CoreConversionManager = CoreConversionManager;
-using CoreConversions = CoreConversions;
-using CoreDataBase = CoreDataBase;
-using CoreEventManager = CoreEventManager;
-using CoreUpdateManager = CoreUpdateManager;
-using CoreWarningManager = CoreWarningManager;
-using CoreFinance = CoreFinance;
-using CorePrintEngine = CorePrintEngine;
-using CoreTableModel = CoreTableModel;
-using WorksheetInit = WorksheetInit;
 
 namespace FormsInit
 {

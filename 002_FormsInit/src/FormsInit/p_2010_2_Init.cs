@@ -33,12 +33,12 @@ namespace FormsInit
                     Int64 instanceNo = ( rootTabItem.Tag != null ? ( Int64 ) rootTabItem.Tag : 0 );		
                     Int64 lastFocusedItemNo = EventManager.Instance.GetLastFocusedElement( worksheetNo, instanceNo, formNo );
 
-                    form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, instanceNo, (CoreFormModel.FormModel)form, sender) as Forms.P_2010_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, instanceNo, form, sender) as Forms.P_2010_2;
                     // OnLoaded runs only when a form was created or reused, and it restores the
                     // saved focus.
                     if( form != null ) 
 					{
-                        form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, instanceNo, lastFocusedItemNo, (CoreFormModel.FormModel)form, sender, e) as Forms.P_2010_2;
+                        form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, instanceNo, lastFocusedItemNo, form, sender, e) as Forms.P_2010_2;
                     }
                 }
             }

@@ -3,6 +3,7 @@ namespace FormsInit
     #region Using Directives
 
     using System.Windows;
+    using VerktygInstallningar = WinSkatt.Guides.VerktygInstallningar;
     using System.Windows.Controls;
     using CoreFormModel;
     using System;

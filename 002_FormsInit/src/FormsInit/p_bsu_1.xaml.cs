@@ -1,4 +1,5 @@
 using System.Windows;
+using VerktygInstallningar = WinSkatt.Guides.VerktygInstallningar;
 using System.Windows.Controls;
 using System.Timers;
 

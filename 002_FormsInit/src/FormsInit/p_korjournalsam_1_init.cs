@@ -1,4 +1,5 @@
 using System;
+using VerktygInstallningar = WinSkatt.Guides.VerktygInstallningar;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

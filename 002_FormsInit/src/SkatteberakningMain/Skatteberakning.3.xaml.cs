@@ -5,15 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Microsoft.Win32;
 using CoreMain;
-using CoreMain.Properties;
 using CoreUtilities;
 using CoreMainForm;
-using CommonTypes;
-using CoreExpressionEvaluation;
-using CoreModel;
-using CoreInformation;
-using CoreInformation.CommonTerms;
-using Neodynamic.WPF.Barcode;
+using Navigation = ActiproSoftware.Windows.Controls.Navigation;
 using WinSkattMainClass;
 using ActiproSoftware.Windows.Controls;
 

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CommonFunctions;
-using CoreWarningDialog;
-using DataEngineLib;
 using System;
 using System.Collections.Generic;
 using System.Printing;

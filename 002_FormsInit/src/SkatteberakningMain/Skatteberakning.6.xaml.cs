@@ -9,8 +9,6 @@ using WinSkattMainClass;
 using ActiproSoftware.Windows;
 using ActiproSoftware.Windows.Controls;
 using ActiproSoftware.Windows.Controls.Navigation;
-using CTypes = CoreCommonTypes.CTypes;
-using MainApp = CoreMain.Main;
 
 namespace SkatteberakningMain
 {

@@ -13,12 +13,10 @@ using System.Windows.Xps;
 using System.Windows.Xps.Serialization;
 using System.Windows.Xps.Packaging;
 using System.Printing;
-using Core_MainForm;
 using CoreCommonTypes;
 using CoreConversionManager;
 using CoreMain;
 using SkatteberakningMain;
-using SKVTSGenerator;
 
 namespace SkatteberakningMain
 {

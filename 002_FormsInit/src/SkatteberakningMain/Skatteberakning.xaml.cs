@@ -10,8 +10,6 @@ using WinSkattMainClass;
 using GeneralFormsInit;
 using System.ComponentModel;
 using ActiproSoftware.Windows.Controls.Navigation;
-using CoreInfoLib.StandardClasses;
-using CoreDataBase.Shared;
 
 namespace SkatteberakningMain
 {

@@ -10,13 +10,11 @@ namespace SkatteberakningMain {
     using System.Security.Policy;
     using System.Windows.Ink;
     using System.Windows.Input.StylusPlugIns;
-    using XamlTreeDialog;
     using System.Windows.Documents;
     using System.Windows.Shell;
     using System.Windows.Interop;
     using CoreMainForm;
     using CoreWarningManager;	
-    using CommonDataFields;
     using WinSkattMainClass;
 
     public partial class Skatteberakning : System.Windows.Window

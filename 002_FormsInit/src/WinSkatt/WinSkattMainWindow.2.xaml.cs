@@ -18,6 +18,7 @@ using CoreSharedResources.Dialogs;
 using WinSkattEventManager;
 using CoreMain;
 using WinSkattWarningManager;
+using WinSkattDialogs;
 using CoreBotManager;
 
 namespace WinSkatt
@@ -368,7 +369,7 @@ namespace WinSkatt
 
         private void SendFile(object sender, RoutedEventArgs e)
         {
-            WinSkattMain.Instance.SendFile("BL Skatt 2013.13.106", "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\filNamn\\filNamnTyp", ".sk3", "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\data");
+            WinSkattMain.Instance.SendFile();
         }
 
         private void ShowLicense(object sender, RoutedEventArgs e)

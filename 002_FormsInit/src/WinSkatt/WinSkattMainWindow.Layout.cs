@@ -80,19 +80,26 @@ namespace WinSkatt
         }
 
         /// <summary>
-        /// Merges every template dictionary of the form pages (FormsInit) and the tax calculation
-        /// pages (SkatteberakningsInit) into the window's resources, where the pages and
-        /// Restore look their templates up by key.
+        /// Merges every template dictionary of the form pages (FormsInit), the tax calculation
+        /// pages (SkatteberakningsInit) and the context panel into the window's resources, where
+        /// the pages, GetPanel and Restore look their templates up by key. Each dictionary loads
+        /// its markup through InitializeComponent, which does nothing once it has run.
         /// </summary>
         private void MergeTemplateDictionaries()
         {
             foreach (Type type in typeof(WinSkattMainWindow).Assembly.GetTypes())
             {
-                if ((type.Namespace == "FormsInit" || type.Namespace == "SkatteberakningsInit")
+                if ((type.Namespace == "FormsInit" || type.Namespace == "SkatteberakningsInit" || type.Namespace == "ContextPanel")
                     && typeof(ResourceDictionary).IsAssignableFrom(type) && !type.IsAbstract
                     && type.GetConstructor(Type.EmptyTypes) != null)
                 {
-                    Resources.MergedDictionaries.Add((ResourceDictionary)Activator.CreateInstance(type));
+                    ResourceDictionary dictionary = (ResourceDictionary)Activator.CreateInstance(type);
+                    IComponentConnector markup = dictionary as IComponentConnector;
+                    if (markup != null)
+                    {
+                        markup.InitializeComponent();
+                    }
+                    Resources.MergedDictionaries.Add(dictionary);
                 }
             }
         }

@@ -224,7 +224,7 @@ namespace WinSkatt {
             ActiproSoftware.Products.Navigation.SR.SetCustomString(ActiproSoftware.Products.Navigation.SRName.CollapseButtonContent.ToString(), "Minimera {0}");
             ActiproSoftware.Products.Navigation.SR.SetCustomString(ActiproSoftware.Products.Navigation.SRName.MinimizedStripButtonToolTip.ToString(), "Klicka för att expandera {0}");          
 
-            this.RestyleThemes();
+            RestyleThemes();
             
             CoreUtilities.ModifyRegistry reg = WinSkattMainClass.WinSkattMain.GetRegistry();
 

@@ -79,7 +79,7 @@ namespace WinSkattInfo
             base.FromSaveList(saveList);
             foreach (KeyValuePair<string, string> value in GetValues())
             {
-                string saved = GetValueByName("_" + value.Key, saveList);
+                string saved = BasInfo.GetValueByName("_" + value.Key, saveList);
                 if (saved != null)
                 {
                     SetValue(value.Key, saved);

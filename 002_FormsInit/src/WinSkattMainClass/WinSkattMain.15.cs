@@ -507,7 +507,7 @@ namespace WinSkattMainClass {
       }
       // For period P4, data is converted from P1 after import, so the P4 values are built from
       // what was just written.
-      string period = this.GetPeriod(sieImport.year, sieImport.personNo, true);
+      string period = GetPeriod(sieImport.year, sieImport.personNo, true);
       if(period == "P4") {
         this.HandleConversionBetweenPeriods("P1", "P4", null, null);
       }

@@ -279,7 +279,7 @@ namespace WinSkattMainClass
             
         }
 
-        public bool ShowDeklarationControl(bool isSaving, bool isPrint, bool isExit)
+        public bool ShowDeklarationControl(bool isSaving, bool isPrint = false, bool isExit = false)
         {
             // Form 1 is the declaration control form that this method opens itself. When it is
             // already the active form, or no form is open, no prompt is shown.
@@ -427,7 +427,7 @@ namespace WinSkattMainClass
                     WinSkattAppData appData = new WinSkattAppData();
                     DocumentSettings.WinSkattDocSettings docSettings = new WinSkattDocSettings();
                     TableModel tableModel = new TableModel();
-                    List<WinSkattFaab.ForetagFAAB> foretagListFAAB = new List<ForetagFAAB>();
+                    List<ForetagFAAB> foretagListFAAB = new List<ForetagFAAB>();
                     List<DeklarationObjects> _bilageHListe = new List<DeklarationObjects>();
 
                     try

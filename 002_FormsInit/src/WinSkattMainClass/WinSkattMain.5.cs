@@ -43,7 +43,7 @@ namespace WinSkattMainClass
             _arrayBerakningsbilagor8 = new ArrayList();
             _arrayBerakningsbilagor9 = new ArrayList();
 
-            switch (GetTypeOfDeclaration())
+            switch ((CoreMain.TypeOfDeclaration)GetTypeOfDeclaration())
             {
                 // This case fills every group from 1 to 8. It has no BAA, BAAb, BAAHB, BPFAB or
                 // BPBF entries.
@@ -252,7 +252,7 @@ namespace WinSkattMainClass
 
             // Naringsbilaga_1 and default add the same three entries, while Naringsbilaga_3 adds
             // only FR.
-            switch (GetTypeOfDeclaration())
+            switch ((CoreMain.TypeOfDeclaration)GetTypeOfDeclaration())
             {
                 case CoreMain.TypeOfDeclaration.Naringsbilaga_1:
                     // Labels in this menu separate code and description with three spaces rather

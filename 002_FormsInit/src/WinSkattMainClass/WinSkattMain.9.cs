@@ -283,7 +283,7 @@ namespace WinSkattMainClass
 		#region - File Operations
 
 		/// <summary>This function closes down the current program and data file.</summary>
-		public bool Close(string fileName, bool isNewDocument, bool silent = false, System.Collections.Generic.List<object> openList = null)
+		public bool Close(string fileName = "", bool isNewDocument = true, bool silent = false, System.Collections.Generic.List<object> openList = null)
 		{
 			try
 			{
@@ -346,7 +346,7 @@ namespace WinSkattMainClass
 
         public void SaveBackupOnExit()
         {
-            var mReg = Instance.GetRegistry();
+            var mReg = GetRegistry();
             mReg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\installningar";
             if (mReg.Read("backupFileOnClose") == "1")
             {

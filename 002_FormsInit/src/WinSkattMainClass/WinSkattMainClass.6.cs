@@ -151,7 +151,7 @@ namespace WinSkattMainClass
 		/// </summary>
 		/// <param name="ctrlList"></param>
 		/// <returns></returns>
-		public List<Object> GetPanel(string[] ctrlList)
+		public List<Object> GetPanel(params string[] ctrlList)
 		{
 			ControlTemplate cTmp = null;
 			List<Object> root = new List<Object>();
@@ -550,7 +550,7 @@ namespace WinSkattMainClass
 		public void NewInternTimer()
 		{
 			//Kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
-			ModifyRegistry regMody = this.GetRegistry();
+			ModifyRegistry regMody = GetRegistry();
 			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("timeIntervalIntern") != "Ingen kopiering")
 			{
@@ -589,7 +589,7 @@ namespace WinSkattMainClass
 			dlg.ShowDialog();
 			
 			// Check if files loaded should be saved on application exit.
-			ModifyRegistry regMody = this.GetRegistry();
+			ModifyRegistry regMody = GetRegistry();
 			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("backupFileOnClose") == "1" || regMody.Read("backupAllFilesOnClose") == "1")
 			{
@@ -604,7 +604,7 @@ namespace WinSkattMainClass
 		public void NewExternTimer()
 		{
 			//kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
-			ModifyRegistry regMody = this.GetRegistry();
+			ModifyRegistry regMody = GetRegistry();
 			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("timeIntervalExtern") != "Ingen kopiering")
 			{
@@ -632,7 +632,7 @@ namespace WinSkattMainClass
 		public void StartTimer()
 		{
 			//Kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
-			ModifyRegistry regMody = this.GetRegistry();
+			ModifyRegistry regMody = GetRegistry();
 			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(timerIntern != null)
 			{

@@ -22,6 +22,7 @@ using CoreSharedResources;
 using CoreSharedResources.Dialogs;
 using CoreTableModel;
 using CoreUtilities;
+using FTPLib;
 using WinSkatt;
 using WinSkattDialogs;
 using WinSkattInfo;

@@ -63,7 +63,7 @@ namespace CoreCommonTypes
         /// <summary>
         /// A stored flag: any value other than 0 is true.
         /// </summary>
-        public static bool DoubleToBool(double value)
+        public static bool DoubleToBool(this double value)
         {
             return value != 0;
         }

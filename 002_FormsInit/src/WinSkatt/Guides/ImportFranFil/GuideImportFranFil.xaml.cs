@@ -68,7 +68,7 @@ namespace WinSkatt.Guides.ImportFranFil
 
         private void WindowLoaded(object sender, RoutedEventArgs e)
         {
-            CoreSharedResources.Dialogs.CoreDialogFunctions.DialogInitializeManager.Add(this);
+            GeneralGuideFunctions.DialogInitializeManager.Add(this);
             OppnaFile();
         }
 

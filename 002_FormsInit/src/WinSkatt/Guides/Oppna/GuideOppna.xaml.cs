@@ -90,7 +90,7 @@ public partial class GuideOppna : RibbonWindow
 
     private void WindowLoaded(object sender, RoutedEventArgs e)
     {
-      CoreSharedResources.Dialogs.CoreDialogFunctions.DialogInitializeManager.Add(this);
+      GeneralGuideFunctions.DialogInitializeManager.Add(this);
 
       OppnaFile(""); //Visa standard-data-folder
 

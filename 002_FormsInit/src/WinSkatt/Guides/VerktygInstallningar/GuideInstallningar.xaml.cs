@@ -23,6 +23,8 @@ using Microsoft.Win32;
 using WinSkattInfo;
 using WinSkattMainClass;
 using Application = System.Windows.Application;
+using Button = System.Windows.Controls.Button;
+using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;
 using ComboBoxItem = System.Windows.Controls.ComboBoxItem;
 using TextBox = System.Windows.Controls.TextBox;
