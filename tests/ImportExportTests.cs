@@ -48,6 +48,7 @@ namespace Tests
             "#SIETYP 4",
             "#ORGNR 556677-8899",
             "#FNAMN \"Åkeri \\\"Norr\\\" AB\"",
+            "#ADRESS \"Eva Ek\" \"Storgatan 1\" \"123 45 Umeå\" \"090-12345\"",
             "#RAR 0 20130101 20131231",
             "#RAR -1 20120101 20121231",
             "#KPTYP EUBAS97",
@@ -80,6 +81,11 @@ namespace Tests
             Assert.Equal("556677-8899", sieImport.personNo);
             Assert.Equal("Åkeri \"Norr\" AB", sieImport.name);
             Assert.Equal("20130101-20131231", sieImport.year);
+            Assert.Equal("20120101-20121231", sieImport.lastYear);
+            Assert.Equal("Storgatan 1", sieImport.street);
+            Assert.Equal("12345", sieImport.zipCode);
+            Assert.Equal("Umeå", sieImport.city);
+            Assert.Equal("090-12345", sieImport.telephoneNo);
 
             sieImport.sruArray = new ArrayList
             {

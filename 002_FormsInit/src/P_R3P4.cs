@@ -15,6 +15,7 @@ using CoreCommonTypes;
 using CorePrintEngine;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
+using Dialogs = CoreSharedResources.Dialogs;
 using CoreUtilities;
 
 using WinSkattMainClass;

@@ -78,6 +78,15 @@ namespace CommonWinSkattFunctions
         }
 
         /// <summary>
+        /// A car attachment (mileage log, fuel benefit) changed its car: the tabs and the tree of
+        /// attachments show the car in their names, so they are drawn again.
+        /// </summary>
+        public static void UpdateBilBilagor(string bil)
+        {
+            WinSkattMainClass.WinSkattMain.Instance.UpdateGUI();
+        }
+
+        /// <summary>
         /// Gives each listed control, and every stepSize:th control after it up to controlNoEnd, a
         /// context menu with the items; choosing item i calls ProcessRightMouseButtonDown with
         /// choice i.

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Media;
 using CoreMainForm;
 
 namespace CommonWinSkattFunctions
@@ -44,6 +46,22 @@ namespace CommonWinSkattFunctions
             CheckBox checkBox = GetControlObject(controlNo) as CheckBox;
             if (checkBox != null)
                 checkBox.IsChecked = status;
+        }
+
+        public CheckBox GetCheckBox(long controlNo)
+        {
+            return GetControlObject(controlNo) as CheckBox;
+        }
+
+        /// <summary>
+        /// A brush written in XAML, for example
+        /// "&lt;LinearGradientBrush EndPoint=\"0.5,1\" StartPoint=\"0.5,0\"&gt;...".
+        /// </summary>
+        public static LinearGradientBrush GetLinearGradientBrushFromString(string xaml)
+        {
+            int end = xaml.IndexOf("LinearGradientBrush") + "LinearGradientBrush".Length;
+            string withNamespace = xaml.Substring(0, end) + " xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\"" + xaml.Substring(end);
+            return (LinearGradientBrush)XamlReader.Parse(withNamespace);
         }
 
         public void EnableControl(long controlNo, bool enable = true)

@@ -1,5 +1,8 @@
 using System.Collections.ObjectModel;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using System.Windows.Media;
 using CoreCommonTypes;
 using CoreMainForm;
@@ -15,6 +18,11 @@ namespace CommonWinSkattFunctions
     /// </summary>
     public class WinSkattFormWorksheet : WinSkattForm
     {
+        /// <summary>
+        /// Form number of the main return of a person (INK1, P_1).
+        /// </summary>
+        public const long IC_BL = 102;
+
         public WinSkattFormWorksheet(long pageNo, long multNo) : base(pageNo, multNo)
         {
         }
@@ -37,6 +45,78 @@ namespace CommonWinSkattFunctions
         public long[] PopupMenu3Elements;
         public long[] PopupMenu3StepSize;
         public long PopupMenu3EndElement;
+
+        private readonly System.Collections.Generic.List<long> popupMenuStringElements = new System.Collections.Generic.List<long>();
+        private readonly System.Collections.Generic.List<long> popupMenuStringSteps = new System.Collections.Generic.List<long>();
+        private long popupMenuStringEnd;
+
+        /// <summary>
+        /// Notes the control that has the focus for a popup menu being put together by hand (F2:
+        /// a first element, F3: the element one step on, which gives the step of the element
+        /// before it, F4: the last element).
+        /// </summary>
+        public void AddElementToPopupMenuString(bool isEndElement, bool isStepElement)
+        {
+            long controlNo = FocusedControlNo();
+            if (controlNo == 0)
+                return;
+            if (isEndElement)
+                popupMenuStringEnd = controlNo;
+            else if (isStepElement && popupMenuStringElements.Count > 0)
+                popupMenuStringSteps[popupMenuStringSteps.Count - 1] = controlNo - popupMenuStringElements[popupMenuStringElements.Count - 1];
+            else
+            {
+                popupMenuStringElements.Add(controlNo);
+                popupMenuStringSteps.Add(1);
+            }
+        }
+
+        /// <summary>
+        /// Puts the InitializePopupMenu call for the noted elements on the clipboard (F5) and
+        /// starts over.
+        /// </summary>
+        public void CreatePopupMenuString()
+        {
+            string text = "InitializePopupMenu(new long[] { " + string.Join(", ", popupMenuStringSteps) + " }, " + popupMenuStringEnd
+                + ", items, " + string.Join(", ", popupMenuStringElements) + ");";
+            System.Windows.Clipboard.SetText(text);
+            popupMenuStringElements.Clear();
+            popupMenuStringSteps.Clear();
+            popupMenuStringEnd = 0;
+        }
+
+        private long FocusedControlNo()
+        {
+            System.Windows.FrameworkElement focused = System.Windows.Input.Keyboard.FocusedElement as System.Windows.FrameworkElement;
+            if (focused == null || string.IsNullOrEmpty(focused.Name))
+                return 0;
+            long fieldNo = ControlNoToFieldNo(focused.Name);
+            return fieldNo != 0 ? MakeControlNo(PageNo, fieldNo) : 0;
+        }
+        #endregion
+
+        #region Imports
+        /// <summary>
+        /// Recomputes the preliminary tax of the page after an import.
+        /// </summary>
+        public virtual void SetPrelSkatt()
+        {
+            SumAll();
+        }
+
+        /// <summary>
+        /// Fills the K4 rows from the securities transactions; a K4 page overrides this.
+        /// </summary>
+        public virtual void MakeK4FromTransactions()
+        {
+        }
+
+        /// <summary>
+        /// Fills the K4 rows from the BAT form; the BAT page overrides this.
+        /// </summary>
+        public virtual void MakeK4FromBAT()
+        {
+        }
         #endregion
 
         #region Temporary worksheets
@@ -74,36 +154,49 @@ namespace CommonWinSkattFunctions
 
         #region Dialog text boxes
         /// <summary>
-        /// A text box of a dialog (the tax calculation) keeps its value in the form model like a
-        /// page control: leaving it stores the value and runs the page's ProcessControl.
+        /// The text boxes of the program's dialogs behave like those of the pages: entering one
+        /// selects its text, and Enter moves on to the next box.
         /// </summary>
         public void SetupDialogTextboxEvents(TextBox textBox)
         {
             ClearDialogTextboxEvents(textBox);
-            textBox.LostFocus += DialogControl_LostFocus;
+            textBox.GotKeyboardFocus += DialogControl_GotKeyboardFocus;
+            textBox.PreviewKeyDown += DialogTextBox_PreviewKeyDown;
         }
 
         public void ClearDialogTextboxEvents(TextBox textBox)
         {
-            textBox.LostFocus -= DialogControl_LostFocus;
+            textBox.GotKeyboardFocus -= DialogControl_GotKeyboardFocus;
+            textBox.PreviewKeyDown -= DialogTextBox_PreviewKeyDown;
         }
 
+        /// <summary>
+        /// A rich text box (a comment) selects its text when entered; Enter stays a new line.
+        /// </summary>
         public void SetupDialogRichTextBoxEvents(RichTextBox richTextBox)
         {
             ClearDialogRichTextBoxEvents(richTextBox);
-            richTextBox.LostFocus += DialogControl_LostFocus;
+            richTextBox.GotKeyboardFocus += DialogControl_GotKeyboardFocus;
         }
 
         public void ClearDialogRichTextBoxEvents(RichTextBox richTextBox)
         {
-            richTextBox.LostFocus -= DialogControl_LostFocus;
+            richTextBox.GotKeyboardFocus -= DialogControl_GotKeyboardFocus;
         }
 
-        private void DialogControl_LostFocus(object sender, System.Windows.RoutedEventArgs e)
+        private static void DialogControl_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
-            WinSkattForm form = WinSkattMain.Instance.ActiveFormDialog ?? this;
-            if (form.StoreCtrlData(sender))
-                form.ProcessControl(MainForm.MakeControlNo(form.PageNo, ControlNoToFieldNo(form.ControlNo)));
+            TextBoxBase textBox = sender as TextBoxBase;
+            if (textBox != null)
+                textBox.SelectAll();
+        }
+
+        private static void DialogTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key != Key.Enter)
+                return;
+            ((UIElement)sender).MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+            e.Handled = true;
         }
         #endregion
 

@@ -22,6 +22,7 @@ namespace Forms
     using CoreSharedResources.Dialogs;
     using CoreUtilities;
     using CoreWarningManager;
+    using FormInformation;
     using GeneralFormsInit;
     using SkatteberakningDialogs;
     using SkatteberakningMain;
@@ -425,7 +426,7 @@ namespace Forms
                 Form currForm = FormModel.Formlist[i] as Form;
                 // This returns true as soon as a declaration-series form exists that is kept out
                 // of the tree.
-                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == FormInfo.Serie.Deklaration && !IncludeInTree(currForm.FormNo))
+                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == (long)FormInfo.Serie.Deklaration && !IncludeInTree(currForm.FormNo))
                 {
                     return true;
                 }
@@ -439,7 +440,7 @@ namespace Forms
             for (int i = 0; i < FormModel.Formlist.Count; i++)
             {
                 Form currForm = FormModel.Formlist[i] as Form;
-                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
+                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == (long)FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
                 {
                     string name = this.GetText(currForm);
                     string nameText = name + GetNameFromForm(currForm.FormNo, currForm.MultNo, FormModel);
@@ -990,7 +991,7 @@ namespace Forms
             for (int i = 0; i < FormModel.Formlist.Count; i++)
             {
                 Form currForm = FormModel.Formlist[i] as Form;
-                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
+                if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == (long)FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
                 {
                     // found is shared through the ref parameter. It must be reset after each form,
                     // which both branches below do.
@@ -1040,7 +1041,7 @@ namespace Forms
                 for (int j = 0; j < FormModel.Formlist.Count; j++)
                 {
                     Form currForm = FormModel.Formlist[j] as Form;
-                    if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
+                    if (ApplicationInfo.FormInfo.GetSerie(currForm.FormNo) == (long)FormInfo.Serie.Deklaration && IncludeInFormManager(currForm.FormNo) && IncludeInTree(currForm.FormNo))
                     {
                         if (GetElementObject(GetButton(item)).Form.FormNo == currForm.FormNo && GetElementObject(GetButton(item)).Form.MultNo == currForm.MultNo)
                         {
@@ -2184,7 +2185,7 @@ namespace Forms
                     TreeViewItem connectionItem;
                     // The root chosen here gives the index used to place the children that are
                     // moved out. It is read before the delete changes the tree.
-                    if (this.CheckLinkedForms(GetElementObject(button).Form))
+                    if (CheckLinkedForms(GetElementObject(button).Form))
                     {
                         connectionItem = (TreeViewItem)TreeViewItem_Forms1.Items[0];
                     }
@@ -2231,7 +2232,7 @@ namespace Forms
                     oldTree = this.GetCurrentForms();
 
                     TreeViewItem connectionItem2;
-                    if (this.CheckLinkedForms(GetElementObject(button).Form))
+                    if (CheckLinkedForms(GetElementObject(button).Form))
                     {
                         connectionItem2 = (TreeViewItem)TreeViewItem_Forms1.Items[0];
                     }
@@ -2240,7 +2241,7 @@ namespace Forms
                         connectionItem2 = (TreeViewItem)TreeViewItem_Forms2.Items[0];
                     }
 
-                    bool disconnect = this.RemoveLinkOfForm(GetElementObject(button).Form, false, false);
+                    bool disconnect = RemoveLinkOfForm(GetElementObject(button).Form, false, false);
                     if (disconnect)
                     {
                         this.DisconnectChild(((TreeViewItem)((StackPanel)button.Parent).Parent), connectionItem2.Items.IndexOf(GetFirstParentOfItem(((TreeViewItem)((StackPanel)button.Parent).Parent))));
@@ -2359,7 +2360,7 @@ namespace Forms
                     bool removed = false;
                     for (int i = 0; i < elements4.Count; i++)
                     {
-                        bool disconnected = this.RemoveLinkOfForm(GetElementObject(GetButton(elements4[i])).Form, false, false);
+                        bool disconnected = RemoveLinkOfForm(GetElementObject(GetButton(elements4[i])).Form, false, false);
                         if (disconnected)
                         {
                             removed = true;
@@ -2672,7 +2673,7 @@ namespace Forms
                                 // not cut short halfway through.
                                 WinSkattMain.Instance.MainWindow.IsKeyboardFocusWithinChanged -= this.DragWasInterrupted;
                                 WinSkattMain.Instance.MainWindow.PreviewMouseRightButtonDown -= this.DragWasInterrupted_RightClick;
-                                bool disconnect = this.RemoveLinkOfForm(movedForm, false, false);
+                                bool disconnect = RemoveLinkOfForm(movedForm, false, false);
                                 if (disconnect)
                                 {
                                     MoveElement(0, (TreeViewItem)((StackPanel)DragElements[i].realbutton.Parent).Parent, TreeViewItem_Forms2);

@@ -12,5 +12,17 @@ namespace Forms
         public P_BK10_2(long pageNo, long multNo) : base(pageNo, multNo)
         {
         }
+
+        public override int PreProcessForm()
+        {
+            base.PreProcessForm();
+            UpdatePage2();
+            return 0;
+        }
+
+        public override void SumAll()
+        {
+            UpdatePage2();
+        }
     }
 }

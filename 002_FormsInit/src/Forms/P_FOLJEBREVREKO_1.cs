@@ -181,7 +181,7 @@ namespace Forms
         private void SetFootNote()
         {
 
-            CPrintSettingsManager.FootNoteVariables tmpFootNote = WinSkattMain.Instance.CPrintSettingsManager.GetFootNoteVariables();
+            WinSkattMain.CPrintSettingsManager.FootNoteVariables tmpFootNote = WinSkattMain.CPrintSettingsManager.GetFootNoteVariables();
 
             if (tmpFootNote.foljebrev)
             {

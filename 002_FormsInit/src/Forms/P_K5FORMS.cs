@@ -342,7 +342,7 @@ public class P_K5_1 : P_K5
     switch (controlNo)
     {
       case 180000902:
-        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(102000047));
+        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(102000047), 1);
         break;
       case 180000920:
       case 180000921:
@@ -352,7 +352,7 @@ public class P_K5_1 : P_K5
           part = 102000064;
         else
           part = 102000047;
-        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(part));
+        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(part), 1);
         break;
     }
     return 0;
@@ -452,7 +452,7 @@ public class P_K5_2 : P_K5
     switch (controlNo)
     {
       case 180005900:
-        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(102000047));
+        WinSkattMain.Instance.ShowForm(IC_BL, 0, ControlNoToFieldNo(102000047), 1);
         break;
     }
     return 0;

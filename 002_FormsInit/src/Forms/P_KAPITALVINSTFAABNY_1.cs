@@ -14,6 +14,7 @@ using CoreCommonTypes;
 using CorePrintEngine;
 using CoreSharedResources;
 using CoreSharedResources.Dialogs;
+using Dialogs = CoreSharedResources.Dialogs;
 using CoreBotManager;
 using CoreUtilities;
 using CoreImportExport;

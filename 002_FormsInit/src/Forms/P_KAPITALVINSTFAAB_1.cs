@@ -9,6 +9,7 @@ using WinSkattMainClass;
 using CommonWinSkattFunctions;
 using CoreInfo;
 using CoreTableModel;
+using CoreSharedResources.Dialogs;
 
 namespace Forms
 {
@@ -92,14 +93,14 @@ namespace Forms
                             tmpCBI = cbFsg.SelectedItem as ComboBoxItem;                                        
                             char[] delimiter = new char[] { '¤' };
                             string[] arr = tmpCBI.Tag.ToString().Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
-                            Form.SetField(786000002, FormatString.StringToDouble(arr[0].Trim()));
-                            Form.SetField(786000003, FormatString.StringToDouble(arr[1].Trim()));
+                            SetField(786000002, FormatString.StringToDouble(arr[0].Trim()));
+                            SetField(786000003, FormatString.StringToDouble(arr[1].Trim()));
 
                             // If several 2013 rows match, the last one written wins.
                             DataRow[] foundRows = utdelningsberakning.Select("InkAr LIKE '2013'");
                             foreach (DataRow dr in foundRows)
                             {
-                                Form.SetField(786000004, (Double)dr[10]);
+                                SetField(786000004, (Double)dr[10]);
                             }
                         }
                     }

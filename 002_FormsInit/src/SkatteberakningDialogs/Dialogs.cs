@@ -324,6 +324,50 @@ namespace SkatteberakningDialogs
     }
 
     /// <summary>
+    /// Jobbskatteavdrag, opened from the context panel: the basis the calculation uses and the
+    /// reduction it gave.
+    /// </summary>
+    public class JobbSkatteAvdrag : SkatteberakningDialog
+    {
+        public static bool Cancel = false;
+
+        public JobbSkatteAvdrag(Window owner)
+            : base(owner, "Jobbskatteavdrag")
+        {
+        }
+
+        /// <summary>
+        /// Shows the dialog for the calculation type, or for natural persons when it is -1 (the
+        /// next year's calculation when nextYear is set), and writes the basis back on OK.
+        /// </summary>
+        public static void Open(bool enableControls, bool nextYear, int typeOfBerakning)
+        {
+            int typ = typeOfBerakning >= 0 ? typeOfBerakning : (nextYear ? 2 : 1);
+            JobbSkatteAvdrag dialog = new JobbSkatteAvdrag(null);
+            dialog.Ladda(typ, enableControls);
+            dialog.ShowDialog();
+            if (!Cancel)
+            {
+                dialog.Spara();
+            }
+        }
+
+        protected override void SetCancel(bool value)
+        {
+            Cancel = value;
+        }
+
+        protected override IEnumerable<Falt> Falten(int typ)
+        {
+            return new Falt[]
+            {
+                new Falt("Underlag jobbskatteavdrag", 158),
+                new Falt("Jobbskatteavdrag", 5069, baraVisa: true),
+            };
+        }
+    }
+
+    /// <summary>
     /// Preliminär skatt: the rows the tax calculation reads for it.
     /// </summary>
     public class PreliminarSkatt : SkatteberakningDialog

@@ -509,7 +509,7 @@ namespace WinSkattMainClass {
       // what was just written.
       string period = GetPeriod(sieImport.year, sieImport.personNo, true);
       if(period == "P4") {
-        this.HandleConversionBetweenPeriods("P1", "P4", null, null);
+        HandleConversionBetweenPeriods("P1", "P4", null, null);
       }
       UpdateAllForms();
     }

@@ -623,14 +623,14 @@ namespace WinSkattMainClass {
             string periodAppData = GetPeriod(internalAppData.RakenAr, internalBasInfo.PersonNo, true);
             if (periodAppData == "P4") {
                 if (prevYearSilentFileConversion)
-                    Instance.HandleConversionBetweenPeriods("P1", "P4", internalFormModel, internalTableModel);
+                    HandleConversionBetweenPeriods("P1", "P4", internalFormModel, internalTableModel);
                 else
-                    Instance.HandleConversionBetweenPeriods("P1", "P4");
+                    HandleConversionBetweenPeriods("P1", "P4");
             } else {
                 if (prevYearSilentFileConversion)
-                    Instance.HandleConversionBetweenPeriods("P4", "P1", internalFormModel, internalTableModel);
+                    HandleConversionBetweenPeriods("P4", "P1", internalFormModel, internalTableModel);
                 else
-                    Instance.HandleConversionBetweenPeriods("P4", "P1");
+                    HandleConversionBetweenPeriods("P4", "P1");
             }
         }
         private void YearConvertBerakningshjalp(FormModel formModel = null) {

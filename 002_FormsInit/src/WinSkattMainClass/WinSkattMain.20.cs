@@ -190,7 +190,7 @@ namespace WinSkattMainClass
         /// relink, delete old form, remove its tab. Relinking needs both forms present, so this
         /// order must be kept.
         /// </summary>
-        public void HandleConversionBetweenPeriods(string oldPeriod, string newPeriod, FormModel model = null, TableModel tables = null)
+        public static void HandleConversionBetweenPeriods(string oldPeriod, string newPeriod, FormModel model = null, TableModel tables = null)
         {
             var innerModel = WinSkattMain.Instance.FormModel;
             if (model != null)

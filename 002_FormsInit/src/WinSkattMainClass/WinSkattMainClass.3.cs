@@ -644,10 +644,10 @@ namespace WinSkattMainClass
                             // Data is converted between periods after all forms are imported. P4
                             // returns convert from P1; all other returns convert from P4 to the
                             // current period.
-                            this.HandleConversionBetweenPeriods("P1", "P4", null, null);
+                            HandleConversionBetweenPeriods("P1", "P4", null, null);
                         }
                         else
-                            this.HandleConversionBetweenPeriods("P4", Instance.Period, null, null);
+                            HandleConversionBetweenPeriods("P4", Instance.Period, null, null);
                     }
                 }
             }

@@ -28,7 +28,12 @@ namespace CoreCommonTypes
             return value1 > value2 ? value1 : value2;
         }
 
-        public static double AbsValue(double value)
+        public static double AbsValue(this double value)
+        {
+            return Math.Abs(value);
+        }
+
+        public static long AbsValue(long value)
         {
             return Math.Abs(value);
         }
@@ -37,7 +42,7 @@ namespace CoreCommonTypes
         /// The size of a negative value, or 0 for a value that is not negative: −3000 gives 3000,
         /// 3000 gives 0.
         /// </summary>
-        public static double AbsNegValue(double value)
+        public static double AbsNegValue(this double value)
         {
             return value < 0 ? -value : 0;
         }

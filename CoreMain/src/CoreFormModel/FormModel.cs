@@ -157,6 +157,29 @@ namespace CoreFormModel
         }
 
         /// <summary>
+        /// True when some copy of formNo is linked to some copy of toFormNo.
+        /// </summary>
+        public bool IsLinkedTo(long formNo, long toFormNo)
+        {
+            for (int i = 0; i < formlist.Count; i++)
+            {
+                Form form = formlist[i] as Form;
+                if (form != null && form.FormNo == formNo && form.HasLink())
+                {
+                    for (int j = 0; j < formlist.Count; j++)
+                    {
+                        Form to = formlist[j] as Form;
+                        if (to != null && to.FormNo == toFormNo && form.IsLinkedTo(to))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// True when the copy multNo of formNo is linked to the copy toMultNo of toFormNo.
         /// </summary>
         public bool IsLinkedTo(long formNo, long multNo, long toFormNo, long toMultNo)

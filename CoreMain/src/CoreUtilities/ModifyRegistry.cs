@@ -68,6 +68,29 @@ namespace CoreUtilities
         }
 
         /// <summary>
+        /// Puts fileName first in the list of recent files kept under SubKey as filnamn1 to
+        /// filnamn4; a name already in the list moves up instead of standing twice, and the oldest
+        /// falls off.
+        /// </summary>
+        public void SetFileName(string fileName)
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+            names.Add(fileName);
+            for (int i = 1; i <= 4; i++)
+            {
+                string name = Read("filnamn" + i);
+                if (!string.IsNullOrEmpty(name) && !string.Equals(name, fileName, System.StringComparison.OrdinalIgnoreCase))
+                {
+                    names.Add(name);
+                }
+            }
+            for (int i = 1; i <= 4; i++)
+            {
+                Write("filnamn" + i, i <= names.Count ? names[i - 1] : null);
+            }
+        }
+
+        /// <summary>
         /// Gives the value in target a default when target does not have it yet: the value of the
         /// same name in source (the sister product or the shared key), or else defaultValue. A
         /// value the user already has, even an empty one, is left as it is.

@@ -18,6 +18,17 @@ namespace CoreImportExport.SIE
         /// The accounting year as "yyyyMMdd-yyyyMMdd".
         /// </summary>
         public string year = "";
+        /// <summary>
+        /// The year before, from #RAR -1, in the same form.
+        /// </summary>
+        public string lastYear = "";
+        /// <summary>
+        /// The address lines of #ADRESS: street, postal code and town, telephone.
+        /// </summary>
+        public string street = "";
+        public string zipCode = "";
+        public string city = "";
+        public string telephoneNo = "";
         public bool doRound;
 
         public ArrayList kontoList = new ArrayList();

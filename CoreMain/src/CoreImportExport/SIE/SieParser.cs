@@ -179,6 +179,28 @@ namespace CoreImportExport.SIE
                         {
                             sieImport.year = fields[2] + "-" + fields[3];
                         }
+                        else if (fields.Count > 3 && fields[1] == "-1")
+                        {
+                            sieImport.lastYear = fields[2] + "-" + fields[3];
+                        }
+                        break;
+                    case "#ADRESS":
+                        // #ADRESS contact street "postal code and town" telephone
+                        if (fields.Count > 2)
+                        {
+                            sieImport.street = fields[2];
+                        }
+                        if (fields.Count > 3)
+                        {
+                            string postAddress = fields[3].Trim();
+                            int split = postAddress.LastIndexOfAny("0123456789".ToCharArray());
+                            sieImport.zipCode = split < 0 ? "" : postAddress.Substring(0, split + 1).Replace(" ", "");
+                            sieImport.city = postAddress.Substring(split + 1).Trim();
+                        }
+                        if (fields.Count > 4)
+                        {
+                            sieImport.telephoneNo = fields[4];
+                        }
                         break;
                     case "#KONTO":
                         if (fields.Count > 2 && IsAccount(fields[1]))

@@ -85,6 +85,15 @@ namespace WinSkatt.Guides.NyFåab
         }
 
         /// <summary>
+        /// The multiple number of the company's forms: the company's own, or for a new company the
+        /// one its forms were just created with (the highest of form 774).
+        /// </summary>
+        public long ftgMultNo
+        {
+            get { return ftg != null && ftg.MultNo != 0 ? ftg.MultNo : WinSkattMain.Instance.AnyForm.GetLastMultNoInForm(774); }
+        }
+
+        /// <summary>
         /// A new company (ftg null) starts with empty fields and placeholder texts; an existing
         /// one shows its values.
         /// </summary>
