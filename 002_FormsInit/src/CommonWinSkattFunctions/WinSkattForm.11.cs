@@ -56,25 +56,28 @@ namespace CommonWinSkattFunctions
 
         public int FarProcessControl(long controlNo)
         {
+            bool wasFarProcess = IsFarProcess;
             IsFarProcess = true;
             int result = ProcessControl(controlNo);
-            IsFarProcess = false;
+            IsFarProcess = wasFarProcess;
             return result;
         }
 
         public int FarPreProcessForm()
         {
+            bool wasFarProcess = IsFarProcess;
             IsFarProcess = true;
             int result = PreProcessForm();
-            IsFarProcess = false;
+            IsFarProcess = wasFarProcess;
             return result;
         }
 
         public void FarSumAll()
         {
+            bool wasFarProcess = IsFarProcess;
             IsFarProcess = true;
             SumAll();
-            IsFarProcess = false;
+            IsFarProcess = wasFarProcess;
         }
 
         /// <summary>

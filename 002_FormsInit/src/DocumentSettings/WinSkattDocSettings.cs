@@ -4,25 +4,30 @@ using System.Collections.Generic;
 namespace DocumentSettings
 {
     /// <summary>
-    /// The settings a return file carries besides its data (element 3 of the save list). They are
-    /// kept as name and value pairs, so values written by another version load as they are.
+    /// The settings a return file carries besides its data (element 3 of the save list), kept as
+    /// "name=value" lines between block signs like the other parts of the file, so values written
+    /// by another version load as they are.
     /// </summary>
     [Serializable]
     public class WinSkattDocSettings
     {
-        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         public List<object> GetAsSaveList()
         {
             List<object> saveList = new List<object>();
-            foreach (KeyValuePair<string, object> pair in values)
+            saveList.Add(CoreFileSerializer.FileSerializer.Constants.SIGN_START_BLOCK);
+            foreach (KeyValuePair<string, string> pair in values)
             {
-                saveList.Add(pair.Key);
-                saveList.Add(pair.Value);
+                saveList.Add(pair.Key + "=" + pair.Value);
             }
+            saveList.Add(CoreFileSerializer.FileSerializer.Constants.SIGN_END_BLOCK);
             return saveList;
         }
 
+        /// <summary>
+        /// Takes the lines of a loaded block; block signs and lines without '=' are skipped.
+        /// </summary>
         public void FromSaveList(List<object> saveList)
         {
             values.Clear();
@@ -30,12 +35,13 @@ namespace DocumentSettings
             {
                 return;
             }
-            for (int i = 0; i + 1 < saveList.Count; i += 2)
+            foreach (object item in saveList)
             {
-                string name = saveList[i] as string;
-                if (name != null)
+                string line = item as string;
+                int split = line == null ? -1 : line.IndexOf('=');
+                if (split > 0)
                 {
-                    values[name] = saveList[i + 1];
+                    values[line.Substring(0, split)] = line.Substring(split + 1);
                 }
             }
         }

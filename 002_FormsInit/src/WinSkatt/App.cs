@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Windows;
 
 namespace WinSkatt
@@ -21,6 +22,9 @@ namespace WinSkatt
         public static void Main(string[] args)
         {
             StartupArgs = args;
+            // The export of base data and the SIE files use code pages (Windows-1252,
+            // ISO-8859-15, 437) that .NET serves only through this provider.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             splashScreen = new SplashScreen("src/WinSkatt/Resources/Images/splash.png");
             splashScreen.Show(false);
 

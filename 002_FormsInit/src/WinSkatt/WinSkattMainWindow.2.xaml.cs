@@ -241,7 +241,7 @@ namespace WinSkatt
             {
                 return;
             }
-            Process.Start(@"http://guides.vendor.example/3.guide");
+            Process.Start(new ProcessStartInfo(@"http://guides.vendor.example/3.guide") { UseShellExecute = true });
         }
 
         private void Online(object sender, RoutedEventArgs e)
@@ -251,19 +251,19 @@ namespace WinSkatt
             // does nothing.
             if (b.Tag.ToString() == "BLOnline")
             {
-                Process.Start(@"http://online.vendor.example/besk2013");
+                Process.Start(new ProcessStartInfo(@"http://online.vendor.example/besk2013") { UseShellExecute = true });
             }
             else if (b.Tag.ToString() == "BLMinaSidor")
             {
-                Process.Start(@"www.vendor.example/Go.do?path=/mypages");
+                Process.Start(new ProcessStartInfo(@"www.vendor.example/Go.do?path=/mypages") { UseShellExecute = true });
             }
             else if (b.Tag.ToString() == "TeamViewer")
             {
-                Process.Start(@"https://download.vendor.example/v2/public/fjarrsupport.exe");
+                Process.Start(new ProcessStartInfo(@"https://download.vendor.example/v2/public/fjarrsupport.exe") { UseShellExecute = true });
             }
             else if (b.Tag.ToString() == "NTR")
             {
-                Process.Start(@"http://eu.ntrsupport.com/web/sassig.asp?redir=0");
+                Process.Start(new ProcessStartInfo(@"http://eu.ntrsupport.com/web/sassig.asp?redir=0") { UseShellExecute = true });
             }
             else if (b.Tag.ToString() == "Mail")
             {
@@ -273,7 +273,7 @@ namespace WinSkatt
             }
             else if (b.Tag.ToString() == "Faktabanken")
             {
-                Process.Start(@"http://online.vendor.example/Go.do?path=/factspublic");
+                Process.Start(new ProcessStartInfo(@"http://online.vendor.example/Go.do?path=/factspublic") { UseShellExecute = true });
             }
             else if (b.Tag.ToString() == "HamtaNyVersion")
             {
@@ -285,14 +285,14 @@ namespace WinSkatt
                 // file is ignored silently.
                 if (File.Exists(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\manual.pdf"))
                 {
-                    Process.Start(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\manual.pdf");
+                    Process.Start(new ProcessStartInfo(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\manual.pdf") { UseShellExecute = true });
                 }
             }
             else if (b.Tag.ToString() == "Versionsnytt")
             {
                 if (File.Exists(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\versionsnytt.pdf"))
                 {
-                    Process.Start(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\versionsnytt.pdf");
+                    Process.Start(new ProcessStartInfo(WinSkattMain.Instance.ApplicationPath + @"\Resources\pdf\versionsnytt.pdf") { UseShellExecute = true });
                 }
             }
         }

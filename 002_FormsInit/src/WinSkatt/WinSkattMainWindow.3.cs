@@ -264,7 +264,7 @@ namespace WinSkatt
         // hands it to the shell's default viewer.
         String pdfFileUrl = WinSkattMain.Instance.ApplicationPath + "\\Resources\\PDF\\";
 
-        Process.Start(pdfFileUrl + (sender as Image).Tag.ToString() + ".pdf");
+        Process.Start(new ProcessStartInfo(pdfFileUrl + (sender as Image).Tag.ToString() + ".pdf") { UseShellExecute = true });
       }
       catch (Exception exc)
       {

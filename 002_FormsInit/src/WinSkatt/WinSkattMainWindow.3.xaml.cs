@@ -319,8 +319,8 @@ namespace WinSkatt
             rbNy = new RibbonControls.Button();
             rbNy.Click += OnGuideNyClick;
             // The Open buttons, and the other controls kept in locals, are stored in no field.
-            // After this method they can be reached only as the sender of their handler or through
-            // the visual tree.
+            // layoutLocals hands them to the layout, which places them; after that they can be
+            // reached only as the sender of their handler or through the visual tree.
             RibbonControls.Button openButton1 = new RibbonControls.Button();
             openButton1.Click += Open;
             layoutLocals.Add("openButton1", openButton1);

@@ -213,6 +213,10 @@ namespace WinSkatt
             AddMenus(rpbForberedandeDeklaration, "Förberedande deklaration", rmForberedandeDeklaration1);
             AddChildren(rmHuvudBlanketter, rmHuvudBlanketter1, huvudSeparator1, rmHuvudBlanketter2, huvudSeparator2, rmHuvudBlanketter3, huvudSeparator3, rmHuvudBlanketter4);
             rbHuvudBlanketter.Label = "Huvudblanketter";
+            SetMenuTemplate(rmHuvudBlanketter1);
+            SetMenuTemplate(rmHuvudBlanketter2);
+            SetMenuTemplate(rmHuvudBlanketter3);
+            SetMenuTemplate(rmHuvudBlanketter4);
             rbHuvudBlanketter.PopupContent = rmHuvudBlanketter;
             AddMenus(rpbKapital, "Kapital", rmKapital1, kapitalSeparator1, rmKapital2, kapitalSeparator2, rmKapital3, kapitalSeparator3, rmKapital4, kapitalSeparator4, rmKapital5, kapitalSeparator5, rmKapital6);
             AddMenus(rpbHjalpBlanketterKapital, "Hjälpblanketter kapital", rmKapital7);
@@ -424,6 +428,20 @@ namespace WinSkatt
             Content = root;
         }
 
+        private void SetMenuTemplate(RibbonControls.Menu menu)
+        {
+            if (menu == null || menu.ItemTemplate != null)
+            {
+                return;
+            }
+            FrameworkElementFactory button = new FrameworkElementFactory(typeof(RibbonControls.Button));
+            button.SetBinding(ContentControl.ContentProperty, new Binding("Label"));
+            button.SetBinding(FrameworkElement.TagProperty, new Binding("Name"));
+            button.SetBinding(UIElement.IsEnabledProperty, new Binding("IsEnabled"));
+            button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(MenuItemClick));
+            menu.ItemTemplate = new DataTemplate { VisualTree = button };
+        }
+
         /// <summary>
         /// A form menu entry opens its form: the button takes the page name of its entry as its
         /// Name, which is what ShowForm reads the form number from.
@@ -456,7 +474,7 @@ namespace WinSkatt
         }
 
         /// <summary>
-        /// Fills a popup button with its menus and gives each menu a template that shows a
+        /// Fills a popup button with its menus, each with the template that shows a
         /// MenuItemDescription as a button opening its form through ShowForm.
         /// </summary>
         private void AddMenus(RibbonControls.PopupButton popupButton, string label, params FrameworkElement[] menus)
@@ -464,16 +482,7 @@ namespace WinSkatt
             popupButton.Label = label;
             foreach (FrameworkElement menu in menus)
             {
-                RibbonControls.Menu ribbonMenu = menu as RibbonControls.Menu;
-                if (ribbonMenu != null && ribbonMenu.ItemTemplate == null)
-                {
-                    FrameworkElementFactory button = new FrameworkElementFactory(typeof(RibbonControls.Button));
-                    button.SetBinding(ContentControl.ContentProperty, new Binding("Label"));
-                    button.SetBinding(FrameworkElement.TagProperty, new Binding("Name"));
-                    button.SetBinding(UIElement.IsEnabledProperty, new Binding("IsEnabled"));
-                    button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(MenuItemClick));
-                    ribbonMenu.ItemTemplate = new DataTemplate { VisualTree = button };
-                }
+                SetMenuTemplate(menu as RibbonControls.Menu);
             }
             popupButton.PopupContent = menus.Length == 1 ? menus[0] : Stack(Orientation.Vertical, menus);
         }

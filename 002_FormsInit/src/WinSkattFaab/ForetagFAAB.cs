@@ -38,11 +38,6 @@ namespace WinSkattFaab
 
         public TableModel TableModel = new TableModel();
 
-        /// <summary>
-        /// Index of the table list in the save list; the file conversion reads the tables there.
-        /// </summary>
-        private const int TableIndex = 21;
-
         public ForetagFAAB()
         {
             CreateTables(TableModel);
@@ -75,44 +70,86 @@ namespace WinSkattFaab
             tableModel.CreateTable("FaabUtdelningsBerakning", names, types);
         }
 
+        /// <summary>
+        /// The company between block signs: its values as "name=value" lines, then its tables
+        /// as the table model writes them.
+        /// </summary>
         public List<object> GetAsSaveList()
         {
-            List<object> saveList = new List<object>
+            List<object> saveList = new List<object>();
+            saveList.Add(CoreFileSerializer.FileSerializer.Constants.SIGN_START_BLOCK);
+            foreach (KeyValuePair<string, string> value in GetValues())
             {
-                "~<~", Namn, OrgNr, KopDatumAktier, KopArAntalAktier, KopArAntalAktierTotalt, Anskaffningskostnad,
-                ManuellIngang, ManuellIngangInkomstAr, ManuellIngangDittAntalAktier, ManuellIngangTotaltAntalAktier,
-                ManuellIngangOmkostnadsbelopp, ManuellIngangUtdelningsutrymme, ManuellIngangSkillnadsbelopp,
-                Substansunderlag, AlternativtFVarde, KapUnderlagForeKorr, IsActiveftg, MultNo, Regel, "~tables~"
-            };
+                saveList.Add(value.Key + "=" + value.Value);
+            }
             saveList.Add(TableModel.GetAsSaveList());
-            saveList.Add("~>~");
+            saveList.Add(CoreFileSerializer.FileSerializer.Constants.SIGN_END_BLOCK);
             return saveList;
         }
 
+        /// <summary>
+        /// Reads a loaded company: the values by name, and the tables from the one nested list.
+        /// A value the list lacks keeps its default.
+        /// </summary>
         public void FromSaveList(List<object> saveList)
         {
-            int i = 1;
-            Namn = Convert.ToString(saveList[i++]);
-            OrgNr = Convert.ToString(saveList[i++]);
-            KopDatumAktier = Convert.ToString(saveList[i++]);
-            KopArAntalAktier = Convert.ToString(saveList[i++]);
-            KopArAntalAktierTotalt = Convert.ToString(saveList[i++]);
-            Anskaffningskostnad = Convert.ToString(saveList[i++]);
-            ManuellIngang = Convert.ToBoolean(saveList[i++]);
-            ManuellIngangInkomstAr = Convert.ToString(saveList[i++]);
-            ManuellIngangDittAntalAktier = Convert.ToString(saveList[i++]);
-            ManuellIngangTotaltAntalAktier = Convert.ToString(saveList[i++]);
-            ManuellIngangOmkostnadsbelopp = Convert.ToString(saveList[i++]);
-            ManuellIngangUtdelningsutrymme = Convert.ToString(saveList[i++]);
-            ManuellIngangSkillnadsbelopp = Convert.ToString(saveList[i++]);
-            Substansunderlag = Convert.ToString(saveList[i++]);
-            AlternativtFVarde = Convert.ToString(saveList[i++]);
-            KapUnderlagForeKorr = Convert.ToString(saveList[i++]);
-            IsActiveftg = Convert.ToBoolean(saveList[i++]);
-            MultNo = Convert.ToInt64(saveList[i++]);
-            Regel = Convert.ToString(saveList[i++]);
-            TableModel = new TableModel();
-            TableModel.FromSaveList(saveList[TableIndex] as List<object>);
+            Dictionary<string, string> saved = new Dictionary<string, string>();
+            foreach (object item in saveList)
+            {
+                string line = item as string;
+                int split = line == null ? -1 : line.IndexOf('=');
+                if (split > 0)
+                {
+                    saved[line.Substring(0, split)] = line.Substring(split + 1).Replace(CoreFileSerializer.FileSerializer.Constants.SIGN_NEWLINE, "\n");
+                }
+                else if (item is List<object>)
+                {
+                    TableModel = new TableModel();
+                    TableModel.FromSaveList((List<object>)item);
+                }
+            }
+            string text;
+            Namn = saved.TryGetValue("Namn", out text) ? text : Namn;
+            OrgNr = saved.TryGetValue("OrgNr", out text) ? text : OrgNr;
+            KopDatumAktier = saved.TryGetValue("KopDatumAktier", out text) ? text : KopDatumAktier;
+            KopArAntalAktier = saved.TryGetValue("KopArAntalAktier", out text) ? text : KopArAntalAktier;
+            KopArAntalAktierTotalt = saved.TryGetValue("KopArAntalAktierTotalt", out text) ? text : KopArAntalAktierTotalt;
+            Anskaffningskostnad = saved.TryGetValue("Anskaffningskostnad", out text) ? text : Anskaffningskostnad;
+            ManuellIngang = saved.TryGetValue("ManuellIngang", out text) ? text == "1" : ManuellIngang;
+            ManuellIngangInkomstAr = saved.TryGetValue("ManuellIngangInkomstAr", out text) ? text : ManuellIngangInkomstAr;
+            ManuellIngangDittAntalAktier = saved.TryGetValue("ManuellIngangDittAntalAktier", out text) ? text : ManuellIngangDittAntalAktier;
+            ManuellIngangTotaltAntalAktier = saved.TryGetValue("ManuellIngangTotaltAntalAktier", out text) ? text : ManuellIngangTotaltAntalAktier;
+            ManuellIngangOmkostnadsbelopp = saved.TryGetValue("ManuellIngangOmkostnadsbelopp", out text) ? text : ManuellIngangOmkostnadsbelopp;
+            ManuellIngangUtdelningsutrymme = saved.TryGetValue("ManuellIngangUtdelningsutrymme", out text) ? text : ManuellIngangUtdelningsutrymme;
+            ManuellIngangSkillnadsbelopp = saved.TryGetValue("ManuellIngangSkillnadsbelopp", out text) ? text : ManuellIngangSkillnadsbelopp;
+            Substansunderlag = saved.TryGetValue("Substansunderlag", out text) ? text : Substansunderlag;
+            AlternativtFVarde = saved.TryGetValue("AlternativtFVarde", out text) ? text : AlternativtFVarde;
+            KapUnderlagForeKorr = saved.TryGetValue("KapUnderlagForeKorr", out text) ? text : KapUnderlagForeKorr;
+            IsActiveftg = saved.TryGetValue("IsActiveftg", out text) ? text == "1" : IsActiveftg;
+            long multNo;
+            MultNo = saved.TryGetValue("MultNo", out text) && long.TryParse(text, out multNo) ? multNo : MultNo;
+            Regel = saved.TryGetValue("Regel", out text) ? text : Regel;
+        }
+
+        private List<KeyValuePair<string, string>> GetValues()
+        {
+            return new List<KeyValuePair<string, string>>
+            {
+                Pair("Namn", Namn), Pair("OrgNr", OrgNr), Pair("KopDatumAktier", KopDatumAktier),
+                Pair("KopArAntalAktier", KopArAntalAktier), Pair("KopArAntalAktierTotalt", KopArAntalAktierTotalt),
+                Pair("Anskaffningskostnad", Anskaffningskostnad), Pair("ManuellIngang", ManuellIngang ? "1" : "0"),
+                Pair("ManuellIngangInkomstAr", ManuellIngangInkomstAr), Pair("ManuellIngangDittAntalAktier", ManuellIngangDittAntalAktier),
+                Pair("ManuellIngangTotaltAntalAktier", ManuellIngangTotaltAntalAktier), Pair("ManuellIngangOmkostnadsbelopp", ManuellIngangOmkostnadsbelopp),
+                Pair("ManuellIngangUtdelningsutrymme", ManuellIngangUtdelningsutrymme), Pair("ManuellIngangSkillnadsbelopp", ManuellIngangSkillnadsbelopp),
+                Pair("Substansunderlag", Substansunderlag), Pair("AlternativtFVarde", AlternativtFVarde),
+                Pair("KapUnderlagForeKorr", KapUnderlagForeKorr), Pair("IsActiveftg", IsActiveftg ? "1" : "0"),
+                Pair("MultNo", MultNo.ToString(System.Globalization.CultureInfo.InvariantCulture)), Pair("Regel", Regel)
+            };
+        }
+
+        private static KeyValuePair<string, string> Pair(string name, string value)
+        {
+            return new KeyValuePair<string, string>(name, (value ?? "").Replace("\n", CoreFileSerializer.FileSerializer.Constants.SIGN_NEWLINE));
         }
     }
 }

@@ -82,7 +82,7 @@ namespace WinSkattInfo
                 string saved = BasInfo.GetValueByName("_" + value.Key, saveList);
                 if (saved != null)
                 {
-                    SetValue(value.Key, saved);
+                    SetValue(value.Key, saved.Replace(CoreFileSerializer.FileSerializer.Constants.SIGN_NEWLINE, "\n"));
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace WinSkattInfo
 
         private static KeyValuePair<string, string> Pair(string name, string value)
         {
-            return new KeyValuePair<string, string>(name, value ?? "");
+            return new KeyValuePair<string, string>(name, (value ?? "").Replace("\n", CoreFileSerializer.FileSerializer.Constants.SIGN_NEWLINE));
         }
 
         private static string Bool(bool value)

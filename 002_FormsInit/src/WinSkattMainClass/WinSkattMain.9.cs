@@ -570,8 +570,8 @@ namespace WinSkattMainClass
 
 		/// <summary>
 		/// The check runs on its own thread and gets 500 ms. If it has not finished by then, the
-		/// path is reported as missing and the thread is aborted, so the caller waits about half a
-		/// second at most.
+		/// path is reported as missing and the check is left to end on its background thread, so
+		/// the caller waits about half a second at most.
 		/// </summary>
 		public bool pathExists(string path)
 		{
@@ -580,13 +580,13 @@ namespace WinSkattMainClass
 			                                         {
 			                                             exists = System.IO.Directory.Exists(path);
 			                                         });
+			thread.IsBackground = true;
 			thread.Start();
 			bool isFinished = thread.Join(500);
 
 			if (!isFinished)
 			{
 				exists = false;
-				thread.Abort();
 			}
 			return exists;
 		}

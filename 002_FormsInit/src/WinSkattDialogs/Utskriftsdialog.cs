@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using CoreFormModel;
+using WinSkattMainClass;
+
+namespace WinSkattDialogs
+{
+    /// <summary>
+    /// The print dialog of the ribbon: prints the active form (with its copies if chosen) or
+    /// every form of the return, through the program's print path.
+    /// </summary>
+    public class Utskriftsdialog : Window
+    {
+        public enum Type { NORMAL }
+
+        private readonly RadioButton rbCurrent = new RadioButton();
+        private readonly RadioButton rbAll = new RadioButton();
+        private readonly CheckBox cbMults = new CheckBox();
+
+        private Utskriftsdialog(Type type)
+        {
+            Title = "Skriv ut";
+            Width = 320;
+            SizeToContent = SizeToContent.Height;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            bool hasActiveForm = WinSkattMain.Instance.ActiveForm != null;
+            rbCurrent.Content = "Aktuell blankett";
+            rbCurrent.IsEnabled = hasActiveForm;
+            rbCurrent.IsChecked = hasActiveForm;
+            rbAll.Content = "Alla blanketter";
+            rbAll.IsChecked = !hasActiveForm;
+            cbMults.Content = "Med alla exemplar av blanketten";
+            cbMults.IsEnabled = hasActiveForm;
+
+            Button ok = new Button();
+            ok.Content = "Skriv ut";
+            ok.IsDefault = true;
+            ok.Click += delegate { Print(); };
+            Button cancel = new Button();
+            cancel.Content = "Avbryt";
+            cancel.IsCancel = true;
+            StackPanel buttons = new StackPanel();
+            buttons.Orientation = Orientation.Horizontal;
+            buttons.HorizontalAlignment = HorizontalAlignment.Right;
+            buttons.Children.Add(ok);
+            buttons.Children.Add(cancel);
+            StackPanel panel = new StackPanel();
+            panel.Margin = new Thickness(8);
+            panel.Children.Add(rbCurrent);
+            panel.Children.Add(cbMults);
+            panel.Children.Add(rbAll);
+            panel.Children.Add(buttons);
+            Content = panel;
+        }
+
+        public static void Open(Type type)
+        {
+            Utskriftsdialog dialog = new Utskriftsdialog(type);
+            dialog.Owner = Application.Current != null ? Application.Current.MainWindow : null;
+            dialog.ShowDialog();
+        }
+
+        private void Print()
+        {
+            Close();
+            if (rbCurrent.IsChecked == true && WinSkattMain.Instance.ActiveForm != null)
+            {
+                WinSkattMain.Instance.PrintCurrentForm(cbMults.IsChecked == true, WinSkattMain.Instance.ActiveForm.PageNo);
+                return;
+            }
+            List<Form> forms = new List<Form>();
+            foreach (object form in WinSkattMain.Instance.FormModel.Formlist)
+            {
+                if (form is Form)
+                {
+                    forms.Add((Form)form);
+                }
+            }
+            WinSkattMain.Instance.PrintForms(forms);
+        }
+    }
+}
