@@ -338,6 +338,7 @@ namespace CoreEventManager
         public virtual void HandleSetCurrentForm() { }
         public virtual void HandlePreviousForm() { }
         public virtual void HandleNextForm() { }
+        public virtual void UpdateUndoRedoButtons() { }
 
         /// <summary>
         /// Updates the field for an existing formNo, multNo and pageNo, adds a page entry, or

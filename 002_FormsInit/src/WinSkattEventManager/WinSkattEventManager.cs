@@ -373,7 +373,7 @@ namespace WinSkattEventManager
             }
         }
 
-		public void UpdateUndoRedoButtons()
+		public override void UpdateUndoRedoButtons()
         {
             ActiproSoftware.Windows.Controls.Ribbon.Controls.Button rbUndo = WinSkattMain.Instance.GetContextPanelItem("rbAngra...") as ActiproSoftware.Windows.Controls.Ribbon.Controls.Button;
             ActiproSoftware.Windows.Controls.Ribbon.Controls.Button rbRedo = WinSkattMain.Instance.GetContextPanelItem("rbGorOm...") as ActiproSoftware.Windows.Controls.Ribbon.Controls.Button;
@@ -421,7 +421,7 @@ namespace WinSkattEventManager
         /// The single instance is created on first access and stored in the base class field, so
         /// EventManager.instance and this property refer to the same object.
         /// </summary>
-        public static new WinSkattEventManager Instance
+        public static EventManager Instance
         {
 			get
 			{
@@ -429,7 +429,7 @@ namespace WinSkattEventManager
 				{
 					EventManager.instance = new WinSkattEventManager();
 				}
-				return (WinSkattEventManager)EventManager.instance;
+				return EventManager.instance;
 			}
         }
     }
