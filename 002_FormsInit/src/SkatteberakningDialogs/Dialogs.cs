@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using CoreCommonTypes;
 
 namespace SkatteberakningDialogs
 {
@@ -13,6 +14,32 @@ namespace SkatteberakningDialogs
         public KommunalInkomstskatt(Window owner)
             : base(owner, "Kommunal inkomstskatt")
         {
+            LaggTillKnapp("Sök kommun...", SokKommun);
+        }
+
+        /// <summary>
+        /// Looks the municipality up in the rate table and fills in the rates; the municipal part
+        /// is the table's total less church and burial fees, as when the rates come from the basic
+        /// data.
+        /// </summary>
+        private void SokKommun(object sender, RoutedEventArgs e)
+        {
+            WinSkattDialogs.SokKommunSkatt.Open();
+            if (WinSkattDialogs.SokKommunSkatt.Cancel)
+            {
+                return;
+            }
+            string lkfKod = WinSkattDialogs.SokKommunSkatt.LKFkod;
+            if (!WinSkattDialogs.KommunSkatt.SearchDataTable(WinSkattDialogs.SokKommunSkatt.Kommun, WinSkattDialogs.SokKommunSkatt.Forsamling, lkfKod, lkfKod.Length != 0, true, false, false))
+            {
+                MessageBox.Show(this, "Kommunen finns inte i skattesatstabellen.", Title);
+                return;
+            }
+            double kyrka = FormatString.StringToDouble(WinSkattDialogs.KommunSkatt.KyrkoAvgift);
+            double begravning = FormatString.StringToDouble(WinSkattDialogs.KommunSkatt.Begravningsavgift);
+            SattBelopp(8, FormatString.StringToDouble(WinSkattDialogs.KommunSkatt.Skattesats) - kyrka - begravning);
+            SattBelopp(105, kyrka);
+            SattBelopp(104, begravning);
         }
 
         public void Initialize(int typeOfBerakning)

@@ -11,22 +11,24 @@ namespace CoreInfo
         /// <summary>
         /// Form 221, the partners' sheet of period 4. Row r starts at 221000040 + 10 r with the
         /// personal number, followed by the five amount columns (BELOPP r1 to r5) and a text; the
-        /// row amounts that stand alone (BELOPP r) sit in the row's seventh place.
+        /// row amounts that stand alone (BELOPP r) sit in the row's seventh place. The bar code,
+        /// the liquid assets, the payments and the column sums sit where form 145 (the same sheet
+        /// of the other periods, P_4DU_1) has them: 799, 21, 31 and 361 to 365.
         /// </summary>
         public static class P_4DUP4_1
         {
-            public const long BAR_CODE_ZONE = 221000001;
+            public const long BAR_CODE_ZONE = 221000799;
             public const long PERSNR = 221000002;
             public const long DATUM = 221000003;
             public const long RAK_AR_FR_OCH_MED = 221000006;
             public const long RAK_AR_T_OCH_MED = 221000007;
-            public const long AKTIV_LIKVIDPOSTER = 221000010;
-            public const long INBETALNINGAR = 221000011;
-            public const long SUMMA_BELOPP0 = 221000021;
-            public const long SUMMA_BELOPP1 = 221000022;
-            public const long SUMMA_BELOPP2 = 221000023;
-            public const long SUMMA_BELOPP3 = 221000024;
-            public const long SUMMA_BELOPP4 = 221000025;
+            public const long AKTIV_LIKVIDPOSTER = 221000021;
+            public const long INBETALNINGAR = 221000031;
+            public const long SUMMA_BELOPP0 = 221000361;
+            public const long SUMMA_BELOPP1 = 221000362;
+            public const long SUMMA_BELOPP2 = 221000363;
+            public const long SUMMA_BELOPP3 = 221000364;
+            public const long SUMMA_BELOPP4 = 221000365;
             public const long PERSNR1 = 221000050;
             public const long PERSNRF = 221000060;
             public const long PERSNRM = 221000070;
