@@ -1,4 +1,6 @@
+using System.Data;
 using CoreFormModel;
+using CoreInfo;
 using Forms;
 using Xunit;
 
@@ -70,6 +72,47 @@ namespace Tests
             }
         }
 
+        private class PartnersSheetP4 : P_4DUP4_1
+        {
+            private readonly FormModel model;
+
+            public PartnersSheetP4(FormModel model) : base(221000, 1)
+            {
+                this.model = model;
+            }
+
+            public override FormModel FormModel
+            {
+                get { return model; }
+            }
+        }
+
+        private static Form AddForm(FormModel model, long formNo, long multNo, long enclNo, string link)
+        {
+            Form form = new Form();
+            form.FormNo = formNo;
+            form.MultNo = multNo;
+            form.EnclNoInternal = enclNo;
+            form.Link = link;
+            form.CreateStaticPage(formNo * 1000, multNo);
+            model.Formlist.Add(form);
+            return form;
+        }
+
+        private static DataTable Transactions(params string[][] rows)
+        {
+            DataTable table = new DataTable("Transaktioner");
+            foreach (string column in new[] { "Namn", "Datum", "Tid", "Händelse", "Antal", "Pris/Styck", "Courtage", "Anskaffningspris" })
+            {
+                table.Columns.Add(column, typeof(string));
+            }
+            foreach (string[] row in rows)
+            {
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
         [Fact]
         public void MileageLogRowsGiveTheirDistanceAndTheTotal()
         {
@@ -139,6 +182,57 @@ namespace Tests
             Assert.Equal(17500, page.GetField(620005014));
             Assert.Equal(17500, page.GetField(620005051));
             Assert.Equal(22500, page.GetField(620005053));
+        }
+
+        [Fact]
+        public void K4AverageCostFollowsThePurchasesUpToTheSaleDate()
+        {
+            DataTable table = Transactions(
+                new[] { "Aktie AB", "2013-03-01", "10:00", "Köp", "100", "13", "0", "1350" },
+                new[] { "Aktie AB", "2013-01-10", "10:00", "Köp", "100", "10", "50", "" },
+                new[] { "Annan AB", "2013-02-01", "10:00", "Köp", "100", "99", "0", "9900" },
+                new[] { "Aktie AB", "2013-04-01", "10:00", "Sälj", "-50", "20", "0", "" },
+                new[] { "Aktie AB", "2013-06-01", "10:00", "Köp", "50", "18", "0", "900" });
+            double average;
+
+            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "2013-05-01", out average));
+            Assert.Equal(12, average, 6);
+            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "", out average));
+            Assert.Equal(13.5, average, 6);
+        }
+
+        [Fact]
+        public void K4AverageCostStartsOverAfterTheHoldingIsSoldAndNeedsAPurchase()
+        {
+            DataTable table = Transactions(
+                new[] { "Aktie AB", "2013-01-10", "10:00", "Köp", "10", "10", "0", "100" },
+                new[] { "Aktie AB", "2013-02-10", "10:00", "Sälj", "-10", "12", "0", "" },
+                new[] { "Aktie AB", "2013-03-10", "10:00", "Köp", "10", "30", "0", "300" },
+                new[] { "Sålt AB", "2013-03-10", "10:00", "Sälj", "-10", "30", "0", "" });
+            double average;
+
+            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "2013-12-31", out average));
+            Assert.Equal(30, average, 6);
+            Assert.False(P_K4DIALOG.GetAverageCost(table, "Sålt AB", "2013-12-31", out average));
+        }
+
+        [Fact]
+        public void PartnersSheetP4SumsPaymentsOverTheCopiesOfTheReturnAndColumnsOnItsOwnCopy()
+        {
+            FormModel model = new FormModel();
+            AddForm(model, 217, 1, 1, "");
+            AddForm(model, 221, 1, 2, "217-1");
+            AddForm(model, 221, 2, 3, "217-1");
+            AddForm(model, 221, 3, 4, "");
+            PartnersSheetP4 page = new PartnersSheetP4(model);
+            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 5000.0, 1);
+            page.SetField(CtrlNo.P_4DUP4_1.BELOPP1, 1200.0, 1);
+            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 1000.0, 2);
+            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 700.0, 3);
+            page.SumAll();
+
+            Assert.Equal(4800, page.GetField(CtrlNo.P_4DUP4_1.INBETALNINGAR));
+            Assert.Equal(5000, page.GetField(CtrlNo.P_4DUP4_1.SUMMA_BELOPP0));
         }
     }
 }

@@ -6,15 +6,38 @@ namespace DLG_Init
 {
     /// <summary>
     /// Glue of the pages that are shown in a dialog: CreateDialogCtrl sets the page, field and
-    /// multiple, and the dialog's canvas creates the page class through OnLoadedDialog.
+    /// multiple, and the dialog's canvas creates the page class through OnLoadedDialog. The two
+    /// ACK dialogs (forms 956 and 957) have their templates in the .xaml beside this file;
+    /// the K4 pages, which are shown on their tab, have theirs in FormsInit.
     /// </summary>
-    public class P_ACK_1_Init
+    public partial class P_ACK_1_Init : ResourceDictionary
     {
         private static Forms.P_ACK_1 form = null;
+        private static long pageNo = 956000;
+        private static long fieldNo;
+        private static long multNo = 1;
 
-        public long PageNo { get; set; }
-        public long FieldNo { get; set; }
-        public long MultNo { get; set; }
+        /// <summary>
+        /// Set by CreateDialogCtrl before the dialog shows the page; static, as the dialog's
+        /// template belongs to the instance of this dictionary that the window merged.
+        /// </summary>
+        public long PageNo
+        {
+            get { return pageNo; }
+            set { pageNo = value; }
+        }
+
+        public long FieldNo
+        {
+            get { return fieldNo; }
+            set { fieldNo = value; }
+        }
+
+        public long MultNo
+        {
+            get { return multNo; }
+            set { multNo = value; }
+        }
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
@@ -34,13 +57,34 @@ namespace DLG_Init
         }
     }
 
-    public class P_ACKNY_1_Init
+    public partial class P_ACKNY_1_Init : ResourceDictionary
     {
         private static Forms.P_ACKNY_1 form = null;
+        private static long pageNo = 957000;
+        private static long fieldNo;
+        private static long multNo = 1;
 
-        public long PageNo { get; set; }
-        public long FieldNo { get; set; }
-        public long MultNo { get; set; }
+        /// <summary>
+        /// Set by CreateDialogCtrl before the dialog shows the page; static, as the dialog's
+        /// template belongs to the instance of this dictionary that the window merged.
+        /// </summary>
+        public long PageNo
+        {
+            get { return pageNo; }
+            set { pageNo = value; }
+        }
+
+        public long FieldNo
+        {
+            get { return fieldNo; }
+            set { fieldNo = value; }
+        }
+
+        public long MultNo
+        {
+            get { return multNo; }
+            set { multNo = value; }
+        }
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {

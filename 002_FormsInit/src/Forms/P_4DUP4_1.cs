@@ -104,10 +104,10 @@ namespace Forms {
       // Summera inbetalningar
       double dKreditSum = 0.0;
       double dDebetSum = 0.0;
-      // The credit sum covers the BELOPPn list across all connected copies of the sheet, between
-      // the PERSNR1 and PERSNR26 rows.
-      dKreditSum = SumFieldsOnAllConnectedMultiples(CtrlNo.P_4DUP4_1.PERSNR1,
-        CtrlNo.P_4DUP4_1.PERSNR26,
+      // The credit sum covers the BELOPPn list across all copies of the sheet linked to a copy of
+      // the period-4 return (217), as P_4DU_1 sums form 145 under form 140.
+      dKreditSum = SumFieldsOnAllConnectedMultiples(217,
+        E_FormId.P_4DUP4,
         new long[] {
           CtrlNo.P_4DUP4_1.BELOPP1,
           CtrlNo.P_4DUP4_1.BELOPP2,
@@ -136,8 +136,8 @@ namespace Forms {
         }
       );
       // The debit sum uses the first column (BELOPPn1) over the same connected copies.
-      dDebetSum = SumFieldsOnAllConnectedMultiples(CtrlNo.P_4DUP4_1.PERSNR1,
-        CtrlNo.P_4DUP4_1.PERSNR26,
+      dDebetSum = SumFieldsOnAllConnectedMultiples(217,
+        E_FormId.P_4DUP4,
         new long[] {
           CtrlNo.P_4DUP4_1.BELOPP01,
           CtrlNo.P_4DUP4_1.BELOPP11,

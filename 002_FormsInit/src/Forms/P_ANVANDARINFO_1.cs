@@ -28,9 +28,9 @@ namespace Forms {
     /// </summary>
     private void SetFromReg(long controlNo, string key, bool generell = false) {
       if(generell)
-        reg.SubKey = @"Software\Example\Example Skatt\Example Skatt besk 2013\anvandarinfogenerell";
+        reg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\anvandarinfogenerell";
       else
-        reg.SubKey = @"Software\Example\Example Skatt\Example Skatt besk 2013\anvandarinfo";
+        reg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\anvandarinfo";
       string s = reg.Read(key);
       if(s != null && s.Length != 0) SetField(controlNo, s);
     }
@@ -40,7 +40,7 @@ namespace Forms {
     /// value leaves the box untouched.
     /// </summary>
     private void SetCheckBoxFromReg(long controlNo, string key) {
-      reg.SubKey = @"Software\Example\Example Skatt\Example Skatt besk 2013\anvandarinfo";
+      reg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\anvandarinfo";
       string s = reg.Read(key);
       // A null here means the key was never saved, and the form's own state is kept.
       if(s == null) return;
@@ -54,9 +54,9 @@ namespace Forms {
     /// </summary>
     private void WriteToReg(string key, long controlNo, bool generell = false) {
       if(generell)
-        reg.SubKey = @"Software\Example\Example Skatt\Example Skatt besk 2013\anvandarinfogenerell";
+        reg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\anvandarinfogenerell";
       else
-        reg.SubKey = @"Software\Example\Example Skatt\Example Skatt besk 2013\anvandarinfo";
+        reg.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\anvandarinfo";
       // The subkey must be set before Write, because reg is shared and the last caller's subkey
       // would otherwise still apply.
       reg.Write(key, GetXField(controlNo));

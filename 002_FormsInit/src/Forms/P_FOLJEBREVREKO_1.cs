@@ -136,7 +136,7 @@ namespace Forms
             if (!IsUserChangedField(controlNo))
             {
                 //It's a person or company program
-                this.reg.SubKey = "Software\\Nordhaga\\BL Skatt\\BL Skatt besk 2013\\anvandarinfo";
+                this.reg.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\anvandarinfo";
 
                 string tmpValue = this.reg.Read(key);
                 if (tmpValue != null && tmpValue.Length > 0)
@@ -170,7 +170,7 @@ namespace Forms
         /// <returns>If True then auto_transfer = X, if False then auto_transfer != X</returns>
         private Boolean GetifAutoTransfer()
         {
-            this.reg.SubKey = "Software\\Nordhaga\\BL Skatt\\BL Skatt besk 2013\\anvandarinfo";
+            this.reg.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\anvandarinfo";
             string tmpValue = this.reg.Read("auto_transfer");
             // True when the value contains "X" anywhere.
             if (tmpValue != null && tmpValue.Length > 0 && tmpValue.Contains("X"))

@@ -71,7 +71,7 @@ namespace WinSkatt {
         return;
       }
       var snabbExpander = sender as ActiproSoftware.Windows.Controls.AnimatedExpander;
-      ModifyRegistry modifyRegistry = WinSkattMain.Instance.GetRegistry("Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram besk 2013\\installningar");
+      ModifyRegistry modifyRegistry = WinSkattMain.Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
       if(snabbExpander.IsVisible) {
         modifyRegistry.Write("snabbStartExpanded", "1");
       } else {
@@ -433,7 +433,7 @@ namespace WinSkatt {
           string filenameRegistryKey = hl.Tag.ToString();
 
           ModifyRegistry modReg = new ModifyRegistry();
-          modReg.SubKey = "Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram besk 2013\\filLista";
+          modReg.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\filLista";
           string filepath = modReg.Read(filenameRegistryKey);
 
           // A recent file entry whose file is gone can be removed: writing null under its registry
@@ -496,9 +496,9 @@ namespace WinSkatt {
         wgOppna = new Guides.Oppna.GuideOppna();
         wgOppna.Icon = new BitmapImage(new Uri("pack://application:,,,/FenraRex.ico", UriKind.RelativeOrAbsolute));
         ActiproSoftware.Windows.Themes.ThemeManager.SetTheme(wgOppna, _selectedTheme);
-        wgOppna.regKeyInne = "Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram besk 2013\\mappar\\data";
-        wgOppna.regKeyFore = "Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram tax 2013\\mappar\\data";
-        wgOppna.regKeySettings = "Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram besk 2013\\installningar";
+        wgOppna.regKeyInne = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
+        wgOppna.regKeyFore = "Software\\BL\\BL Skatt\\BL Skatt tax 2013\\mappar\\data";
+        wgOppna.regKeySettings = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar";
 
         wgOppna.extensionInne = ".sk3";
         wgOppna.extensionFore = ".dek3";
@@ -535,7 +535,7 @@ namespace WinSkatt {
         nnbRight.Visibility = Visibility.Visible;
         nnbRight.IsMinimized = true;
 
-        ModifyRegistry mrInst = WinSkattMain.Instance.GetRegistry("Software\\Exempelbolaget\\Exempelprogram\\Exempelprogram besk 2013\\installningar");
+        ModifyRegistry mrInst = WinSkattMain.Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
         nnbLeft.IsMinimized = (mrInst.Read("snabbStartExpanded") == "0" ? true : false);
 
         WinSkattEventManager.WinSkattEventManager.Instance.Initialize();

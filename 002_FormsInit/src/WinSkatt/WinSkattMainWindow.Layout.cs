@@ -89,7 +89,7 @@ namespace WinSkatt
         {
             foreach (Type type in typeof(WinSkattMainWindow).Assembly.GetTypes())
             {
-                if ((type.Namespace == "FormsInit" || type.Namespace == "SkatteberakningsInit" || type.Namespace == "ContextPanel")
+                if ((type.Namespace == "FormsInit" || type.Namespace == "SkatteberakningsInit" || type.Namespace == "ContextPanel" || type.Namespace == "GeneralFormsInit" || type.Namespace == "DLG_Init")
                     && typeof(ResourceDictionary).IsAssignableFrom(type) && !type.IsAbstract
                     && type.GetConstructor(Type.EmptyTypes) != null)
                 {

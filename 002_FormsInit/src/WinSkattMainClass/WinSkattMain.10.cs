@@ -282,7 +282,7 @@ namespace WinSkattMainClass
                     var modifyRegistry = new ModifyRegistry();
                     modifyRegistry.BaseRegistryKey = Registry.CurrentUser;
 
-                    modifyRegistry.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\mappar\data";
+                    modifyRegistry.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data";
                     String SubKey = modifyRegistry.Read("data");
 
                     if (!pathExists(SubKey))
@@ -311,7 +311,7 @@ namespace WinSkattMainClass
                     saveFileDialog.FilterIndex = 1;
                     if (FileName.Length == 0)
                     {
-                        modifyRegistry.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\filNamn\filNamnTyp";
+                        modifyRegistry.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\filNamn\filNamnTyp";
                         string fileType = Instance.GetFileName(modifyRegistry.Read("filNamnTyp"), null, null, null, null);
                         // An empty result from the file-name template falls back to a fixed
                         // default name. A non-empty one first has characters that are invalid in
@@ -385,7 +385,7 @@ namespace WinSkattMainClass
                         // returned. A failed write throws into the catch before this point, so a
                         // file that was not written never enters the list.
                         ModifyRegistry modify = new ModifyRegistry();
-                        modify.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\filLista";
+                        modify.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\filLista";
                         modify.SetFileName(FileName);
                         SetFileList();
 
@@ -443,7 +443,7 @@ namespace WinSkattMainClass
 
 
                     ModifyRegistry modify = new ModifyRegistry();
-                    modify.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\filLista";
+                    modify.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\filLista";
                     modify.SetFileName(FileName);
                     SetFileList();
 
@@ -709,7 +709,7 @@ namespace WinSkattMainClass
             ModifyRegistry modifyRegistry = new ModifyRegistry();
             modifyRegistry.BaseRegistryKey = Registry.CurrentUser;
 
-            modifyRegistry.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\mappar\data";
+            modifyRegistry.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data";
             String SubKey = modifyRegistry.Read("data");
 
             // Skriva till loggen
@@ -726,7 +726,7 @@ namespace WinSkattMainClass
             ModifyRegistry modifyRegistry = new ModifyRegistry();
             modifyRegistry.BaseRegistryKey = Registry.CurrentUser;
 
-            modifyRegistry.SubKey = @"Software\BL\FenraRex\FenraRex besk 2013\mappar\data";
+            modifyRegistry.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data";
             String SubKey = modifyRegistry.Read("data");
 
             // Skriva till loggen
@@ -808,7 +808,7 @@ namespace WinSkattMainClass
 
         public override ModifyRegistry GetRegistryForSkickaKrashfil()
         {
-            return Instance.GetRegistry(@"Software\BL\FenraRex\FenraRex besk 2013\installningar");
+            return Instance.GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\installningar");
         }
 
         public override System.Collections.Generic.List<Object> GetSaveList(bool showLoadingDialog = false)

@@ -39,7 +39,7 @@ namespace WinSkattMainClass
             {
                 CoreUtilities.ModifyRegistry registry = new CoreUtilities.ModifyRegistry();
                 registry.BaseRegistryKey = Registry.CurrentUser;
-                registry.SubKey = @"Software\NORTAVEL\NORTAVEL Skatt\NORTAVEL Skatt besk 2013\mappar\data";
+                registry.SubKey = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data";
                 string path = registry.Read("data");
 
                 string filePath = path + @"\Basuppgifter\exportList.dek3e";

@@ -515,7 +515,7 @@ namespace WinSkattMainClass
 			ModifyRegistry regMody = new ModifyRegistry();
 			regMody.BaseRegistryKey = Registry.CurrentUser;
 			string intrePath = "backupintern";
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupintern";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupintern";
 
 			// Exe: Kontrollera att en backupsökväg finns angiven
 			if(regMody.Read(intrePath) == null || regMody.Read(intrePath).Length == 0)
@@ -551,7 +551,7 @@ namespace WinSkattMainClass
 		{
 			//Kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
 			ModifyRegistry regMody = GetRegistry();
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("timeIntervalIntern") != "Ingen kopiering")
 			{
 				//Om det är valt autosave
@@ -583,14 +583,14 @@ namespace WinSkattMainClass
 			ScheduledBackupDlg dlg = new ScheduledBackupDlg();
 			//Set needed information to the dialog
 			dlg.ProgramExtension = ".sk3";
-			dlg.RegDataPath = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
-			dlg.SavePath = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupextern";
+			dlg.RegDataPath = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
+			dlg.SavePath = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupextern";
 			// Show the dialog
 			dlg.ShowDialog();
 			
 			// Check if files loaded should be saved on application exit.
 			ModifyRegistry regMody = GetRegistry();
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("backupFileOnClose") == "1" || regMody.Read("backupAllFilesOnClose") == "1")
 			{
 				//Updatera timern om den schmalagda backupen har ändrats
@@ -605,7 +605,7 @@ namespace WinSkattMainClass
 		{
 			//kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
 			ModifyRegistry regMody = GetRegistry();
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(regMody.Read("timeIntervalExtern") != "Ingen kopiering")
 			{
 				//Om det är valt autosave
@@ -633,7 +633,7 @@ namespace WinSkattMainClass
 		{
 			//Kontrollera om det är valt automiskt säkerhetskopiering av filerna sparas i timerIntern
 			ModifyRegistry regMody = GetRegistry();
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\installningar";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar";
 			if(timerIntern != null)
 			{
 				if(regMody.Read("timeIntervalIntern") != "Ingen kopiering")
@@ -755,7 +755,7 @@ namespace WinSkattMainClass
 			//Updatera registreringen så att koden kan kontrollera hur lång tid som passerat sedan autobackup var senast sedan.
 			ModifyRegistry regMody = new ModifyRegistry();
 			regMody.BaseRegistryKey = Registry.CurrentUser;
-			regMody.SubKey = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\externinterval";
+			regMody.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\externinterval";
 			DateTime externinterval =  new DateTime();
 			// Setting 0 gives now plus 8 hours, 1 gives plus one day, and 2 gives plus two days.
 			// Any other value writes DateTime's default minimum.
@@ -786,7 +786,7 @@ namespace WinSkattMainClass
 			List<object> list = this.GetSaveList(showLoadingDialog);
 			ModifyRegistry regMody = new ModifyRegistry();
 			regMody.BaseRegistryKey = Registry.CurrentUser;
-			regMody.SubKey  = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
+			regMody.SubKey  = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
 			
 			// Get the temporary file directory
 			string tmpPath = this.GetTemporaryFileDirectory();
@@ -796,7 +796,7 @@ namespace WinSkattMainClass
 			// "Företag" is used; otherwise invalid characters are stripped first.
 			if(this.FileName.Length == 0)
 			{
-				regMody.SubKey  = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\filNamn\\filNamnTyp";
+				regMody.SubKey  = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\filNamn\\filNamnTyp";
                 tmpName = Instance.GetFileName(regMody.Read("filNamnTyp"), null, null, null, null); 
 				if(tmpName.Length == 0)
 				{
@@ -887,10 +887,10 @@ namespace WinSkattMainClass
 		{
 			ModifyRegistry regMody = new ModifyRegistry();
 			regMody.BaseRegistryKey = Registry.CurrentUser;
-			regMody.SubKey  = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
+			regMody.SubKey  = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\data";
 			string datapath = regMody.Read("data");
 			
-			regMody.SubKey  = "Software\\Nordhav\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupextern";
+			regMody.SubKey  = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupextern";
 			string backuppath = regMody.Read("backupexternall");
 			try
 			{

@@ -29,7 +29,6 @@ namespace CoreInfo
             public const long SUMMA_BELOPP2 = 221000363;
             public const long SUMMA_BELOPP3 = 221000364;
             public const long SUMMA_BELOPP4 = 221000365;
-            public const long PERSNR1 = 221000050;
             public const long PERSNRF = 221000060;
             public const long PERSNRM = 221000070;
             public const long PERSNR4 = 221000080;

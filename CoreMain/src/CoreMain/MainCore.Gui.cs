@@ -458,6 +458,12 @@ namespace CoreMain
             {
                 CreateForm(formNo, multNo, true);
             }
+            // The program's own dialog pages learn their page and copy before they are built.
+            CoreFormModel.Form form = FormModel.GetForm(formNo, multNo);
+            for (long pageNo = form == null ? 0 : form.GetFirstPageNo(); pageNo != 0; pageNo = form.GetNextPageNo(pageNo))
+            {
+                CreateDialogCtrl(pageNo, 0, multNo);
+            }
             string wsName = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo);
             Window dialog = new Window();
             dialog.Owner = MainWindow;

@@ -254,7 +254,7 @@ namespace WinSkatt.Guides.ImportFranFil
 
                 // Only the value "1" selects the metadata store. Any other or missing value makes
                 // each file deserialize in full.
-                ModifyRegistry regOption = MainCore.Instance.GetRegistry("Software\\Nordvik\\Nordvik Skatt\\Nordvik Skatt besk 2013\\installningar");
+                ModifyRegistry regOption = MainCore.Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
                 bool useMetadata = regOption.Read("usemetadatafile") == "1";
 
                 WinSkattMain.deklarationFileMetaDataReader deklarationfilemetareader;

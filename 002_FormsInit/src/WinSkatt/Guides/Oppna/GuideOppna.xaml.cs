@@ -317,7 +317,7 @@ public partial class GuideOppna : RibbonWindow
       List<string> metadataToClean = new List<string>();
       // The quick-read setting is read from a fixed settings key, not from regKeySettings. Only
       // the exact string "1" turns it on.
-      CoreUtilities.ModifyRegistry regInstallningar = CoreMain.MainCore.Instance.GetRegistry("Software\\BL\\FenraRex\\FenraRex besk 2013\\installningar") ;
+      CoreUtilities.ModifyRegistry regInstallningar = CoreMain.MainCore.Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar") ;
       bool useMetaData = regInstallningar.Read("usemetadatafile") == "1" ;
       if (useMetaData)
       {

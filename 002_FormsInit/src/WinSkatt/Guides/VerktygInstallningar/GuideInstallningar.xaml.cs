@@ -968,8 +968,8 @@ namespace WinSkatt.Guides.VerktygInstallningar
             scaleSliderGuideLeftNavPane.DataContext = sl5;
             sl5OriginalValue = sl5.Value;
 
-            // The crash file flag lives under its own registry location, apart from the other
-            // settings.
+            // The crash file flag is read through the crash reporter's registry object, which
+            // is the same settings key as the other values.
             ModifyRegistry appreg = MainCore.Instance.GetRegistryForSkickaKrashfil();
             cbSkickaKrashfiler.IsChecked = ((appreg.Read("silentbotmanager") == "1") ? true : false);
 
@@ -2119,8 +2119,8 @@ namespace WinSkatt.Guides.VerktygInstallningar
                     reg.Write("openinternetpage", "0");
                 }
 
-                // All flags from here on are written through the crash file registry object, while
-                // the theme, zoom and internet page values above go to the settings key.
+                // All flags from here on are written through the crash reporter's registry object,
+                // which is the same settings key that the values above and the loading code use.
                 ModifyRegistry appreg = MainCore.Instance.GetRegistryForSkickaKrashfil();
                 if (cbSkickaKrashfiler.IsChecked.Value)
                 {
