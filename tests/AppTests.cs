@@ -139,7 +139,8 @@ namespace Tests
             Assert.Equal("Sankt Olof\nSundsvall", opened.AppData.Forsamling);
             Assert.Equal(22.84, opened.AppData.KommunSkatt);
             Assert.Equal(WinSkattAppData.AnstandStatus.ENLIGTPLAN, opened.AppData.StatusAnstand);
-            Assert.False(opened.AppData.ShowVardepapper);
+            // A file may not pass the securities licence dialog.
+            Assert.True(opened.AppData.ShowVardepapper);
             Assert.Equal(new List<string> { "12-3" }, opened.AppData.FormsInitialized);
             Assert.Contains("Utskrift=2", opened.DocSettings.GetAsSaveList());
             Assert.Equal("Bolaget AB", opened.TableModel.GetTable("Aktier").Rows[0][0]);
@@ -149,6 +150,23 @@ namespace Tests
             Assert.True(openedCompany.ManuellIngang);
             Assert.Equal(1500.5, openedCompany.TableModel.GetTable("FaabUttagenUtdelning").Rows[0][3]);
             Assert.Equal(0, opened.DeclarationObjects);
+        }
+
+        /// <summary>
+        /// Opening checks the file's version on the first line of its basic data and the
+        /// conversion reads the client's number from the second; the open guides list the
+        /// client from lines 1 to 3.
+        /// </summary>
+        [Fact]
+        public void ReturnFileStartsWithVersionAndClient()
+        {
+            Return saved = new Return();
+            saved.BasInfo.ProgramVersion = "2013.13.106";
+            saved.BasInfo.PersonNo = "556123-4567";
+            saved.BasInfo.Name = "Exempel AB";
+            saved.BasInfo.CustomNo = "17";
+            List<object> basInfo = (List<object>)SaveAndLoad(saved)[0];
+            Assert.Equal(new object[] { "_programVersion=2013.13.106", "_personNo=556123-4567", "_name=Exempel AB", "_customNo=17" }, basInfo.GetRange(0, 4));
         }
 
         /// <summary>

@@ -227,5 +227,15 @@ namespace Tests
             Assert.False(appBack.GetContextButtonStatus(187, 1, "rbDoljNoll"));
             Assert.False(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 3));
         }
+
+        [Fact]
+        public void AReturnFileCannotTurnTheFaabLicenceDialogOff()
+        {
+            AppData saved = new AppData();
+            saved.ShowFaab = false;
+            AppData loaded = new AppData();
+            loaded.FromSaveList(saved.GetAsSaveList());
+            Assert.True(loaded.ShowFaab);
+        }
     }
 }

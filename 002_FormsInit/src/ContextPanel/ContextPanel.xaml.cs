@@ -110,7 +110,7 @@ namespace ContextPanel
 						// The button Tag names the PDF file under Resources\PDF. Any failure, such
 						// as a missing file or no PDF viewer, is swallowed so the ribbon does not
 						// crash.
-						Process.Start(installationPath + btn.Tag.ToString() + ".pdf");
+						Process.Start(new ProcessStartInfo(installationPath + btn.Tag.ToString() + ".pdf") { UseShellExecute = true });
 				}
 				catch
 				{
@@ -464,9 +464,8 @@ namespace ContextPanel
 		{
 			const string message = "Är du säker på att du vill ta bort blanketten?";
 			QuickMessage.ReturnValue dialogResult = QuickMessage.Show(message, message, QuickMessage.Type.YesNo, QuickMessage.Image.Information, false);
-			// Anything other than OK keeps the form. For this YesNo dialog, the code assumes Yes
-			// maps to OK.
-			if (dialogResult != QuickMessage.ReturnValue.OK) return;
+			// Anything other than Yes keeps the form.
+			if (dialogResult != QuickMessage.ReturnValue.Yes) return;
 
 			WinSkattMain.Instance.DeleteMult();
 
@@ -1872,7 +1871,7 @@ namespace ContextPanel
 			QuickMessage.ReturnValue dialogResult = QuickMessage.Show(message, message, QuickMessage.Type.YesNo, QuickMessage.Image.Information, false);
 			// Deletes the notes form 801 and then returns to form 1, because the shown form no
 			// longer exists.
-			if (dialogResult != QuickMessage.ReturnValue.OK) return;
+			if (dialogResult != QuickMessage.ReturnValue.Yes) return;
 
 			WinSkattMain.Instance.DeleteForm(801, 1, false);
 			WinSkattMain.Instance.ShowForm(1, 1);

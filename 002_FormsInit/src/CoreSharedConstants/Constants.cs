@@ -28,7 +28,7 @@ namespace CoreSharedConstants
         }
 
         /// <summary>
-        /// The interval of the backups to the external folder: 8 hours or one day.
+        /// The interval of the backups to the external folder: 8 hours, one day or two days.
         /// </summary>
         public static double GetExternInterval(string interval)
         {
@@ -36,6 +36,7 @@ namespace CoreSharedConstants
             {
                 case "8 timmar": return 8 * 60 * Minute;
                 case "1 dygn": return 24 * 60 * Minute;
+                case "2 dygn": return 48 * 60 * Minute;
                 default: return 8 * 60 * Minute;
             }
         }

@@ -991,7 +991,7 @@ namespace WinSkattDialogs
         /// </summary>
         private void btnGuide_Clicked(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://guide.example/126.guide");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://guide.example/126.guide") { UseShellExecute = true });
         }
         
         /// <summary>
@@ -1339,7 +1339,7 @@ namespace WinSkattDialogs
             // null, so Process.Start still runs.
             string sokvag = GetRegValue("Software\\BL\\winsystem\\internet\\skatteverketAdress", "");
 
-            if (sokvag != null) System.Diagnostics.Process.Start(sokvag);
+            if (sokvag != null) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sokvag) { UseShellExecute = true });
         }
 
         /// <summary>

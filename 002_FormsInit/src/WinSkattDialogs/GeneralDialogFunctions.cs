@@ -18,9 +18,10 @@ namespace WinSkattDialogs
     public class GeneralDialogFunctions : GeneralGuideFunctions
     {
         /// <summary>
-        /// The windows whose placement is kept; the name prefixes its values in the settings key.
+        /// The windows whose placement is kept, by their number in the settings key: the main
+        /// window's place is DLG5, which the main window reads back when it starts.
         /// </summary>
-        public enum Registry { MAIN_WINDOW, SKATTEBERAKNING }
+        public enum Registry { MAIN_WINDOW = 5, SKATTEBERAKNING = 6 }
 
         /// <summary>
         /// Moves focus from the child that holds it to the next focusable, enabled and visible
@@ -54,7 +55,9 @@ namespace WinSkattDialogs
         }
 
         /// <summary>
-        /// Stores the window's place, size and state under the settings key.
+        /// Stores the window's place and size, as fractions of the primary screen, and its state
+        /// as "left_top_width_height_state" under DLG and the window's number; state 2 is
+        /// maximized.
         /// </summary>
         public static void UpdateWindowToRegistry(Registry window, Window w)
         {
@@ -62,18 +65,21 @@ namespace WinSkattDialogs
             {
                 return;
             }
-            ModifyRegistry reg = WinSkattMain.GetRegistry();
-            string prefix = window.ToString();
             Rect bounds = w.WindowState == WindowState.Normal ? new Rect(w.Left, w.Top, w.ActualWidth, w.ActualHeight) : w.RestoreBounds;
             if (bounds.IsEmpty)
             {
                 return;
             }
-            reg.Write(prefix + "_Left", bounds.Left.ToString(CultureInfo.InvariantCulture));
-            reg.Write(prefix + "_Top", bounds.Top.ToString(CultureInfo.InvariantCulture));
-            reg.Write(prefix + "_Width", bounds.Width.ToString(CultureInfo.InvariantCulture));
-            reg.Write(prefix + "_Height", bounds.Height.ToString(CultureInfo.InvariantCulture));
-            reg.Write(prefix + "_Maximized", w.WindowState == WindowState.Maximized ? "1" : "0");
+            System.Drawing.Rectangle screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+            string[] values = new string[]
+            {
+                (bounds.Left / screen.Width).ToString(CultureInfo.InvariantCulture),
+                (bounds.Top / screen.Height).ToString(CultureInfo.InvariantCulture),
+                (bounds.Width / screen.Width).ToString(CultureInfo.InvariantCulture),
+                (bounds.Height / screen.Height).ToString(CultureInfo.InvariantCulture),
+                ((int)w.WindowState).ToString(CultureInfo.InvariantCulture)
+            };
+            WinSkattMain.GetRegistry().Write("DLG" + (int)window, string.Join("_", values));
         }
 
         /// <summary>
@@ -82,13 +88,17 @@ namespace WinSkattDialogs
         /// </summary>
         public static void UpdateWindowFromRegistry(Registry window, Window w, bool setSize)
         {
-            ModifyRegistry reg = WinSkattMain.GetRegistry();
-            string prefix = window.ToString();
-            double left, top, width, height;
-            if (!ReadDouble(reg, prefix + "_Left", out left) || !ReadDouble(reg, prefix + "_Top", out top))
+            string stored = WinSkattMain.GetRegistry().Read("DLG" + (int)window);
+            string[] values = stored == null ? new string[0] : stored.Split('_');
+            if (values.Length != 5)
             {
                 return;
             }
+            System.Drawing.Rectangle screen = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
+            double left = CoreCommonTypes.FormatString.StringToDouble(values[0]) * screen.Width;
+            double top = CoreCommonTypes.FormatString.StringToDouble(values[1]) * screen.Height;
+            double width = CoreCommonTypes.FormatString.StringToDouble(values[2]) * screen.Width;
+            double height = CoreCommonTypes.FormatString.StringToDouble(values[3]) * screen.Height;
             if (left < SystemParameters.VirtualScreenLeft || top < SystemParameters.VirtualScreenTop
                 || left >= SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth
                 || top >= SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight)
@@ -98,22 +108,15 @@ namespace WinSkattDialogs
             w.WindowStartupLocation = WindowStartupLocation.Manual;
             w.Left = left;
             w.Top = top;
-            if (setSize && ReadDouble(reg, prefix + "_Width", out width) && ReadDouble(reg, prefix + "_Height", out height) && width > 0 && height > 0)
+            if (setSize && width > 0 && height > 0)
             {
                 w.Width = width;
                 w.Height = height;
             }
-            if (reg.Read(prefix + "_Maximized") == "1")
+            if (values[4] == ((int)WindowState.Maximized).ToString(CultureInfo.InvariantCulture))
             {
                 w.WindowState = WindowState.Maximized;
             }
-        }
-
-        private static bool ReadDouble(ModifyRegistry reg, string name, out double value)
-        {
-            value = 0;
-            string text = reg.Read(name);
-            return text != null && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         /// <summary>

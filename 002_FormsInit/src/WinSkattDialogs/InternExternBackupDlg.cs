@@ -29,6 +29,7 @@ namespace WinSkattDialogs
 
         public InternExternBackupDlg()
         {
+            BeginInit();
             ModifyRegistry reg = new ModifyRegistry();
             reg.BaseRegistryKey = Microsoft.Win32.Registry.CurrentUser;
             reg.SubKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupintern";
@@ -41,6 +42,7 @@ namespace WinSkattDialogs
             DialogLayout.Row(grid, null, list);
             Content = DialogLayout.Page(grid, DialogLayout.Button("Ny kopia", NewCopyClicked), DialogLayout.Button("Återställ", Recover, true),
                 DialogLayout.Button("Avbryt", delegate { Cancel = true; Close(); }, false, true));
+            EndInit();
         }
 
         /// <summary>
@@ -71,7 +73,8 @@ namespace WinSkattDialogs
         }
 
         /// <summary>
-        /// The copies of the open return in the backup folder, oldest first.
+        /// The copies of the open return in the backup folder, oldest first by the time in their
+        /// names (File.Copy keeps the saved file's write time).
         /// </summary>
         private List<string> GetBackupFiles()
         {
@@ -82,8 +85,9 @@ namespace WinSkattDialogs
             }
             string prefix = Path.GetFileNameWithoutExtension(fileName) + " ";
             return Directory.GetFiles(backupFolder, "*.sk3")
-                .Where(f => Path.GetFileName(f).StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase))
-                .OrderBy(f => File.GetLastWriteTime(f)).ToList();
+                .Where(f => Path.GetFileName(f).StartsWith(prefix, StringComparison.CurrentCultureIgnoreCase)
+                    && Path.GetFileNameWithoutExtension(f).Length == prefix.Length + "yyyy-MM-dd HHmmss".Length)
+                .OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal).ToList();
         }
 
         /// <summary>
@@ -106,7 +110,8 @@ namespace WinSkattDialogs
 
         /// <summary>
         /// Copies the saved file of the open return to the backup folder under the return's name
-        /// and the present time.
+        /// and the present time. Of the return's copies, only as many as the setting
+        /// noOfCopiesIntern names are kept, the newest; without a number all are kept.
         /// </summary>
         public void NewCopyClicked(object sender, RoutedEventArgs e)
         {
@@ -117,6 +122,15 @@ namespace WinSkattDialogs
             }
             string copy = Path.Combine(backupFolder, Path.GetFileNameWithoutExtension(fileName) + " " + DateTime.Now.ToString("yyyy-MM-dd HHmmss") + Path.GetExtension(fileName));
             File.Copy(fileName, copy, true);
+            int noOfCopies;
+            if (int.TryParse(WinSkattMain.GetRegistry().Read("noOfCopiesIntern"), out noOfCopies) && noOfCopies > 0)
+            {
+                List<string> files = GetBackupFiles();
+                for (int i = 0; i < files.Count - noOfCopies; i++)
+                {
+                    File.Delete(files[i]);
+                }
+            }
             FillList();
         }
 

@@ -179,7 +179,8 @@ namespace WinSkattInfo
                 case "RoundOffKey1Index": RoundOffKey1Index = int.Parse(value, ic); break;
                 case "RoundOffKey2Index": RoundOffKey2Index = int.Parse(value, ic); break;
                 case "ShowBorsDlg": ShowBorsDlg = flag; break;
-                case "ShowVardepapper": ShowVardepapper = flag; break;
+                // A file may ask for the licence dialog, never pass it.
+                case "ShowVardepapper": ShowVardepapper |= flag; break;
                 case "SieImported": SieImported = flag; break;
                 case "SruIndelningMall": SruIndelningMall = value; break;
                 case "StartYearBJA": StartYearBJA = value; break;

@@ -226,6 +226,9 @@ namespace WinSkattMainClass
             #endregion installningar
             #region installningar/mappar
             //Block: installningar/mappar
+            // The program folder, where Open(fileName) and the printer setup look for the
+            // program's files, defaults to the folder the program runs from.
+            ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\program"), null, "program", ApplicationPath.TrimEnd('\\', '/'));
             ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\backupextern"), GetRegistry(@"Software\BL\FenraRex\FenraRex tax 2013\mappar\backupextern"), "backupexternallonexit", "0");
             // The backup-on-close options default to "0", so nothing is copied on exit unless the
             // user turns it on.
@@ -390,6 +393,8 @@ namespace WinSkattMainClass
                 autoBackupEnabled = false;
             else
                 autoBackupEnabled = true;
+            BasInfo.ScheduledBackupIntervalExtern = System.Array.IndexOf(new[] { "8 timmar", "1 dygn", "2 dygn" }, modReg1.Read("timeIntervalExtern"));
+            BasInfo.BackupFolderPath = GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\backupintern").Read("backupintern") ?? "";
             #endregion installningar/mappar
             #endregion create registry settings
         }

@@ -240,7 +240,9 @@ namespace CoreInfo
             string showFaab = BasInfo.GetValueByName("_showFaab", saveList);
             if (showFaab != null)
             {
-                ShowFaab = FileSerializer.Constants.StringToBool(showFaab);
+                // A file may ask for the licence dialog, never pass it: the flag only clears when
+                // the licence is accepted.
+                ShowFaab |= FileSerializer.Constants.StringToBool(showFaab);
             }
             if (saveList == null)
             {

@@ -67,8 +67,12 @@ namespace CoreInfo
         {
             List<object> list = new List<object>();
             list.Add(FileSerializer.Constants.SIGN_START_BLOCK);
+            // The first lines stand where the readers take them by index: the version (checked
+            // on open and by the conversion), then number, name and customer number.
+            list.Add(SaveLine("_programVersion", ProgramVersion));
             list.Add(SaveLine("_personNo", PersonNo));
             list.Add(SaveLine("_name", Name));
+            list.Add(SaveLine("_customNo", CustomNo));
             list.Add(SaveLine("_coAdress", COadress));
             list.Add(SaveLine("_streetAdress", StreetAdress));
             list.Add(SaveLine("_zipCode", ZipCode));
@@ -76,12 +80,10 @@ namespace CoreInfo
             list.Add(SaveLine("_country", Country));
             list.Add(SaveLine("_telephoneNo", TelephoneNo));
             list.Add(SaveLine("_telephoneNoArb", TelephoneNoArb));
-            list.Add(SaveLine("_customNo", CustomNo));
             list.Add(SaveLine("_sate", Sate));
             list.Add(SaveLine("_signatory", Signatory));
             list.Add(SaveLine("_dodsAr", DodsAr.ToString(CultureInfo.InvariantCulture)));
             list.Add(SaveLine("_comments", Comments));
-            list.Add(SaveLine("_programVersion", ProgramVersion));
             list.Add(FileSerializer.Constants.SIGN_END_BLOCK);
             return list;
         }

@@ -498,7 +498,8 @@ namespace CoreMain
 
         /// <summary>
         /// The form number of the worksheet that the sender (a control, a page or a tab) is
-        /// part of, found from the names up its tree; 0 when none is known.
+        /// part of, found from the names (or a Tag that names the worksheet, as the context panel's
+        /// buttons carry) up its tree; 0 when none is known.
         /// </summary>
         public long ExtractFormNoFromSender(object sender)
         {
@@ -506,6 +507,11 @@ namespace CoreMain
             while (element != null)
             {
                 FrameworkElement frameworkElement = element as FrameworkElement;
+                string tag = frameworkElement != null ? frameworkElement.Tag as string : null;
+                if (!string.IsNullOrEmpty(tag) && CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(tag) != 0)
+                {
+                    return CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(tag);
+                }
                 if (frameworkElement != null && !string.IsNullOrEmpty(frameworkElement.Name))
                 {
                     string[] parts = frameworkElement.Name.Split('_');
@@ -722,12 +728,14 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// The zoom of the forms follows the form slider, in percent.
+        /// The zoom of the forms follows the form slider, a factor (1 is 100 %), and the pages
+        /// are placed as the worksheet appearance says: Width fits each page to the width of its
+        /// tab, Left and Right put it at that side, any other appearance centres it.
         /// </summary>
         public void UpdateZoom()
         {
             RangeBase slider = FindInMainWindow("scaleSliderForm") as RangeBase;
-            double scale = slider != null && slider.Value > 0 ? slider.Value / 100.0 : 1.0;
+            double scale = slider != null && slider.Value > 0 ? slider.Value : 1.0;
             foreach (string name in new string[] { "form_tab", "general_tab" })
             {
                 TabControl tabCtrl = FindInMainWindow(name) as TabControl;
@@ -750,7 +758,15 @@ namespace CoreMain
                         FrameworkElement page = scrollViewer != null ? scrollViewer.Content as FrameworkElement : null;
                         if (page != null)
                         {
-                            page.LayoutTransform = new ScaleTransform(scale, scale);
+                            double pageScale = scale;
+                            double pageWidth = double.IsNaN(page.Width) ? page.ActualWidth : page.Width;
+                            if (WorksheetAppearance == WorksheetAppearanceEnum.Width && pageWidth > 0 && scrollViewer.ViewportWidth > 0)
+                            {
+                                pageScale = scrollViewer.ViewportWidth / pageWidth;
+                            }
+                            page.HorizontalAlignment = WorksheetAppearance == WorksheetAppearanceEnum.Left ? HorizontalAlignment.Left
+                                : WorksheetAppearance == WorksheetAppearanceEnum.Right ? HorizontalAlignment.Right : HorizontalAlignment.Center;
+                            page.LayoutTransform = new ScaleTransform(pageScale, pageScale);
                         }
                     }
                 }
@@ -776,19 +792,21 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// The navigation pane slider scales the navigation pane.
+        /// The two navigation pane sliders share this handler: the right one scales the right
+        /// navigation bar, the left one the left.
         /// </summary>
         public void ScaleSliderNavPaneValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ScaleElement("navigationPane", e.NewValue);
+            FrameworkElement slider = sender as FrameworkElement;
+            ScaleElement(slider != null && slider.Name == "scaleSliderRightNavPane" ? "nnbRight" : "nnbLeft", e.NewValue);
         }
 
-        private void ScaleElement(string name, double percent)
+        private void ScaleElement(string name, double zoom)
         {
             FrameworkElement element = FindInMainWindow(name) as FrameworkElement;
-            if (element != null && percent > 0)
+            if (element != null && zoom > 0)
             {
-                element.LayoutTransform = new ScaleTransform(percent / 100.0, percent / 100.0);
+                element.LayoutTransform = new ScaleTransform(zoom, zoom);
             }
         }
 
@@ -837,16 +855,24 @@ namespace CoreMain
         /// </summary>
         public bool RecreateDocument(string fileName, List<object> list, string applicationName, bool changeFileName)
         {
-            if (list == null || !CanBeOpened(list))
+            if (list == null)
             {
                 return false;
             }
             DeleteTabItemsToWorksheet();
             ResetModel();
-            if (GetLoadList(list, true) == null)
+            // The program turns the file's parts into its objects (converting an older file) in
+            // place, 0 basic data, 1 forms, 2 return data, 3 document settings, 4 tables; whether
+            // the file may be opened is judged on these objects, and they become the return.
+            if (GetLoadList(list, true) == null || !CanBeOpened(list))
             {
                 return false;
             }
+            BasInfo = list[0] as CoreInfo.BasInfo ?? BasInfo;
+            FormModel = list[1] as FormModel ?? FormModel;
+            AppData = list[2] as CoreInfo.AppData ?? AppData;
+            DocSettings = list[3] ?? DocSettings;
+            TableModel = list[4] as CoreTableModel.TableModel ?? TableModel;
             if (changeFileName)
             {
                 FileName = fileName;

@@ -338,7 +338,8 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// Empties the return: the forms and their print choices, the view and the undo history.
+        /// Empties the return: the forms and their print choices, the rows of the tables (their
+        /// columns stay), the client's basic data, the view and the undo history.
         /// </summary>
         public void ResetModel()
         {
@@ -346,6 +347,8 @@ namespace CoreMain
             {
                 formModel.ResetModel();
             }
+            tableModel.ResetTables(new System.Collections.ArrayList());
+            basInfo.ResetBasInfo();
             printForms.Clear();
             FormNo = 0;
             PageNo = 0;

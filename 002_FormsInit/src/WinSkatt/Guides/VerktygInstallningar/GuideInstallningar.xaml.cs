@@ -1475,6 +1475,7 @@ namespace WinSkatt.Guides.VerktygInstallningar
                 tmpKey = "Software\\BL\\BL Skatt\\BL Skatt besk 2013\\mappar\\backupintern";
                 reg.SubKey = tmpKey;
                 reg.Write("backupintern", path);
+                WinSkattMain.Instance.BasInfo.BackupFolderPath = path;
             }
 
             if (option == 3)
@@ -1551,6 +1552,7 @@ namespace WinSkatt.Guides.VerktygInstallningar
 
                 // Automatic backup stays on for any interval except "Ingen kopiering" at index 0.
                 WinSkattMain.Instance.AutoBackupEnabled = coBoxTimeIntervalIntern.SelectedIndex == 0 ? false : true;
+                WinSkattMain.Instance.BasInfo.ScheduledBackupIntervalExtern = coBoxTimeIntervalExtern.SelectedIndex - 1;
             }
         }
 
