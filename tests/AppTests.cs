@@ -170,6 +170,28 @@ namespace Tests
         }
 
         /// <summary>
+        /// Closing a return empties it before a new one is started or another is opened: no
+        /// client data and no table rows carry over, while the tables keep their columns.
+        /// </summary>
+        [Fact]
+        public void ClosedReturnLeavesNothingBehind()
+        {
+            CoreMain.MainCore main = new CoreMain.MainCore();
+            main.BasInfo.PersonNo = "556123-4567";
+            main.BasInfo.StreetAdress = "Storgatan 1";
+            main.BasInfo.ProgramVersion = "2013.13.106";
+            main.TableModel.CreateTable("Vardepapper", new[] { "Namn" }, new object[] { typeof(string) }).Rows.Add("Bolaget AB");
+
+            main.ResetModel();
+
+            Assert.Equal("", main.BasInfo.PersonNo);
+            Assert.Equal("", main.BasInfo.StreetAdress);
+            Assert.Equal("2013.13.106", main.BasInfo.ProgramVersion);
+            Assert.Empty(main.TableModel.GetTable("Vardepapper").Rows);
+            Assert.Single(main.TableModel.GetTable("Vardepapper").Columns);
+        }
+
+        /// <summary>
         /// A return without companies writes its company markers as separate entries; they still
         /// load as one empty list, so the declaration objects stay at their place.
         /// </summary>

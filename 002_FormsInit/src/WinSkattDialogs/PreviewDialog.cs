@@ -15,7 +15,8 @@ namespace WinSkattDialogs
 {
     /// <summary>
     /// The print preview: shows fixed documents, and builds the documents of the reports asked
-    /// for by name. Every open preview is kept in WinSkattMain.PreviewDlgList until it closes.
+    /// for by name. Every open preview is kept in WinSkattMain.PreviewDlgList until it closes;
+    /// PreviewDLGisOpen is set while any is open.
     /// </summary>
     public class PreviewDialog : Window
     {
@@ -87,6 +88,7 @@ namespace WinSkattDialogs
             Closed += delegate
             {
                 WinSkattMain.Instance.PreviewDlgList.Remove(this);
+                WinSkattMain.Instance.PreviewDLGisOpen = WinSkattMain.Instance.PreviewDlgList.Count > 0;
             };
         }
 
@@ -148,6 +150,7 @@ namespace WinSkattDialogs
                 dialog.Owner = main;
             }
             WinSkattMain.Instance.PreviewDlgList.Add(dialog);
+            WinSkattMain.Instance.PreviewDLGisOpen = true;
             dialog.Show();
         }
 
