@@ -83,6 +83,35 @@ namespace Tests
             Assert.Equal("", page.GetXField(102005042));
         }
 
+        /// <summary>
+        /// A check box's field, made when its page's controls are hooked, takes back its tick
+        /// from the values that StoreCtrlData logs for undo and redo (an int, the old double, null).
+        /// </summary>
+        [Fact]
+        public void CheckBoxFieldTakesBackItsTickOnUndoAndRedo()
+        {
+            FormModel model = new FormModel();
+            Form form = AddForm(model, 102, 1, 1);
+            TestPage page = new TestPage(model, 102000, 1);
+
+            page.CreateCtrlField(11, true);
+            page.CreateCtrlField(12, false);
+            Assert.Equal(2, ((CoreFormModel.Page)form.PageList[0]).FieldList.Count);
+
+            page.SetField(102000011, 1);
+            Assert.True(page.IsXSet(102000011));
+            page.SetField(102000011, null);
+            Assert.False(page.IsXSet(102000011));
+            page.SetField(102000011, (double?)1);
+            Assert.True(page.IsXSet(102000011));
+            page.SetField(102000011, 0);
+            Assert.False(page.IsXSet(102000011));
+            Assert.Equal(0, page.GetField(102000011));
+
+            page.SetField(102000012, 1);
+            Assert.Equal("1", page.GetXField(102000012));
+        }
+
         [Fact]
         public void FieldsAreKeptInFieldNumberOrder()
         {

@@ -3,7 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
+using ActiproSoftware.Windows.Controls.Calendar;
 using CoreMainForm;
+using Neodynamic.WPF;
 
 namespace CommonWinSkattFunctions
 {
@@ -95,11 +97,18 @@ namespace CommonWinSkattFunctions
             List<object> controls = new List<object>();
             if (Canvas != null)
                 CoreMain.MainCore.GetAllControls(Canvas, ref controls);
+            // Only the page's field controls, named after the canvas and their field number, of
+            // the kinds StoreCtrlData stores; a date picker's own text box is not one of them.
             foreach (object control in controls)
             {
                 FrameworkElement element = control as FrameworkElement;
-                if (element is TextBox || element is RichTextBox || element is CheckBox || element is RadioButton || element is ComboBox)
+                if (element == null || !element.Name.StartsWith(Canvas.Name + "_"))
+                    continue;
+                long controlFieldNo = ControlNoToFieldNo(element.Name.Substring(Canvas.Name.Length + 1));
+                if (controlFieldNo != 0 && (element is TextBox || element is RichTextBox || element is CheckBox || element is RadioButton || element is ComboBox
+                    || element is DateTimePicker || element is Expander || element is BarcodeProfessional))
                 {
+                    CreateCtrlField(controlFieldNo, element is CheckBox || element is RadioButton);
                     element.LostFocus += Control_LostFocus;
                     hookedControls.Add(element);
                 }

@@ -99,37 +99,49 @@ namespace GeneralFormsInit
     public partial class P_FTGSBASUPPG_1_Init : ResourceDictionary
     {
         private static Forms.P_FTGSBASUPPG_1 form = null;
+        private static long pageNo = 3000;
+        private static long fieldNo;
+        private static long multNo = 1;
 
-        public long PageNo { get; set; }
-        public long FieldNo { get; set; }
-        public long MultNo { get; set; }
+        /// <summary>
+        /// Set by CreateDialogCtrl before the dialog shows the page; static, as the dialog's
+        /// template belongs to the instance of this dictionary that the window merged.
+        /// </summary>
+        public long PageNo
+        {
+            get { return pageNo; }
+            set { pageNo = value; }
+        }
+
+        public long FieldNo
+        {
+            get { return fieldNo; }
+            set { fieldNo = value; }
+        }
+
+        public long MultNo
+        {
+            get { return multNo; }
+            set { multNo = value; }
+        }
 
         public static Forms.P_FTGSBASUPPG_1 GetActiveForm()
         {
             return form;
         }
 
+        /// <summary>
+        /// The page is shown in a dialog (ShowDialog), never on a tab of the main window.
+        /// </summary>
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 3000)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 0;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FTGSBASUPPG_1;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FTGSBASUPPG_1;
-            }
+            form = GeneralFunctions.OnLoadedDialog(WinSkattMain.Instance.FormModel, PageNo, MultNo, FieldNo, form, sender, e) as Forms.P_FTGSBASUPPG_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FTGSBASUPPG_1;
+            if (form != null)
+                form = GeneralFunctions.OnUnloadedDialog(form) as Forms.P_FTGSBASUPPG_1;
         }
 
         public Forms.P_FTGSBASUPPG_1 ActiveForm
@@ -191,37 +203,49 @@ namespace GeneralFormsInit
     public partial class P_FAABFORANDRING_1_Init : ResourceDictionary
     {
         private static Forms.P_FAABFORANDRING_1 form = null;
+        private static long pageNo = 773000;
+        private static long fieldNo;
+        private static long multNo = 1;
 
-        public long PageNo { get; set; }
-        public long FieldNo { get; set; }
-        public long MultNo { get; set; }
+        /// <summary>
+        /// Set by CreateDialogCtrl before the dialog shows the page; static, as the dialog's
+        /// template belongs to the instance of this dictionary that the window merged.
+        /// </summary>
+        public long PageNo
+        {
+            get { return pageNo; }
+            set { pageNo = value; }
+        }
+
+        public long FieldNo
+        {
+            get { return fieldNo; }
+            set { fieldNo = value; }
+        }
+
+        public long MultNo
+        {
+            get { return multNo; }
+            set { multNo = value; }
+        }
 
         public static Forms.P_FAABFORANDRING_1 GetActiveForm()
         {
             return form;
         }
 
+        /// <summary>
+        /// The page is shown in a dialog (ShowDialog), never on a tab of the main window.
+        /// </summary>
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 773000)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 0;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FAABFORANDRING_1;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FAABFORANDRING_1;
-            }
+            form = GeneralFunctions.OnLoadedDialog(WinSkattMain.Instance.FormModel, PageNo, MultNo, FieldNo, form, sender, e) as Forms.P_FAABFORANDRING_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FAABFORANDRING_1;
+            if (form != null)
+                form = GeneralFunctions.OnUnloadedDialog(form) as Forms.P_FAABFORANDRING_1;
         }
 
         public Forms.P_FAABFORANDRING_1 ActiveForm

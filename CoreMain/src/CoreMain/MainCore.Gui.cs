@@ -482,6 +482,11 @@ namespace CoreMain
             scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
             scrollViewer.Content = CreatePageContent(wsName + "_1");
             dialog.Content = scrollViewer;
+            // The dialog's form is the current one while it is open; the form in view is again
+            // when it closes.
+            long formNoBefore = FormNo;
+            long multNoBefore = MultNo;
+            long pageNoBefore = PageNo;
             FormNo = formNo;
             MultNo = multNo;
             PageNo = formNo * 1000;
@@ -493,6 +498,9 @@ namespace CoreMain
             finally
             {
                 IsOtherWindowOpen = false;
+                FormNo = formNoBefore;
+                MultNo = multNoBefore;
+                PageNo = pageNoBefore;
             }
         }
 

@@ -260,7 +260,9 @@ namespace CoreMainForm
             }
             else if (datePicker != null)
             {
-                datePicker.Text = value.Text;
+                // StoreCtrlData keeps a date without its dashes; the picker reads it with them.
+                long digits;
+                datePicker.Text = value.Text.Length == 8 && long.TryParse(value.Text, out digits) ? value.Text.Insert(6, "-").Insert(4, "-") : value.Text;
             }
             else if (barcode != null)
             {

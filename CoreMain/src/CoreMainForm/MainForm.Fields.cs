@@ -288,8 +288,9 @@ namespace CoreMainForm
         /// Writes a value to the field of the multiple (0: this page's) of the model (null: this
         /// page's); the field is added to its page when missing. A number is kept as number and
         /// text, "X" (a checked box) as 1 and "X", other text as text and, when it reads as a
-        /// number, also as number; null or "" empties the field. A field on this page also shows
-        /// the value in its control.
+        /// number, also as number; null or "" empties the field. A check box's field (type C, CS
+        /// or CN) is ticked by 1 or "X" and unticked by anything else. A field on this page also
+        /// shows the value in its control.
         /// </summary>
         public void SetField(long controlNo, object value, long multNo, FormModel model = null)
         {
@@ -324,11 +325,32 @@ namespace CoreMainForm
                     number = parsed;
                 }
             }
+            if (field.Type == "C" || field.Type == "CS" || field.Type == "CN")
+            {
+                // A check box's field holds 1 and "X" when ticked, 0 and "" when not, as
+                // StoreCtrlData stores it; undo and redo hand back its number.
+                number = number == 1 ? 1 : 0;
+                text = number == 1 ? "X" : "";
+            }
             current.Value = number;
             current.Text = text;
             if (IsShownHere(controlNo, multNo, model))
             {
                 UpdateCtrl(controlNo);
+            }
+        }
+
+        /// <summary>
+        /// Adds the field of a control of this page to the model when it has none, so that
+        /// StoreCtrlData finds it; the field of a check box (or radio button) gets the check-box
+        /// type "C" when it has no type yet.
+        /// </summary>
+        public void CreateCtrlField(long fieldNo, bool checkBox)
+        {
+            Field field = FindModelField(MakeControlNo(PageNo, fieldNo), 0, null, true);
+            if (field != null && checkBox && field.Type == "")
+            {
+                field.Type = "C";
             }
         }
 
