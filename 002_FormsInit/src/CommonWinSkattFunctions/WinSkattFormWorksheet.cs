@@ -121,11 +121,16 @@ namespace CommonWinSkattFunctions
 
         #region Temporary worksheets
         /// <summary>
-        /// Prepares a worksheet that computes a form without showing it: the form number follows
-        /// the page number, and the page runs as a far process, so it shows no messages.
+        /// Prepares a worksheet that computes a form without showing it. The worksheet given names
+        /// the page and copy; what is prepared is that page's own class (CreateTemplateForm), or
+        /// the worksheet given where the page has no class. The form number follows the page
+        /// number, and the page runs as a far process, so it shows no messages.
         /// </summary>
         public static WinSkattFormWorksheet SetupTemporary(WinSkattFormWorksheet worksheet)
         {
+            WinSkattFormWorksheet pageClass = WinSkattMain.Instance.CreateTemplateForm(worksheet.PageNo, worksheet.MultNo) as WinSkattFormWorksheet;
+            if (pageClass != null)
+                worksheet = pageClass;
             worksheet.FormNo = MainForm.PageNoToFormNo(worksheet.PageNo);
             worksheet.IsFarProcess = true;
             return worksheet;
@@ -137,10 +142,7 @@ namespace CommonWinSkattFunctions
         /// </summary>
         public static WinSkattFormWorksheet SetupTemporary(long pageNo, long multNo)
         {
-            WinSkattFormWorksheet worksheet = WinSkattMain.Instance.CreateTemplateForm(pageNo, multNo) as WinSkattFormWorksheet;
-            if (worksheet == null)
-                worksheet = new WinSkattFormWorksheet(pageNo, multNo);
-            return SetupTemporary(worksheet);
+            return SetupTemporary(new WinSkattFormWorksheet(pageNo, multNo));
         }
 
         public static void CleanTemporary(WinSkattFormWorksheet worksheet)

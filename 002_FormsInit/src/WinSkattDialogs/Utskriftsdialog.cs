@@ -7,8 +7,8 @@ using WinSkattMainClass;
 namespace WinSkattDialogs
 {
     /// <summary>
-    /// The print dialog of the ribbon: prints the active form (with its copies if chosen) or
-    /// every form of the return, through the program's print path.
+    /// The print dialog of the ribbon: prints every page of the active form (with its copies if
+    /// chosen) or every form of the return that has pages, through the program's print path.
     /// </summary>
     public class Utskriftsdialog : Window
     {
@@ -66,13 +66,14 @@ namespace WinSkattDialogs
             Close();
             if (rbCurrent.IsChecked == true && WinSkattMain.Instance.ActiveForm != null)
             {
-                WinSkattMain.Instance.PrintCurrentForm(cbMults.IsChecked == true, WinSkattMain.Instance.ActiveForm.PageNo);
+                WinSkattMain.Instance.PrintCurrentForm(cbMults.IsChecked == true, 0);
                 return;
             }
+            // A form with no page gives an empty document, which the print path cannot take.
             List<Form> forms = new List<Form>();
             foreach (object form in WinSkattMain.Instance.FormModel.Formlist)
             {
-                if (form is Form)
+                if (form is Form && ((Form)form).PageList.Count > 0)
                 {
                     forms.Add((Form)form);
                 }

@@ -62,12 +62,13 @@ namespace CorePrintEngine
         }
 
         /// <summary>
-        /// Returns 1 when the document converter is available, 0 when it is not; the converter's
-        /// own installer puts it in place.
+        /// Returns 1: this stand-in installs no printer of its own, as paper and XPS go through
+        /// WPF's own XPS output, which is always there. PDF, XLSX and RTF files still need the
+        /// document converter, put in place by its own installer and found by DriverInit.
         /// </summary>
         public int InstallPrinter()
         {
-            return DriverInit() ? 1 : 0;
+            return 1;
         }
 
         public void DriverDisconnect()
