@@ -1478,8 +1478,8 @@ namespace WinSkattDialogs
         /// </summary>
         private void Datum_Changed(object sender, SelectionChangedEventArgs e)
         {
-            // Setting the picker texts in Initialize raises this before the combos have a
-            // selection.
+            // The combos have their first selection from the XAML before Initialize sets the
+            // picker texts, which raises this.
             if (fullDataTable == null) return;
 
             SorteraUt(DatumFran.Text, DatumTill.Text);

@@ -63,8 +63,8 @@ namespace WinSkattDialogs
         /// <summary>
         /// The transactions of the return's Transaktioner table for the security named (every
         /// security when the name is empty) in the depot of Depa, sorted by date and time. Belopp
-        /// is the price times the quantity, less the courtage for a sale and plus it otherwise;
-        /// a sale's quantity is stored negative.
+        /// is the price times the quantity plus the courtage; for a sale it is the cost of the
+        /// shares sold (omkostnadsbelopp) by the average method, which MakeK4Table reads.
         /// </summary>
         public static DataTable GetAllSortedTransactions(string beteckning)
         {
@@ -92,8 +92,13 @@ namespace WinSkattDialogs
                 double pris = FormatString.StringToDouble(row["Pris/Styck"].ToString());
                 double antal = FormatString.StringToDouble(row["Antal"].ToString());
                 double courtage = FormatString.StringToDouble(row["Courtage"].ToString());
-                bool sale = row["Händelse"].ToString() == TransaktionsTyp.SALJ;
-                double belopp = pris * Math.Abs(antal) + (sale ? -courtage : courtage);
+                double belopp = pris * Math.Abs(antal) + courtage;
+                double average;
+                if (row["Händelse"].ToString() == TransaktionsTyp.SALJ)
+                {
+                    P_K4DIALOG.GetAverageCost(transactions, namn.Trim(), row["Datum"].ToString(), out average);
+                    belopp = average * Math.Abs(antal);
+                }
                 result.Rows.Add(row["Datum"].ToString(), row["Händelse"].ToString(), row["Antal"].ToString(), row["Pris/Styck"].ToString(),
                     row["Courtage"].ToString(), belopp.ToString(), row["Depa"].ToString(), row["Kommentar"].ToString(), row["GUID"].ToString(),
                     namn, row["Värdetyp"].ToString());

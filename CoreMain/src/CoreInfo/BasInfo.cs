@@ -36,10 +36,14 @@ namespace CoreInfo
         /// </summary>
         public string ProgramVersion { get; set; } = "";
         /// <summary>
-        /// 0: every 8 hours, 1: every day, 2: every second day.
+        /// 0: every 8 hours, 1: every day, 2: every second day. This and BackupFolderPath are the
+        /// program's settings (from the registry and the settings guide), not the return's: every
+        /// BasInfo shares them, so they stay when an opened return brings its own BasInfo.
         /// </summary>
-        public int ScheduledBackupIntervalExtern { get; set; } = 0;
-        public string BackupFolderPath { get; set; } = "";
+        public int ScheduledBackupIntervalExtern { get { return scheduledBackupIntervalExtern; } set { scheduledBackupIntervalExtern = value; } }
+        public string BackupFolderPath { get { return backupFolderPath; } set { backupFolderPath = value; } }
+        private static int scheduledBackupIntervalExtern = 0;
+        private static string backupFolderPath = "";
 
         /// <summary>
         /// The value saved under name in a save list ("name=value" lines), or null when the list

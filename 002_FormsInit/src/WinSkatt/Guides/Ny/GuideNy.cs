@@ -177,7 +177,8 @@ namespace WinSkatt.Guides.Ny
         }
 
         /// <summary>
-        /// Opens last year's return in place of a new one.
+        /// Opens last year's return in place of a new one, as a file named at start is opened: a
+        /// .dek3 file becomes a new, unnamed return for this year (RecreateFilePostProcessing).
         /// </summary>
         private void OpenLastYear(object sender, RoutedEventArgs e)
         {
@@ -192,12 +193,10 @@ namespace WinSkatt.Guides.Ny
             {
                 return;
             }
-            if (WinSkattMain.Instance.ReCreateDocument(dialog.FileName, true) != 0)
-            {
-                isOpenedLastYear = true;
-                finished = true;
-                Close();
-            }
+            WinSkattMain.Instance.Open(dialog.FileName);
+            isOpenedLastYear = true;
+            finished = true;
+            Close();
         }
     }
 }

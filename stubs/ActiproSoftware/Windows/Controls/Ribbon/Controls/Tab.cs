@@ -1,5 +1,6 @@
 // Stand-in for the Actipro ribbon tab: a WPF TabItem whose content is its Items, the groups,
-// laid out side by side.
+// laid out side by side. As on the Actipro ribbon, keys do not move between tabs: a tab takes no
+// keyboard focus and is selected by a click on its header or from code.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -22,6 +23,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
             groups.ItemsPanel = new ItemsPanelTemplate(panel);
             groups.ItemsSource = items;
             Content = groups;
+            Focusable = false;
         }
 
         public event ExecuteRoutedEventHandler Click
@@ -49,6 +51,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
         protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
+            IsSelected = true;
             RaiseEvent(new ExecuteRoutedEventArgs(ExecuteReason.Click) { RoutedEvent = ClickEvent, Source = this });
         }
     }
