@@ -7,7 +7,7 @@ namespace WinSkatt
     /// <summary>
     /// The program's start: shows the splash screen, keeps the command line for the main window
     /// (a .sk3 file given as first argument is opened once the window has loaded) and runs the
-    /// main window.
+    /// main window; its unhandled faults go to the main class's fault handler.
     /// </summary>
     public class App : Application
     {
@@ -29,6 +29,9 @@ namespace WinSkatt
             splashScreen.Show(false);
 
             App app = new App();
+            // A fault nothing else catches goes to the crash report and restart; no FTP account
+            // for the report exists, so none is given.
+            app.DispatcherUnhandledException += (sender, e) => WinSkattMainClass.WinSkattMain.Instance.HandleException(e, null, null, "BL Skatt", "2013.13.106");
             app.Run(new WinSkattMainWindow());
         }
     }

@@ -104,6 +104,11 @@ namespace WinSkatt {
             // Close the splash screen immediately
             App.splashScreen.Close(new System.TimeSpan(0));
             MainWindowLoaded = true;
+            // InitGUI set the saved zooms of the menu and the side panes before the window had
+            // loaded, when the slider handlers ignore them: they are applied now.
+            scaleSliderMenuValueChanged(scaleSliderMenu, null);
+            scaleSliderNavPaneValueChanged(scaleSliderRightNavPane, null);
+            scaleSliderNavPaneValueChanged(scaleSliderLeftNavPane, null);
 
             // With no arguments the start page is shown and the data folders are checked; with
             // arguments only a first argument containing ".sk3" is opened, and anything else is

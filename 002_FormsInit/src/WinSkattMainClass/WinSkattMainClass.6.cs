@@ -480,7 +480,7 @@ namespace WinSkattMainClass
 		{
 			// The worksheet template key is the worksheet name followed by "_1".
 			string formsName = ApplicationInfo.FormInfo.GetWorksheetName(tmpForm.FormNo) + "_1";
-			ControlTemplate worksheet = (ControlTemplate)this.MainWindow.FindResource(formsName);
+			FrameworkTemplate worksheet = (FrameworkTemplate)this.MainWindow.FindResource(formsName);
 			Canvas generatedWorksheet = worksheet.LoadContent() as Canvas;
 
 			List<int> usedFields = new List<int>();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.Ribbon;
@@ -207,30 +208,41 @@ namespace CoreMain
                 index = tabCtrl.Items.Count;
             }
             tabCtrl.Items.Insert(index, root);
+            UpdateZoom();
         }
 
         /// <summary>
-        /// The content that shows a page's template, or null when the window has none.
+        /// The host of a page's template, as the pages walk it up from their root canvas: a
+        /// Viewbox holding a Canvas that holds a ContentControl showing the template, a
+        /// ControlTemplate as its template (the page's canvas is then its templated child) or a
+        /// DataTemplate as its content template. The Canvas takes the page's size unless the page
+        /// sets its own; the zoom scales the Viewbox. Null when the window has no such template.
         /// </summary>
         private FrameworkElement CreatePageContent(string templateName)
         {
             object template = MainWindow.TryFindResource(templateName);
-            ControlTemplate controlTemplate = template as ControlTemplate;
-            if (controlTemplate != null)
+            ContentControl page = new ContentControl();
+            if (template is ControlTemplate)
             {
-                Control control = new Control();
-                control.Template = controlTemplate;
-                return control;
+                page.Template = (ControlTemplate)template;
             }
-            DataTemplate dataTemplate = template as DataTemplate;
-            if (dataTemplate != null)
+            else if (template is DataTemplate)
             {
-                ContentPresenter presenter = new ContentPresenter();
-                presenter.ContentTemplate = dataTemplate;
-                presenter.Content = templateName;
-                return presenter;
+                page.ContentTemplate = (DataTemplate)template;
+                page.Content = templateName;
             }
-            return null;
+            else
+            {
+                return null;
+            }
+            Canvas canvas = new Canvas();
+            canvas.SetBinding(FrameworkElement.WidthProperty, new Binding("ActualWidth") { Source = page });
+            canvas.SetBinding(FrameworkElement.HeightProperty, new Binding("ActualHeight") { Source = page });
+            canvas.Children.Add(page);
+            Viewbox viewbox = new Viewbox();
+            viewbox.Stretch = Stretch.None;
+            viewbox.Child = canvas;
+            return viewbox;
         }
 
         /// <summary>
@@ -784,11 +796,12 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// The menu slider scales the ribbon.
+        /// The menu slider (the sender; the window also calls this without event arguments to
+        /// apply the saved zoom) scales the ribbon.
         /// </summary>
         public void ScaleSliderValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            ScaleElement("ribbonPanel", e.NewValue);
+            ScaleElement("ribbonPanel", ((RangeBase)sender).Value);
         }
 
         /// <summary>
@@ -797,8 +810,8 @@ namespace CoreMain
         /// </summary>
         public void ScaleSliderNavPaneValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            FrameworkElement slider = sender as FrameworkElement;
-            ScaleElement(slider != null && slider.Name == "scaleSliderRightNavPane" ? "nnbRight" : "nnbLeft", e.NewValue);
+            RangeBase slider = (RangeBase)sender;
+            ScaleElement(slider.Name == "scaleSliderRightNavPane" ? "nnbRight" : "nnbLeft", slider.Value);
         }
 
         private void ScaleElement(string name, double zoom)
