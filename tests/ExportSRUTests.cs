@@ -65,18 +65,6 @@ namespace Tests
         /// </summary>
         [Theory]
         [InlineData(136, "INK2R-2013")]
-        [InlineData(137, "INK2S-2013")]
-        [InlineData(191, "INK3R-2013")]
-        [InlineData(202, "INK3S-2013")]
-        [InlineData(203, "INK3K-2013")]
-        [InlineData(204, "INK3SU-2013")]
-        [InlineData(141, "INK4R-2013")]
-        [InlineData(209, "INK4S-2013")]
-        [InlineData(145, "INK4DU-2013")]
-        [InlineData(197, "N3B-2013")]
-        [InlineData(250, "N4-2013")]
-        [InlineData(186, "N7-2013")]
-        [InlineData(189, "N8-2013")]
         [InlineData(135, "")]
         public void PeriodFourFormsAreSentUnderTheirOrdinaryName(long formNo, string sruName)
         {

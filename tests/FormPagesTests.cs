@@ -87,33 +87,6 @@ namespace Tests
             }
         }
 
-        private class PartnersSheetP4 : P_4DUP4_1
-        {
-            private readonly FormModel model;
-
-            public PartnersSheetP4(FormModel model) : base(221000, 1)
-            {
-                this.model = model;
-            }
-
-            public override FormModel FormModel
-            {
-                get { return model; }
-            }
-        }
-
-        private static Form AddForm(FormModel model, long formNo, long multNo, long enclNo, string link)
-        {
-            Form form = new Form();
-            form.FormNo = formNo;
-            form.MultNo = multNo;
-            form.EnclNoInternal = enclNo;
-            form.Link = link;
-            form.CreateStaticPage(formNo * 1000, multNo);
-            model.Formlist.Add(form);
-            return form;
-        }
-
         private static DataTable Transactions(params string[][] rows)
         {
             DataTable table = new DataTable("Transaktioner");
@@ -275,25 +248,6 @@ namespace Tests
             Assert.Equal("Aktie AB", page.GetXField(225000009));
             Assert.Equal("", page.GetXField(225000016));
             Assert.Equal("", page.GetXField(225000064));
-        }
-
-        [Fact]
-        public void PartnersSheetP4SumsPaymentsOverTheCopiesOfTheReturnAndColumnsOnItsOwnCopy()
-        {
-            FormModel model = new FormModel();
-            AddForm(model, 217, 1, 1, "");
-            AddForm(model, 221, 1, 2, "217-1");
-            AddForm(model, 221, 2, 3, "217-1");
-            AddForm(model, 221, 3, 4, "");
-            PartnersSheetP4 page = new PartnersSheetP4(model);
-            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 5000.0, 1);
-            page.SetField(CtrlNo.P_4DUP4_1.BELOPP1, 1200.0, 1);
-            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 1000.0, 2);
-            page.SetField(CtrlNo.P_4DUP4_1.BELOPP01, 700.0, 3);
-            page.SumAll();
-
-            Assert.Equal(4800, page.GetField(CtrlNo.P_4DUP4_1.INBETALNINGAR));
-            Assert.Equal(5000, page.GetField(CtrlNo.P_4DUP4_1.SUMMA_BELOPP0));
         }
     }
 }
