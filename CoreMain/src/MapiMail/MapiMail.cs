@@ -1,6 +1,7 @@
-// Sends mail through the mail program that Windows has registered for Simple MAPI (mapi32.dll);
-// the mail host itself is outside the program. Where no MAPI mail program answers, the
-// system's mailto: handler is opened instead, without attachments.
+// Stand-in for the maker's mail component, through which the program hands a mail to the mail
+// host: it passes a new mail with its attachments to the mail program that Windows has
+// registered for Simple MAPI (mapi32.dll). Where no MAPI mail program answers, the system's
+// mailto: handler is opened instead, without attachments.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

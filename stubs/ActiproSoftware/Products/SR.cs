@@ -71,7 +71,7 @@ namespace ActiproSoftware.Products.Ribbon
             table.SetCustomString(name, value);
         }
 
-        public static string GetString(string name)
+        internal static string GetString(string name)
         {
             return table.GetString(name);
         }
@@ -101,7 +101,7 @@ namespace ActiproSoftware.Products.Navigation
             table.SetCustomString(name, value);
         }
 
-        public static string GetString(string name)
+        internal static string GetString(string name)
         {
             return table.GetString(name);
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Actipro routed event data that reports a changed bool property.
+// Stand-in for the Actipro routed event data raised when a bool property changes.
 using System.Windows;
 
 namespace ActiproSoftware.Windows
@@ -7,15 +7,9 @@ namespace ActiproSoftware.Windows
 
     public class BooleanPropertyChangedRoutedEventArgs : RoutedEventArgs
     {
-        public BooleanPropertyChangedRoutedEventArgs(RoutedEvent routedEvent, object source, bool oldValue, bool newValue)
+        internal BooleanPropertyChangedRoutedEventArgs(RoutedEvent routedEvent, object source)
             : base(routedEvent, source)
         {
-            OldValue = oldValue;
-            NewValue = newValue;
         }
-
-        public bool OldValue { get; private set; }
-
-        public bool NewValue { get; private set; }
     }
 }

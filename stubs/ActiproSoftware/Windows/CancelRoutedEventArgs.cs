@@ -8,15 +8,6 @@ namespace ActiproSoftware.Windows
 
     public class CancelRoutedEventArgs : RoutedEventArgs
     {
-        public CancelRoutedEventArgs()
-        {
-        }
-
-        public CancelRoutedEventArgs(RoutedEvent routedEvent, object source)
-            : base(routedEvent, source)
-        {
-        }
-
         public bool Cancel { get; set; }
     }
 }

@@ -51,11 +51,6 @@ namespace ActiproSoftware.Windows.Themes
             GetCategories(themeName)[category] = resourceDictionary;
         }
 
-        public static string GetTheme(DependencyObject obj)
-        {
-            return (string)obj.GetValue(ThemeProperty);
-        }
-
         public static void SetTheme(DependencyObject obj, string themeName)
         {
             obj.SetValue(ThemeProperty, themeName);

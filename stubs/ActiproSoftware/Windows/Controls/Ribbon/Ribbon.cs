@@ -88,7 +88,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
         {
             Ribbon ribbon = (Ribbon)d;
             ribbon.ApplyMinimized();
-            ribbon.RaiseEvent(new BooleanPropertyChangedRoutedEventArgs(IsMinimizedChangedEvent, ribbon, (bool)e.OldValue, (bool)e.NewValue));
+            ribbon.RaiseEvent(new BooleanPropertyChangedRoutedEventArgs(IsMinimizedChangedEvent, ribbon));
         }
 
         // While minimized the tabs' groups are hidden and only the headers stay.
@@ -123,7 +123,8 @@ namespace ActiproSoftware.Windows.Controls.Ribbon
 
         private void OnApplicationButtonMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            CancelRoutedEventArgs args = new CancelRoutedEventArgs(ApplicationButtonMouseDoubleClickEvent, this);
+            CancelRoutedEventArgs args = new CancelRoutedEventArgs();
+            args.RoutedEvent = ApplicationButtonMouseDoubleClickEvent;
             RaiseEvent(args);
             e.Handled = true;
             // Unless a handler cancels it, a double click on the application button closes the

@@ -9,7 +9,6 @@ using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Media;
 using ActiproSoftware.Windows.Controls.Wizard.Themes;
 
 namespace ActiproSoftware.Windows.Controls.Wizard
@@ -20,7 +19,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         public static readonly RoutedEvent FinishEvent = EventManager.RegisterRoutedEvent(
             "Finish", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(Wizard));
 
-        public static readonly RoutedEvent CancelEvent = EventManager.RegisterRoutedEvent(
+        internal static readonly RoutedEvent CancelEvent = EventManager.RegisterRoutedEvent(
             "Cancel", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(Wizard));
 
         public static readonly DependencyProperty SelectedPageProperty = DependencyProperty.Register(
@@ -35,12 +34,6 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         private readonly TextBlock captionText = new TextBlock();
         private readonly TextBlock descriptionText = new TextBlock();
         private bool closed;
-
-        static Wizard()
-        {
-            // GoToPage sent to the window that holds a wizard is passed on to that wizard.
-            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(WizardCommands.GoToPage, OnWindowGoToPage, OnWindowCanGoToPage));
-        }
 
         public Wizard()
         {
@@ -84,12 +77,6 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             remove { RemoveHandler(FinishEvent, value); }
         }
 
-        public event RoutedEventHandler Cancel
-        {
-            add { AddHandler(CancelEvent, value); }
-            remove { RemoveHandler(CancelEvent, value); }
-        }
-
         public Collection<WizardPage> Items
         {
             get { return items; }
@@ -100,7 +87,6 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         public WizardPage SelectedPage
         {
             get { return (WizardPage)GetValue(SelectedPageProperty); }
-            set { SelectPage(value, WizardPageSelectionFlags.None, true); }
         }
 
         public string FinishButtonText
@@ -142,7 +128,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         /// <summary>
         /// Raises Cancel on the shown page and closes the window that holds the wizard.
         /// </summary>
-        public void ExecuteCancel()
+        private void ExecuteCancel()
         {
             if (closed)
             {
@@ -153,20 +139,19 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         }
 
         /// <summary>
-        /// Shows the page named by name (or given as a WizardPage or an index) if it is one of the
-        /// wizard's pages.
+        /// Shows the page of that name if it is one of the wizard's pages.
         /// </summary>
-        public bool GoToPage(object target)
+        private void GoToPage(object target)
         {
             WizardPage page = FindPage(target);
             if (page == null || page == SelectedPage)
             {
-                return false;
+                return;
             }
             WizardPageSelectionFlags direction = items.IndexOf(page) > items.IndexOf(SelectedPage)
                 ? WizardPageSelectionFlags.ForwardProgress
-                : WizardPageSelectionFlags.BackwardProgress;
-            return SelectPage(page, direction | WizardPageSelectionFlags.GoToPageCommand, true);
+                : WizardPageSelectionFlags.None;
+            SelectPage(page, direction, true);
         }
 
         internal void UpdateButtons()
@@ -191,7 +176,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         {
             if (history.Count > 0)
             {
-                SelectPage(history.Peek(), WizardPageSelectionFlags.BackwardProgress | WizardPageSelectionFlags.PreviousPageCommand, false);
+                SelectPage(history.Peek(), WizardPageSelectionFlags.None, false);
             }
         }
 
@@ -204,7 +189,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             }
             if (oldPage != null)
             {
-                WizardSelectedPageChangeEventArgs leaving = new WizardSelectedPageChangeEventArgs(WizardPage.UnselectingEvent, oldPage, oldPage, page, flags);
+                WizardSelectedPageChangeEventArgs leaving = new WizardSelectedPageChangeEventArgs(WizardPage.UnselectingEvent, oldPage, flags);
                 oldPage.RaiseEvent(leaving);
                 // A handler may have cancelled, moved to another page itself, or finished.
                 if (leaving.Cancel || SelectedPage != oldPage || closed)
@@ -214,7 +199,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             }
             if (page != null)
             {
-                WizardSelectedPageChangeEventArgs entering = new WizardSelectedPageChangeEventArgs(WizardPage.SelectingEvent, page, oldPage, page, flags);
+                WizardSelectedPageChangeEventArgs entering = new WizardSelectedPageChangeEventArgs(WizardPage.SelectingEvent, page, flags);
                 page.RaiseEvent(entering);
                 if (entering.Cancel || SelectedPage != oldPage || closed)
                 {
@@ -245,16 +230,6 @@ namespace ActiproSoftware.Windows.Controls.Wizard
 
         private WizardPage FindPage(object target)
         {
-            WizardPage page = target as WizardPage;
-            if (page != null)
-            {
-                return items.Contains(page) ? page : null;
-            }
-            if (target is int)
-            {
-                int index = (int)target;
-                return index >= 0 && index < items.Count ? items[index] : null;
-            }
             string name = target as string;
             if (name == null)
             {
@@ -348,42 +323,6 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         {
             e.CanExecute = FindPage(e.Parameter) != null;
             e.Handled = true;
-        }
-
-        private static Wizard FindWizard(DependencyObject root)
-        {
-            Wizard wizard = root as Wizard;
-            if (wizard != null)
-            {
-                return wizard;
-            }
-            int count = VisualTreeHelper.GetChildrenCount(root);
-            for (int i = 0; i < count; i++)
-            {
-                wizard = FindWizard(VisualTreeHelper.GetChild(root, i));
-                if (wizard != null)
-                {
-                    return wizard;
-                }
-            }
-            return null;
-        }
-
-        private static void OnWindowGoToPage(object sender, ExecutedRoutedEventArgs e)
-        {
-            Wizard wizard = FindWizard((DependencyObject)sender);
-            if (wizard != null)
-            {
-                wizard.GoToPage(e.Parameter);
-                e.Handled = true;
-            }
-        }
-
-        private static void OnWindowCanGoToPage(object sender, CanExecuteRoutedEventArgs e)
-        {
-            Wizard wizard = FindWizard((DependencyObject)sender);
-            e.CanExecute = wizard != null && wizard.FindPage(e.Parameter) != null;
-            e.Handled = wizard != null;
         }
     }
 }

@@ -19,13 +19,13 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             CancelButton.IsCancel = true;
         }
 
-        public Button BackButton { get; private set; }
+        internal Button BackButton { get; private set; }
 
-        public Button NextButton { get; private set; }
+        internal Button NextButton { get; private set; }
 
         public Button FinishButton { get; private set; }
 
-        public Button CancelButton { get; private set; }
+        internal Button CancelButton { get; private set; }
 
         private Button AddButton()
         {

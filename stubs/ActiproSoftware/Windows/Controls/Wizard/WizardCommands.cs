@@ -1,5 +1,5 @@
-// Stand-in for the Actipro wizard commands: GoToPage, whose parameter names the page (or is the
-// page, or its index) that the wizard should show.
+// Stand-in for the Actipro wizard commands: GoToPage, whose parameter names the page that the
+// wizard should show.
 using System.Windows.Input;
 
 namespace ActiproSoftware.Windows.Controls.Wizard

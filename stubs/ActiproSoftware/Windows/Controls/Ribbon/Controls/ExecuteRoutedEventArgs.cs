@@ -14,9 +14,6 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     {
         public ExecuteRoutedEventArgs(ExecuteReason reason)
         {
-            Reason = reason;
         }
-
-        public ExecuteReason Reason { get; private set; }
     }
 }
