@@ -3,12 +3,15 @@ namespace CoreConversionManager
     /// <summary>
     /// Control numbers (form * 1000000 + page * 1000 + field) of the fields that the summary
     /// return reads from its sub-forms: SB* on the main column (form 900), B_SB* on column B
-    /// (form 910, the same field of the form ten numbers up), S4314* on the 4314 (form 410) and
-    /// S4620* on the 4620 (form 412). Fields whose place the program names elsewhere keep that
-    /// place; the others sit on the third page of their form, in the order the summary reads them.
+    /// (form 910, the same field of the form ten numbers up, as the program reads 900010037 and
+    /// 910010037 alike), S4314* on the 4314 (form 410) and S4620* on the 4620 (form 412). Fields
+    /// whose place the program names elsewhere keep that place; the others are assigned, in the
+    /// order the summary reads them, on a page that the program reads on that form.
     /// </summary>
     public static class FieldConst
     {
+        // Assigned, not known, except the four SB fields on pages 1 and 2: the program reads
+        // fields 1 to 112 of this third page of form 900, and these follow them.
         public const long SBPensionFromEmployer = 900010200;
         public const long SB4Perform4620 = 900010201;
         public const long SBDKPerform4620 = 900010202;
@@ -122,80 +125,85 @@ namespace CoreConversionManager
         public const long B_SBAmbo = SBAmbo + 10000000;
         public const long B_SBsummneindb = SBsummneindb + 10000000;
 
-        public const long S4314IncRadgiverFakta = 410010001;
+        // The fields on page 1 (101 to 104) and 410005050 to 410005060 are the program's; the
+        // others are assigned, not known: form 410 has two pages, and they take page 2 from
+        // field 80, where the program names no field.
+        public const long S4314IncRadgiverFakta = 410005080;
         public const long S4314OtherWorkIncomeCiv = 410000101;
         public const long S4314OtherWorkIncomeMil = 410000102;
-        public const long S4314OtherWorkIncomeMObly = 410010002;
-        public const long S4314OtherWorkIncomeMObly_s20 = 410010003;
+        public const long S4314OtherWorkIncomeMObly = 410005081;
+        public const long S4314OtherWorkIncomeMObly_s20 = 410005082;
         public const long S4314OWorkRemuShareh = 410000103;
         public const long S4314OtherWorkRemuShareholder = 410000104;
         public const long S4314OccuIncome_McmA = 410005051;
         public const long S4314OccuIncome_McmA_Obl = 410005052;
-        public const long S4314TotalIncomeA1 = 410010004;
-        public const long S4314TotalIncomeA2 = 410010005;
-        public const long S4314AndreA1Kompe = 410010006;
-        public const long S4314CompeReducInitA1 = 410010007;
-        public const long S4314ReduceA1Fradrag = 410010008;
-        public const long S4314TotalWagesdA1IA1 = 410010009;
-        public const long S4314JulKompAActiveService = 410010010;
-        public const long S4314IncomeCode = 410010011;
-        public const long S4314OccNumberAB = 410010012;
-        public const long S4314IncomeForBdAL = 410010013;
-        public const long S4314OtherWageDeduc = 410010014;
-        public const long S4314OccuIncomeMcm = 410010015;
-        public const long S4314QualyfyIncome = 410010016;
-        public const long S4314IncoRes1 = 410010017;
-        public const long S4314IncoRes2 = 410010018;
-        public const long S4314IncoRes3 = 410010019;
-        public const long S4314IncoRes4 = 410010020;
-        public const long S4314IncoRes5 = 410010021;
-        public const long S4314IncoRes6 = 410010022;
-        public const long S4314IncoRes7 = 410010023;
-        public const long S4314IncoRes8 = 410010024;
-        public const long S4314IncoRes9 = 410010025;
-        public const long S4314IndAt84Yes = 410010026;
-        public const long S4314IndAt84No = 410010027;
-        public const long S4314WeThird1 = 410010028;
-        public const long S4314WeThird2 = 410010029;
-        public const long S4314WeThird3 = 410010030;
-        public const long S4314AndreA1 = 410010031;
-        public const long S4314WeekenDays = 410010032;
-        public const long S4314WeekenDays2 = 410010033;
-        public const long S4314QualyfyIncomeIndb = 410010034;
-        public const long S4314WeThirdPaid = 410010035;
-        public const long S4314SumA1 = 410010036;
-        public const long S4314SumA2 = 410010037;
-        public const long S4314TopSkat = 410010038;
+        public const long S4314TotalIncomeA1 = 410005083;
+        public const long S4314TotalIncomeA2 = 410005084;
+        public const long S4314AndreA1Kompe = 410005085;
+        public const long S4314CompeReducInitA1 = 410005086;
+        public const long S4314ReduceA1Fradrag = 410005087;
+        public const long S4314TotalWagesdA1IA1 = 410005088;
+        public const long S4314JulKompAActiveService = 410005089;
+        public const long S4314IncomeCode = 410005090;
+        public const long S4314OccNumberAB = 410005091;
+        public const long S4314IncomeForBdAL = 410005092;
+        public const long S4314OtherWageDeduc = 410005093;
+        public const long S4314OccuIncomeMcm = 410005094;
+        public const long S4314QualyfyIncome = 410005095;
+        public const long S4314IncoRes1 = 410005096;
+        public const long S4314IncoRes2 = 410005097;
+        public const long S4314IncoRes3 = 410005098;
+        public const long S4314IncoRes4 = 410005099;
+        public const long S4314IncoRes5 = 410005100;
+        public const long S4314IncoRes6 = 410005101;
+        public const long S4314IncoRes7 = 410005102;
+        public const long S4314IncoRes8 = 410005103;
+        public const long S4314IncoRes9 = 410005104;
+        public const long S4314IndAt84Yes = 410005105;
+        public const long S4314IndAt84No = 410005106;
+        public const long S4314WeThird1 = 410005107;
+        public const long S4314WeThird2 = 410005108;
+        public const long S4314WeThird3 = 410005109;
+        public const long S4314AndreA1 = 410005110;
+        public const long S4314WeekenDays = 410005111;
+        public const long S4314WeekenDays2 = 410005112;
+        public const long S4314QualyfyIncomeIndb = 410005113;
+        public const long S4314WeThirdPaid = 410005114;
+        public const long S4314SumA1 = 410005115;
+        public const long S4314SumA2 = 410005116;
+        public const long S4314TopSkat = 410005117;
         public const long S4314TopSkatPaid = 410005050;
-        public const long S4314TopSkatIgv = 410010039;
-        public const long S4314FriendInd = 410010040;
-        public const long S4314UnsocialHour = 410010041;
+        public const long S4314TopSkatIgv = 410005118;
+        public const long S4314FriendInd = 410005119;
+        public const long S4314UnsocialHour = 410005120;
         public const long S4314TotaIndskud = 410005060;
-        public const long S4314TotaIndskudAfk = 410010042;
-        public const long S4314TotaIndskudBetalt = 410010043;
-        public const long S4314TotaIndskudFor = 410010044;
-        public const long S4314JobDays = 410010045;
-        public const long S4314RemainIndskud = 410010046;
-        public const long S4314IndskudSom = 410010047;
-        public const long S4314UInduedeInc = 410010048;
-        public const long S4314IDSIncLRB = 410010049;
-        public const long S4314IDSIncLRC = 410010050;
-        public const long S4314OtherWorkIncomeMilA8 = 410010051;
+        public const long S4314TotaIndskudAfk = 410005121;
+        public const long S4314TotaIndskudBetalt = 410005122;
+        public const long S4314TotaIndskudFor = 410005123;
+        public const long S4314JobDays = 410005124;
+        public const long S4314RemainIndskud = 410005125;
+        public const long S4314IndskudSom = 410005126;
+        public const long S4314UInduedeInc = 410005127;
+        public const long S4314IDSIncLRB = 410005128;
+        public const long S4314IDSIncLRC = 410005129;
+        public const long S4314OtherWorkIncomeMilA8 = 410005130;
         public const long S4314OccuIncome_McmPension = 410005053;
-        public const long S4314AndreA1AndreInd = 410010052;
+        public const long S4314AndreA1AndreInd = 410005131;
 
-        public const long S4620pensionfromemployer = 412010001;
-        public const long S4620Perform = 412010002;
-        public const long S4620DKPerform = 412010003;
-        public const long S4620WorkTypeDays = 412010004;
-        public const long S4620AMGrund = 412010005;
-        public const long S4620OtherIncomeAMGrund = 412010006;
-        public const long S4620OverSkudd = 412010007;
-        public const long S4620OverSkuddA = 412010008;
-        public const long S4620SkattePligtigAMBidrPESU = 412010009;
-        public const long S4620OvSuddNy = 412010010;
-        public const long S4620WorkTypeDaysK = 412010011;
-        public const long S4620WorkTypeDays14Perc = 412010012;
-        public const long S4620RevInfoCode = 412010013;
+        // Assigned, not known: the program reads fields 36, 39 and 40 of page 2 of form 412 (and
+        // 16 of page 1); these follow them on page 2.
+        public const long S4620pensionfromemployer = 412005041;
+        public const long S4620Perform = 412005042;
+        public const long S4620DKPerform = 412005043;
+        public const long S4620WorkTypeDays = 412005044;
+        public const long S4620AMGrund = 412005045;
+        public const long S4620OtherIncomeAMGrund = 412005046;
+        public const long S4620OverSkudd = 412005047;
+        public const long S4620OverSkuddA = 412005048;
+        public const long S4620SkattePligtigAMBidrPESU = 412005049;
+        public const long S4620OvSuddNy = 412005050;
+        public const long S4620WorkTypeDaysK = 412005051;
+        public const long S4620WorkTypeDays14Perc = 412005052;
+        public const long S4620RevInfoCode = 412005053;
     }
 }
