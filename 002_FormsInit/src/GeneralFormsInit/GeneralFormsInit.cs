@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using WinSkatt.Guides.VerktygInstallningar;
 using WinSkattMainClass;
 using WorksheetInit;
@@ -46,6 +47,20 @@ namespace GeneralFormsInit
             form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_1;
         }
 
+        /// <summary>
+        /// The page's canvas hands its mouse to the page: a move drags the forms being dragged, a
+        /// press outside the form trees clears their selection.
+        /// </summary>
+        public void CanvasMouseMove(object sender, MouseEventArgs e)
+        {
+            form.UpdateDrag(sender, e);
+        }
+
+        public void CanvasMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            form.MouseDown(sender, e);
+        }
+
         public Forms.P_BILAGEHANTERARE_1 ActiveForm
         {
             get { return form; }
@@ -87,6 +102,20 @@ namespace GeneralFormsInit
             if (GuideInstallningar.isDialogOpen)
                 return;
             form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_2;
+        }
+
+        /// <summary>
+        /// The page's canvas hands its mouse to the page: a move drags the forms being dragged, a
+        /// press outside the form trees clears their selection.
+        /// </summary>
+        public void CanvasMouseMove(object sender, MouseEventArgs e)
+        {
+            form.UpdateDrag(sender, e);
+        }
+
+        public void CanvasMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            form.MouseDown(sender, e);
         }
 
         public Forms.P_BILAGEHANTERARE_2 ActiveForm
