@@ -726,6 +726,14 @@ namespace SkatteberakningDialogs
 
         protected override IEnumerable<Falt> Falten(int typ)
         {
+            if (ArHandelsbolag(typ))
+            {
+                return new Falt[]
+                {
+                    new Falt("Underlag avkastningsskatt 15 %", 11),
+                    new Falt("Underlag avkastningsskatt 30 %", 10),
+                };
+            }
             if (ArBolag(typ))
             {
                 return new Falt[]
