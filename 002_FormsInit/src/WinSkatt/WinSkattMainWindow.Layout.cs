@@ -336,9 +336,8 @@ namespace WinSkatt
             AddChildren(nnpArbetsgangExpander, Stack(Orientation.Vertical, nnpArbetsgangHeader, tvContent1));
             AddChildren(nnpArbetsgang, nnpArbetsgangExpander);
             // The shortcuts in the order CreateLayoutElements made them: form entries, and
-            // entries 6, 10 and 11 that select a ribbon tab by its name. The securities tab is
-            // not among them, as only a click on it asks for its licence.
-            string[] shortCuts = { "P_1", "P_2", "P_3", "P_4", "P_R2", "rtBlanketter", "P_K4", "P_K10", "P_NE", "rtBerakningar", "rtFaab",
+            // entries 6, 10 and 11 that select a ribbon tab by its name.
+            string[] shortCuts = { "P_1", "P_2", "P_3", "P_4", "P_R2", "rtBlanketter", "P_K4", "P_K10", "P_NE", "rtBerakningar", "rtVärdepapper",
                 "P_K5", "P_K6", "P_K7", "P_K8", "P_N3A", "P_BAA", "P_BN6", "P_BNE", "P_BPF", "P_1200" };
             for (int i = 0; i < shortCuts.Length && i < tvContent2.Items.Count; i++)
             {

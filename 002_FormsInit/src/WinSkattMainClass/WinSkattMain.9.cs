@@ -274,6 +274,18 @@ namespace WinSkattMainClass
 			var ribbonPanel = ((FrameworkElement)MainWindow).FindName("ribbonPanel") as ActiproSoftware.Windows.Controls.Ribbon.Ribbon;
 			var selectedTab = ((FrameworkElement)MainWindow).FindName(menu) as Tab;
 
+			// The securities tab is reached only through its licence dialog, as by a click on it.
+			if (menu == "rtVärdepapper" && ((WinSkattInfo.WinSkattAppData)AppData).ShowVardepapper)
+			{
+				WinSkattDialogs.VardepapperLicens vardepapperLicens = new WinSkattDialogs.VardepapperLicens();
+				vardepapperLicens.ShowDialog();
+				if (!vardepapperLicens.OK)
+				{
+					return;
+				}
+				((WinSkattInfo.WinSkattAppData)AppData).ShowVardepapper = false;
+			}
+
 			if (ribbonPanel.SelectedTab != selectedTab)
 			{
 				ribbonPanel.SelectedTab = selectedTab;
