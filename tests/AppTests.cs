@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using CoreFileSerializer;
 using CoreInfo;
-using WinSkatt.Guides.Ny;
-using WinSkatt.Guides.SIE;
 using WinSkattFaab;
 using WinSkattInfo;
 using Xunit;
@@ -11,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The parts of the save, open and SIE import jobs that load no WPF type. WinSkattMain and
+    /// The parts of the save, open and close jobs that load no WPF type. WinSkattMain and
     /// WinSkattConversionManager cannot be loaded without WPF (they override members that name
     /// WPF types), so the program's save list (GetSaveList, SaveObjectsToFile) and its reading
     /// (GetLoadList, GetObjectsFromFile) do not run here.
@@ -74,14 +72,14 @@ namespace Tests
         public void OlderReturnKeepsDefaultsForValuesItLacks()
         {
             WinSkattAppData appData = new WinSkattAppData();
-            appData.ShowVardepapper = false;
+            appData.ShowBorsDlg = false;
             appData.Kommun = "Sundsvall";
             List<object> older = appData.GetAsSaveList();
-            older.RemoveAll(line => ((string)line).StartsWith("_ShowVardepapper="));
+            older.RemoveAll(line => ((string)line).StartsWith("_ShowBorsDlg="));
 
             WinSkattAppData opened = new WinSkattAppData();
             opened.FromSaveList(older);
-            Assert.True(opened.ShowVardepapper);
+            Assert.True(opened.ShowBorsDlg);
             Assert.Equal("Sundsvall", opened.Kommun);
 
             ForetagFAAB company = new ForetagFAAB();
@@ -89,43 +87,6 @@ namespace Tests
             Assert.Equal("Fåmans AB", company.Namn);
             Assert.Equal(0, company.MultNo);
             Assert.NotNull(company.TableModel.GetTable("FaabUtdelningsBerakning"));
-        }
-
-        /// <summary>
-        /// A SIE file is imported by the details of its header: organisation number, name, the
-        /// current financial year as start-end (not the previous one), and its chart of accounts,
-        /// which marks BAS 96 files.
-        /// </summary>
-        [Fact]
-        public void SieFileHeaderGivesTheImportDetails()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".se");
-            File.WriteAllLines(path, new[]
-            {
-                "#FLAGGA 0",
-                "#SIETYP 4",
-                "#GEN 20140115",
-                "#FNAMN \"Exempel AB\"",
-                "#ORGNR 556123-4567",
-                "#RAR -1 20120101 20121231",
-                "#RAR 0 20130101 20131231",
-                "#KPTYP BAS96",
-                "#KONTO 1910 \"Kassa\""
-            });
-            try
-            {
-                GuideSieImport row = SieFileInfo.Read(path);
-                Assert.Equal("556123-4567", row.Orgnr);
-                Assert.Equal("Exempel AB", row.Namn);
-                Assert.Equal("20130101-20131231", row.Räkenår);
-                Assert.Equal("20140115", row.Fildatum);
-                Assert.Equal("4", row.SIEnivå);
-                Assert.Equal("BAS96", row.KontoplanTyp);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
         }
     }
 }

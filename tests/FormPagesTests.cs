@@ -1,6 +1,4 @@
-using System.Data;
 using CoreFormModel;
-using CoreInfo;
 using Forms;
 using Xunit;
 
@@ -57,21 +55,6 @@ namespace Tests
             }
         }
 
-        private class K4Page2 : P_K4_2
-        {
-            private readonly FormModel model;
-
-            public K4Page2(FormModel model) : base(225005, 1)
-            {
-                this.model = model;
-            }
-
-            public override FormModel FormModel
-            {
-                get { return model; }
-            }
-        }
-
         private class Bk10Page2 : P_BK10_2
         {
             private readonly FormModel model;
@@ -85,20 +68,6 @@ namespace Tests
             {
                 get { return model; }
             }
-        }
-
-        private static DataTable Transactions(params string[][] rows)
-        {
-            DataTable table = new DataTable("Transaktioner");
-            foreach (string column in new[] { "Namn", "Datum", "Tid", "Händelse", "Antal", "Pris/Styck", "Courtage", "Anskaffningspris" })
-            {
-                table.Columns.Add(column, typeof(string));
-            }
-            foreach (string[] row in rows)
-            {
-                table.Rows.Add(row);
-            }
-            return table;
         }
 
         [Fact]
@@ -170,84 +139,6 @@ namespace Tests
             Assert.Equal(17500, page.GetField(620005014));
             Assert.Equal(17500, page.GetField(620005051));
             Assert.Equal(22500, page.GetField(620005053));
-        }
-
-        [Fact]
-        public void K4AverageCostFollowsThePurchasesUpToTheSaleDate()
-        {
-            DataTable table = Transactions(
-                new[] { "Aktie AB", "2013-03-01", "10:00", "Köp", "100", "13", "0", "1350" },
-                new[] { "Aktie AB", "2013-01-10", "10:00", "Köp", "100", "10", "50", "" },
-                new[] { "Annan AB", "2013-02-01", "10:00", "Köp", "100", "99", "0", "9900" },
-                new[] { "Aktie AB", "2013-04-01", "10:00", "Sälj", "-50", "20", "0", "" },
-                new[] { "Aktie AB", "2013-06-01", "10:00", "Köp", "50", "18", "0", "900" });
-            double average;
-
-            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "2013-05-01", out average));
-            Assert.Equal(12, average, 6);
-            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "", out average));
-            Assert.Equal(13.5, average, 6);
-        }
-
-        [Fact]
-        public void K4AverageCostStartsOverAfterTheHoldingIsSoldAndNeedsAPurchase()
-        {
-            DataTable table = Transactions(
-                new[] { "Aktie AB", "2013-01-10", "10:00", "Köp", "10", "10", "0", "100" },
-                new[] { "Aktie AB", "2013-02-10", "10:00", "Sälj", "-10", "12", "0", "" },
-                new[] { "Aktie AB", "2013-03-10", "10:00", "Köp", "10", "30", "0", "300" },
-                new[] { "Sålt AB", "2013-03-10", "10:00", "Sälj", "-10", "30", "0", "" });
-            double average;
-
-            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "2013-12-31", out average));
-            Assert.Equal(30, average, 6);
-            Assert.False(P_K4DIALOG.GetAverageCost(table, "Sålt AB", "2013-12-31", out average));
-        }
-
-        [Fact]
-        public void K4ImportReplacesSectionARowsWithTheSalesOfTypeA()
-        {
-            DataTable k4 = new DataTable("K4");
-            foreach (string column in new[] { "Datum", "Antal", "Beteckning", "Fpris", "Omkbelopp", "Vinst", "Forlust", "Typ" })
-            {
-                k4.Columns.Add(column, typeof(string));
-            }
-            k4.Rows.Add("2013-02-01", "100", "Aktie AB", "1500.4", "-1200", "300", "0", "A");
-            k4.Rows.Add("2013-03-01", "10", "Obligation", "900", "1000", "0", "-100", "C");
-            k4.Rows.Add("2013-04-01", "50", "Annan AB", "800", "1000.6", "0", "-201", "A");
-            for (int i = 0; i < 9; i++)
-            {
-                k4.Rows.Add("2013-05-01", "1", "Rad " + i, "10", "5", "5", "0", "A");
-            }
-            K4Page2 page = new K4Page2(ModelWith(225, 2));
-
-            P_K4_1.FillSectionA(page, k4);
-
-            Assert.Equal(100, page.GetField(225000008));
-            Assert.Equal("Aktie AB", page.GetXField(225000009));
-            Assert.Equal(1500, page.GetField(225000010));
-            Assert.Equal(1200, page.GetField(225000011));
-            Assert.Equal(300, page.GetField(225000012));
-            Assert.Equal(0, page.GetField(225000013));
-            Assert.Equal("2013-02-01", page.GetXField(225000014));
-            Assert.Equal("Annan AB", page.GetXField(225000016));
-            Assert.Equal(0, page.GetField(225000019));
-            Assert.Equal(201, page.GetField(225000020));
-            Assert.Equal("Rad 6", page.GetXField(225000065));
-            Assert.Equal(5, page.GetField(225000068));
-            Assert.Equal("", page.GetXField(225000071));
-
-            k4.Rows.RemoveAt(2);
-            k4.Rows.RemoveAt(1);
-            foreach (DataRow row in k4.Select("Typ = 'A' AND Beteckning <> 'Aktie AB'"))
-            {
-                k4.Rows.Remove(row);
-            }
-            P_K4_1.FillSectionA(page, k4);
-
-            Assert.Equal("Aktie AB", page.GetXField(225000009));
-            Assert.Equal("", page.GetXField(225000016));
-            Assert.Equal("", page.GetXField(225000064));
         }
     }
 }

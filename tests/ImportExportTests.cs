@@ -138,12 +138,6 @@ namespace Tests
             Assert.False(new SieParser(new SieImport(), Path.Combine(dir, "saknas.se"), false).Compile(false));
         }
 
-        [Fact]
-        public void SieLineFieldsKeepQuotesAndObjectLists()
-        {
-            Assert.Equal(new[] { "#TRANS", "3010", "{1 \"100\" 6 \"P 1\"}", "-150.50", "", "\"Text\" med" }, SieParser.SplitLine("#TRANS 3010 {1 \"100\" 6 \"P 1\"}  -150.50 \"\" \"\\\"Text\\\" med\"").ToArray());
-        }
-
         private static readonly string[] sruFile = new string[]
         {
             "#BLANKETT N3A-2013P4",

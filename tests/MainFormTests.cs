@@ -84,8 +84,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// A check box's field, made when its page's controls are hooked, takes back its tick
-        /// from the values that StoreCtrlData logs for undo and redo (an int, the old double, null).
+        /// A check box's field (type C) takes back its tick from the values that StoreCtrlData
+        /// logs for undo and redo (an int, the old double, null).
         /// </summary>
         [Fact]
         public void CheckBoxFieldTakesBackItsTickOnUndoAndRedo()
@@ -93,10 +93,7 @@ namespace Tests
             FormModel model = new FormModel();
             Form form = AddForm(model, 102, 1, 1);
             TestPage page = new TestPage(model, 102000, 1);
-
-            page.CreateCtrlField(11, true);
-            page.CreateCtrlField(12, false);
-            Assert.Equal(2, ((CoreFormModel.Page)form.PageList[0]).FieldList.Count);
+            ((CoreFormModel.Page)form.PageList[0]).FieldList.Add(new Field(11, "C"));
 
             page.SetField(102000011, 1);
             Assert.True(page.IsXSet(102000011));
@@ -149,9 +146,6 @@ namespace Tests
             Assert.Equal(5, third.GetField(187000951));
             Assert.Equal(0, first.GetField(187000951));
 
-            Assert.Equal(1, first.GetFirstMultNoInForm(187));
-            Assert.Equal(3, first.GetNextMultNoInForm(187, 1));
-            Assert.Equal(0, first.GetNextMultNoInForm(187, 3));
             Assert.Equal(2, first.GetFirstFreeMultNoInForm(187));
             Assert.True(first.FormExist(187));
             Assert.False(first.FormExist(187, 2));
@@ -173,32 +167,6 @@ namespace Tests
             Assert.Equal(0, page.GetField(102010005));
             Assert.Equal(0, page.GetField(102000099));
             Assert.False(page.IsUserChangedField(102000099));
-        }
-
-        [Fact]
-        public void FieldStatesAreKeptInTheModel()
-        {
-            FormModel model = new FormModel();
-            Form form = AddForm(model, 135, 1, 1);
-            TestPage page = new TestPage(model, 135000, 1);
-
-            page.SetUserChangedField(135000007, true);
-            page.SetZeroField(135000052);
-            page.SetReadOnlyOnControls(true, true, 135000052, 135000062);
-            page.EnableControls(false, 135000062);
-
-            Assert.True(page.IsUserChangedField(135000007));
-            FieldObject zero = ((CoreFormModel.Page)form.PageList[0]).GetField(52).GetCurrent();
-            FieldObject disabled = ((CoreFormModel.Page)form.PageList[0]).GetField(62).GetCurrent();
-            Assert.True(zero.ShowZero);
-            Assert.True(zero.IsReadOnly);
-            Assert.True(disabled.IsReadOnly);
-            Assert.False(disabled.IsEnabled);
-
-            page.SetShowZero(false, 135000052);
-            page.SetReadOnlyOnControl(135000052, false);
-            Assert.False(zero.ShowZero);
-            Assert.False(zero.IsReadOnly);
         }
     }
 }

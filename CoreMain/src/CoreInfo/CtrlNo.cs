@@ -18,11 +18,14 @@ namespace CoreInfo
         /// </summary>
         public static class P_4DUP4_1
         {
+            // Assigned, not known: no code names these places on form 221; they are form 145's.
             public const long BAR_CODE_ZONE = 221000799;
             public const long PERSNR = 221000002;
             public const long DATUM = 221000003;
+            // The SRU export reads the accounting year here.
             public const long RAK_AR_FR_OCH_MED = 221000006;
             public const long RAK_AR_T_OCH_MED = 221000007;
+            // Assigned, not known: form 145's places, as above.
             public const long AKTIV_LIKVIDPOSTER = 221000021;
             public const long INBETALNINGAR = 221000031;
             // Assigned, not known: form 145 sums its columns 3 to 5 into 363 to 365; the sums of

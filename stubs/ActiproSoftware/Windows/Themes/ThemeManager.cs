@@ -14,7 +14,7 @@ namespace ActiproSoftware.Windows.Themes
 
         private static readonly Dictionary<string, Dictionary<string, ResourceDictionary>> dictionaries = new Dictionary<string, Dictionary<string, ResourceDictionary>>(StringComparer.Ordinal);
 
-        public static readonly DependencyProperty ThemeProperty = DependencyProperty.RegisterAttached(
+        private static readonly DependencyProperty ThemeProperty = DependencyProperty.RegisterAttached(
             "Theme", typeof(string), typeof(ThemeManager), new PropertyMetadata(null, OnThemeChanged));
 
         // The dictionaries last merged into an element, so a later theme replaces them.

@@ -10,9 +10,6 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     [System.Windows.Markup.ContentProperty("Items")]
     public class Tab : TabItem
     {
-        public static readonly RoutedEvent ClickEvent = EventManager.RegisterRoutedEvent(
-            "Click", RoutingStrategy.Bubble, typeof(ExecuteRoutedEventHandler), typeof(Tab));
-
         private readonly ObservableCollection<Group> items = new ObservableCollection<Group>();
 
         public Tab()
@@ -26,33 +23,23 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
             Focusable = false;
         }
 
-        public event ExecuteRoutedEventHandler Click
-        {
-            add { AddHandler(ClickEvent, value); }
-            remove { RemoveHandler(ClickEvent, value); }
-        }
-
         public Collection<Group> Items
         {
             get { return items; }
         }
 
         /// <summary>
-        /// Selects the tab and raises Click, as a click on its header does.
+        /// Selects the tab, as a click on its header does.
         /// </summary>
         public void RaiseClickEvent(ExecuteRoutedEventArgs e)
         {
             IsSelected = true;
-            e.RoutedEvent = ClickEvent;
-            e.Source = this;
-            RaiseEvent(e);
         }
 
         protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
         {
             base.OnMouseLeftButtonDown(e);
             IsSelected = true;
-            RaiseEvent(new ExecuteRoutedEventArgs(ExecuteReason.Click) { RoutedEvent = ClickEvent, Source = this });
         }
     }
 }
