@@ -871,7 +871,9 @@ namespace CoreMain
 
         /// <summary>
         /// Opens a return from its save list: the model is emptied, the program reads the list
-        /// and the tabs are built for its forms. changeFileName sets the file name to fileName.
+        /// and the tabs are built for its forms. changeFileName sets the file name to fileName and
+        /// the title; without it (a backup restored into the open return) the title is left as it
+        /// was.
         /// Returns false when the list cannot be read.
         /// </summary>
         public bool RecreateDocument(string fileName, List<object> list, string applicationName, bool changeFileName)
@@ -897,10 +899,10 @@ namespace CoreMain
             if (changeFileName)
             {
                 FileName = fileName;
-            }
-            if (MainWindow != null)
-            {
-                MainWindow.Title = applicationName + (string.IsNullOrEmpty(FileName) ? "" : " - " + System.IO.Path.GetFileNameWithoutExtension(FileName));
+                if (MainWindow != null)
+                {
+                    MainWindow.Title = applicationName + " - " + System.IO.Path.GetFileNameWithoutExtension(FileName);
+                }
             }
             IsInFile = true;
             IsDirty = false;
