@@ -264,6 +264,9 @@ namespace WinSkatt {
             if (themeIndex != null && themeIndex != "")
                 WinSkattMainClass.WinSkattMain.Instance.ThemeManager.CurrentTheme = (int)int.Parse(themeIndex);
             WinSkattMainClass.WinSkattMain.Instance.ThemeManager.SetTheme(this);
+            // The ribbon's theme list (filled from AvailableThemes) shows the same theme, which
+            // _selectedTheme hands to the guides.
+            themeComboBox.SelectedIndex = WinSkattMainClass.WinSkattMain.Instance.ThemeManager.CurrentTheme;
 
             // Without a database connection the export button is disabled, since exporting the
             // base data needs it.
