@@ -31,7 +31,8 @@ namespace WinSkattDialogs
 
         /// <summary>
         /// onlyCheck compares without asking; takeFromDataBase takes the database's values
-        /// without asking. A missing row counts as no difference.
+        /// without asking. A missing row counts as no difference, as does the new, unsaved
+        /// application row that the database hands out for a client without one.
         /// </summary>
         public static bool Open(DataRow basInfo, DataRow appData, bool onlyCheck, bool takeFromDataBase)
         {
@@ -46,7 +47,7 @@ namespace WinSkattDialogs
                 Compare(differences, "Telefon", own.TelephoneNo, basInfo, "TelephoneNo");
                 Compare(differences, "Kundnummer", own.CustomNo, basInfo, "CustomNo");
             }
-            if (appData != null)
+            if (appData != null && appData.RowState != DataRowState.Added)
             {
                 Compare(differences, "Räkenskapsår", WinSkattMain.Instance.AppData.RakenAr, appData, "Rakenskapsar");
             }
@@ -74,7 +75,7 @@ namespace WinSkattDialogs
                 own.TelephoneNo = Value(basInfo, "TelephoneNo");
                 own.CustomNo = Value(basInfo, "CustomNo");
             }
-            if (appData != null)
+            if (appData != null && appData.RowState != DataRowState.Added)
             {
                 WinSkattMain.Instance.AppData.RakenAr = Value(appData, "Rakenskapsar");
             }

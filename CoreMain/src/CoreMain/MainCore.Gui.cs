@@ -653,7 +653,8 @@ namespace CoreMain
 
         /// <summary>
         /// Removes the multiple of the form in view and its tab, and shows the form's first
-        /// multiple that is left.
+        /// multiple that is left; with none left, the program's worksheet handler shows what
+        /// comes instead.
         /// </summary>
         public void DeleteMult()
         {
@@ -669,6 +670,10 @@ namespace CoreMain
             if (firstMultNo != 0)
             {
                 ShowForm(formNo, firstMultNo);
+            }
+            else
+            {
+                ShowWorksheetHandler(formNo);
             }
         }
 
