@@ -168,5 +168,20 @@ namespace Tests
             Assert.Equal(0, page.GetField(102000099));
             Assert.False(page.IsUserChangedField(102000099));
         }
+
+        [Fact]
+        public void APageGivesItsFieldsByEitherNumberAndEmptyWhenNeverWritten()
+        {
+            FormModel model = new FormModel();
+            Form form = AddForm(model, 585, 1, 1);
+            TestPage page = new TestPage(model, 585000, 1);
+            page.SetField(585000002, "Hyreshuset");
+
+            Page first = form.GetPage(form.GetFirstPageNo());
+            Assert.Equal("Hyreshuset", first.GetField(2).GetCurrent().Text);
+            Assert.Same(first.GetField(2), first.GetField(585000002));
+            Assert.Equal("", first.GetField(3).GetCurrent().Text);
+            Assert.Null(first.GetField(585000055).GetCurrent().Value);
+        }
     }
 }

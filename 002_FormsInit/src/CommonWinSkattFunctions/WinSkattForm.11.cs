@@ -133,7 +133,7 @@ namespace CommonWinSkattFunctions
             if (form == null)
                 return null;
             CoreFormModel.Page page = form.GetPage(ControlNoToPageNo(controlNo));
-            return page != null ? page.GetField(ControlNoToFieldNo(controlNo)) : null;
+            return page != null ? page.FindField(ControlNoToFieldNo(controlNo)) : null;
         }
 
         /// <summary>

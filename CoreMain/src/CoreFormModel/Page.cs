@@ -57,14 +57,36 @@ namespace CoreFormModel
         }
 
         /// <summary>
-        /// The field with the given number, or null when the page has none.
+        /// The field with the given number, its number on the page or a whole control number
+        /// (2 or 585000002). The program reads a page as holding every field of its template, so
+        /// a field that was never written is added empty.
         /// </summary>
         public Field GetField(long fieldNo)
+        {
+            Field field = FindField(fieldNo);
+            if (field == null)
+            {
+                field = new Field(fieldNo % 1000, "");
+                int index = 0;
+                while (index < fieldList.Count && ((Field)fieldList[index]).FieldNo % 1000 < fieldNo % 1000)
+                {
+                    index++;
+                }
+                fieldList.Insert(index, field);
+            }
+            return field;
+        }
+
+        /// <summary>
+        /// The field with the given number (on the page, or a whole control number), or null when
+        /// it has not been written.
+        /// </summary>
+        public Field FindField(long fieldNo)
         {
             for (int i = 0; fieldList != null && i < fieldList.Count; i++)
             {
                 Field field = fieldList[i] as Field;
-                if (field != null && field.FieldNo == fieldNo)
+                if (field != null && field.FieldNo % 1000 == fieldNo % 1000)
                 {
                     return field;
                 }

@@ -208,19 +208,7 @@ namespace CoreMainForm
             {
                 return null;
             }
-            long fieldNo = ControlNoToFieldNo(controlNo);
-            Field field = page.GetField(fieldNo);
-            if (field == null && create)
-            {
-                field = new Field(fieldNo, "");
-                int index = 0;
-                while (index < page.FieldList.Count && ((Field)page.FieldList[index]).FieldNo < fieldNo)
-                {
-                    index++;
-                }
-                page.FieldList.Insert(index, field);
-            }
-            return field;
+            return create ? page.GetField(controlNo) : page.FindField(controlNo);
         }
 
         private FieldObject FindValue(long controlNo, long multNo, FormModel model = null)
