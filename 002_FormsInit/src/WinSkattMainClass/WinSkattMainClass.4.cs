@@ -619,6 +619,16 @@ namespace WinSkattMainClass
         /// <param name="multNo">The mult number.</param>
         public override void CreateTabItemToWorksheet(long formNo, long multNo)
         {
+            // The securities form gets its tab only past the securities licence dialog, as the
+            // securities tab does; refused, the form is not shown.
+            if (formNo == 750)
+            {
+                SetFocusOnPanel("rtVärdepapper");
+                if (((WinSkattInfo.WinSkattAppData)AppData).ShowVardepapper)
+                {
+                    return;
+                }
+            }
             // Only FORMS and GENERALFORMS get a tab. Other series create nothing.
             switch (CoreInfo.ApplicationInfo.FormInfo.GetSerie(formNo))
             {
