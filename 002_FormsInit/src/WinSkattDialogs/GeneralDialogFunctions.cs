@@ -57,7 +57,8 @@ namespace WinSkattDialogs
         /// <summary>
         /// Stores the window's place and size, as fractions of the primary screen, and its state
         /// as "left_top_width_height_state" under DLG and the window's number; state 2 is
-        /// maximized.
+        /// maximized. The callers store a window once it has closed, when RestoreBounds is
+        /// empty: a maximized window then keeps its place and its state.
         /// </summary>
         public static void UpdateWindowToRegistry(Registry window, Window w)
         {
@@ -65,7 +66,7 @@ namespace WinSkattDialogs
             {
                 return;
             }
-            Rect bounds = w.WindowState == WindowState.Normal ? new Rect(w.Left, w.Top, w.ActualWidth, w.ActualHeight) : w.RestoreBounds;
+            Rect bounds = w.WindowState == WindowState.Normal || w.RestoreBounds.IsEmpty ? new Rect(w.Left, w.Top, w.ActualWidth, w.ActualHeight) : w.RestoreBounds;
             if (bounds.IsEmpty)
             {
                 return;
