@@ -109,8 +109,8 @@ namespace WinSkattDialogs
         }
 
         /// <summary>
-        /// Copies the saved file of the open return to the backup folder under the return's name
-        /// and the present time. Of the return's copies, only as many as the setting
+        /// Copies the open return, as it stands now (SaveTempFile), to the backup folder under
+        /// its file's name and the present time. Of the return's copies, only as many as the setting
         /// noOfCopiesIntern names are kept, the newest; without a number all are kept.
         /// </summary>
         public void NewCopyClicked(object sender, RoutedEventArgs e)
@@ -121,7 +121,7 @@ namespace WinSkattDialogs
                 return;
             }
             string copy = Path.Combine(backupFolder, Path.GetFileNameWithoutExtension(fileName) + " " + DateTime.Now.ToString("yyyy-MM-dd HHmmss") + Path.GetExtension(fileName));
-            File.Copy(fileName, copy, true);
+            File.Copy(WinSkattMain.Instance.SaveTempFile(false), copy, true);
             int noOfCopies;
             if (int.TryParse(WinSkattMain.GetRegistry().Read("noOfCopiesIntern"), out noOfCopies) && noOfCopies > 0)
             {
