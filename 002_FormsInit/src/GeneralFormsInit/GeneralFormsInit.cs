@@ -1,7 +1,5 @@
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
-using WinSkatt.Guides.VerktygInstallningar;
 using WinSkattMainClass;
 using WorksheetInit;
 
@@ -26,25 +24,12 @@ namespace GeneralFormsInit
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 1000)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 0;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BILAGEHANTERARE_1;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_BILAGEHANTERARE_1;
-            }
+            form = PageTemplateInit.Loaded(1000, form, sender, e) as Forms.P_BILAGEHANTERARE_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_1;
+            form = PageTemplateInit.Unloaded(form) as Forms.P_BILAGEHANTERARE_1;
         }
 
         /// <summary>
@@ -83,25 +68,12 @@ namespace GeneralFormsInit
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 1005)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 5;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BILAGEHANTERARE_2;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_BILAGEHANTERARE_2;
-            }
+            form = PageTemplateInit.Loaded(1005, form, sender, e) as Forms.P_BILAGEHANTERARE_2;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_BILAGEHANTERARE_2;
+            form = PageTemplateInit.Unloaded(form) as Forms.P_BILAGEHANTERARE_2;
         }
 
         /// <summary>
@@ -195,25 +167,12 @@ namespace GeneralFormsInit
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 771000)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 0;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_FORETAGSLISTA_1;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_FORETAGSLISTA_1;
-            }
+            form = PageTemplateInit.Loaded(771000, form, sender, e) as Forms.P_FORETAGSLISTA_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_FORETAGSLISTA_1;
+            form = PageTemplateInit.Unloaded(form) as Forms.P_FORETAGSLISTA_1;
         }
 
         public Forms.P_FORETAGSLISTA_1 ActiveForm
@@ -299,25 +258,12 @@ namespace GeneralFormsInit
 
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
-            TabItem rootTab = WinSkattMain.Instance.GetRootTabItem();
-            TabItem subTab = WinSkattMain.Instance.GetSubTabItem();
-            if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 800000)
-            {
-                long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                long formNo = worksheetNo * 1000 + 0;
-                long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long lastElementId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_SRUKONTROLL_1;
-                if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastElementId, form, sender, e) as Forms.P_SRUKONTROLL_1;
-            }
+            form = PageTemplateInit.Loaded(800000, form, sender, e) as Forms.P_SRUKONTROLL_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            if (GuideInstallningar.isDialogOpen)
-                return;
-            form = GeneralFunctions.OnUnloaded(form) as Forms.P_SRUKONTROLL_1;
+            form = PageTemplateInit.Unloaded(form) as Forms.P_SRUKONTROLL_1;
         }
 
         public Forms.P_SRUKONTROLL_1 ActiveForm
