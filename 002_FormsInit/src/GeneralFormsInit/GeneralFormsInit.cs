@@ -46,6 +46,15 @@ namespace GeneralFormsInit
             form.MouseDown(sender, e);
         }
 
+        /// <summary>
+        /// The notes button shows the form its Tag names through the main window's ShowForm, as
+        /// the ribbon's notes button does.
+        /// </summary>
+        public void ShowForm(object sender, RoutedEventArgs e)
+        {
+            (WinSkattMain.Instance.MainWindow as WinSkatt.WinSkattMainWindow).ShowForm(sender, e);
+        }
+
         public Forms.P_BILAGEHANTERARE_1 ActiveForm
         {
             get { return form; }
