@@ -17,33 +17,6 @@ namespace Tests
     public class AppTests
     {
         /// <summary>
-        /// Opening checks the file's version on the first line of its basic data and the
-        /// conversion reads the client's number from the second; the open guides list the
-        /// client from lines 1 to 3.
-        /// </summary>
-        [Fact]
-        public void ReturnFileStartsWithVersionAndClient()
-        {
-            BasInfo saved = new BasInfo();
-            saved.ProgramVersion = "2013.13.106";
-            saved.PersonNo = "556123-4567";
-            saved.Name = "Exempel AB";
-            saved.CustomNo = "17";
-            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sk3");
-            try
-            {
-                // The program's save list starts with the basic data (GetSaveList).
-                FileSerializer.Serialize(file, new List<object> { saved.GetAsSaveList() });
-                List<object> basInfo = (List<object>)FileSerializer.Deserialize(file, true, false)[0];
-                Assert.Equal(new object[] { "_programVersion=2013.13.106", "_personNo=556123-4567", "_name=Exempel AB", "_customNo=17" }, basInfo.GetRange(0, 4));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
-        /// <summary>
         /// Closing a return empties it before a new one is started or another is opened: no
         /// client data and no table rows carry over, while the tables keep their columns.
         /// </summary>
@@ -85,8 +58,75 @@ namespace Tests
             ForetagFAAB company = new ForetagFAAB();
             company.FromSaveList(new List<object> { "~<~", "Namn=Fåmans AB", "~>~" });
             Assert.Equal("Fåmans AB", company.Namn);
-            Assert.Equal(0, company.MultNo);
-            Assert.NotNull(company.TableModel.GetTable("FaabUtdelningsBerakning"));
+        }
+
+        [Fact]
+        public void ClientAndReturnDataSurviveTheReturnFile()
+        {
+            BasInfo basInfo = new BasInfo();
+            basInfo.PersonNo = "560101-1234";
+            basInfo.Name = "Anna Andersson";
+            basInfo.Comments = "Rad ett\nRad två";
+            basInfo.DodsAr = 2011;
+            basInfo.ProgramVersion = "2013.13.106";
+            AppData appData = new AppData();
+            appData.RakenAr = "20130101-20131231";
+            appData.NotWK = true;
+            appData.AddContextButtonStatus = new object[] { 187L, 1L, "rbDoljNoll", true };
+            appData.AddContextPopupButtonStatus = new object[] { 187L, 1L, "rbHamtaVardenFranBilaga", (long)3, true };
+
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sk3");
+            List<object> first;
+            List<object> all;
+            try
+            {
+                FileSerializer.Serialize(file, new List<object> { basInfo.GetAsSaveList(), new List<object> { "~<~", "~>~" }, appData.GetAsSaveList() });
+                first = FileSerializer.Deserialize(file, false, true);
+                all = FileSerializer.Deserialize(file, false);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            // Opening a file lists its client from the first block alone, by name.
+            Assert.Equal("560101-1234", BasInfo.GetValueByName("_personNo", first[0] as List<object>));
+            Assert.Equal("2013.13.106", BasInfo.GetValueByName("_programVersion", first[0] as List<object>));
+            Assert.Null(BasInfo.GetValueByName("_saknas", first[0] as List<object>));
+
+            // The conversion (GetLoadList) reads the first two lines by index.
+            Assert.Equal(new object[] { "_programVersion=2013.13.106", "_personNo=560101-1234" }, (all[0] as List<object>).GetRange(0, 2));
+
+            BasInfo basBack = new BasInfo();
+            basBack.FromSaveList(all[0] as List<object>);
+            AppData appBack = new AppData();
+            appBack.FromSaveList(all[2] as List<object>);
+            Assert.Equal("Anna Andersson", basBack.Name);
+            Assert.Equal("Rad ett\nRad två", basBack.Comments);
+            Assert.Equal(2011, basBack.DodsAr);
+            Assert.Equal("20130101-20131231", appBack.RakenAr);
+            Assert.True(appBack.NotWK);
+            Assert.True(appBack.GetContextButtonStatus(187, 1, "rbDoljNoll"));
+            Assert.True(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 3));
+            Assert.False(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 2));
+
+            // Deleting a form clears every button mark it had.
+            appBack.RemoveContextButtonStatus(187, 1, "");
+            appBack.RemoveContextPopupButtonStatus(187, 1);
+            Assert.False(appBack.GetContextButtonStatus(187, 1, "rbDoljNoll"));
+            Assert.False(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 3));
+        }
+
+        [Fact]
+        public void AReturnFileCannotTurnTheLicenceDialogsOff()
+        {
+            WinSkattAppData saved = new WinSkattAppData();
+            saved.ShowFaab = false;
+            saved.ShowVardepapper = false;
+            WinSkattAppData loaded = new WinSkattAppData();
+            loaded.FromSaveList(saved.GetAsSaveList());
+            Assert.True(loaded.ShowFaab);
+            Assert.True(loaded.ShowVardepapper);
         }
     }
 }

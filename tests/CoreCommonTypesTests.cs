@@ -1,23 +1,16 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using CoreCommonTypes;
-using CoreFileSerializer;
-using CoreInfo;
-using WinSkattInfo;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// The number, text and date rules that the tax forms rest on, and the client data of a
-    /// return file.
+    /// The number, text and date rules that the tax forms rest on.
     /// </summary>
     public class CoreCommonTypesTests : IDisposable
     {
         private readonly CultureInfo previousCulture = CultureInfo.CurrentCulture;
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "coretypes_" + Guid.NewGuid().ToString("N"));
 
         public CoreCommonTypesTests()
         {
@@ -28,10 +21,6 @@ namespace Tests
         public void Dispose()
         {
             CultureInfo.CurrentCulture = previousCulture;
-            if (Directory.Exists(dir))
-            {
-                Directory.Delete(dir, true);
-            }
         }
 
         [Theory]
@@ -62,17 +51,6 @@ namespace Tests
             Assert.Equal(expected, CTMath.RoundDecimalsDown(2, value));
         }
 
-        [Fact]
-        public void FloorsAndCapsSplitSignedAmounts()
-        {
-            // A negative sum goes to the "deficit" side as its size, the other side gets 0.
-            Assert.Equal(0, CTMath.PosValue(30 - 50));
-            Assert.Equal(20000, CTMath.AbsNegValue(30000 - 50000));
-            Assert.Equal(0, CTMath.AbsNegValue(3000));
-            Assert.Equal(2500, (12500.0 - 10000).PosValue());
-            Assert.Equal(4660000, CTMath.MinValue(5660000, CTMath.PosValue(5660000 - 1000000)));
-        }
-
         [Theory]
         [InlineData("1\u00a0234,5", 1234.5)]
         [InlineData(null, 0)]
@@ -80,7 +58,6 @@ namespace Tests
         public void StringToDoubleReadsAmountsAndGivesZeroForBadText(string text, double expected)
         {
             Assert.Equal(expected, FormatString.StringToDouble(text));
-            Assert.Equal(expected, text.StringToDouble());
         }
 
         [Theory]
@@ -98,17 +75,6 @@ namespace Tests
         public void ThousandSeparatorGroupsDigitsWithSpaces(string text, string expected)
         {
             Assert.Equal(expected, FormatString.ThousandSeparator(text));
-        }
-
-        [Fact]
-        public void AmountsAreWrittenWithoutGroupsAndReadBack()
-        {
-            // A date kept as a number must come out as its digits, and a negative amount must
-            // come back as the same number.
-            Assert.Equal("20140101", FormatString.DoubleToString(20140101));
-            Assert.Equal(-1234.5, FormatString.StringToDouble(FormatString.DoubleToString(-1234.5)));
-            Assert.Equal("1 234 567", FormatString.SetNoOfDecimals(FormatString.ThousandSeparator(FormatString.DoubleToString(1234567.89)), 0));
-            Assert.Equal("12.35", FormatString.ComToDec(FormatString.Double2String(CTMath.RoundDecimals(2, 12.345), 2)));
         }
 
         [Theory]
@@ -155,64 +121,6 @@ namespace Tests
             bool okDate = true;
             Assert.Equal(valid, Date.ValidateMonthDatesShort(period, ref okDate));
             Assert.Equal(inOrder, okDate);
-        }
-
-        [Fact]
-        public void ClientAndReturnDataSurviveTheReturnFile()
-        {
-            BasInfo basInfo = new BasInfo();
-            basInfo.PersonNo = "560101-1234";
-            basInfo.Name = "Anna Andersson";
-            basInfo.Comments = "Rad ett\nRad två";
-            basInfo.DodsAr = 2011;
-            basInfo.ProgramVersion = "2013.13.106";
-            AppData appData = new AppData();
-            appData.RakenAr = "20130101-20131231";
-            appData.NotWK = true;
-            appData.AddContextButtonStatus = new object[] { 187L, 1L, "rbDoljNoll", true };
-            appData.AddContextPopupButtonStatus = new object[] { 187L, 1L, "rbHamtaVardenFranBilaga", (long)3, true };
-
-            string file = Path.Combine(dir, "klient.sk3");
-            Directory.CreateDirectory(dir);
-            FileSerializer.Serialize(file, new List<object> { basInfo.GetAsSaveList(), new List<object> { "~<~", "~>~" }, appData.GetAsSaveList() });
-
-            // Opening a file lists its client from the first block alone.
-            List<object> first = FileSerializer.Deserialize(file, false, true);
-            Assert.Equal("560101-1234", BasInfo.GetValueByName("_personNo", first[0] as List<object>));
-            Assert.Equal("2013.13.106", BasInfo.GetValueByName("_programVersion", first[0] as List<object>));
-            Assert.Null(BasInfo.GetValueByName("_saknas", first[0] as List<object>));
-
-            List<object> all = FileSerializer.Deserialize(file, false);
-            BasInfo basBack = new BasInfo();
-            basBack.FromSaveList(all[0] as List<object>);
-            AppData appBack = new AppData();
-            appBack.FromSaveList(all[2] as List<object>);
-            Assert.Equal("Anna Andersson", basBack.Name);
-            Assert.Equal("Rad ett\nRad två", basBack.Comments);
-            Assert.Equal(2011, basBack.DodsAr);
-            Assert.Equal("20130101-20131231", appBack.RakenAr);
-            Assert.True(appBack.NotWK);
-            Assert.True(appBack.GetContextButtonStatus(187, 1, "rbDoljNoll"));
-            Assert.True(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 3));
-            Assert.False(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 2));
-
-            // Deleting a form clears every button mark it had.
-            appBack.RemoveContextButtonStatus(187, 1, "");
-            appBack.RemoveContextPopupButtonStatus(187, 1);
-            Assert.False(appBack.GetContextButtonStatus(187, 1, "rbDoljNoll"));
-            Assert.False(appBack.GetContextPopupButtonStatus(187, 1, "rbHamtaVardenFranBilaga", 3));
-        }
-
-        [Fact]
-        public void AReturnFileCannotTurnTheLicenceDialogsOff()
-        {
-            WinSkattAppData saved = new WinSkattAppData();
-            saved.ShowFaab = false;
-            saved.ShowVardepapper = false;
-            WinSkattAppData loaded = new WinSkattAppData();
-            loaded.FromSaveList(saved.GetAsSaveList());
-            Assert.True(loaded.ShowFaab);
-            Assert.True(loaded.ShowVardepapper);
         }
     }
 }

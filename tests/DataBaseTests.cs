@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using CoreDataBase;
+using WinSkattInfo;
 using Xunit;
 
 namespace Tests
@@ -56,8 +57,6 @@ namespace Tests
             }
         }
 
-        private enum Anstand { INGET, ENLIGTPLAN }
-
         [Fact]
         public void WithoutDataFolderThereIsNoDatabase()
         {
@@ -92,7 +91,7 @@ namespace Tests
             DataRow appData = DataBase.GetAppData("556677-8899", "winskatt");
             Assert.Equal("", appData["Status"].ToString());
             appData["Rakenskapsar"] = "20130101-20131231";
-            appData["Anstand"] = Anstand.ENLIGTPLAN;
+            appData["Anstand"] = WinSkattAppData.AnstandStatus.ENLIGTPLAN;
             appData["SRULamnad"] = true;
             appData["Status"] = "0";
             DataBase.SetAppData(appData);

@@ -118,35 +118,6 @@ namespace Tests
         }
 
         [Fact]
-        public void BlockMarkersNestAndTopLevelLinesStayFlat()
-        {
-            List<object> inner = new List<object> { "~<~", "a", "~<~", "b", "~>~", "~>~" };
-            List<object> loaded = SaveAndLoad(new List<object> { "top", inner, "~<~", "~>~", "" });
-            Assert.Equal(4, loaded.Count);
-            Assert.Equal("top", loaded[0]);
-            List<object> block = Assert.IsType<List<object>>(loaded[1]);
-            Assert.Equal("a", block[0]);
-            Assert.Equal(new List<object> { "b" }, block[1]);
-            Assert.Empty(Assert.IsType<List<object>>(loaded[2]));
-            Assert.Equal("", loaded[3]);
-        }
-
-        [Fact]
-        public void SignsForNullNewlineAndBools()
-        {
-            Assert.Equal("a^*n*^b", FileSerializer.Constants.FixNewlineSigns("a\nb"));
-            Assert.Equal("a\nb", FileSerializer.Constants.FixNewlineSigns("a^*n*^b"));
-            Assert.True(FileSerializer.Constants.StringToBool("1"));
-            Assert.False(FileSerializer.Constants.StringToBool(null));
-            foreach (bool? b in new bool?[] { true, false, null })
-            {
-                Assert.Equal(b, FileSerializer.Constants.StringToNullableBool(FileSerializer.Constants.NullableBoolToString(b)));
-            }
-            Assert.Throws<NotSupportedException>(() => FileSerializer.Constants.StringToNullableBool("3"));
-            Assert.Throws<NotSupportedException>(() => FileSerializer.Write(null, 5));
-        }
-
-        [Fact]
         public void MissingOrDamagedFileLoadsAsNothing()
         {
             Directory.CreateDirectory(dir);

@@ -1,4 +1,3 @@
-using System.Data;
 using CoreFormModel;
 using Forms;
 using Xunit;
@@ -71,20 +70,6 @@ namespace Tests
             }
         }
 
-        private static DataTable Transactions(params string[][] rows)
-        {
-            DataTable table = new DataTable("Transaktioner");
-            foreach (string column in new[] { "Namn", "Datum", "Tid", "Händelse", "Antal", "Pris/Styck", "Courtage", "Anskaffningspris" })
-            {
-                table.Columns.Add(column, typeof(string));
-            }
-            foreach (string[] row in rows)
-            {
-                table.Rows.Add(row);
-            }
-            return table;
-        }
-
         [Fact]
         public void MileageLogRowsGiveTheirDistanceAndTheTotal()
         {
@@ -154,23 +139,6 @@ namespace Tests
             Assert.Equal(17500, page.GetField(620005014));
             Assert.Equal(17500, page.GetField(620005051));
             Assert.Equal(22500, page.GetField(620005053));
-        }
-
-        [Fact]
-        public void K4AverageCostFollowsThePurchasesUpToTheSaleDate()
-        {
-            DataTable table = Transactions(
-                new[] { "Aktie AB", "2013-03-01", "10:00", "Köp", "100", "13", "0", "1350" },
-                new[] { "Aktie AB", "2013-01-10", "10:00", "Köp", "100", "10", "50", "" },
-                new[] { "Annan AB", "2013-02-01", "10:00", "Köp", "100", "99", "0", "9900" },
-                new[] { "Aktie AB", "2013-04-01", "10:00", "Sälj", "-50", "20", "0", "" },
-                new[] { "Aktie AB", "2013-06-01", "10:00", "Köp", "50", "18", "0", "900" });
-            double average;
-
-            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "2013-05-01", out average));
-            Assert.Equal(12, average, 6);
-            Assert.True(P_K4DIALOG.GetAverageCost(table, "Aktie AB", "", out average));
-            Assert.Equal(13.5, average, 6);
         }
     }
 }

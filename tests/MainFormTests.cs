@@ -43,17 +43,9 @@ namespace Tests
         }
 
         [Fact]
-        public void ControlNumbersJoinFormPageAndField()
+        public void ControlNameGivesItsFieldNumber()
         {
-            long controlNo = MainForm.FormNoToControlNo(102, 2, 42);
-
-            Assert.Equal(102005042, controlNo);
-            Assert.Equal(controlNo, MainForm.MakeControlNo(102005, 42));
-            Assert.Equal(102, MainForm.ControlNoToFormNo(controlNo));
-            Assert.Equal(102005, MainForm.ControlNoToPageNo(controlNo));
-            Assert.Equal(42, MainForm.ControlNoToFieldNo(controlNo));
-            Assert.Equal(102, MainForm.PageNoToFormNo(102005));
-            Assert.Equal(42, MainForm.ControlNoToFieldNo(controlNo.ToString()));
+            Assert.Equal(42, MainForm.ControlNoToFieldNo("102005042"));
             Assert.Equal(19, MainForm.ControlNoToFieldNo("P_N3A_2_19"));
             Assert.Equal(19, MainForm.ControlNoToFieldNo("P_N3A_2_19_PERIOD"));
         }

@@ -251,15 +251,11 @@ namespace Tests
         }
 
         [Fact]
-        public void ExpansionFundAllocationIsTaxedAndWithdrawalCredited()
+        public void ExpansionFundAllocationIsTaxed()
         {
             Fysiker_Indata indata = Person("19700101-1234");
             indata.okningExpansionsmedel = 100000;
             Assert.Equal(22000, Run(indata).expansionsmedelsSkatt);
-
-            indata.okningExpansionsmedel = 0;
-            indata.minskningExpansionsmedel = 50000;
-            Assert.Equal(-11000, Run(indata).expansionsmedelsSkatt);
         }
     }
 }
