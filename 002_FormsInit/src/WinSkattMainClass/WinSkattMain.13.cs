@@ -158,10 +158,9 @@ namespace WinSkattMainClass
             if (base.FormModel.GetForm(formNo, multNo) != null)
             {
                 // Field 585000055 is read before the page is cleared and written back afterwards,
-                // so ClearFields does not lose it. double.Parse throws if the current value is not
-                // a number in the current culture.
+                // so ClearFields does not lose it. A field never written counts as 0.
                 Field netto_ = base.FormModel.GetForm(formNo, multNo).GetPage(585000).GetField(585000055);
-                double _585000055 = double.Parse(netto_.GetCurrent().Value.ToString());//sparar ner enskilda bälagans värde i temporär double
+                double _585000055 = double.Parse((netto_.GetCurrent().Value ?? 0).ToString());//sparar ner enskilda bälagans värde i temporär double
                 // Only page 585000 is cleared. On page 585005 only the fields set below change.
                 base.FormModel.GetForm(formNo, multNo).GetPage(585000).ClearFields();//Rensar informationen från fälten              
                 
