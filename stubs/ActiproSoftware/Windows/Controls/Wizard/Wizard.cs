@@ -1,7 +1,8 @@
 // Stand-in for the Actipro wizard: shows one of its WizardPages at a time under the page's Caption
 // and Description, with Back, Next, Finish and Cancel below. Changing page raises Unselecting on
 // the page left and Selecting on the page entered (either may cancel). Finish and Cancel are
-// raised on the shown page, bubble to the wizard, and then close the window that holds it.
+// raised on the shown page, bubble to the wizard, and then close the window that holds it. Finish
+// is enabled on the last page only, unless a guide has set the Finish button itself.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -34,6 +35,7 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         private readonly TextBlock captionText = new TextBlock();
         private readonly TextBlock descriptionText = new TextBlock();
         private bool closed;
+        private object finishEnabled = DependencyProperty.UnsetValue;
 
         public Wizard()
         {
@@ -161,6 +163,13 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             ButtonContainer.BackButton.Visibility = page == null || page.BackButtonVisible ? Visibility.Visible : Visibility.Collapsed;
             ButtonContainer.BackButton.IsEnabled = history.Count > 0;
             ButtonContainer.NextButton.IsEnabled = index >= 0 && index < items.Count - 1;
+            // A value on the Finish button other than the one last set here is a guide's own.
+            Button finish = ButtonContainer.FinishButton;
+            if (Equals(finish.ReadLocalValue(IsEnabledProperty), finishEnabled))
+            {
+                finishEnabled = index >= 0 && index == items.Count - 1;
+                finish.IsEnabled = (bool)finishEnabled;
+            }
         }
 
         private void GoNext()
