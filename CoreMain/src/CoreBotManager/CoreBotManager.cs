@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Windows;
 using System.Windows.Input;
 using CoreUtilities;
@@ -8,22 +8,17 @@ namespace CoreBotManager
 {
     /// <summary>
     /// Records what the user does (keys, mouse buttons and wheel, window moves and closes) so that
-    /// a crash report can tell how the program got where it failed. Instance records all the
-    /// time; SilentInstance records only while the user lets the program send crash reports.
+    /// a crash report can tell how the program got where it failed: SilentInstance appends a line
+    /// per event to BotFile.bot in the program's temporary folder, which the crash report
+    /// attaches, while the user lets the program send crash reports. Instance records nothing.
     /// </summary>
     public class CoreBotManager
     {
-        /// <summary>
-        /// The number of events kept; older ones are dropped first.
-        /// </summary>
-        private const int MaxEvents = 500;
-
         private static CoreBotManager instance;
         private static CoreBotManager silentInstance;
         private static ModifyRegistry registry;
 
         private readonly bool silent;
-        private readonly LinkedList<string> events = new LinkedList<string>();
 
         private CoreBotManager(bool silent)
         {
@@ -76,14 +71,6 @@ namespace CoreBotManager
             return registry == null || registry.Read("silentbotmanager") != "1";
         }
 
-        /// <summary>
-        /// The recorded events, oldest first.
-        /// </summary>
-        public List<string> Events
-        {
-            get { return new List<string>(events); }
-        }
-
         public void SetupSilent(ModifyRegistry crashRegistry)
         {
             registry = crashRegistry;
@@ -117,14 +104,21 @@ namespace CoreBotManager
 
         private void Record(string text)
         {
-            if (silent && IsSilentBotDisabled())
+            if (!silent || IsSilentBotDisabled())
             {
                 return;
             }
-            events.AddLast(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
-            while (events.Count > MaxEvents)
+            // A line that cannot be written is left out, so that recording never stops the program.
+            try
             {
-                events.RemoveFirst();
+                File.AppendAllText(Path.Combine(CoreMain.MainCore.Instance.GetTemporaryFileDirectory(), "BotFile.bot"),
+                    DateTime.Now.ToString("HH:mm:ss.fff") + " " + text + Environment.NewLine);
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
             }
         }
     }
