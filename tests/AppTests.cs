@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using CoreFileSerializer;
 using CoreInfo;
+using DocumentSettings;
 using WinSkattFaab;
 using WinSkattInfo;
 using Xunit;
@@ -63,6 +64,36 @@ namespace Tests
             Assert.Equal("2013.13.106", main.BasInfo.ProgramVersion);
             Assert.Empty(main.TableModel.GetTable("Vardepapper").Rows);
             Assert.Single(main.TableModel.GetTable("Vardepapper").Columns);
+        }
+
+        /// <summary>
+        /// The print marks go with the return in its document settings (element 3 of the save
+        /// list): opened again after the model was emptied, a form chosen away stays so.
+        /// </summary>
+        [Fact]
+        public void PrintMarksComeBackWithTheReturn()
+        {
+            CoreMain.MainCore main = new CoreMain.MainCore();
+            main.SetPrintForm(102, 1, false);
+            main.SetPrintForm(205, 2, true);
+            WinSkattDocSettings saved = new WinSkattDocSettings();
+            saved.SetPrintForms(main.PrintMarks);
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sk3");
+            try
+            {
+                FileSerializer.Serialize(file, new List<object> { saved.GetAsSaveList() });
+                WinSkattDocSettings opened = new WinSkattDocSettings();
+                opened.FromSaveList((List<object>)FileSerializer.Deserialize(file, true, false)[0]);
+                main.ResetModel();
+                opened.GetPrintForms(main.PrintMarks);
+                Assert.False(main.GetPrintForm(102, 1));
+                Assert.True(main.GetPrintForm(205, 2));
+                Assert.True(main.GetPrintForm(205, 1));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         /// <summary>

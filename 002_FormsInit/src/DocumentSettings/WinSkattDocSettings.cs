@@ -11,7 +11,35 @@ namespace DocumentSettings
     [Serializable]
     public class WinSkattDocSettings
     {
+        private const string PRINT_FORM = "_printForm_";
+
         private readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Keeps the return's print marks (MainCore.PrintMarks, which hold every mark these
+        /// settings were opened with).
+        /// </summary>
+        public void SetPrintForms(Dictionary<string, bool> printForms)
+        {
+            foreach (KeyValuePair<string, bool> pair in printForms)
+            {
+                values[PRINT_FORM + pair.Key] = CoreFileSerializer.FileSerializer.Constants.BoolToString(pair.Value);
+            }
+        }
+
+        /// <summary>
+        /// Puts the kept print marks into printForms; settings saved without marks add none.
+        /// </summary>
+        public void GetPrintForms(Dictionary<string, bool> printForms)
+        {
+            foreach (KeyValuePair<string, string> pair in values)
+            {
+                if (pair.Key.StartsWith(PRINT_FORM, StringComparison.Ordinal))
+                {
+                    printForms[pair.Key.Substring(PRINT_FORM.Length)] = CoreFileSerializer.FileSerializer.Constants.StringToBool(pair.Value);
+                }
+            }
+        }
 
         public List<object> GetAsSaveList()
         {

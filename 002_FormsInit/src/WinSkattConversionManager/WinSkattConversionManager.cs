@@ -120,6 +120,7 @@ namespace WinSkattConversionManager
             returnValues.Add((WinSkattMain.Instance.AppData as WinSkattAppData).GetAsSaveList());
             if (showLoadingDialog)
                 LoadingDlg.SetCurrentElement(3);
+            (WinSkattMain.Instance.DocSettings as DocumentSettings.WinSkattDocSettings).SetPrintForms(WinSkattMain.Instance.PrintMarks);
             returnValues.Add((WinSkattMain.Instance.DocSettings as DocumentSettings.WinSkattDocSettings).GetAsSaveList());
             if (showLoadingDialog)
                 LoadingDlg.SetCurrentElement(4);
@@ -859,6 +860,9 @@ namespace WinSkattConversionManager
 
                         DocumentSettings.WinSkattDocSettings docSettings = new DocumentSettings.WinSkattDocSettings();
                         docSettings.FromSaveList((List<object>)values[3]);
+                        // The print marks come back after RecreateDocument's ResetModel emptied them.
+                        if (openToApplication)
+                            docSettings.GetPrintForms(WinSkattMain.Instance.PrintMarks);
                         values[3] = docSettings;
 
                         TableModel tableModel = new TableModel();

@@ -338,6 +338,15 @@ namespace CoreMain
         }
 
         /// <summary>
+        /// The print marks by "formNo-enclNoInternal"; the program keeps them with the return in
+        /// its document settings.
+        /// </summary>
+        public Dictionary<string, bool> PrintMarks
+        {
+            get { return printForms; }
+        }
+
+        /// <summary>
         /// Empties the return: the forms and their print choices, the rows of the tables (their
         /// columns stay), the client's basic data, the view and the undo history.
         /// </summary>
