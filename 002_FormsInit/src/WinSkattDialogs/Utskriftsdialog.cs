@@ -8,7 +8,7 @@ namespace WinSkattDialogs
 {
     /// <summary>
     /// The print dialog of the ribbon: prints every page of the active form (with its copies if
-    /// chosen) or every form of the return that has pages, through the program's print path.
+    /// chosen) or the forms of the return that have pages, through the program's print path.
     /// </summary>
     public class Utskriftsdialog : Window
     {
@@ -69,11 +69,14 @@ namespace WinSkattDialogs
                 WinSkattMain.Instance.PrintCurrentForm(cbMults.IsChecked == true, 0);
                 return;
             }
-            // A form with no page gives an empty document, which the print path cannot take.
+            // The return's forms by the overview's own rule (GetTreeViewFormsToPrint): series 1,
+            // listed by the form manager. A form with no page gives an empty document, which the
+            // print path cannot take.
             List<Form> forms = new List<Form>();
             foreach (object form in WinSkattMain.Instance.FormModel.Formlist)
             {
-                if (form is Form && ((Form)form).PageList.Count > 0)
+                if (form is Form && ((Form)form).PageList.Count > 0 && CoreInfo.ApplicationInfo.FormInfo.GetSerie(((Form)form).FormNo) == 1
+                    && Forms.P_BILAGEHANTERARE.IncludeInFormManager(((Form)form).FormNo))
                 {
                     forms.Add((Form)form);
                 }
