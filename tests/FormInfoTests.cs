@@ -56,6 +56,21 @@ namespace Tests
         }
 
         /// <summary>
+        /// "Skapa ny" on a general form, which may have only one copy, adds none.
+        /// </summary>
+        [Fact]
+        public void GeneralFormGetsNoSecondCopy()
+        {
+            CoreMain.MainCore main = new CoreMain.MainCore();
+            main.FormModel.Formlist.Add(new CoreFormModel.Form { FormNo = 989, MultNo = 1 });
+            main.FormNo = 989;
+
+            main.CreateMult();
+
+            Assert.Null(main.FormModel.GetForm(989, 2));
+        }
+
+        /// <summary>
         /// An attachment hangs under the form its main form's rules give, in the numbers of the
         /// main form's period; a form with no rule gets none.
         /// </summary>

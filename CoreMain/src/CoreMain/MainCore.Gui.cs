@@ -591,10 +591,17 @@ namespace CoreMain
 
         /// <summary>
         /// A page of the form instance is unloading: the control that has the focus on it is
-        /// kept as the page's last focused field.
+        /// kept as the page's last focused field. When it is the page loaded last (the current
+        /// form's canvas, swapped in by the program while the page unloads), that page is
+        /// forgotten, so it is set up again when it is shown again; a page that has loaded in its
+        /// place before this one unloads has another canvas and stays.
         /// </summary>
         public void OnFormUnloaded(long formNo, long multNo, Canvas canvas)
         {
+            if (canvas == GetCurrentCanvas())
+            {
+                ResetLastFormLoaded();
+            }
             FrameworkElement focused = Keyboard.FocusedElement as FrameworkElement;
             if (canvas == null || focused == null || CoreEventManager.EventManager.Instance == null || !canvas.IsAncestorOf(focused))
             {
@@ -631,11 +638,11 @@ namespace CoreMain
 
         /// <summary>
         /// Adds a new multiple of the form in view, with the first free multiple number, and
-        /// shows it.
+        /// shows it; none for a form that may have only one.
         /// </summary>
         public void CreateMult()
         {
-            if (FormNo == 0)
+            if (FormNo == 0 || !CoreInfo.ApplicationInfo.FormInfo.MultOK(FormNo))
             {
                 return;
             }
