@@ -470,13 +470,25 @@ namespace CoreMain
             {
                 CreateForm(formNo, multNo, true);
             }
-            // The program's own dialog pages learn their page and copy before they are built.
+            // The program's own dialog pages learn their page and copy before they are built. Each
+            // page is a sub tab, as on a form's tab in the main window.
             CoreFormModel.Form form = FormModel.GetForm(formNo, multNo);
+            string wsName = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo);
+            TabControl pages = new TabControl();
+            pages.TabStripPlacement = Dock.Bottom;
             for (long pageNo = form == null ? 0 : form.GetFirstPageNo(); pageNo != 0; pageNo = form.GetNextPageNo(pageNo))
             {
                 CreateDialogCtrl(pageNo, 0, multNo);
+                int page = (int)(pageNo - formNo * 1000) / 5 + 1;
+                TabItem sub = new TabItem();
+                sub.Tag = pageNo;
+                sub.Header = CoreInfo.ApplicationInfo.FormInfo.GetPageName(formNo, page);
+                ScrollViewer scrollViewer = new ScrollViewer();
+                scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+                scrollViewer.Content = CreatePageContent(wsName + "_" + page);
+                sub.Content = scrollViewer;
+                pages.Items.Add(sub);
             }
-            string wsName = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo);
             Window dialog = new Window();
             dialog.Owner = MainWindow;
             dialog.Title = CoreInfo.ApplicationInfo.FormInfo.GetVisualFormName(wsName);
@@ -490,10 +502,7 @@ namespace CoreMain
             {
                 dialog.SizeToContent = SizeToContent.WidthAndHeight;
             }
-            ScrollViewer scrollViewer = new ScrollViewer();
-            scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
-            scrollViewer.Content = CreatePageContent(wsName + "_1");
-            dialog.Content = scrollViewer;
+            dialog.Content = pages;
             // The dialog's form is the current one while it is open; the form in view is again
             // when it closes.
             long formNoBefore = FormNo;
