@@ -7,13 +7,16 @@ using WinSkattMainClass;
 namespace WinSkattDialogs
 {
     /// <summary>
-    /// The print dialog of the ribbon: prints every page of the active form (with its copies if
-    /// chosen) or the forms of the return that have pages, through the program's print path.
+    /// The print dialog of the ribbon: prints the page in view, every page of the active form
+    /// (with its copies if chosen) or the forms of the return that have pages, through the
+    /// program's print path. The page is chosen first when the print setting "Föreslå sida
+    /// istället för blankett på utskriftsmenyn" is on.
     /// </summary>
     public class Utskriftsdialog : Window
     {
         public enum Type { NORMAL }
 
+        private readonly RadioButton rbPage = new RadioButton();
         private readonly RadioButton rbCurrent = new RadioButton();
         private readonly RadioButton rbAll = new RadioButton();
         private readonly CheckBox cbMults = new CheckBox();
@@ -25,9 +28,13 @@ namespace WinSkattDialogs
             SizeToContent = SizeToContent.Height;
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
             bool hasActiveForm = WinSkattMain.Instance.ActiveForm != null;
+            bool suggestPage = hasActiveForm && WinSkattMain.CPrintSettingsManager.GetMinorVariables().Foresla_sida_istallet_for_blankett_pa_utskriftsmenyn;
+            rbPage.Content = "Aktuell sida";
+            rbPage.IsEnabled = hasActiveForm;
+            rbPage.IsChecked = suggestPage;
             rbCurrent.Content = "Aktuell blankett";
             rbCurrent.IsEnabled = hasActiveForm;
-            rbCurrent.IsChecked = hasActiveForm;
+            rbCurrent.IsChecked = hasActiveForm && !suggestPage;
             rbAll.Content = "Alla blanketter";
             rbAll.IsChecked = !hasActiveForm;
             cbMults.Content = "Med alla exemplar av blanketten";
@@ -47,6 +54,7 @@ namespace WinSkattDialogs
             buttons.Children.Add(cancel);
             StackPanel panel = new StackPanel();
             panel.Margin = new Thickness(8);
+            panel.Children.Add(rbPage);
             panel.Children.Add(rbCurrent);
             panel.Children.Add(cbMults);
             panel.Children.Add(rbAll);
@@ -64,6 +72,11 @@ namespace WinSkattDialogs
         private void Print()
         {
             Close();
+            if (rbPage.IsChecked == true && WinSkattMain.Instance.ActiveForm != null)
+            {
+                WinSkattMain.Instance.PrintCurrentForm(false, WinSkattMain.Instance.ActiveForm.PageNo);
+                return;
+            }
             if (rbCurrent.IsChecked == true && WinSkattMain.Instance.ActiveForm != null)
             {
                 WinSkattMain.Instance.PrintCurrentForm(cbMults.IsChecked == true, 0);
