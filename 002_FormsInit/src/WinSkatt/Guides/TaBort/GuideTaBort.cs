@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -7,9 +8,9 @@ using WinSkattMainClass;
 namespace WinSkatt.Guides.TaBort
 {
     /// <summary>
-    /// Guide for deleting returns: lists the return files (.sk3) of the data folder, or of a
-    /// folder the user browses to, and deletes the chosen one after confirmation. The return that
-    /// is open cannot be deleted.
+    /// Guide for deleting returns: lists the return files (.sk3) of the data folder, or the ones
+    /// the user picks through the program's own choice (WinSkattMain.Delete), and deletes the
+    /// chosen ones after confirmation. The return that is open cannot be deleted.
     /// </summary>
     public class GuideTaBort : Window
     {
@@ -31,6 +32,7 @@ namespace WinSkatt.Guides.TaBort
             browse.HorizontalAlignment = HorizontalAlignment.Left;
             DockPanel.SetDock(browse, Dock.Top);
             content.Children.Add(browse);
+            fileList.SelectionMode = SelectionMode.Extended;
             content.Children.Add(fileList);
             Content = GuideLayout.Page(content,
                 GuideLayout.Button("Ta bort", Remove),
@@ -55,38 +57,50 @@ namespace WinSkatt.Guides.TaBort
 
         private void Browse(object sender, RoutedEventArgs e)
         {
-            Microsoft.Win32.OpenFileDialog dialog = new Microsoft.Win32.OpenFileDialog();
-            dialog.Filter = "Deklarationsfiler (*.sk3)|*.sk3";
-            if (folder.Length != 0 && Directory.Exists(folder))
+            bool succeeded = false;
+            string[] files = WinSkattMain.Instance.Delete(ref succeeded);
+            if (!succeeded || files.Length == 0)
             {
-                dialog.InitialDirectory = folder;
+                return;
             }
-            if (dialog.ShowDialog(this) == true)
+            ListFiles(Path.GetDirectoryName(files[0]));
+            foreach (string file in files)
             {
-                ListFiles(Path.GetDirectoryName(dialog.FileName));
-                fileList.SelectedItem = Path.GetFileName(dialog.FileName);
+                if (fileList.Items.Contains(Path.GetFileName(file)))
+                {
+                    fileList.SelectedItems.Add(Path.GetFileName(file));
+                }
             }
         }
 
         private void Remove(object sender, RoutedEventArgs e)
         {
-            string name = fileList.SelectedItem as string;
-            if (name == null)
+            List<string> names = new List<string>();
+            foreach (string name in fileList.SelectedItems)
+            {
+                names.Add(name);
+            }
+            if (names.Count == 0)
             {
                 return;
             }
-            string path = Path.Combine(folder, name);
-            if (string.Equals(Path.GetFullPath(path), WinSkattMain.Instance.FileName.Length == 0 ? "" : Path.GetFullPath(WinSkattMain.Instance.FileName), System.StringComparison.OrdinalIgnoreCase))
+            foreach (string name in names)
             {
-                QuickMessage.Show("Filen är öppen och kan inte tas bort. Stäng den först.", Title, QuickMessage.Type.OK, QuickMessage.Image.Warning, false);
+                if (string.Equals(Path.GetFullPath(Path.Combine(folder, name)), WinSkattMain.Instance.FileName.Length == 0 ? "" : Path.GetFullPath(WinSkattMain.Instance.FileName), System.StringComparison.OrdinalIgnoreCase))
+                {
+                    QuickMessage.Show("Filen är öppen och kan inte tas bort. Stäng den först.", Title, QuickMessage.Type.OK, QuickMessage.Image.Warning, false);
+                    return;
+                }
+            }
+            if (QuickMessage.Show("Vill du ta bort " + string.Join(", ", names) + "?", Title, QuickMessage.Type.YESNO, QuickMessage.Image.QUESTION, false) != QuickMessage.ReturnValue.Yes)
+            {
                 return;
             }
-            if (QuickMessage.Show("Vill du ta bort " + name + "?", Title, QuickMessage.Type.YESNO, QuickMessage.Image.QUESTION, false) != QuickMessage.ReturnValue.Yes)
+            foreach (string name in names)
             {
-                return;
+                File.Delete(Path.Combine(folder, name));
+                fileList.Items.Remove(name);
             }
-            File.Delete(path);
-            fileList.Items.Remove(name);
         }
     }
 }
