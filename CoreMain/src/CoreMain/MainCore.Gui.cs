@@ -732,7 +732,8 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// Shows the start page's online page; the address's host is the one the setting
+        /// Shows the start page's online page, selecting the start tab (after a return is closed
+        /// the forms' tab is still selected); the address's host is the one the setting
         /// "startpageserver" names, this machine when unset.
         /// </summary>
         public void InitWebBrowser(string url)
@@ -756,6 +757,12 @@ namespace CoreMain
             {
             }
             start.Content = browser;
+            start.IsSelected = true;
+            TabItem startRoot = FindInMainWindow("START") as TabItem;
+            if (startRoot != null)
+            {
+                startRoot.IsSelected = true;
+            }
             SetupWebBrowserBackgroundBrush(startTab);
         }
 
