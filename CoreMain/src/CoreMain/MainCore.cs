@@ -73,10 +73,29 @@ namespace CoreMain
 
         private static MainCore instance;
 
+        private static bool isDirty = false;
+
         /// <summary>
-        /// True while the return has changes that are not saved.
+        /// True while the return has changes that are not saved; the quick-access Save button
+        /// follows it.
         /// </summary>
-        public static bool IsDirty = false;
+        public static bool IsDirty
+        {
+            get { return isDirty; }
+            set
+            {
+                isDirty = value;
+                if (ButtonSaveQAT != null)
+                {
+                    EnableButtonSaveQAT(value);
+                }
+            }
+        }
+
+        private static void EnableButtonSaveQAT(bool enable)
+        {
+            ((UIElement)ButtonSaveQAT).IsEnabled = enable;
+        }
 
         /// <summary>
         /// True while a return is open in the program.
