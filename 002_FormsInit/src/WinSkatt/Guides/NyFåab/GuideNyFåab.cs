@@ -77,9 +77,9 @@ namespace WinSkatt.Guides.NyFåab
             GuideLayout.Row(grid, "Substansunderlag", tbSubstansunderlag);
             GuideLayout.Row(grid, "Alternativt förmögenhetsvärde", tbSubstansAlternativtFVarde);
             GuideLayout.Row(grid, "Underlag beskattat eget kapital", tBoxEKUnderlag);
-            // The salary basis of the year before the income year is kept on the company's form
-            // and entered in its own dialog.
-            GuideLayout.Row(grid, null, GuideLayout.Button("Löneunderlag...", delegate { WinSkattDialogs.FAAB48Loneunderlag.Open(2012); }));
+            // The salary basis is kept on the company's form and entered in its own dialog, which
+            // reckons it for the salaries of 2013 only.
+            GuideLayout.Row(grid, null, GuideLayout.Button("Löneunderlag...", delegate { WinSkattDialogs.FAAB48Loneunderlag.Open(2013); }));
 
             Content = GuideLayout.Page(grid,
                 GuideLayout.Button("OK", Finish),
