@@ -666,8 +666,8 @@ namespace WinSkattDialogs
         /// </summary>
         private void SRUListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Nothing in the shown XAML hooks this handler. It would rebuild the menu that
-            // ContextMenu_Closed throws away, and each call adds another Closed handler.
+            // Each selection rebuilds the menu that ContextMenu_Closed throws away, and each call
+            // adds another Closed handler.
             if (SRUCanvas.ContextMenu == null)  SRUCanvas.ContextMenu = new ActiproSoftware.Windows.Controls.Ribbon.Controls.ContextMenu();
             SRUCanvas.ContextMenu.Items.Clear();
             SRUCanvas.ContextMenu.Closed += new RoutedEventHandler(ContextMenu_Closed);
