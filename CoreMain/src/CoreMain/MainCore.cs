@@ -30,7 +30,9 @@ namespace CoreMain
     public partial class MainCore
     {
         /// <summary>
-        /// How the worksheet is placed in the window.
+        /// How the worksheet is placed in the window. A window that takes over the view (the tax
+        /// calculation) turns Appearance1, the full width, into Appearance2, centred, while it is
+        /// open, and puts back what it found; Appearance3 is nothing to put back.
         /// </summary>
         public enum WorksheetAppearanceEnum
         {
@@ -42,9 +44,9 @@ namespace CoreMain
             NormalLine = 5,
             Definitive = 6,
             Antipated = 7,
-            Appearance1 = 8,
-            Appearance2 = 9,
-            Appearance3 = 10
+            Appearance1 = Width,
+            Appearance2 = Default,
+            Appearance3 = None
         }
 
         /// <summary>
