@@ -179,8 +179,7 @@ namespace CoreMain
             TabItem root = new TabItem();
             root.Name = wsName;
             root.Tag = multNo;
-            root.Header = GetTabItemToWorksheetText(formNo, multNo);
-            root.MouseEnter += TabItemToFormMouseEnter;
+            root.Header = CreateTabItemToWorksheetHeader(formNo, multNo);
 
             TabControl pages = new TabControl();
             pages.TabStripPlacement = Dock.Bottom;
@@ -312,8 +311,22 @@ namespace CoreMain
             TabItem tabItem = FindTabItemToWorksheet(formNo, multNo, tabCtrlName);
             if (tabItem != null)
             {
-                tabItem.Header = GetTabItemToWorksheetText(formNo, multNo);
+                tabItem.Header = CreateTabItemToWorksheetHeader(formNo, multNo);
             }
+        }
+
+        /// <summary>
+        /// A form tab's header: a Grid holding the tab's text, whose tooltip the program sets
+        /// when the mouse enters it.
+        /// </summary>
+        private Grid CreateTabItemToWorksheetHeader(long formNo, long multNo)
+        {
+            Grid header = new Grid();
+            TextBlock text = new TextBlock();
+            text.Text = GetTabItemToWorksheetText(formNo, multNo);
+            header.Children.Add(text);
+            header.MouseEnter += TabItemToFormMouseEnter;
+            return header;
         }
 
         public virtual void UpdateTabItemToWorksheetStatus(long formNo, long multNo)
