@@ -1,10 +1,14 @@
+using System.Data;
 using System.Windows.Controls;
 using CommonWinSkattFunctions;
+using WinSkattFaab;
+using WinSkattMainClass;
 
 namespace Forms
 {
     /// <summary>
-    /// The list of companies (form 771). The context panel's buttons act on the list's grid.
+    /// The list of the return's FÅAB companies (form 771), one row a company of ForetagListFAAB in
+    /// its order. The context panel's buttons act on the company chosen in the list's grid.
     /// </summary>
     public class P_FORETAGSLISTA_1 : WinSkattGeneralFormWorksheet
     {
@@ -28,48 +32,78 @@ namespace Forms
                     }
                 }
             }
+            DataTable foretag = new DataTable();
+            foretag.Columns.Add("Namn");
+            foretag.Columns.Add("Organisationsnummer");
+            foreach (ForetagFAAB ftg in WinSkattMain.Instance.ForetagListFAAB)
+                foretag.Rows.Add(ftg.Namn, ftg.OrgNr);
+            MyMainDataGrid.ItemsSource = foretag.DefaultView;
             return base.PreProcessForm();
         }
 
         /// <summary>
-        /// Adds an empty row to the list and puts the focus on it.
+        /// A new company, through the licence check as the ribbon's Nytt företag.
         /// </summary>
         public void ForetagsListaNy()
         {
-            if (MyMainDataGrid == null || !MyMainDataGrid.CanUserAddRows)
-                return;
-            MyMainDataGrid.SelectedIndex = MyMainDataGrid.Items.Count - 1;
-            MyMainDataGrid.Focus();
+            WinSkattMain.Instance.NewRedigeraForetagFAAB(null);
         }
 
         /// <summary>
-        /// Keeps the selected row as the chosen company.
+        /// Makes the chosen company the active one and shows its dividend calculation.
         /// </summary>
         public void ForetagsListaValj()
         {
-            if (MyMainDataGrid != null)
-                MyMainDataGrid.CommitEdit(DataGridEditingUnit.Row, true);
+            ForetagFAAB ftg = Aktivera();
+            if (ftg != null)
+                WinSkattMain.Instance.ShowForm(772, ftg.MultNo);
         }
 
         /// <summary>
-        /// Opens the selected row for editing.
+        /// Edits the chosen company in the company guide.
         /// </summary>
         public void ForetagsListaRedigera()
         {
-            if (MyMainDataGrid != null && MyMainDataGrid.SelectedItem != null)
-                MyMainDataGrid.BeginEdit();
+            ForetagFAAB ftg = Aktivera();
+            if (ftg != null)
+                WinSkattMain.Instance.NewRedigeraForetagFAAB(ftg);
         }
 
         /// <summary>
-        /// Removes the selected row from the list.
+        /// Removes the chosen company and the forms that carry its number.
         /// </summary>
         public void ForetagsListaTaBort()
         {
-            if (MyMainDataGrid == null || MyMainDataGrid.SelectedItem == null)
+            if (MyMainDataGrid.SelectedIndex < 0)
                 return;
-            System.Data.DataRowView row = MyMainDataGrid.SelectedItem as System.Data.DataRowView;
-            if (row != null)
-                row.Delete();
+            WinSkattMain main = WinSkattMain.Instance;
+            ForetagFAAB ftg = main.ForetagListFAAB[MyMainDataGrid.SelectedIndex];
+            foreach (long formNo in new long[] { 772, 774, 775, 778, 779, 781, 782, 783, 785, 786, 787 })
+            {
+                main.DeleteFormFAAB(formNo, ftg.MultNo);
+                main.DeleteTabItemToWorksheet(formNo, ftg.MultNo, "form_tab");
+            }
+            main.ForetagListFAAB.Remove(ftg);
+            if (main.ActiveForetagFAAB == ftg)
+                main.ActiveForetagFAAB = null;
+            WinSkatt.WinSkattMainWindow.InitFaabMenuChoices(main.ActiveForetagFAAB);
+            PreProcessForm();
+        }
+
+        /// <summary>
+        /// The chosen company becomes the active one, the others inactive, as GotoUTD does.
+        /// </summary>
+        private ForetagFAAB Aktivera()
+        {
+            if (MyMainDataGrid.SelectedIndex < 0)
+                return null;
+            WinSkattMain main = WinSkattMain.Instance;
+            ForetagFAAB valt = main.ForetagListFAAB[MyMainDataGrid.SelectedIndex];
+            foreach (ForetagFAAB ftg in main.ForetagListFAAB)
+                ftg.IsActiveftg = ftg == valt;
+            main.ActiveForetagFAAB = valt;
+            WinSkatt.WinSkattMainWindow.InitFaabMenuChoices(valt);
+            return valt;
         }
     }
 }
