@@ -422,6 +422,7 @@ namespace CoreMain
             {
                 CreateTabItemToWorksheet(formNo, multNo);
             }
+            ProcessCreateFormControl(pageNo, fieldNo, multNo);
         }
 
         /// <summary>
