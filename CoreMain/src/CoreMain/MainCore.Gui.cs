@@ -398,10 +398,11 @@ namespace CoreMain
 
         public void SetupTabItemsVisibility(TabItemsSetup setup)
         {
-            Visibility visibility = setup == TabItemsSetup.FileIsOpen ? Visibility.Visible : Visibility.Collapsed;
-            SetupTabItemVisibility("GENERAL", visibility);
-            SetupTabItemVisibility("FORM", visibility);
-            SetupTabItemVisibility("OVRIGA", visibility);
+            foreach (string name in new string[] { "GENERAL", "FORM", "OVRIGA" })
+            {
+                bool shown = setup == TabItemsSetup.FileIsOpen && !CoreInfo.ApplicationInfo.FormInfo.IsRootTabHidden(name);
+                SetupTabItemVisibility(name, shown ? Visibility.Visible : Visibility.Collapsed);
+            }
             if (setup == TabItemsSetup.NoTabVisible)
             {
                 TabItem start = FindInMainWindow("START") as TabItem;
@@ -451,6 +452,7 @@ namespace CoreMain
                 return 0;
             }
             FieldNo = fieldNo;
+            SetupTabItemsVisibility(TabItemsSetup.FileIsOpen);
             TabControl tabCtrl = root.Parent as TabControl;
             TabItem part = tabCtrl != null ? tabCtrl.Parent as TabItem : null;
             if (part != null)
