@@ -91,8 +91,9 @@ namespace CommonWinSkattFunctions
 
         /// <summary>
         /// Gives each listed control, and every stepSize:th control after it up to controlNoEnd, a
-        /// context menu with the items; choosing item i calls ProcessRightMouseButtonDown with
-        /// choice i.
+        /// context menu with the items, or with those the page gives for the control
+        /// (ProcessDynamicContextPopUpMenuItems) when the menu opens; choosing item i calls
+        /// ProcessRightMouseButtonDown with choice i.
         /// </summary>
         public void InitializePopupMenu(long[] stepSizeArray, long controlNoEnd, string[] items, params long[] controlNoList)
         {
@@ -105,17 +106,24 @@ namespace CommonWinSkattFunctions
                     if (element == null)
                         continue;
                     ContextMenu menu = new ContextMenu();
-                    for (int choice = 0; choice < items.Length; choice++)
-                    {
-                        MenuItem item = new MenuItem();
-                        item.Header = items[choice];
-                        long itemControlNo = controlNo;
-                        long itemChoice = choice;
-                        item.Click += (sender, e) => ProcessRightMouseButtonDown(itemControlNo, itemChoice);
-                        menu.Items.Add(item);
-                    }
+                    long menuControlNo = controlNo;
+                    FillPopupMenu(menu, menuControlNo, items);
+                    menu.Opened += (sender, e) => FillPopupMenu(menu, menuControlNo, ProcessDynamicContextPopUpMenuItems(menuControlNo) ?? items);
                     element.ContextMenu = menu;
                 }
+            }
+        }
+
+        private void FillPopupMenu(ContextMenu menu, long controlNo, string[] items)
+        {
+            menu.Items.Clear();
+            for (int choice = 0; choice < items.Length; choice++)
+            {
+                MenuItem item = new MenuItem();
+                item.Header = items[choice];
+                long itemChoice = choice;
+                item.Click += (sender, e) => ProcessRightMouseButtonDown(controlNo, itemChoice);
+                menu.Items.Add(item);
             }
         }
 
