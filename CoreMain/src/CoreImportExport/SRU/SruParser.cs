@@ -162,7 +162,7 @@ namespace CoreImportExport.SRU
                                 {
                                     yearEnd = values[i][1];
                                 }
-                                AddValue(layout, values[i][0], values[i][1], copy);
+                                AddValue(layout, formName, values[i][0], values[i][1], copy);
                             }
                         }
                         blankett = null;
@@ -187,10 +187,10 @@ namespace CoreImportExport.SRU
         }
 
         /// <summary>
-        /// Adds the value of one code, bound through the layout; codes the layout does not bind
-        /// are left out.
+        /// Adds the value of one code, bound through the layout, with its text as the program
+        /// formats it for the form; codes the layout does not bind are left out.
         /// </summary>
-        private void AddValue(ArrayList layout, string code, string text, long copy)
+        private void AddValue(ArrayList layout, string formName, string code, string text, long copy)
         {
             long sruNo;
             if (layout == null || !long.TryParse(code, out sruNo))
@@ -213,7 +213,7 @@ namespace CoreImportExport.SRU
                     {
                         sieImport.dataList = new ArrayList();
                     }
-                    sieImport.dataList.Add(new DataSRU(field, copy, value, text));
+                    sieImport.dataList.Add(new DataSRU(field, copy, value, CoreMain.MainCore.Instance != null ? CoreMain.MainCore.Instance.HandleFormatImportSRU(formName, sruNo, text) : text));
                     return;
                 }
             }
