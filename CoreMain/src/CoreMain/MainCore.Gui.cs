@@ -166,7 +166,8 @@ namespace CoreMain
 
         /// <summary>
         /// Creates the form instance's tab in the named tab control, with one sub tab a page,
-        /// unless it is there already.
+        /// unless it is there already. The tab of a form that the program keeps without a tab of
+        /// its own is hidden; the form is still shown when its tab is selected.
         /// </summary>
         public void CreateTabItemToWorksheet(long formNo, long multNo, string tabCtrlName)
         {
@@ -180,6 +181,10 @@ namespace CoreMain
             root.Name = wsName;
             root.Tag = multNo;
             root.Header = CreateTabItemToWorksheetHeader(formNo, multNo);
+            if (CoreInfo.ApplicationInfo.FormInfo.IsTabHidden(formNo))
+            {
+                root.Visibility = Visibility.Collapsed;
+            }
 
             TabControl pages = new TabControl();
             pages.TabStripPlacement = Dock.Bottom;
