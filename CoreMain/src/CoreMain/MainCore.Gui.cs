@@ -166,7 +166,8 @@ namespace CoreMain
 
         /// <summary>
         /// Creates the form instance's tab in the named tab control, with one sub tab a page,
-        /// unless it is there already.
+        /// unless it is there already. The tab of a form that the program keeps without a tab of
+        /// its own is hidden; the form is still shown when its tab is selected.
         /// </summary>
         public void CreateTabItemToWorksheet(long formNo, long multNo, string tabCtrlName)
         {
@@ -180,6 +181,10 @@ namespace CoreMain
             root.Name = wsName;
             root.Tag = multNo;
             root.Header = CreateTabItemToWorksheetHeader(formNo, multNo);
+            if (CoreInfo.ApplicationInfo.FormInfo.IsTabHidden(formNo))
+            {
+                root.Visibility = Visibility.Collapsed;
+            }
 
             TabControl pages = new TabControl();
             pages.TabStripPlacement = Dock.Bottom;
@@ -415,13 +420,15 @@ namespace CoreMain
 
         /// <summary>
         /// Makes sure the form instance has its tab; the position argument is not used, the
-        /// program's order places the tab.
+        /// program's order places the tab. A tab made here lets the program add what it makes
+        /// with a form (its declaration type, from the return's main form).
         /// </summary>
         public void CreateGUIForm(long formNo, long pageNo, long fieldNo, long multNo, long position = -1)
         {
             if (FindTabItemToWorksheet(formNo, multNo) == null)
             {
                 CreateTabItemToWorksheet(formNo, multNo);
+                ProcessCreateFormControl(pageNo, fieldNo, multNo);
             }
             ProcessCreateFormControl(pageNo, fieldNo, multNo);
         }
