@@ -420,15 +420,14 @@ namespace CoreMain
 
         /// <summary>
         /// Makes sure the form instance has its tab; the position argument is not used, the
-        /// program's order places the tab. A tab made here lets the program add what it makes
-        /// with a form (its declaration type, from the return's main form).
+        /// program's order places the tab. The program then adds what it makes with a form (its
+        /// declaration type, from the return's main form).
         /// </summary>
         public void CreateGUIForm(long formNo, long pageNo, long fieldNo, long multNo, long position = -1)
         {
             if (FindTabItemToWorksheet(formNo, multNo) == null)
             {
                 CreateTabItemToWorksheet(formNo, multNo);
-                ProcessCreateFormControl(pageNo, fieldNo, multNo);
             }
             ProcessCreateFormControl(pageNo, fieldNo, multNo);
         }
