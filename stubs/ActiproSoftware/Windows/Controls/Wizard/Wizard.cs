@@ -231,10 +231,16 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         {
             SetValue(SelectedPageProperty, page);
             pageHost.Child = page;
+            UpdateHeader();
+            UpdateButtons();
+        }
+
+        internal void UpdateHeader()
+        {
+            WizardPage page = SelectedPage;
             captionText.Text = page != null ? page.Caption : null;
             descriptionText.Text = page != null ? page.Description : null;
             descriptionText.Visibility = string.IsNullOrEmpty(descriptionText.Text) ? Visibility.Collapsed : Visibility.Visible;
-            UpdateButtons();
         }
 
         private WizardPage FindPage(object target)

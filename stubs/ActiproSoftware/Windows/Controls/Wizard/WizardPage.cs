@@ -18,10 +18,10 @@ namespace ActiproSoftware.Windows.Controls.Wizard
         public static readonly RoutedEvent CancelEvent = Wizard.CancelEvent.AddOwner(typeof(WizardPage));
 
         public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register(
-            "Caption", typeof(string), typeof(WizardPage), new PropertyMetadata(null));
+            "Caption", typeof(string), typeof(WizardPage), new PropertyMetadata(null, OnHeaderChanged));
 
         public static readonly DependencyProperty DescriptionProperty = DependencyProperty.Register(
-            "Description", typeof(string), typeof(WizardPage), new PropertyMetadata(null));
+            "Description", typeof(string), typeof(WizardPage), new PropertyMetadata(null, OnHeaderChanged));
 
         public static readonly DependencyProperty BackButtonVisibleProperty = DependencyProperty.Register(
             "BackButtonVisible", typeof(bool), typeof(WizardPage), new PropertyMetadata(true, OnButtonStateChanged));
@@ -76,6 +76,16 @@ namespace ActiproSoftware.Windows.Controls.Wizard
             if (page.Owner != null)
             {
                 page.Owner.UpdateButtons();
+            }
+        }
+
+        // XAML adds a page to its wizard before it sets the page's Caption and Description.
+        private static void OnHeaderChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            WizardPage page = (WizardPage)d;
+            if (page.Owner != null && page.Owner.SelectedPage == page)
+            {
+                page.Owner.UpdateHeader();
             }
         }
     }
