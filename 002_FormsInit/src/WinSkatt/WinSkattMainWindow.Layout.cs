@@ -439,6 +439,7 @@ namespace WinSkatt
             button.SetBinding(FrameworkElement.TagProperty, new Binding("Name"));
             button.SetBinding(UIElement.IsEnabledProperty, new Binding("IsEnabled"));
             button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(MenuItemClick));
+            button.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(Button_Loaded));
             menu.ItemTemplate = new DataTemplate { VisualTree = button };
         }
 
