@@ -10,7 +10,7 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
     {
         public Menu()
         {
-            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnItemClick));
+            AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(OnItemClick), true);
         }
 
         private void OnItemClick(object sender, RoutedEventArgs e)
@@ -20,7 +20,13 @@ namespace ActiproSoftware.Windows.Controls.Ribbon.Controls
             {
                 return;
             }
-            PopupButton owner = Parent as PopupButton;
+            // The menu may sit in a panel with other menus inside the popup button's content.
+            DependencyObject parent = Parent;
+            while (parent != null && !(parent is PopupButton))
+            {
+                parent = LogicalTreeHelper.GetParent(parent);
+            }
+            PopupButton owner = parent as PopupButton;
             if (owner != null)
             {
                 owner.IsPopupOpen = false;
