@@ -310,6 +310,7 @@ namespace WinSkatt
                 Stack(Orientation.Horizontal, Local("startBookImage1"), Local("startBookImage2"))));
             Local("startBookImage1").Tag = "manual";
             Local("startBookImage2").Tag = "versionsnytt";
+            nnpSnabbstartExpander.IsExpanded = true;
             AddChildren(nnpSnabbstart, nnpSnabbstartExpander);
             FormEntry(tviBasuppg, "P_FTGSBASUPPG", "Basuppgifter");
             tviArsbokslut.Header = "Årsbokslut";
@@ -334,6 +335,7 @@ namespace WinSkatt
             AddChildren(tvContent1, tviBasuppg, tviArsbokslut, tviArsredovising, tviPrint);
             nnpArbetsgangHeader.Text = "Arbetsgång";
             AddChildren(nnpArbetsgangExpander, Stack(Orientation.Vertical, nnpArbetsgangHeader, tvContent1));
+            nnpArbetsgangExpander.IsExpanded = true;
             AddChildren(nnpArbetsgang, nnpArbetsgangExpander);
             // The shortcuts in the order CreateLayoutElements made them: form entries, and
             // entries 6, 10 and 11 that select a ribbon tab by its name.
