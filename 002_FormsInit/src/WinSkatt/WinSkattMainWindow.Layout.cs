@@ -169,8 +169,9 @@ namespace WinSkatt
         {
             Title = "BL Skatt";
 
-            // File menu and quick access buttons.
-            StackPanel fileMenu = Stack(Orientation.Horizontal,
+            // File menu and quick access buttons, wrapped so that none falls outside the window.
+            WrapPanel fileMenu = new WrapPanel();
+            AddChildren(fileMenu,
                 Labelled(rbNy, "Ny deklaration"),
                 Labelled((RibbonControls.Button)Local("openButton1"), "Öppna", "Open"),
                 Labelled((RibbonControls.Button)Local("openButton2"), "Öppna från föregående år", "OpenPrev"),
