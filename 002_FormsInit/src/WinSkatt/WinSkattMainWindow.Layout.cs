@@ -169,8 +169,9 @@ namespace WinSkatt
         {
             Title = "BL Skatt";
 
-            // File menu and quick access buttons.
-            StackPanel fileMenu = Stack(Orientation.Horizontal,
+            // File menu and quick access buttons, wrapped so that none falls outside the window.
+            WrapPanel fileMenu = new WrapPanel();
+            AddChildren(fileMenu,
                 Labelled(rbNy, "Ny deklaration"),
                 Labelled((RibbonControls.Button)Local("openButton1"), "Öppna", "Open"),
                 Labelled((RibbonControls.Button)Local("openButton2"), "Öppna från föregående år", "OpenPrev"),
@@ -310,6 +311,7 @@ namespace WinSkatt
                 Stack(Orientation.Horizontal, Local("startBookImage1"), Local("startBookImage2"))));
             Local("startBookImage1").Tag = "manual";
             Local("startBookImage2").Tag = "versionsnytt";
+            nnpSnabbstartExpander.IsExpanded = true;
             AddChildren(nnpSnabbstart, nnpSnabbstartExpander);
             FormEntry(tviBasuppg, "P_FTGSBASUPPG", "Basuppgifter");
             tviArsbokslut.Header = "Årsbokslut";
@@ -334,6 +336,7 @@ namespace WinSkatt
             AddChildren(tvContent1, tviBasuppg, tviArsbokslut, tviArsredovising, tviPrint);
             nnpArbetsgangHeader.Text = "Arbetsgång";
             AddChildren(nnpArbetsgangExpander, Stack(Orientation.Vertical, nnpArbetsgangHeader, tvContent1));
+            nnpArbetsgangExpander.IsExpanded = true;
             AddChildren(nnpArbetsgang, nnpArbetsgangExpander);
             // The shortcuts in the order CreateLayoutElements made them: form entries, and
             // entries 6, 10 and 11 that select a ribbon tab by its name.
@@ -439,6 +442,7 @@ namespace WinSkatt
             button.SetBinding(FrameworkElement.TagProperty, new Binding("Name"));
             button.SetBinding(UIElement.IsEnabledProperty, new Binding("IsEnabled"));
             button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(MenuItemClick));
+            button.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(Button_Loaded));
             menu.ItemTemplate = new DataTemplate { VisualTree = button };
         }
 
