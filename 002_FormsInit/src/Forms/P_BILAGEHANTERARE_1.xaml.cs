@@ -2262,6 +2262,9 @@ namespace Forms
                     formsToPrint.Clear();
 
                     break;
+                case "Mul_Print":
+                    this.PrintSelectedForms();
+                    break;
                 case "Mul_MarkDone":
                     oldTree = this.GetCurrentForms();
 

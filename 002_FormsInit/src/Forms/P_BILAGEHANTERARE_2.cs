@@ -2172,6 +2172,9 @@ namespace Forms
                         list.Clear();
                         break;
                     }
+                case "Mul_Print":
+                    PrintSelectedForms();
+                    break;
                 case "Mul_MarkDone":
                     {
                         #region eventmanager start
