@@ -203,7 +203,9 @@ namespace Forms
             MainScreen_Scroller.UpdateLayout();
             
             // Handlers are attached on every PreProcessForm and detached in PostProcessForm. The
-            // two calls must stay paired, or each visit would add one more duplicate handler.
+            // two calls must stay paired, or each visit would add one more duplicate handler. A
+            // new element's button already has them, so they are taken off first.
+            this.RemoveEvents();
             this.AddEvents();
 
             this.UpdateConnections(TreeViewItem_Forms1);

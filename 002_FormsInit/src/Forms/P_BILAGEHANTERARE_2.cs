@@ -140,7 +140,9 @@ namespace Forms
             MainScreen_Scroller.UpdateLayout();
 
             // Events are attached on every visit and detached in PostProcessForm. Those calls must
-            // stay paired, or the handlers will run more than once.
+            // stay paired, or the handlers will run more than once. A new element's button already
+            // has them, so they are taken off first.
+            RemoveEvents();
             AddEvents();
 
             UpdateConnections(TreeViewItem_Forms1);
