@@ -47,6 +47,17 @@ namespace GeneralFormsInit
         }
 
         /// <summary>
+        /// A form in the trees was opened or closed: the page draws the trees' lines again at
+        /// their next layout. The template's own open roots raise this while it is built, before
+        /// the page has loaded.
+        /// </summary>
+        public void TreeViewItemExpandedCollapsed(object sender, RoutedEventArgs e)
+        {
+            if (form != null)
+                form.NeedLineUpdate = true;
+        }
+
+        /// <summary>
         /// The notes button shows the form its Tag names through the main window's ShowForm, as
         /// the ribbon's notes button does.
         /// </summary>
@@ -97,6 +108,17 @@ namespace GeneralFormsInit
         public void CanvasMouseDown(object sender, MouseButtonEventArgs e)
         {
             form.MouseDown(sender, e);
+        }
+
+        /// <summary>
+        /// A form in the trees was opened or closed: the page draws the trees' lines again at
+        /// their next layout. The template's own open roots raise this while it is built, before
+        /// the page has loaded.
+        /// </summary>
+        public void TreeViewItemExpandedCollapsed(object sender, RoutedEventArgs e)
+        {
+            if (form != null)
+                form.NeedLineUpdate = true;
         }
 
         public Forms.P_BILAGEHANTERARE_2 ActiveForm
