@@ -1189,6 +1189,12 @@ namespace Forms
 
         public void DisconnectChild(TreeViewItem child, int preferedPlace)
         {
+            // As in DisconnectChildren, an index not found (-1) puts the form at the top.
+            if (preferedPlace == -1)
+            {
+                preferedPlace = 0;
+            }
+
             GetElementObject(GetButton(child)).Form.RemoveAllLinks();
             ((TreeViewItem)child.Parent).Items.Remove(child);
             ElementObject tempElement = GetElementObject(GetButton(child));
@@ -2370,7 +2376,7 @@ namespace Forms
                         {
                             removed = true;
                             // The index is looked up in the element's own Items. The result is
-                            // usually -1, which DisconnectChildren would clamp to 0.
+                            // usually -1, which DisconnectChild clamps to 0.
                             this.DisconnectChild((TreeViewItem)elements4[i], elements4[i].Items.IndexOf(GetFirstParentOfItem((TreeViewItem)elements4[i])));
                         }
                     }

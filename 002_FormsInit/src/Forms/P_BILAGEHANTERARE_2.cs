@@ -1207,6 +1207,12 @@ namespace Forms
 
         public void DisconnectChild(TreeViewItem child, int preferedPlace)
         {
+            // As in DisconnectChildren, an index not found (-1) puts the form at the top.
+            if (preferedPlace == -1)
+            {
+                preferedPlace = 0;
+            }
+
             // All links are removed first, so CheckLinkedForms sends the child to the unlinked
             // tree unless it still counts as linked some other way.
             GetElementObject(GetButton(child)).Form.RemoveAllLinks();
