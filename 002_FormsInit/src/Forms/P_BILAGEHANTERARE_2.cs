@@ -140,7 +140,9 @@ namespace Forms
             MainScreen_Scroller.UpdateLayout();
 
             // Events are attached on every visit and detached in PostProcessForm. Those calls must
-            // stay paired, or the handlers will run more than once.
+            // stay paired, or the handlers will run more than once. A new element's button already
+            // has them, so they are taken off first.
+            RemoveEvents();
             AddEvents();
 
             UpdateConnections(TreeViewItem_Forms1);
@@ -1205,6 +1207,12 @@ namespace Forms
 
         public void DisconnectChild(TreeViewItem child, int preferedPlace)
         {
+            // As in DisconnectChildren, an index not found (-1) puts the form at the top.
+            if (preferedPlace == -1)
+            {
+                preferedPlace = 0;
+            }
+
             // All links are removed first, so CheckLinkedForms sends the child to the unlinked
             // tree unless it still counts as linked some other way.
             GetElementObject(GetButton(child)).Form.RemoveAllLinks();
@@ -2172,6 +2180,9 @@ namespace Forms
                         list.Clear();
                         break;
                     }
+                case "Mul_Print":
+                    PrintSelectedForms();
+                    break;
                 case "Mul_MarkDone":
                     {
                         #region eventmanager start
