@@ -33,6 +33,14 @@ namespace CoreSharedResources.Dialogs
             root.Children.Add(text);
             root.Children.Add(progress);
             Content = root;
+            // Closed by the user, the window is no longer the open one.
+            Closed += delegate
+            {
+                if (current == this)
+                {
+                    current = null;
+                }
+            };
         }
 
         /// <summary>
