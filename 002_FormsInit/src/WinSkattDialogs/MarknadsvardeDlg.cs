@@ -10,8 +10,9 @@ namespace WinSkattDialogs
 {
     /// <summary>
     /// The market value of the holdings (the Vardepapper table): today's price of each security
-    /// is entered, and the value of the depot Depa is the sum of quantity times today's price,
-    /// times its share Procent (1 for the whole). The prices are dated today when entered.
+    /// is entered, and the value of the depot Depa is the sum of its holding (GetNoOfShares, from
+    /// the transactions) times today's price, times its share Procent (1 for the whole). The
+    /// prices are dated today when entered.
     /// </summary>
     public class MarknadsvardeDlg : Window
     {
@@ -27,7 +28,6 @@ namespace WinSkattDialogs
             table = WinSkattMain.Instance.TableModel.GetTable("Vardepapper");
             DataGrid grid = new DataGrid { AutoGenerateColumns = false, CanUserAddRows = false, CanUserDeleteRows = false, Height = 260, MinWidth = 420 };
             grid.Columns.Add(new DataGridTextColumn { Header = "Namn", Binding = new Binding("[Namn]"), IsReadOnly = true });
-            grid.Columns.Add(new DataGridTextColumn { Header = "Antal", Binding = new Binding("[Antal]"), IsReadOnly = true });
             grid.Columns.Add(new DataGridTextColumn { Header = "Dagens kurs", Binding = new Binding("[Dagenskurs]") });
             grid.Columns.Add(new DataGridTextColumn { Header = "Datum", Binding = new Binding("[Dagenskursdatum]"), IsReadOnly = true });
             grid.ItemsSource = table.DefaultView;
@@ -58,7 +58,7 @@ namespace WinSkattDialogs
             double sum = 0;
             foreach (DataRow row in table.Rows)
             {
-                sum += FormatString.StringToDouble(row["Antal"].ToString()) * FormatString.StringToDouble(row["Dagenskurs"].ToString());
+                sum += WinSkattMain.Instance.GetNoOfShares(row["Namn"].ToString(), Depa) * FormatString.StringToDouble(row["Dagenskurs"].ToString());
             }
             total.Text = "Marknadsvärde: " + FormatString.ThousandSeparator(Math.Round(sum * Procent).ToString());
         }
