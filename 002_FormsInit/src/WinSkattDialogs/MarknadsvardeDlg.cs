@@ -41,6 +41,7 @@ namespace WinSkattDialogs
                 }
                 Dispatcher.BeginInvoke(new Action(ShowTotal));
             };
+            Closing += delegate { grid.CommitEdit(DataGridEditingUnit.Row, true); };
             Grid form = DialogLayout.Form();
             DialogLayout.Row(form, null, grid);
             DialogLayout.Row(form, null, total);
