@@ -209,7 +209,8 @@ namespace WinSkattDialogs
         /// The reports of the securities module: "Specifikation" the transactions of the security
         /// named first in printDialogUserData ("SpecifikationLiggande" of every security, "All"),
         /// both in the depot of Specifikation.Depa; "K4" and "K4Total" the sales for K4, the
-        /// latter with a total row; "Innehav" and "Aktielista" the holdings. Null for other names.
+        /// latter with a total row; "Innehav" the holdings as the securities page (750) in view
+        /// lists them; "Aktielista" the securities. Null for other names.
         /// </summary>
         private static FixedDocument GetSecuritiesDocument(string name)
         {
@@ -244,9 +245,24 @@ namespace WinSkattDialogs
                     }
                     break;
                 case "Innehav":
+                    columns = new string[] { "Beteckning", "Aktuellt antal", "Anskaffningspris", "Marknadsvärde", "Datum för senaste kurs", "Förändring (kr)", "Förändring (%)" };
+                    table = new DataTable();
+                    foreach (string column in columns)
+                    {
+                        table.Columns.Add(column);
+                    }
+                    CommonWinSkattFunctions.WinSkattFormWorksheet page = WinSkattMain.Instance.ActiveForm as CommonWinSkattFunctions.WinSkattFormWorksheet;
+                    if (page != null && page.GetVardepapperCollection() != null)
+                    {
+                        foreach (Forms.VardepapperCollectionObject holding in page.GetVardepapperCollection())
+                        {
+                            table.Rows.Add(holding.Namn, holding.Aktuelltantal, holding.Anskaffningspris, holding.Marknadsvarde, holding.Datumforsenastekurs, holding.Forandringkr, holding.Forandringprocent);
+                        }
+                    }
+                    break;
                 case "Aktielista":
                     table = WinSkattMain.Instance.TableModel.GetTable("Vardepapper");
-                    columns = name == "Innehav" ? new string[] { "Namn", "Typ", "Antal", "Kurs", "Dagenskurs", "Dagenskursdatum" } : new string[] { "Namn", "Typ" };
+                    columns = new string[] { "Namn", "Typ" };
                     break;
                 default:
                     return null;
