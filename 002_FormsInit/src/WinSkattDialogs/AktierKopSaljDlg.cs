@@ -7,7 +7,8 @@ using WinSkattMainClass;
 namespace WinSkattDialogs
 {
     /// <summary>
-    /// Registers a purchase or sale of a security as a row of the Transaktioner table. The statics
+    /// Registers a purchase or sale of a security as a row of the Transaktioner table, and the
+    /// security in the Vardepapper table that the portfolio (form 750) lists. The statics
     /// carry the choices in and the result out: TransaktionsTyp ("Köp" or "Sälj"), Depa, Namn, Typ
     /// and Isin are shown when the dialog opens, and hold what was saved when Cancel is false.
     /// DisableButtons locks the choice of transaction type and depot.
@@ -136,6 +137,7 @@ namespace WinSkattDialogs
             row["Kommentar"] = tbKommentar.Text;
             table.Rows.Add(row);
             table.AcceptChanges();
+            WinSkattMain.AddToVardepapper(Namn, Typ, Isin);
             WinSkattMain.Instance.IsDirty = true;
             Cancel = false;
             Close();
