@@ -135,6 +135,11 @@ namespace WinSkattDialogs
             row["Depa"] = Depa;
             row["Tid"] = tbTid.Text.Trim();
             row["Kommentar"] = tbKommentar.Text;
+            if (TransaktionsTyp == "Köp")
+            {
+                // The portfolio takes a purchase's cost from Anskaffningspris.
+                row["Anskaffningspris"] = (CoreCommonTypes.FormatString.StringToDouble(tbPris.Text) * antal + CoreCommonTypes.FormatString.StringToDouble(tbCourtage.Text)).ToString();
+            }
             table.Rows.Add(row);
             table.AcceptChanges();
             WinSkattMain.AddToVardepapper(Namn, Typ, Isin);
