@@ -8,13 +8,14 @@ namespace WinSkattDialogs
     /// <summary>
     /// The car of the car benefit (form 700): model and model year, written to the car's model
     /// field as "model year", where the benefit calculation reads the year from the last four
-    /// characters. controlNo is the list button of the first or the second car.
+    /// characters. controlNo is the list button of the first or the second car of the form shown.
     /// </summary>
     public class Billista : Window
     {
         public static bool Cancel = true;
 
         private readonly long modelField;
+        private readonly long multNo = WinSkattMain.Instance.ActiveForm.MultNo;
         private readonly TextBox tbModell = new TextBox();
         private readonly TextBox tbAr = new TextBox();
 
@@ -22,7 +23,7 @@ namespace WinSkattDialogs
         {
             modelField = CtrlNo.P_BBF_1.MODELLAR + (controlNo - CtrlNo.P_BBF_1.GET_BILISTA);
             DialogLayout.Setup(this, "Bil");
-            string current = WinSkattMain.Instance.AnyForm.GetXField(modelField, 1) ?? "";
+            string current = WinSkattMain.Instance.AnyForm.GetXField(modelField, multNo) ?? "";
             string year = "";
             if (current.Length >= 4 && int.TryParse(current.Substring(current.Length - 4), out int parsed))
             {
@@ -49,7 +50,7 @@ namespace WinSkattDialogs
                 CoreSharedResources.Dialogs.QuickMessage.Show("Ange årsmodellen med fyra siffror.", Title);
                 return;
             }
-            WinSkattMain.Instance.AnyForm.SetField(modelField, (tbModell.Text.Trim() + " " + year).Trim(), 1);
+            WinSkattMain.Instance.AnyForm.SetField(modelField, (tbModell.Text.Trim() + " " + year).Trim(), multNo);
             Cancel = false;
             Close();
         }
