@@ -48,7 +48,8 @@ namespace WinSkattDialogs
             {
                 return;
             }
-            table.Rows.Add(FormatString.StringToDouble(tbProcent.Text).ToString(), depa);
+            // An empty share stays empty: the whole holding, shown without a per cent.
+            table.Rows.Add(tbProcent.Text.Trim().Length == 0 ? "" : FormatString.StringToDouble(tbProcent.Text).ToString(), depa);
             tbDepa.Text = "";
             tbProcent.Text = "";
             WinSkattMain.Instance.IsDirty = true;
