@@ -229,6 +229,10 @@ namespace WinSkattMainClass
             // The program folder, where Open(fileName) and the printer setup look for the
             // program's files, defaults to the folder the program runs from.
             ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\program"), null, "program", ApplicationPath.TrimEnd('\\', '/'));
+            // The data folder, where returns are saved and listed and the settings guide measures
+            // the backup folders against, defaults to the Documents folder the file dialogs fall
+            // back to.
+            ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data"), null, "data", System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
             ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\backupextern"), GetRegistry(@"Software\BL\FenraRex\FenraRex tax 2013\mappar\backupextern"), "backupexternallonexit", "0");
             // The backup-on-close options default to "0", so nothing is copied on exit unless the
             // user turns it on.
