@@ -115,12 +115,24 @@ namespace WinSkatt.Guides.Ny
             GuideSieImportSelectedRow = null;
             sieKontoImport = null;
             tBoxInnevarandeRakenAr.Text = "20130101-20131231";
-            sieButton.IsEnabled = OkToLoadPageImportSie;
+            EnableSieChoices();
             Loaded += delegate
             {
-                sieButton.IsEnabled = OkToLoadPageImportSie;
+                EnableSieChoices();
                 tBoxOrgnr.Focus();
             };
+        }
+
+        /// <summary>
+        /// The SIE file and the choices that only its import reads are open only while the caller
+        /// allows the SIE import.
+        /// </summary>
+        private void EnableSieChoices()
+        {
+            foreach (Control control in new Control[] { sieButton, cB_KontoImport, cB_Arsbokslut, cB_BN6, cbNeForm, cB_DelagareEnskild })
+            {
+                control.IsEnabled = OkToLoadPageImportSie;
+            }
         }
 
         /// <summary>
