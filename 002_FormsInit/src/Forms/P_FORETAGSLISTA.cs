@@ -1,6 +1,7 @@
 using System.Data;
 using System.Windows.Controls;
 using CommonWinSkattFunctions;
+using CoreSharedResources.Dialogs;
 using WinSkattFaab;
 using WinSkattMainClass;
 
@@ -70,11 +71,15 @@ namespace Forms
         }
 
         /// <summary>
-        /// Removes the chosen company and the forms that carry its number.
+        /// Removes the chosen company and the forms that carry its number, once the user confirms,
+        /// as the overview asks before it removes a form.
         /// </summary>
         public void ForetagsListaTaBort()
         {
             if (MyMainDataGrid.SelectedIndex < 0)
+                return;
+            string message = "Är du säker på att du vill ta bort företaget och dess blanketter?";
+            if (QuickMessage.Show(message, message, QuickMessage.Type.CONFIRMATION, QuickMessage.Image.WARNING) != QuickMessage.ReturnValue.Yes)
                 return;
             WinSkattMain main = WinSkattMain.Instance;
             ForetagFAAB ftg = main.ForetagListFAAB[MyMainDataGrid.SelectedIndex];
