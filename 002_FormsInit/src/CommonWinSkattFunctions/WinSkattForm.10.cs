@@ -217,9 +217,9 @@ namespace CommonWinSkattFunctions
 
         public bool TransK4PartCExist()
         {
-            // LIKE without wildcards acts as an equality test here, and the second pattern ends in
-            // a period that IsToSetOnK4PartC does not have.
-            string searchExpression = "Värdetyp LIKE 'Räntefonder' OR Värdetyp LIKE 'Marknadsnot. obl. m.m.'";
+            // LIKE without wildcards acts as an equality test here, and the patterns match the
+            // types in IsToSetOnK4PartC.
+            string searchExpression = "Värdetyp LIKE 'Räntefonder' OR Värdetyp LIKE 'Marknadsnot. obl. m.m'";
             DataTable t = WinSkattMain.Instance.TableModel.GetTable("Transaktioner");
 
             try
