@@ -141,7 +141,7 @@ namespace CommonWinSkattFunctions
             if (!ValidatePersonNumber(GetXField(controlNo, multNo, null)))
 				CoreSharedResources.Dialogs.QuickMessage.Show("Felaktigt person/organisationsnummer.", CoreSharedResources.Dialogs.QuickMessage.Image.Warning);
 			else if (!GetXField(controlNo, multNo,null).Contains("-"))
-				SetField(controlNo, GetXField(controlNo,null).Insert(6, "-"), multNo);
+				SetField(controlNo, GetXField(controlNo, multNo, null).Insert(6, "-"), multNo);
 		}//CheckPersonNumber
 
 		
