@@ -164,6 +164,7 @@ namespace CommonWinSkattFunctions
                     SetField(910000022, 0, 1);
                     SetField(910000061, 0, 1);
                     SetField(910000074, 0, 1);
+                    SetField(910000075, 0, 1);
                     SetField(910000060, 0, 1);
                     SetField(910000095, 0, 1);
                     SetField(910000123, 0, 1);
