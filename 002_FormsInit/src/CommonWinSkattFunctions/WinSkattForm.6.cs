@@ -88,8 +88,8 @@ namespace CommonWinSkattFunctions
                     SetField(905000001, GetField(412005036, 1)); // avskrivning
                     SetField(905000020, 0);
                     SetField(905000012, 0);
-                    // Unlike the BSNY branch, dashes are kept here before conversion.
-                    SetField(905000021, GetXField(412000016, 1).StringToDouble()); // K07, ränteinkomst
+                    // As in the BSNY branch, dashes are stripped before conversion.
+                    SetField(905000021, GetXField(412000016, 1).Replace("-", "").StringToDouble()); // K07, ränteinkomst
                     SetField(905000020, GetField(412005039, 1)); // K10, ränteinkomst
                 }
 
@@ -407,7 +407,7 @@ namespace CommonWinSkattFunctions
             if (!IsUserChangedField(resultControlNo, multNo))
             {
                 // Percent is stored as a whole number; e.g. underlag 200 000 and 25 gives 50 000.
-                SetField(resultControlNo, GetField(underlagControlNo, multNo) * GetField(percentControlNo, multNo) / 100);
+                SetField(resultControlNo, GetField(underlagControlNo, multNo) * GetField(percentControlNo, multNo) / 100, multNo);
                 SetUserChangedField(resultControlNo, multNo, false);
             }
 
