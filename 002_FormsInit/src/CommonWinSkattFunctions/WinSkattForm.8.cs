@@ -480,12 +480,12 @@ namespace CommonWinSkattFunctions {
 		public bool IsPensionar(string pNo = "") {
 			if (pNo.Length == 0)
 				pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
-			// The over-hundred check comes first because the century is assumed to be 19 below.
+			// The over-hundred check comes first because the century below only tells 19 from 20.
 			if (OverHundredYearsOld(pNo))
 				return true;
 			else {
 				if (pNo.Length > 2) {
-					string aBirthYear = "19" + pNo.Substring(0, 2);
+					string aBirthYear = (BornAfter2000(pNo) ? "20" : "19") + pNo.Substring(0, 2);
 					// A pensioner here is someone born in 1947 or earlier.
 					return CoreCommonTypes.FormatString.StringToDouble(aBirthYear) < CoreCommonTypes.FormatString.StringToDouble("1948");
 				}
@@ -536,7 +536,7 @@ namespace CommonWinSkattFunctions {
 				return true;
 			else {
 				if (pNo.Length > 2) {
-					string aBirthYear = "19" + pNo.Substring(0, 2);
+					string aBirthYear = (BornAfter2000(pNo) ? "20" : "19") + pNo.Substring(0, 2);
 					// For 2014 the limit moves to born in 1948 or earlier.
 					return CoreCommonTypes.FormatString.StringToLong(aBirthYear) < CoreCommonTypes.FormatString.StringToLong("1949");
 				}
