@@ -8,7 +8,7 @@ using SkatteberakningMain;
 
 /// <summary>
 /// This is the shared base for both 4302 pages. SumAll recomputes the total and refreshes the ID
-/// and phone number from the basic details.
+/// and, unless the user edited it, the phone number from the basic details.
 /// </summary>
 public class P_4302 : WinSkattFormWorksheet
 {
@@ -42,7 +42,8 @@ public class P_4302 : WinSkattFormWorksheet
         //fält Personnummer 411005001
         SetField(411005001, WinSkattMain.Instance.BasInfo.PersonNo);
         //fält Telefonnummer 411005076
-        SetField(411005076, WinSkattMain.Instance.BasInfo.TelephoneNo);
+        if (!IsUserChangedField(411005076))
+            SetField(411005076, WinSkattMain.Instance.BasInfo.TelephoneNo);
 
     }
 
