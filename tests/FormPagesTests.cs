@@ -70,6 +70,21 @@ namespace Tests
             }
         }
 
+        private class Return2 : P_2_1
+        {
+            private readonly FormModel model;
+
+            public Return2(FormModel model) : base(135000, 1)
+            {
+                this.model = model;
+            }
+
+            public override FormModel FormModel
+            {
+                get { return model; }
+            }
+        }
+
         [Fact]
         public void MileageLogRowsGiveTheirDistanceAndTheTotal()
         {
@@ -120,6 +135,18 @@ namespace Tests
 
             Assert.Equal("2013-02-15", page.GetXField(226005171));
             Assert.Equal("", page.GetXField(226005178));
+        }
+
+        [Fact]
+        public void Return2KeepsTypedAdjustmentsWithoutLinkedBpbf()
+        {
+            Return2 page = new Return2(ModelWith(135, 1));
+            page.SetField(135000012, 5000.0);
+            page.SetField(135000013, 3000.0);
+            page.GetValuesFromBPBF();
+
+            Assert.Equal(5000, page.GetField(135000012));
+            Assert.Equal(3000, page.GetField(135000013));
         }
 
         [Fact]

@@ -454,8 +454,8 @@ namespace Forms
             }
 
             //Om fältet inte är ifylld eller BPBF inte finns med så ska inte värdet låsas
-            if (IsXSet(135000906) && isBPBFLinked != false ||
-                !(FormExist(137) || FormExist(136)))
+            if ((IsXSet(135000906) || !(FormExist(137) || FormExist(136))) &&
+                isBPBFLinked != false)
             {
                 // A zero is shown in 012 only when both sums are zero.
                 if (rakMerVarde == 0 && slopMerVarde == 0)
