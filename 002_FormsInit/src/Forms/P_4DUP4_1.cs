@@ -28,14 +28,15 @@ namespace Forms {
       // Sums are worked out before the accounting year is filled in; they do not depend on it.
       SumAll();
       // The accounting year is expected as "from-to". A value without a dash leaves split with a
-      // single element, and split[1] then throws.
+      // single element, and the to-field is then not written.
       if(WinSkattMainClass.WinSkattMain.Instance.AppData.RakenAr.Length != 0) {
         string[] split =
           WinSkattMainClass.WinSkattMain.Instance.AppData.RakenAr.Split('-');
         SetField(CtrlNo.P_4DUP4_1.RAK_AR_FR_OCH_MED,
           split[0]);
-        SetField(CtrlNo.P_4DUP4_1.RAK_AR_T_OCH_MED,
-          split[1]);
+        if(split.Length > 1)
+          SetField(CtrlNo.P_4DUP4_1.RAK_AR_T_OCH_MED,
+            split[1]);
       }
       return 0;
     }
