@@ -41,13 +41,14 @@ namespace Forms
 
       SumAll();
 
-      // The accounting year is split at '-' into start and end. A value without '-' would leave
-      // rakenar[1] out of range.
+      // The accounting year is split at '-' into start and end. A value without '-' only sets
+      // the start.
       if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
       {
         string[] rakenar = WinSkattMain.Instance.AppData.RakenAr.Split('-');
         SetField(145000006, rakenar[0]);
-        SetField(145000007, rakenar[1]);
+        if (rakenar.Length > 1)
+          SetField(145000007, rakenar[1]);
       }
 
       return (0);
