@@ -393,8 +393,8 @@ namespace Forms
             }
 
             #region Sortera och lista om
-            // Sorting compares the formatted strings character by character, so "100,00" comes
-            // before "9,00"; only the name and hyphenated date sort as expected.
+            // Name and hyphenated date sort as text; the amount, count and percent columns sort by
+            // their parsed numeric values.
             if (column == null)
             {
                column = WinSkattForm.column_LastClicked;
@@ -409,15 +409,15 @@ namespace Forms
                 }
                 else if (temptext == "Aktuellt antal")
                 {
-                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return cvo0.Aktuelltantal.CompareTo(cvo1.Aktuelltantal); });
+                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return CompareNumeric(cvo0.Aktuelltantal, cvo1.Aktuelltantal); });
                 }
                 else if (temptext == "Anskaffningspris")
                 {
-                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return cvo0.Anskaffningspris.CompareTo(cvo1.Anskaffningspris); });
+                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return CompareNumeric(cvo0.Anskaffningspris, cvo1.Anskaffningspris); });
                 }
                 else if (temptext == "Marknadsvärde")
                 {
-                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return cvo0.Marknadsvarde.CompareTo(cvo1.Marknadsvarde); });
+                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return CompareNumeric(cvo0.Marknadsvarde, cvo1.Marknadsvarde); });
                 }
                 else if (temptext == "Datum för senaste kurs")
                 {
@@ -425,11 +425,11 @@ namespace Forms
                 }
                 else if (temptext == "Förändring (kr)")
                 {
-                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return cvo0.Forandringkr.CompareTo(cvo1.Forandringkr); });
+                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return CompareNumeric(cvo0.Forandringkr, cvo1.Forandringkr); });
                 }
                 else if (temptext == "Förändring (%)")
                 {
-                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return cvo0.Forandringprocent.CompareTo(cvo1.Forandringprocent); });
+                    lvciTemp.Sort(delegate(VardepapperCollectionObject cvo0, VardepapperCollectionObject cvo1) { return CompareNumeric(cvo0.Forandringprocent, cvo1.Forandringprocent); });
                 }
                 // The comparers sort ascending and Ascending reverses, so the direction value has
                 // the opposite effect.
@@ -456,9 +456,8 @@ namespace Forms
             SetField(750000890L, totalAnsk);
             SetField(750000891L, totalMarknad);
             SetField(750000893L, totalForandringKr);
-            // Total change as percent of total cost; a zero cost gives a division by zero, which
-            // yields NaN or infinity.
-            SetField(750000894L, 100*(totalForandringKr / totalAnsk));
+            // Total change as percent of total cost; a zero cost gives zero.
+            SetField(750000894L, totalAnsk != 0 ? 100*(totalForandringKr / totalAnsk) : 0);
             
             UpdateCtrls();
             SetFocusOnField(750000006L);
@@ -589,10 +588,10 @@ namespace Forms
                             }
                             else if (tmpHandelsetyp.Contains("Sälj"))
                             {
-                                // A sale lowers the count by the absolute quantity, but the cost
-                                // is lowered by the signed quantity times the average.
+                                // A sale lowers the count by the absolute quantity, and the cost
+                                // by the absolute quantity times the average.
                                 noOfStocks = noOfStocks - System.Math.Abs(tmpAntal);
-                                sum = sum - (no * tmpAntal);
+                                sum = sum - (no * System.Math.Abs(tmpAntal));
                             }
                         }
                     }
@@ -608,6 +607,20 @@ namespace Forms
             return 0;
             
             
+        }
+
+        /// <summary>
+        /// Compares two list values by their numbers; a value that is no number, such as an empty
+        /// one, comes before every number.
+        /// </summary>
+        private static int CompareNumeric(string a, string b)
+        {
+            double x = 0;
+            double y = 0;
+            bool hasX = Double.TryParse(a, out x);
+            bool hasY = Double.TryParse(b, out y);
+            if (hasX != hasY) return hasX ? 1 : -1;
+            return x.CompareTo(y);
         }
 
         /// <summary>
@@ -653,7 +666,7 @@ namespace Forms
     }
 
     /// <summary>
-    /// One list row; all values are preformatted strings, which is also what the sorting compares.
+    /// One list row; all values are preformatted strings, parsed back to numbers when sorting numeric columns.
     /// </summary>
     public class VardepapperCollectionObject
     {
