@@ -3409,14 +3409,17 @@ namespace Forms
                         }
                         if (P_BILAGEHANTERARE.DeklarationStatus[i].desc != P_BILAGEHANTERARE.MessageList[i].description || P_BILAGEHANTERARE.DeklarationStatus[i].control != P_BILAGEHANTERARE.MessageList[i].controlToSetFocusOn || P_BILAGEHANTERARE.DeklarationStatus[i].multNo != tempMultNo)
                         {
-                            P_BILAGEHANTERARE.DeklarationStatus.RemoveAt(i);
+                            P_BILAGEHANTERARE.DeklarationStatus.RemoveAt(i--);
                             FoundChange = true;
+                            tempMultNo = 0;
+                            continue;
                         }
                         tempMultNo = 0;
                     }
                     else
                     {
-                        P_BILAGEHANTERARE.DeklarationStatus.RemoveAt(i);
+                        P_BILAGEHANTERARE.DeklarationStatus.RemoveAt(i--);
+                        continue;
                     }
                     if (FoundChange)
                     {
