@@ -472,9 +472,13 @@ namespace Forms
                 // first moved out to the root trees.
                 if (found2 == false)
                 {
-                    DisconnectChildren(item, 0);
+                    while (item.Items.Count > 0)
+                    {
+                        DisconnectChildren(item, 0);
+                    }
                     RemoveElement(item);
                     done = true;
+                    i--;
                 }
                 else
                 {
@@ -507,9 +511,12 @@ namespace Forms
                 }
                 else if (item.Items.Count > 0)
                 {
-                    // The loop keeps going after a child subtree search, so a later sibling that
-                    // does not match can overwrite a true result with false.
+                    // The loop stops as soon as a child subtree contains the form.
                     foundform = CheckForMissingForms(form, item);
+                    if (foundform == true)
+                    {
+                        break;
+                    }
                 }
             }
 
