@@ -234,17 +234,16 @@ namespace Forms
             }
             else
             {
-                // With the footer option off, the footer fields are still filled with fixed
-                // content and the current date.
+                // With the footer option off, the footer fields are cleared.
                 if (!IsFarProcess)
                 {
                     Image img1 = (Canvas.FindName("P_FOLJEBREVREKO_1_100") as Image);
                     img1.Visibility = System.Windows.Visibility.Hidden;
                 }
-                SetField(142000103, "BL Skatt 2013.13.106");
+                SetField(142000103, null);
                 SetField(142000108, null);
-                SetField(142000109, "1(1)");
-                SetField(142000116, DateTime.Today.ToShortDateString());
+                SetField(142000109, null);
+                SetField(142000116, null);
             }
         }
 
