@@ -102,7 +102,7 @@ public class P_K5 : WinSkattFormWorksheet
     // The value is capped at the smaller of the page 2 ceiling and the positive total. This has to
     // run after 180000070 has been recalculated.
     if(IsXSet(180000046))
-      SetField(180000075, CTMath.MinValue(GetField(180005073), GetField(180000070)));
+      SetField(180000075, CTMath.MinValue(1450000 * (GetField(180000030) / 100.0), GetField(180000070)));
 
     UpdatePage2(popUpDisplayed);
   }
