@@ -169,9 +169,12 @@ namespace Forms
                                 tmpCBI.Tag = dr[3] + "¤" + FMV + "¤" + FVP;
                                 tmpCBI.Content = dr[2];
                                 cbFsg.Items.Add(tmpCBI);
+                                omkostnadThisYear += (Double)dr[5];
+                            }
+                            if (dr[2].ToString() != "" && (Double)dr[3] < 0)
+                            {
                                 FMV += (Double)dr[3];
                                 FVP += (Double)dr[5];
-                                omkostnadThisYear += (Double)dr[5];
                             }
                         }
 
