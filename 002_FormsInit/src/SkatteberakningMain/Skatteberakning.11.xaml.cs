@@ -226,8 +226,8 @@ namespace SkatteberakningMain
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931005012, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900010032, 1), 1);
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931005014, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900010033, 1), 1);
 
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931025101, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900000081, 1) == 1 ? 1 : 0, 1);
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931025401, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900000081, 1) == 1 ? 1 : 0, 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931025101, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900000081, 1) == 0 ? 1 : 0, 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(931025401, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(900000081, 1) == 0 ? 1 : 0, 1);
 
                 // 931005201 and 931005202 form a complementary pair from raknarGenerellNedsAuto.
                 // The pull reads only 931005201 back.
@@ -1108,6 +1108,7 @@ namespace SkatteberakningMain
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000097, indata.kiRantaBasRantaAndrat, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000098, indata.kiRantaBeraknad, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000070, indata.kiRanta, 1);
+            WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000062, indata.forseningsAvgift, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000185, indata.kiRantaKomplDatum2, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000125, indata.underlagPensionAnstallning, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900000128, indata.underlagPensionAnnatForvarv, 1);
