@@ -393,9 +393,9 @@ namespace SkatteberakningMain
                         GetPreliminarYear(ref prelYear1, ref prelYear2, ref prelExist);
                         if (WinSkattMain.Instance.AnyForm.FormExist(370, 1))
                         {
-                            // This tab writes to HB_ManuelltNY, the same checkbox the next-year
-                            // partnership tab sets from form 375.
-                            HB_ManuelltNY.IsChecked = WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1;
+                            // This tab writes to HB_Manuellt; the next-year partnership tab sets
+                            // HB_ManuelltNY from form 375.
+                            HB_Manuellt.IsChecked = WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1;
                         }
                         Sum("SH");
                         SetVisibleElements(prelYear1, prelYear2, prelExist);
@@ -568,9 +568,9 @@ namespace SkatteberakningMain
                             while (j != 0)
                             {
                                 // The year is read from characters 9 to 12 of field 409000001; a
-                                // value shorter than 13 characters makes Substring throw
-                                // ArgumentOutOfRangeException, which is not caught here.
-                                year = FormatString.StringToLong(WinSkattMain.Instance.AnyForm.GetXField(409000001, j).Substring(9, 4));
+                                // value shorter than 13 characters gives year 0.
+                                string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, j);
+                                year = field409.Length >= 13 ? FormatString.StringToLong(field409.Substring(9, 4)) : 0;
                                 if (year == long.Parse("2013"))
                                     year1 = year;
                                 else if (year == long.Parse("2014"))
