@@ -594,7 +594,11 @@ namespace SkatteberakningMain
             // Split never returns null; ss is null only when no case matched.
             if (ss != null)
                 if (ss.Length > 1)
-                    dnr = long.Parse(ss[1]);
+                {
+                    long parsed;
+                    if (long.TryParse(ss[1], out parsed))
+                        dnr = parsed;
+                }
 
             if (fysiker)
             {
