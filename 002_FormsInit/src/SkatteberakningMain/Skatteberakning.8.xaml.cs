@@ -132,7 +132,7 @@ namespace SkatteberakningMain
             }
             else if (WinSkattMain.Instance.AnyForm.GetField(375000158, 1) == 0 && WinSkattMain.Instance.AnyForm.GetField(375000160, 1) == 1)
             {
-                WinSkattMain.Instance.AnyForm.SetField(375000159, -(WinSkattMain.Instance.AnyForm.GetField(375000159, 1)));
+                WinSkattMain.Instance.AnyForm.SetField(375000159, CoreCommonTypes.CTMath.AbsValue(WinSkattMain.Instance.AnyForm.GetField(375000159, 1)));
             }
             double Overskjutande = WinSkattMain.Instance.AnyForm.GetField(375000159, 1);
 
