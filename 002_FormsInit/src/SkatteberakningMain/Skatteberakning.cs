@@ -149,7 +149,7 @@ namespace SkatteberakningMain
             }
             else if ((WinSkattMain.Instance.AnyForm.GetField(370000158, 1, null) == 0) && (WinSkattMain.Instance.AnyForm.GetField(370000160, 1, null) == 1))
             {
-                WinSkattMain.Instance.AnyForm.SetField(370000159, -WinSkattMain.Instance.AnyForm.GetField(370000159, 1, null), 1);
+                WinSkattMain.Instance.AnyForm.SetField(370000159, CTMath.AbsValue(WinSkattMain.Instance.AnyForm.GetField(370000159, 1, null)), 1);
             }
 
             Int = WinSkattMain.Instance.AnyForm.GetField(370000159, 1, null);
