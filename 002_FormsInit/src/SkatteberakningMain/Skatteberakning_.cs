@@ -307,6 +307,7 @@ namespace SkatteberakningMain
                     // Handelsbolag nya
                     case "HB_SkatteavdragNY":
                         WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField((375000000 + 32), CoreCommonTypes.FormatString.StringToDouble(HB_SkatteavdragNY.Text), 1);
+                        berakna = true;
                         break;
 
                     // Handelsbolag gamla
