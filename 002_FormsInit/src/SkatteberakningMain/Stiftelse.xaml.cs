@@ -512,7 +512,7 @@ namespace SkatteberakningMain {
 
             if (b == false && StiftelseChooseBilaga.Items.Count > 0)
             {
-                StiftelseNYChooseBilaga.SelectedIndex = 0;
+                StiftelseChooseBilaga.SelectedIndex = 0;
             }
 
             // Pushes the 920 values back to the attachment. The trailing comments name the source
