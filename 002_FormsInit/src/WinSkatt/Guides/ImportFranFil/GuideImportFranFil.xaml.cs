@@ -42,6 +42,7 @@ namespace WinSkatt.Guides.ImportFranFil
         public ICollectionView _fileListViewCollection;
         private int fileCountFolderInnevarande = 0;
         private int fileCountBokslutsFilerInnevarande = 0;
+        private string listedFolderInnevarande = "";
         private string _filterString = "";
         public string regKeyInne;
         public string regKeySettings;
@@ -227,17 +228,20 @@ namespace WinSkatt.Guides.ImportFranFil
             {
                 dataFolder = pathTofiles;
             }
+            if (!Directory.Exists(dataFolder))
+            {
+                dataFolder = mydocuments;
+            }
             DirectoryInfo tempDir = new DirectoryInfo(dataFolder);
 
             // GetFiles returns every entry in the folder, not only those with the extension. That
             // full count drives the reload check and the progress bar.
             FileInfo[] files = tempDir.GetFiles();
             List<object> FileListMain = null;
-            // The reload is skipped when the folder holds as many entries as at the last listing
-            // and the collection still holds the number then listed. Both counts start at zero and
-            // are stored only after a non-empty listing, so an empty folder on the first call also
-            // returns here.
-            if (files.Length == fileCountFolderInnevarande && fileCountBokslutsFilerInnevarande == FileCollection.Count)
+            // The reload is skipped when the same folder as at the last listing holds as many
+            // entries as then and the collection still holds the number then listed. The folder
+            // and both counts are stored only after a non-empty listing.
+            if (dataFolder == listedFolderInnevarande && files.Length == fileCountFolderInnevarande && fileCountBokslutsFilerInnevarande == FileCollection.Count)
             {
                 tBlockSokvag.Visibility = Visibility.Visible;
                 tBlockAntal.Visibility = Visibility.Visible;
@@ -444,6 +448,7 @@ namespace WinSkatt.Guides.ImportFranFil
                     // of this method compares against them.
                     fileCountFolderInnevarande = files.Length;
                     fileCountBokslutsFilerInnevarande = FileCollection.Count;
+                    listedFolderInnevarande = dataFolder;
 
                     // Företag gets the up arrow by default. The previously sorted header loses its
                     // arrow unless it is Företag, and Sort below sets the arrow for the saved
@@ -537,6 +542,10 @@ namespace WinSkatt.Guides.ImportFranFil
             }
 
             FilterString = txtBox.Text;
+            if (_fileListViewCollection == null)
+            {
+                return;
+            }
 
             // An empty search text removes the filter instead of matching everything.
             if (FilterString.Length != 0)
