@@ -53,6 +53,8 @@ public partial class GuideOppna : RibbonWindow
     private int fileCountBokslutsFilerInnevarande = 0;
     private int fileCountFolderForegaende = 0;
     private int fileCountBokslutsFilerForegaende = 0;
+    private string folderInnevarande = "";
+    private string folderForegaende = "";
     public string regKeyInne = "";
     public string regKeyFore = "";
     public string regKeySettings = "";
@@ -276,10 +278,10 @@ public partial class GuideOppna : RibbonWindow
       List<object> theFile = null;
       if (isThisYear)
       {
-        // Skips rebuilding only when both the folder's total file count and the listed count match
+        // Skips rebuilding only when the folder, its total file count and the listed count match
         // the last successful load. A file that changed in place without changing either count is
         // not picked up until the counts differ.
-        if (Files.Length == fileCountFolderInnevarande && fileCountBokslutsFilerInnevarande == FileCollection.Count) //Nollställ inte, ingenting har hänt i bokslutsfilerna
+        if (dataFolder == folderInnevarande && Files.Length == fileCountFolderInnevarande && fileCountBokslutsFilerInnevarande == FileCollection.Count) //Nollställ inte, ingenting har hänt i bokslutsfilerna
         {
           tBlockSokvag.Visibility = Visibility.Visible;
           tBlockSokvagForegaende.Visibility = Visibility.Hidden;
@@ -291,7 +293,7 @@ public partial class GuideOppna : RibbonWindow
       }
       else
       {
-        if (Files.Length == fileCountFolderForegaende && fileCountBokslutsFilerForegaende == FileCollectionForegaende.Count) //Nollställ inte, ingenting har hänt i bokslutsfilerna
+        if (dataFolder == folderForegaende && Files.Length == fileCountFolderForegaende && fileCountBokslutsFilerForegaende == FileCollectionForegaende.Count) //Nollställ inte, ingenting har hänt i bokslutsfilerna
         {
           tBlockSokvagForegaende.Visibility = Visibility.Visible;
           tBlockSokvag.Visibility = Visibility.Hidden;
@@ -547,6 +549,7 @@ public partial class GuideOppna : RibbonWindow
           // early-return check.
           fileCountFolderInnevarande = Files.Length;
           fileCountBokslutsFilerInnevarande = FileCollection.Count;
+          folderInnevarande = dataFolder;
         }
         else
         {
@@ -557,6 +560,7 @@ public partial class GuideOppna : RibbonWindow
 
           fileCountFolderForegaende = Files.Length;
           fileCountBokslutsFilerForegaende = FileCollectionForegaende.Count;
+          folderForegaende = dataFolder;
         }
 
         // The Företag arrow is set first as the default. Sort then moves the arrow to the saved
@@ -617,12 +621,16 @@ public partial class GuideOppna : RibbonWindow
       // Both search boxes share one FilterString. The latest edited box's text is what AllFilter
       // uses for whichever view it refreshes.
       FilterString = filterBox.Text;
+      if ((filterBox.Name == "tBoxSok" ? _fileListViewCollection : _fileListViewCollectionForegaende) == null)
+      {
+        return ;
+      }
       if (filterBox.Name == "tBoxSok")
       {
         if (FilterString.Length > 0)
         {
           // _fileListViewCollection is null until a non-empty list has been loaded, so typing
-          // before that would fail here.
+          // before that returns above.
           _fileListViewCollection.Filter = AllFilter;
           _fileListViewCollection.Refresh();
         }
