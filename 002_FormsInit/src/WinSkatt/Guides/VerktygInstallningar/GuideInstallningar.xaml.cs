@@ -385,11 +385,17 @@ namespace WinSkatt.Guides.VerktygInstallningar
                     pathToExternFolderAll += "\\" + "Daglig säkerhetskopiering alla";
                 }
 
-                if (!Directory.Exists(pathToExternFolderAll))
+                try
                 {
-                    Directory.CreateDirectory(pathToExternFolderAll);
-                    reg.Write("backupexternall", pathToExternFolderAll);
-                    QuickMessage.Show("Mappen " + pathToExternFolderAll + " har skapats.");
+                    if (!Directory.Exists(pathToExternFolderAll))
+                    {
+                        Directory.CreateDirectory(pathToExternFolderAll);
+                        reg.Write("backupexternall", pathToExternFolderAll);
+                        QuickMessage.Show("Mappen " + pathToExternFolderAll + " har skapats.");
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
 
@@ -1205,6 +1211,11 @@ namespace WinSkatt.Guides.VerktygInstallningar
             // The tail starts at the first backslash at or after one third of the length, so the
             // shown tail keeps whole folder names.
             int pos = path.IndexOf("\\", path.Length / 3);
+            // With no backslash past one third, the tail starts at the last backslash.
+            if (pos < 0)
+            {
+                pos = path.LastIndexOf("\\");
+            }
             return path.Substring(0, firstIndex + 1) + "..." + path.Remove(0, pos);
         }
 
