@@ -413,7 +413,7 @@ namespace WinSkatt
                     // Drag-scrolling starts only when the page can scroll vertically. A page that
                     // scrolls only sideways gets none, and the bot managers are skipped for this
                     // press.
-                    if (scroll.ScrollableHeight == 0.0)
+                    if (scroll == null || scroll.ScrollableHeight == 0.0)
                     {
                         return;
                     }
