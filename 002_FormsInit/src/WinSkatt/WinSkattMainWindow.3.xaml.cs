@@ -386,7 +386,7 @@ namespace WinSkatt
             RibbonControls.Button foretagsuppgifterButton = new RibbonControls.Button();
             // ShowForm serves many controls on several tabs. Adding another caller means the
             // handler has to be able to recognise it.
-            foretagsuppgifterButton.Click += ShowDialog;
+            foretagsuppgifterButton.Click += ShowForm;
             layoutLocals.Add("foretagsuppgifterButton", foretagsuppgifterButton);
             rgOvrigt = new RibbonControls.Group();
             rbAnteckningar = new RibbonControls.Button();
