@@ -57,9 +57,9 @@ namespace WinSkattConversionManager
                 {
                     for (int k = 0; k < tmpForm.PageList.Count; k++)
                     {
-                        // Every pass of the k loop uses page 0's PageNo, so a form with several
-                        // pages is summed once per page against its first page.
-                        WinSkattForm worksheetTmp = WinSkattMain.Instance.CreateTemplateForm(((Page)tmpForm.PageList[0]).PageNo, tmpForm.MultNo);
+                        // Each pass of the k loop builds the template from page k's PageNo, so
+                        // every page of the form is summed once.
+                        WinSkattForm worksheetTmp = WinSkattMain.Instance.CreateTemplateForm(((Page)tmpForm.PageList[k]).PageNo, tmpForm.MultNo);
                         if (worksheetTmp is WinSkattFormWorksheet)
                         {
                             ((WinSkattFormWorksheet)worksheetTmp).FarPreProcessForm();
@@ -235,11 +235,9 @@ namespace WinSkattConversionManager
             bool fromDSOorAnstand = false;
             if (isIntroDSO && oldVersion != "" && WinSkattMain.GetTypeOfDeclaration(oldVersion) != WinSkattMain.DeclarationType.P1)
                 fromDSOorAnstand = true;
-            // Versions are compared by removing the dots and comparing as numbers, e.g.
-            // "2013.5.107" gives 20135107 and "2013.13.106" gives 201313106. This only orders
-            // correctly while the two-digit middle part keeps the longer numbers larger;
-            // "2013.9.101" (20139101) still sorts below all 2013.1x versions.
-            if (long.Parse(nrOfVersion.Replace(".", "")) <= long.Parse("2013.13.106".Replace(".", "")))
+            // Versions are compared part by part as numbers, so "2013.9.101" sorts below all
+            // 2013.1x versions and any later year sorts above 2013.13.106.
+            if (new Version(nrOfVersion) <= new Version("2013.13.106"))
             {
 
                 int tmpCnt = 0;
