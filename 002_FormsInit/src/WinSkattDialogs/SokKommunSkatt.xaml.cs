@@ -11,7 +11,7 @@ namespace WinSkattDialogs
     {
         /// <summary>
         /// Static fields carry the dialog's result after Open returns and keep the last entered
-        /// values between openings. Cancel is true only after Avbryt.
+        /// values between openings. Cancel is false only after OK.
         /// </summary>
         public static bool Cancel = false;
         public static String Kommun = "";
@@ -85,6 +85,7 @@ namespace WinSkattDialogs
 
                      
             x = 0;
+            Cancel = true;
         }
 
         //----------------------------------------------------------------------------
