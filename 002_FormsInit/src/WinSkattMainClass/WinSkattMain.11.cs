@@ -57,10 +57,12 @@ namespace WinSkattMainClass
               {
                 string[] _range = _kontot.Split('-');
 
-                // Both ends must parse as integers, or int.Parse throws before the range is
-                // tested.
-                int _min = int.Parse(_range[0]);
-                int _max = int.Parse(_range[1]);
+                // Both ends are parsed as integers where possible; text that does not parse
+                // leaves zero and the range is still tested.
+                int _min;
+                int.TryParse(_range[0], out _min);
+                int _max;
+                int.TryParse(_range[1], out _max);
 
                 if (WinSkattMainClass.WinSkattMain.AccountTester.IsAccountInAccounts(konto, _row[1].ToString()) == true)
                 {
