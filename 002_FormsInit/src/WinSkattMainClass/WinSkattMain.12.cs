@@ -62,11 +62,12 @@ namespace WinSkattMainClass
             }
 
             // Each supported form number is allowed only when no main form is open (0) or the open
-            // main form is one of its listed partners. formNo 0 passes with no check, and any
+            // main form is one of its listed partners. formNo 0 and 1 pass with no check, and any
             // number not listed aborts.
             switch (formNo)
             {
                 case 0:
+                case 1:
                     break;
                 case 136:
                 case 183:
