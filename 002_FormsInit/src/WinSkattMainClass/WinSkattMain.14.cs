@@ -399,11 +399,15 @@ namespace WinSkattMainClass
                                             second = newLine[1].Split(new[] { '-' });
                                         }
                                     }
-                                    // This loop stops at the first '+' term that contains '-'.
-                                    // That term's parts are converted by the first/second loops
+                                    // This loop skips every '+' term that contains '-'.
+                                    // Such a term's parts are converted by the first/second loops
                                     // instead.
-                                    for (int i = 0; newLine != null && i < newLine.Length && !newLine[i].Contains("-"); i++)
+                                    for (int i = 0; newLine != null && i < newLine.Length; i++)
                                     {
+                                        if (newLine[i].Contains("-"))
+                                        {
+                                            continue;
+                                        }
                                         split = newLine[i].Split(new[] { '_' });
                                         updateWorksheetNo = (ApplicationInfo.FormInfo).GetWorksheetNo("P_" + split[1]);
                                         updateControlNo = updateWorksheetNo * 1000 + (long.Parse(split[2]) - 1) * 5;
@@ -593,13 +597,13 @@ namespace WinSkattMainClass
             gen1_FormInformation = new List<string>();
             // File.Open runs before the try, so a missing or locked file throws to the caller.
             // Once the try is entered, the finally below closes the stream.
-            Stream fileData = File.Open(path, FileMode.Open);
+            Stream fileData = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             StringBuilder sb = new StringBuilder(); //Need to decrypt import files
             bool fileLoaded = true;
 
             try
             {
-                if (!path.EndsWith(".pg"))
+                if (!path.EndsWith(".pg", StringComparison.OrdinalIgnoreCase))
                 {
                     fileLoaded = false;
                 }
@@ -785,7 +789,7 @@ namespace WinSkattMainClass
                                                                             if (items4[j5].Name == "FieldList")
                                                                             {
                                                                                 node = items4[j5].FirstChild;
-                                                                                if (node.Name == "anytype")
+                                                                                if (node != null && node.Name == "anytype")
                                                                                 {
                                                                                     XmlNodeList items5 = items4[j5].ChildNodes;
                                                                                     for (int j6 = 0; j6 < items5.Count; j6++)
