@@ -5,7 +5,7 @@ namespace WinSkattMainClass {
       gen1_FormInformation = new System.Collections.Generic.List<string>();
       // The file is opened before the try block, so a missing or locked file throws straight to
       // the caller instead of showing the import error message.
-      System.IO.Stream sr = System.IO.File.Open(path, System.IO.FileMode.Open);
+      System.IO.Stream sr = System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
       System.Text.StringBuilder sb = new System.Text.StringBuilder();
       bool go = true;
       bool firstTimeSkatte = false;
@@ -189,11 +189,12 @@ namespace WinSkattMainClass {
                                                   }
                                                   if(fieldValues[fvi].Name == "Value") {
                                                     // For D and F types, a dot decimal separator is
-                                                    // rewritten to a comma before parsing with the
-                                                    // current culture, so "12.5" is read as "12,5".
+                                                    // rewritten to the current culture's decimal
+                                                    // separator before parsing with the current
+                                                    // culture, so "12.5" is read as 12.5.
                                                     if(type == "D" || type == "F") {
                                                       if(fieldValues[fvi].InnerText.Contains(".")) {
-                                                        string val = fieldValues[fvi].InnerText.Replace(".", ",");
+                                                        string val = fieldValues[fvi].InnerText.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 
                                                         value = double.Parse(val);
                                                       } else {
