@@ -133,6 +133,7 @@ namespace WinSkattMainClass
 
                 if (filNamn == "")
                 {
+                    path = Path.GetDirectoryName(FileName);
                     if (!Directory.Exists(path + @"\Basuppgifter"))
                     {
                         Directory.CreateDirectory(path + @"\Basuppgifter");
