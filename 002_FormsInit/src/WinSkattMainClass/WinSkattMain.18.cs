@@ -261,7 +261,7 @@ namespace WinSkattMainClass {
                     FormatString.StringToLong(data[2]);
                     ponoActiveTo = FormatString.StringToLong(data[3]);
 
-                    FormInformation.FormInfo.Serie forminfoSerie = (FormInformation.FormInfo.Serie) ApplicationInfo.FormInfo.GetSerie(this.FormNo);
+                    FormInformation.FormInfo.Serie forminfoSerie = (FormInformation.FormInfo.Serie) ApplicationInfo.FormInfo.GetSerie(ponoActiveFrom);
                     Form activeMultForm = Instance.FormModel.GetForm(ponoActiveFrom, activeMult);
                     if (forminfoSerie == FormInformation.FormInfo.Serie.FORMS && activeMultForm != null && ponoActiveTo != 0) {
                         bool done = false;
