@@ -120,7 +120,9 @@ namespace WinSkattMainClass
                                 // index. Only the form and page numbers are rewritten before
                                 // saving. The instance and field index stay the same, so the
                                 // helper attaches to the same position on the new form.
-                                if (MainCore.BerakningshjalpObject.BerakningshjalpExist(oldForm, mult, oldPageno, fieldIndex))
+                                // With a given TableModel, existence is decided by looking the helper
+                                // up in its own table rather than in the live one.
+                                if (tables != null || MainCore.BerakningshjalpObject.BerakningshjalpExist(oldForm, mult, oldPageno, fieldIndex))
                                 {
                                     MainCore.BerakningshjalpObject beraknignshjalp = null;
                                     if (tables == null)
@@ -132,15 +134,18 @@ namespace WinSkattMainClass
                                         beraknignshjalp = MainCore.BerakningshjalpObject.GetBerakningshjalp(oldForm, mult, oldPageno, fieldIndex, berakningshjalpDataTable);
                                     }
 
-                                    beraknignshjalp.FormNo = newForm;
-                                    beraknignshjalp.PageNo = newPageno;
-                                    if (tables == null)
+                                    if (beraknignshjalp != null)
                                     {
-                                        MainCore.BerakningshjalpObject.SaveBerakningshjalp(beraknignshjalp, null);
-                                    }
-                                    else
-                                    {
-                                        MainCore.BerakningshjalpObject.SaveBerakningshjalp(beraknignshjalp, berakningshjalpDataTable);
+                                        beraknignshjalp.FormNo = newForm;
+                                        beraknignshjalp.PageNo = newPageno;
+                                        if (tables == null)
+                                        {
+                                            MainCore.BerakningshjalpObject.SaveBerakningshjalp(beraknignshjalp, null);
+                                        }
+                                        else
+                                        {
+                                            MainCore.BerakningshjalpObject.SaveBerakningshjalp(beraknignshjalp, berakningshjalpDataTable);
+                                        }
                                     }
                                 }
                             }
