@@ -152,6 +152,9 @@ namespace WinSkattMainClass
                     {
                         ftg.ManuellIngang = false;
                     }                    
+                    ftg.Substansunderlag = _wgFaab.tbSubstansunderlag.Text;
+                    ftg.AlternativtFVarde = _wgFaab.tbSubstansAlternativtFVarde.Text;
+                    ftg.KapUnderlagForeKorr = _wgFaab.tBoxEKUnderlag.Text;
                     ftg.IsActiveftg = true;
 
                     DataTable faabForandring = ftg.TableModel.GetTable("FaabForandring");
