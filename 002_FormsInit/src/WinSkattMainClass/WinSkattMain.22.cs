@@ -210,15 +210,14 @@ namespace WinSkattMainClass
                         }
                     }
 
-                    // The year-specific fields are filled only when a 2014 row exists. Without
-                    // one, K10 keeps only the name, organisation number and the preserved fields.
-                    if (b14)
+                    // The year-specific fields are filled only when both a 2014 row and a 2013 row
+                    // exist. Without them, K10 keeps only the name, organisation number and the
+                    // preserved fields.
+                    if (b14 && row13 != null)
                     {
                         WinSkattMain.Instance.ActiveForm.SetCheckBoxStatus(205000917L, true);
                         WinSkattMain.Instance.ActiveForm.SetCheckBoxStatus(205005918L, true);
-                        // row13 is assumed non-null whenever a 2014 row exists. If the utdelning
-                        // table has a 2014 row but no 2013 row, row13 stays null and these
-                        // indexers throw NullReferenceException.
+                        // row13 and row14 are both non-null here, as the condition above requires.
                         WinSkattMain.Instance.ActiveForm.SetField(205000907L, row13[15], multNo);
 
                         WinSkattMain.Instance.ActiveForm.SetField(205000905L, row14[15], multNo);
