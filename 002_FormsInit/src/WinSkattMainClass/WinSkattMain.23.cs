@@ -273,7 +273,7 @@ namespace WinSkattMainClass
 					
 					for (int ss=0;ss<fixedPage.Children.Count;ss++)
 					{
-						Canvas canvas = fixedPage.Children[0] as Canvas;
+						Canvas canvas = fixedPage.Children[ss] as Canvas;
 
 						Matrix m = PresentationSource.FromVisual(Application.Current.MainWindow).CompositionTarget.TransformToDevice;
 						double devicePixelRatioX = m.M11;
