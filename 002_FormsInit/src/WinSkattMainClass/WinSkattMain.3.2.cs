@@ -270,7 +270,7 @@ namespace WinSkattMainClass
             /// </summary>
             private object StringToBrush(string str)
             {
-                string[] token = str.Split('-');
+                string[] token = SplitBrushFields(str);
                 if (token[0] == "SolidColorBrush")
                 {
                     System.Windows.Media.SolidColorBrush solid = new System.Windows.Media.SolidColorBrush();
@@ -414,6 +414,26 @@ namespace WinSkattMainClass
                     return "SolidColorBrush-" + ColorToString(solid.Color);
                 }
                 return "";
+            }
+            /// <summary>
+            /// Splits on '-' and joins a minus sign that follows a separator to the next field.
+            /// </summary>
+            private static string[] SplitBrushFields(string str)
+            {
+                string[] parts = str.Split('-');
+                List<string> fields = new List<string>();
+                string sign = "";
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    if (parts[i].Length == 0 && i < parts.Length - 1)
+                    {
+                        sign = "-";
+                        continue;
+                    }
+                    fields.Add(sign + parts[i]);
+                    sign = "";
+                }
+                return fields.ToArray();
             }
             private string ColorToString(System.Windows.Media.Color color)
             {
