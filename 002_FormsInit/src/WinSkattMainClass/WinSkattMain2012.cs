@@ -240,7 +240,7 @@ namespace WinSkattMainClass
                             // year holds the last value assigned above. That is field 779000008
                             // when form 779 exists, otherwise the text of the last field read in
                             // the 1991-1999 loop.
-                            if (year.Length != 0)
+                            if (instance.AnyForm.FormExist(779, form) && year.Length != 0)
                             {
                                 // An empty manual-entry year gives 0, so all years are included. A
                                 // non-numeric year makes Int32.Parse throw.
