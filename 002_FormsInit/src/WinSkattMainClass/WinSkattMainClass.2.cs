@@ -195,6 +195,7 @@ namespace WinSkattMainClass
                         }
                         else if (pdialog.PrintQueue.FullName.Contains("Programgruppen"))
                         {
+                            precalculatedDocument = new List<System.Windows.Documents.FixedDocument> { fd };
                             CorePrintEngine.XpsPrintHelper.printChoice = 0;
                         }
                         else
@@ -321,6 +322,8 @@ namespace WinSkattMainClass
                                 if (varObject.Manual_duplex == false && (aTicket.Duplexing != System.Printing.Duplexing.OneSided && fortry.PageNo == 1
                                    && Instance.GetFormNoOfPages(fortry.FormNo) == 2))
                                 {
+                                    if (!AddOpenGroup(aPrinter, precalculatedDocument, start, m, aSequenceOfPrints, aSequenceOfTickets, manualPrintList))
+                                        return false;
                                     start = m;
                                     slut = m + 1;
                                     aSequenceOfPrints.Add(start.ToString() + ":" + slut.ToString());
@@ -334,6 +337,8 @@ namespace WinSkattMainClass
                                       || (aTicket.Duplexing != System.Printing.Duplexing.OneSided && fortry.PageNo == 1
                                       && Instance.GetFormNoOfPages(fortry.FormNo) == 1)))
                                 {
+                                    if (!AddOpenGroup(aPrinter, precalculatedDocument, start, m, aSequenceOfPrints, aSequenceOfTickets, manualPrintList))
+                                        return false;
                                     start = m;
                                     slut = m;
                                     aSequenceOfPrints.Add(start.ToString() + ":" + slut.ToString());
@@ -646,6 +651,25 @@ namespace WinSkattMainClass
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Adds the range of documents from start to m - 1, if any are still open, as one
+        /// non-manual print with its own ticket.
+        /// </summary>
+        private bool AddOpenGroup(PrintQueue printer, List<System.Windows.Documents.FixedDocument> docs, int start, int m, ArrayList prints, ArrayList tickets, ArrayList manual)
+        {
+            if (start >= m)
+                return true;
+
+            System.Printing.PrintTicket openTicket = null;
+            if (!GetModifiedPrintTicket(printer, docs[m - 1], ref openTicket))
+                return false;
+
+            prints.Add(start.ToString() + ":" + (m - 1).ToString());
+            tickets.Add(openTicket);
+            manual.Add(false);
+            return true;
         }
 
         /// <summary>
