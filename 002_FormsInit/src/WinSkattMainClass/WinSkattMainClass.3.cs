@@ -64,8 +64,8 @@ namespace WinSkattMainClass
 
             try
             {
-                // The extension check is case-sensitive: "x.PG" is rejected. The old forms are
-                // still deleted and a blank form 613 is still created below.
+                // The extension check is case-sensitive: "x.PG" is rejected, and then no form is
+                // changed.
                 if (!path.EndsWith(".pg"))
                     rc = false;
                 if (rc)
@@ -100,6 +100,8 @@ namespace WinSkattMainClass
 
                     sr.Close();
                 }
+                if (!rc)
+                    return rc;
                 // Remove possible old forms
                 long multNo = instance.AnyForm.GetLastMultNoInForm(613);
                 // GetLastMultNoInForm is asked again after each delete, so the loop ends only when
@@ -594,14 +596,15 @@ namespace WinSkattMainClass
                                             true,
                                             "NEJ");
                                         // Only YES deletes the existing form. NO and CANCEL keep
-                                        // it, and the imported form is still added with the same
-                                        // MultNo.
+                                        // it, and the imported form is skipped.
                                         if (ret == CoreSharedResources.Dialogs.QuickMessage.ReturnValue.YES)
                                         {
                                             DeleteForm(testForm, blankett.multNo, false);
                                             DeleteTabItemToWorksheet(testForm, blankett.multNo);
 
                                         }
+                                        else
+                                            continue;
                                     }
                                 }
 
