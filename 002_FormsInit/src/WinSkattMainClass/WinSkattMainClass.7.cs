@@ -882,12 +882,13 @@ namespace WinSkattMainClass
                 }
             }
 
-            if (add != "")
+            if (add != "" && selectedIndex == 0)
             {
                 cbi = new ComboBoxItem();
                 cbi.Content = add;
                 cBoxHandlaggare.Items.Add(cbi);
                 cBoxHandlaggare.Items.SortDescriptions.Add(new System.ComponentModel.SortDescription("Content", System.ComponentModel.ListSortDirection.Ascending));
+                selectedIndex = cBoxHandlaggare.Items.IndexOf(cbi);
             }
 
             cBoxHandlaggare.SelectedIndex = selectedIndex;
