@@ -284,7 +284,7 @@ namespace WinSkattMainClass
             // If FullName is null, the printer name falls back to an empty string, so the default
             // passed on is never null. The printer already saved in the settings, or the sister
             // product's printer, is meant to take precedence over this value.
-            string printerName = pq.FullName != null ? pq.FullName : "";
+            string printerName = pq != null && pq.FullName != null ? pq.FullName : "";
             ModifyRegistry.SetDefaultKeyInRegistry(GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\installningar"),
                                              GetRegistry(@"Software\BL\FenraRex\FenraRex tax 2013\installningar"), "Skrivare", printerName);
             #endregion installningar
