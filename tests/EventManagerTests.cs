@@ -197,5 +197,23 @@ namespace Tests
             Assert.Equal(new[] { a, c }, manager.formsEntered);
             Assert.Equal(1, manager.currentFormInFormsEntered);
         }
+
+        [Fact]
+        public void AfterARemovalUndoTakesBackTheChangeOfTheCurrentForm()
+        {
+            RecordingEventManager manager = new RecordingEventManager();
+            Form a = MakeForm(102, 1);
+            Form c = MakeForm(182, 3);
+            manager.SetCurrentForm(a);
+            manager.Add(Change("a"));
+            manager.SetCurrentForm(MakeForm(135, 2));
+            manager.SetCurrentForm(c);
+            manager.Add(Change("c"));
+
+            manager.RemoveFromFormEntered(MakeForm(135, 2));
+            manager.Undo();
+
+            Assert.Equal(new object[] { "c" }, manager.Undone);
+        }
     }
 }

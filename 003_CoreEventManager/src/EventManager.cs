@@ -167,6 +167,7 @@ namespace CoreEventManager
         public void RemoveFormsEntered()
         {
             this.formsEntered.Clear();
+            this.currentFormInFormsEntered = 0;
             HandleSetCurrentForm();
         }
 
@@ -187,9 +188,9 @@ namespace CoreEventManager
                             // After a removal the current position always becomes the last entry,
                             // whatever it was before.
                             this.currentFormInFormsEntered = this.formsEntered.Count - 1;
-                            // Points undo and redo at the FormAction just before the match, or at
+                            // Points undo and redo at the FormAction of the new current form, or at
                             // the first one.
-                            if (i > 0) { this.currentFormAction = i - 1; } else { this.currentFormAction = 0; }
+                            if (this.formsEntered.Count > 0) { this.currentFormAction = Math.Max(0, this.formActions.FindIndex(fa => fa.form == this.formsEntered[this.formsEntered.Count - 1])); } else { this.currentFormAction = 0; }
                             // Restarts the scan so every history entry of this form is removed; j
                             // then increments, so index 0 is not checked again.
                             j = 0;
