@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Threading.Tasks;
 using CoreFileSerializer;
 using CoreFormModel;
 using CoreTableModel;
@@ -115,6 +116,16 @@ namespace Tests
         {
             if (o is List<object> list) foreach (object x in list) Flatten(x, lines);
             else lines.Add((string)o);
+        }
+
+        [Fact]
+        public void FileEndingInsideABlockLoadsWhatItHas()
+        {
+            Task<List<object>> load = Task.Run(() => SaveAndLoad(new List<object> { "a", FileSerializer.Constants.SIGN_START_BLOCK, "b" }));
+
+            Assert.True(load.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("a", load.Result[0]);
+            Assert.Equal(new List<object> { "b" }, load.Result[1]);
         }
 
         [Fact]

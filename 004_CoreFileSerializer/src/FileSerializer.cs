@@ -87,18 +87,17 @@ namespace CoreFileSerializer
                 int returncode;
                 do
                 {
-                    // The loop ends only when a nested call returns 2 on an end-block line. A
-                    // stream ending inside a block returns 0 forever, so an unclosed block never
-                    // terminates.
+                    // The loop ends when a nested call returns 2 on an end-block line, or 0 when
+                    // the stream ends inside an unclosed block.
                     returncode = Load(reader, newParent, root, onlyBasInfo);
-                } while (returncode != 2);
+                } while (returncode != 2 && returncode != 0);
                 parent.Add(newParent);
             }
             else parent.Add(line);
-            // Top-level entries recurse one line at a time until end of stream, while nested
-            // blocks return to their loop. With onlyBasInfo set, the root stops after its first
-            // entry, which may be a whole block.
-            if (parent == root && !reader.EndOfStream && !onlyBasInfo) Load(reader, parent, root, onlyBasInfo);
+            // Top-level entries are read one at a time in a loop until end of stream or a stray
+            // end-block line, while nested blocks return to their loop. With onlyBasInfo set, the
+            // root stops after its first entry, which may be a whole block.
+            while (parent == root && !reader.EndOfStream && !onlyBasInfo && Load(reader, parent, null, onlyBasInfo) != 2) { }
             return 1;
         }
 
