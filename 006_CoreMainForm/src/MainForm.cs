@@ -388,9 +388,9 @@ namespace CoreMainForm
           if (field.ElementInfo.ForegroundColor != "")
           {
             BrushConverter brushConverter = new BrushConverter();
-            // The brushes are compared by reference, and a new brush is built from the colour
-            // string each time, so a matching colour can still count as a difference.
-            if (txtBox.Foreground != brushConverter.ConvertFromString((field.ElementInfo.ForegroundColor)) as SolidColorBrush)
+            // The brushes are compared by colour, because a new brush is built from the colour
+            // string each time.
+            if (!SameBrushColor(txtBox.Foreground, brushConverter.ConvertFromString((field.ElementInfo.ForegroundColor)) as SolidColorBrush))
             {
               bElementPropertiesChanged = true;
             }
@@ -402,8 +402,8 @@ namespace CoreMainForm
           if (field.ElementInfo.FontName != "")
           {
             var fontConvert = new FontFamilyConverter();
-            // The font family is also compared by reference against a newly converted instance.
-            if (txtBox.FontFamily != fontConvert.ConvertFromString(field.ElementInfo.FontName) as FontFamily)
+            // The font family is compared by value against a newly converted instance.
+            if (!object.Equals(txtBox.FontFamily, fontConvert.ConvertFromString(field.ElementInfo.FontName) as FontFamily))
             {
               bElementPropertiesChanged = true;
             }
@@ -482,7 +482,7 @@ namespace CoreMainForm
           if (field.ElementInfo.BackgroundColor != "")
           {
             BrushConverter brushConverter = new BrushConverter();
-            if (txtBox.Background != brushConverter.ConvertFromString((field.ElementInfo.BackgroundColor)) as SolidColorBrush)
+            if (!SameBrushColor(txtBox.Background, brushConverter.ConvertFromString((field.ElementInfo.BackgroundColor)) as SolidColorBrush))
             {
               bElementPropertiesChanged = true;
             }
@@ -530,6 +530,16 @@ namespace CoreMainForm
       }
 
       return bElementPropertiesChanged;
+    }
+
+    private static bool SameBrushColor(Brush current, SolidColorBrush other)
+    {
+      SolidColorBrush solid = current as SolidColorBrush;
+      if (solid == null || other == null)
+      {
+        return (object)current == other;
+      }
+      return solid.Color == other.Color && solid.Opacity == other.Opacity;
     }
     #endregion
   }
