@@ -240,7 +240,8 @@ namespace CoreTableModel
             bool ok = false;
             if (fromTable != null && toTable != null)
             {
-                toTable = fromTable.Copy();
+                toTable.Reset();
+                toTable.Merge(fromTable);
                 toTable.AcceptChanges();
                 return ok = true;
             }
