@@ -35,11 +35,12 @@ namespace Forms
             if (WinSkattMain.Instance.AppData.RakenAr.Length != 0)
             {
                 // The financial year string is expected to have a '-' between start and end. A
-                // value without a separator would make rakenAr[1] out of range.
+                // value without a separator only sets the start.
                 string[] rakenAr = WinSkattMain.Instance.AppData.RakenAr.Split('-');
 
                 SetField(135000007, rakenAr[0]);
-                SetField(135000008, rakenAr[1]);
+                if (rakenAr.Length > 1)
+                    SetField(135000008, rakenAr[1]);
             }
 
             // Fields 012 and 013 are locked only while form 137 multiple 1 is linked to this
