@@ -323,9 +323,11 @@ namespace SkatteberakningMain
                         break;
                     case "HB_Forseningsavgift":
                         WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField((370000000 + 69), CoreCommonTypes.FormatString.StringToDouble(HB_Forseningsavgift.Text), 1);
+                        berakna = true;
                         break;
                     case "HB_ForseningsavgiftNY":
                         WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField((375000000 + 69), CoreCommonTypes.FormatString.StringToDouble(HB_ForseningsavgiftNY.Text), 1);
+                        berakna = true;
                         break;
                 }
                 // Recalculation runs once after the store, so it sees the value just written.
