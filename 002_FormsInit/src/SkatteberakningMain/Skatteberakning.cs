@@ -67,13 +67,12 @@ namespace SkatteberakningMain
             }
             else if ((WinSkattMain.Instance.AnyForm.GetField(370000005, 1, null) == 0) && (WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null) != "INK4"))
             {
-                // A value such as "4313-2" gives Rec[0] "4313" and MultNo 2. Without a dash,
-                // MultNo stays 1. long.Parse throws if the part after the first dash is not a
-                // whole number.
+                // A value such as "4313-2" gives Rec[0] "4313" and MultNo 2. Without a dash, or
+                // when the part after the first dash is not a whole number, MultNo is 1.
                 string[] Rec = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null).Split('-');
                 long MultNo = 1;
-                if (Rec.Length > 1)
-                    MultNo = long.Parse(Rec[1]);
+                if (Rec.Length > 1 && !long.TryParse(Rec[1], out MultNo))
+                    MultNo = 1;
 
                 // Form 412 is always read at instance 1, whatever MultNo is.
                 if (((WinSkattMain.Instance.AnyForm.FormExist(412, 1))) && (Rec[0].Trim() == "4620"))
@@ -250,8 +249,8 @@ namespace SkatteberakningMain
 
             string[] CurrentRecommended = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null).Split('-');
             long MultiplicationNumber = 1;
-            if (CurrentRecommended.Length > 1)
-                MultiplicationNumber = long.Parse(CurrentRecommended[1]);
+            if (CurrentRecommended.Length > 1 && !long.TryParse(CurrentRecommended[1], out MultiplicationNumber))
+                MultiplicationNumber = 1;
             // The active form is refreshed only when it is form 846 for the same instance number
             // as the recommendation and the recommendation is not INK4. The cast requires that
             // form to be a FormControlEvent.
