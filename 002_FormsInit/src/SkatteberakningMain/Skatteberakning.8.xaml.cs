@@ -64,13 +64,13 @@ namespace SkatteberakningMain
             }
             else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 0 && !WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Contains("INK4"))
             {
-                // Non-INK4 choices read "number-copy"; with no dash the copy number defaults to 1,
-                // and a non-numeric part after the dash makes long.Parse throw.
+                // Non-INK4 choices read "number-copy"; with no dash, or a non-numeric part after
+                // the dash, the copy number defaults to 1.
                 string[] sChoose = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
                 long kvnummer = 1;
-                if (sChoose.Length > 1)
+                if (sChoose.Length > 1 && !long.TryParse(sChoose[1], out kvnummer))
                 {
-                    kvnummer = long.Parse(sChoose[1]);
+                    kvnummer = 1;
                 }
                 // Form 412 is always read as copy 1, while 409 uses the copy number from the
                 // choice.
@@ -217,9 +217,9 @@ namespace SkatteberakningMain
             // form is refreshed.
             string[] sCh = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
             long chMult = 1;
-            if (sCh.Length > 1)
+            if (sCh.Length > 1 && !long.TryParse(sCh[1], out chMult))
             {
-                chMult = long.Parse(sCh[1]);
+                chMult = 1;
             }
             // Only refreshes an open form 846 with the same copy number; INK4 choices never
             // refresh it.
