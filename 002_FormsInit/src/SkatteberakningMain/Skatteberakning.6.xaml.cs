@@ -86,13 +86,13 @@ namespace SkatteberakningMain
                 else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && !visitPagFromId[0].Contains("INK4"))
                 {
                     long visitPagNum = 1;
-                    if (visitPagFromId.Length > 1)
+                    if (visitPagFromId.Length > 1 && !long.TryParse(visitPagFromId[1], out visitPagNum))
                     {
                         // The attachment id is read as "name-page", so "4313-2" selects page 2 of
-                        // form 409, and an id without a dash keeps page 1. long.Parse throws on a
-                        // non-numeric page part such as "4313-b" but accepts surrounding spaces,
-                        // so "4313 - 2" still gives page 2 and the name matches after Trim.
-                        visitPagNum = long.Parse(visitPagFromId[1]);
+                        // form 409, and an id without a dash keeps page 1. A non-numeric page part
+                        // such as "4313-b" also gives page 1; surrounding spaces are accepted, so
+                        // "4313 - 2" still gives page 2 and the name matches after Trim.
+                        visitPagNum = 1;
                     }
                     // Form 412 is always read from page 1, whatever page the id names, and only
                     // field 370000015 is taken from it. All other sheet fields keep their earlier
@@ -178,12 +178,11 @@ namespace SkatteberakningMain
                 else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && !visitPagFromId[0].Contains("INK4"))
                 {
                     long visitPagNum = 1;
-                    if (visitPagFromId.Length > 1)
+                    if (visitPagFromId.Length > 1 && !long.TryParse(visitPagFromId[1], out visitPagNum))
                     {
                         // The id is parsed the same way as for the 370 sheet: "4313-2" means page
-                        // 2, no dash means page 1, and a non-numeric page part makes long.Parse
-                        // throw.
-                        visitPagNum = long.Parse(visitPagFromId[1]);
+                        // 2, and no dash or a non-numeric page part means page 1.
+                        visitPagNum = 1;
                     }
                     if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && visitPagFromId[0].Trim() == "4620")
                     {
