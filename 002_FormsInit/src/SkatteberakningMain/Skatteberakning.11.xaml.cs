@@ -1582,15 +1582,13 @@ namespace SkatteberakningMain
 
             // The stored bilaga text is split on '-', and deligaIds[1], when present, is parsed as
             // the instance number. For example, "X-3" gives 3 and "A-2-5" gives 2. Without any
-            // '-', the number stays 1. A second part that is not a whole number makes long.Parse
-            // throw FormatException, or OverflowException if it is too large. That happens before
-            // the active-form test, whether or not any form is active.
+            // '-', or when the second part is not a whole number, the number is 1.
             string[] deligaIds = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(900010037, 1).Split('-');
 
             long deligaNr = 1;
             
-            if (deligaIds.Length > 1)
-                deligaNr = long.Parse(deligaIds[1]);
+            if (deligaIds.Length > 1 && !long.TryParse(deligaIds[1], out deligaNr))
+                deligaNr = 1;
 
             // The active form is reprocessed only if it is form 840, its MultNo equals deligaNr,
             // and the first part of the bilaga text does not contain "INK1". The null test comes
