@@ -600,14 +600,13 @@ namespace SkatteberakningMain {
             }
 
             // The text after the first dash is taken as the attachment number, and 1 is used when
-            // there is no dash. For example, "AB-3" gives 3 and "AB-2-5" gives 2.
+            // there is no dash or that part is empty or not a number, as with "AB-". For example,
+            // "AB-3" gives 3 and "AB-2-5" gives 2.
             Resrultatpostnummer_split = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1).Split('-');
             Resulatpostnummer = 1;
-            if (Resrultatpostnummer_split.Length > 1)
+            if (Resrultatpostnummer_split.Length > 1 && !Int64.TryParse(Resrultatpostnummer_split[1], out Resulatpostnummer))
             {
-                // Int64.Parse throws FormatException when that part is empty or not a number, as
-                // with "AB-".
-                Resulatpostnummer = Int64.Parse(Resrultatpostnummer_split[1]);
+                Resulatpostnummer = 1;
             }
 
             // Refreshes the open attachment only when it is form 846, its MultNo equals the number
