@@ -10,9 +10,9 @@ namespace WinSkattMainClass {
       bool go = true;
       bool firstTimeSkatte = false;
       try {
-        // Only a ".pg" suffix is accepted, and the check is case-sensitive, so ".PG" makes the
-        // method return false without reading anything.
-        if(!path.EndsWith(".pg")) {
+        // Only a ".pg" suffix, in any case, is accepted; any other makes the method return false
+        // without reading anything.
+        if(!path.EndsWith(".pg", System.StringComparison.OrdinalIgnoreCase)) {
           go = false;
         }
         if(go) {
