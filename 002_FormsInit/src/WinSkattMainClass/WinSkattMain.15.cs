@@ -164,8 +164,7 @@ namespace WinSkattMainClass {
                                         }
 
                                         if(pageProperties[page].Name == "FieldList") {//processing fieldList
-                                          node = pageProperties[page].FirstChild;
-                                          if(node.Name == "anytype") {
+                                          if(pageProperties[page].FirstChild != null && pageProperties[page].FirstChild.Name == "anytype") {
                                             System.Xml.XmlNodeList fields = pageProperties[page].ChildNodes;
                                             CoreSharedResources.Dialogs.LoadingDlg.SetText("Läser in fältdata...");
                                             CoreSharedResources.Dialogs.LoadingDlg.NumberOfElements = fields.Count;
