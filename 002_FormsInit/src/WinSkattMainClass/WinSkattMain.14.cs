@@ -822,13 +822,12 @@ namespace WinSkattMainClass
                                                                                                 {
                                                                                                     if (type == "D" || type == "F")
                                                                                                     {
-                                                                                                        // The '.' becomes ',' and double.Parse uses the
-                                                                                                        // current culture, which must then take ',' as its
-                                                                                                        // decimal separator. Example: "1234.50" parses as
-                                                                                                        // 1234.5 under such a culture.
+                                                                                                        // The '.' becomes the current culture's decimal
+                                                                                                        // separator, since double.Parse uses the current
+                                                                                                        // culture. Example: "1234.50" parses as 1234.5.
                                                                                                         if (items6[j7].InnerText.Contains("."))
                                                                                                         {
-                                                                                                            string text2formatted = items6[j7].InnerText.Replace(".", ",");
+                                                                                                            string text2formatted = items6[j7].InnerText.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                                                                                                             _realValue = double.Parse(text2formatted);
                                                                                                         }
                                                                                                         else
