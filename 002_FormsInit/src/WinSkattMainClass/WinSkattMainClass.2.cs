@@ -215,7 +215,7 @@ namespace WinSkattMainClass
                     LocalPrintServer ppServer = new LocalPrintServer();
                     PrintQueue aQueue = ppServer.DefaultPrintQueue;
 
-                    string defaultPrinterFullName = aQueue.FullName != null ? aQueue.FullName : "";
+                    string defaultPrinterFullName = aQueue != null && aQueue.FullName != null ? aQueue.FullName : "";
                     string anyPrinterFullName = "";
 
                     // Läs senovarande skrivare
