@@ -305,8 +305,6 @@ namespace WinSkattMainClass
 					closedDoc = true;
 
 					string currVers = "";
-					long currVersLong = 0;
-					long checkVers = 0;
 
 					bool canOpen = true; //open file if same major version as program
 
@@ -325,15 +323,11 @@ namespace WinSkattMainClass
 								currVers = currVers.Split('=')[1];
 							}
 
-							// Dots are dropped and the digits are read as one number, so
-							// "2013.13.106" becomes 201313106 and a file marked "2013.14.001"
-							// (201314001) is refused. Text that is not digits makes long.Parse
-							// throw, and the catch below turns that into a warning and a false
-							// return.
-							currVersLong = long.Parse(currVers.Replace(".", ""));
-							checkVers = long.Parse("2013.13.106".Replace(".", ""));
-
-							canOpen = currVersLong <= checkVers;
+							// Versions are compared part by part as numbers, so a file marked
+							// "2013.14.001" or any later year is refused. Text that is not a
+							// version makes new Version throw, and the catch below turns that
+							// into a warning and a false return.
+							canOpen = new Version(currVers) <= new Version("2013.13.106");
 						}
 					}
 
