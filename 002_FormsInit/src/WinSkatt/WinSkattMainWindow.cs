@@ -172,10 +172,9 @@ namespace WinSkatt
                 }
                 if (regCh.Read("checkforupdates") == "1")
                 {
-                    long webVersion = WinSkattMain.Instance.GetWebVersion(@"http://www.vendor.example/skarp/BeskVersion2013.txt");
-                    // The dots are removed before parsing, so "2013.13.106" is compared as
-                    // 201313106 against the number read from the web.
-                    if (WinSkattMain.Instance.CheckIfNewVersionExist(long.Parse("2013.13.106".Replace(".", "")), webVersion))
+                    Version webVersion = WinSkattMain.Instance.GetWebVersion(@"http://www.vendor.example/skarp/BeskVersion2013.txt");
+                    // "2013.13.106" is compared part by part against the version read from the web.
+                    if (WinSkattMain.Instance.CheckIfNewVersionExist(new Version("2013.13.106"), webVersion))
                     {
                         VersionDlg.ReturnValue versionRetVal = VersionDlg.Show();
                         // The new version is fetched only when the user picks Hamta in the dialog.

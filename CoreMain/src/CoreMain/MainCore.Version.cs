@@ -41,10 +41,10 @@ namespace CoreMain
         }
 
         /// <summary>
-        /// The version number that the version file at the address holds, with its dots removed
-        /// ("2013.13.106" gives 201313106), or 0 when there is no answer or no number.
+        /// The version that the version file at the address holds, or null when there is no
+        /// answer or no version.
         /// </summary>
-        public long GetWebVersion(string url)
+        public Version GetWebVersion(string url)
         {
             try
             {
@@ -52,8 +52,8 @@ namespace CoreMain
                 {
                     client.Timeout = TimeSpan.FromSeconds(5);
                     string text = client.GetStringAsync(PointAtServer(url, "versionserver")).GetAwaiter().GetResult();
-                    long version;
-                    if (long.TryParse(text.Trim().Replace(".", ""), out version))
+                    Version version;
+                    if (Version.TryParse(text.Trim(), out version))
                     {
                         return version;
                     }
@@ -62,10 +62,10 @@ namespace CoreMain
             catch (Exception ex) when (ex is HttpRequestException || ex is System.Threading.Tasks.TaskCanceledException || ex is InvalidOperationException || ex is UriFormatException)
             {
             }
-            return 0;
+            return null;
         }
 
-        public bool CheckIfNewVersionExist(long currentVersion, long webVersion)
+        public bool CheckIfNewVersionExist(Version currentVersion, Version webVersion)
         {
             return webVersion > currentVersion;
         }
@@ -91,9 +91,9 @@ namespace CoreMain
         /// </summary>
         public void CheckNewVersion(string currentVersion, string versionUrl, string downloadUrl, bool showMessage)
         {
-            long current;
-            long.TryParse(currentVersion.Replace(".", ""), out current);
-            long webVersion = GetWebVersion(versionUrl);
+            Version current;
+            Version.TryParse(currentVersion, out current);
+            Version webVersion = GetWebVersion(versionUrl);
             if (CheckIfNewVersionExist(current, webVersion))
             {
                 if (QuickMessage.Show("Det finns en ny version av programmet. Vill du hämta den nu?", "Ny version", QuickMessage.Type.YesNo, QuickMessage.Image.Question) == QuickMessage.ReturnValue.Yes)
