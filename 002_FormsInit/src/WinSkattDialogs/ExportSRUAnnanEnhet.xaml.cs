@@ -11,8 +11,7 @@ namespace WinSkattDialogs
     public partial class ExportSRUAnnanEnhet : Window
     {
         /// <summary>
-        /// Static and not reset in the constructor. It is set only by the OK and Avbryt buttons, so
-        /// closing the window another way leaves the previous value.
+        /// Static; set to true on each opening, so it is false only after OK.
         /// </summary>
         public static bool Cancel;
         public ExportSRUAnnanEnhet() : base()
@@ -57,6 +56,7 @@ namespace WinSkattDialogs
         {
             SetupEvents();
             PreProcessDialog();
+            Cancel = true;
         }
         private void SetupEvents()
         {
