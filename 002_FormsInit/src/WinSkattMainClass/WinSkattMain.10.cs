@@ -997,11 +997,11 @@ namespace WinSkattMainClass
                         if (drkont.Contains("-"))
                         {
                             string[] tmpKonto = drkont.Split('-');
-                            // Both halves must be integers or Int32.Parse throws before the range
-                            // is tested. The match itself is decided by AccountTester using the
-                            // whole range text.
-                            int fromKontot = Int32.Parse(tmpKonto[0]);
-                            int toKontot = Int32.Parse(tmpKonto[1]);
+                            // Both halves are parsed as integers where possible; text that does
+                            // not parse leaves zero. The match itself is decided by AccountTester
+                            // using the whole range text.
+                            Int32.TryParse(tmpKonto[0], out int fromKontot);
+                            Int32.TryParse(tmpKonto[1], out int toKontot);
 
                             if (AccountTester.IsAccountInAccounts(konto, dr[1].ToString()))
                             {
