@@ -648,7 +648,7 @@ namespace WinSkatt.Guides.VerktygInstallningar
                 {
                     PrintServer localPrintServer = new PrintServer();
                     PrintQueue defaultPrintQueue = new LocalPrintServer().DefaultPrintQueue;
-                    string defaultPrinterName = defaultPrintQueue.FullName != null ? defaultPrintQueue.FullName : "";
+                    string defaultPrinterName = defaultPrintQueue != null && defaultPrintQueue.FullName != null ? defaultPrintQueue.FullName : "";
                     string selectedPrinter = "";
 
                     ModifyRegistry utsk = WinSkattMain.Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
