@@ -35,7 +35,7 @@ namespace WinSkattMainClass
 			// The stream is opened before the try block and closed in the finally block. If
 			// File.Open throws, for example on a missing or locked file, the exception leaves this
 			// method before any dialog is shown.
-			Stream inFile = File.Open(path, FileMode.Open);
+			Stream inFile = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			StringBuilder sb = new StringBuilder();
 			bool listFlag = true;
 			bool tempBool = false;
@@ -45,9 +45,8 @@ namespace WinSkattMainClass
 			double kPGkyrklig = 0;
 			double kPGbegravsum = 0;
 			try {
-				// The extension check is case-sensitive, so a file ending in ".PG" is treated as
-				// not importable.
-				if (!path.EndsWith(".pg")) {
+				// The extension check ignores case, so a file ending in ".PG" is imported too.
+				if (!path.EndsWith(".pg", StringComparison.OrdinalIgnoreCase)) {
 					listFlag = false;
 				}
 				if (listFlag) {
@@ -205,8 +204,7 @@ namespace WinSkattMainClass
 																				}
 																			}
 																			if (AnyTypePaglist[n].Name == "FieldList") {
-																				xnodelistitem = AnyTypePaglist[n].FirstChild;
-																				if (xnodelistitem.Name == "anytype") {
+																				if (AnyTypePaglist[n].FirstChild != null && AnyTypePaglist[n].FirstChild.Name == "anytype") {
 																					XmlNodeList AnyTypelist = AnyTypePaglist[n].ChildNodes;
 																					LoadingDlg.SetText("Läser in fältdata...");
 																					LoadingDlg.NumberOfElements = AnyTypelist.Count;
@@ -233,11 +231,10 @@ namespace WinSkattMainClass
 																								if (AnyFieldList[anyfield].Name == "Value") {
 																									if (type == "D" || type == "F") {
 																										if (AnyFieldList[anyfield].InnerText.Contains(".")) {
-																											// Dots are replaced with commas before double.Parse,
-																											// so a value is read as if the current culture uses
-																											// a comma decimal separator. For example, "12.5"
-																											// becomes "12,5" before parsing.
-																											string valstring = (AnyFieldList[anyfield].InnerText).Replace(".",",");
+																											// Dots are replaced with the current culture's
+																											// decimal separator before double.Parse, so "12.5"
+																											// is read as 12.5.
+																											string valstring = (AnyFieldList[anyfield].InnerText).Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 																											value = double.Parse(valstring);
 																										}
 																										else {
