@@ -57,16 +57,16 @@ namespace WinSkattMainClass
             gen1_FormInformation = new List<string>();
             // The file is opened before the extension check, so a missing file throws here,
             // outside the try block. The stream is closed in the finally block below.
-            Stream fs = File.Open(path, FileMode.Open);
+            Stream fs = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             StringBuilder fileContent = new StringBuilder();
             bool rc = true;
 
 
             try
             {
-                // The extension check is case-sensitive: "x.PG" is rejected, and then no form is
+                // Only a ".pg" suffix, in any case, is accepted; with any other no form is
                 // changed.
-                if (!path.EndsWith(".pg"))
+                if (!path.EndsWith(".pg", StringComparison.OrdinalIgnoreCase))
                     rc = false;
                 if (rc)
                 {
@@ -258,7 +258,7 @@ namespace WinSkattMainClass
                                                                                 if (nodelist[kk].Name == "FieldList")
                                                                                 {
                                                                                     node = nodelist[kk].FirstChild;
-                                                                                    if (node.Name == "anytype")
+                                                                                    if (node != null && node.Name == "anytype")
                                                                                     {
                                                                                         //Fields
                                                                                         XmlNodeList nList1 = nodelist[kk].ChildNodes;
@@ -298,15 +298,14 @@ namespace WinSkattMainClass
 
                                                                                                     if (fieldList[mm].Name == "Value")
                                                                                                     {
-                                                                                                        // "D" and "F" are decimals. A dot is turned into a
-                                                                                                        // comma before parsing, so the parse expects the
-                                                                                                        // current culture to use a comma as decimal
-                                                                                                        // separator; "12.5" becomes "12,5".
+                                                                                                        // "D" and "F" are decimals. A dot is turned into the
+                                                                                                        // current culture's decimal separator before
+                                                                                                        // parsing, so "12.5" is read as 12.5.
                                                                                                         if (type == "D" || type == "F")
                                                                                                         {
                                                                                                             if (fieldList[mm].InnerText.Contains("."))
                                                                                                             {
-                                                                                                                string tmp = fieldList[mm].InnerText.Replace('.', ',');
+                                                                                                                string tmp = fieldList[mm].InnerText.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                                                                                                                 value = Double.Parse(tmp);
                                                                                                             }
                                                                                                             else
