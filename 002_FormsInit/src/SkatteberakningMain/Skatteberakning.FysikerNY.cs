@@ -221,8 +221,8 @@ namespace SkatteberakningMain
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933005012, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910010032, 1), 1);
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933005014, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910010033, 1), 1);
 
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933025101, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000081, 1) == 1 ? 1 : 0, 1);
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933025401, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000081, 1) == 1 ? 1 : 0, 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933025101, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000081, 1) == 0 ? 1 : 0, 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933025401, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000081, 1) == 0 ? 1 : 0, 1);
 
                 // 933005201 and 933005202 form a complementary pair from raknarGenerellNedsAuto.
                 // The pull reads only 933005201 back.
@@ -1103,6 +1103,7 @@ namespace SkatteberakningMain
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000097, indata.kiRantaBasRantaAndrat, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000098, indata.kiRantaBeraknad, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000070, indata.kiRanta, 1);
+            WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000062, indata.forseningsAvgift, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000185, indata.kiRantaKomplDatum2, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000125, indata.underlagPensionAnstallning, 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(910000128, indata.underlagPensionAnnatForvarv, 1);
@@ -1576,15 +1577,13 @@ namespace SkatteberakningMain
 
             // The stored bilaga text is split on '-', and deligaIds[1], when present, is parsed as
             // the instance number. For example, "X-3" gives 3 and "A-2-5" gives 2. Without any
-            // '-', the number stays 1. A second part that is not a whole number makes long.Parse
-            // throw FormatException, or OverflowException if it is too large. That happens before
-            // the active-form test, whether or not any form is active.
+            // '-', or when the second part is not a whole number, the number is 1.
             string[] deligaIds = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(910010037, 1).Split('-');
 
             long deligaNr = 1;
             
-            if (deligaIds.Length > 1)
-                deligaNr = long.Parse(deligaIds[1]);
+            if (deligaIds.Length > 1 && !long.TryParse(deligaIds[1], out deligaNr))
+                deligaNr = 1;
 
             // The active form is reprocessed only if it is form 840, its MultNo equals deligaNr,
             // and the first part of the bilaga text does not contain "INK1". The null test comes
