@@ -169,10 +169,9 @@ namespace SkatteberakningMain
                     while (formIndex != 0)
                     {
                         // Investment-form items store the year at characters 9 to 12 of the field
-                        // value. Substring throws ArgumentOutOfRangeException if that value is
-                        // shorter than 13 characters, so every 409 item needs a value of at least
-                        // that length.
-                        froms = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex).Substring(9, 4);
+                        // value; a value shorter than 13 characters gives no year.
+                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
+                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();
@@ -242,7 +241,8 @@ namespace SkatteberakningMain
                     formIndex = WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(formNo);
                     while (formIndex != 0)
                     {
-                        froms = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex).Substring(9, 4);
+                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
+                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();
@@ -310,7 +310,8 @@ namespace SkatteberakningMain
                     formIndex = WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(formNo);
                     while (formIndex != 0)
                     {
-                        froms = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex).Substring(9, 4);
+                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
+                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();
