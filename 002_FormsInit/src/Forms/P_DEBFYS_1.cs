@@ -47,8 +47,7 @@ namespace Forms
             if (SkatteberakningMain.Skatteberakning.typeOfdebitering == SkatteberakningMain.Skatteberakning.DebiteringsForteckning.DebiteringThisYear)
             {
                 // The reference is split on '-' and the part after the first dash is taken as the
-                // multiple number, so "X-3" gives multNo 3; long.Parse throws if that part is not
-                // numeric.
+                // multiple number, so "X-3" gives multNo 3.
                 temp = GetXField(900010037, 1).Split(new char[] { '-' });
             }
             else if (SkatteberakningMain.Skatteberakning.typeOfdebitering == SkatteberakningMain.Skatteberakning.DebiteringsForteckning.DebiteringNextYear)
@@ -58,11 +57,12 @@ namespace Forms
 
             if (temp != null)
             {
-                // Without a dash the first multiple is used.
+                // Without a dash, or when the part after it is not a whole number, the first
+                // multiple is used.
                 long multNo = 1;
-                if (temp.Length > 1)
+                if (temp.Length > 1 && !long.TryParse(temp[1], out multNo))
                 {
-                    multNo = long.Parse(temp[1]);
+                    multNo = 1;
                 }
                 SetField(840000090, GetXField(410000001, multNo));
                 Set4314Values(multNo);
