@@ -106,12 +106,10 @@ namespace CommonWinSkattFunctions
                 String[] Underformnr = this.GetXField(900010037, 1).Split('-');
                 long ID = 1;
                 // The text after the first dash becomes the instance number, so "4314-3" reads
-                // instance 3 and plain "4314" reads instance 1. Any further dash parts are
-                // ignored. long.Parse runs before the form number is compared, so a selector
-                // naming another form with non-numeric text after the dash still throws
-                // FormatException.
-                if (Underformnr.Length > 1)
-                    ID = long.Parse(Underformnr[1]);
+                // instance 3 and plain "4314" or text after the dash that is not a whole number
+                // reads instance 1. Any further dash parts are ignored.
+                if (Underformnr.Length > 1 && !long.TryParse(Underformnr[1], out ID))
+                    ID = 1;
 
                 if (this.FormExist(Forms.skat4314, ID) && Underformnr[0].Trim() == "4314")
                 {
@@ -249,12 +247,11 @@ namespace CommonWinSkattFunctions
             else //kolonne B
             {
 
-                // Column B has its own selector field and parses the instance number the same way,
-                // including the FormatException on non-numeric text after the dash.
+                // Column B has its own selector field and parses the instance number the same way.
                 String[] Underformnr = this.GetXField(910010037, 1).Split('-');
                 long ID = 1;
-                if (Underformnr.Length > 1)
-                    ID = long.Parse(Underformnr[1]);
+                if (Underformnr.Length > 1 && !long.TryParse(Underformnr[1], out ID))
+                    ID = 1;
 
                 if (this.FormExist(Forms.skat4314, ID) && Underformnr[0].Trim() == "4314")
                 {
