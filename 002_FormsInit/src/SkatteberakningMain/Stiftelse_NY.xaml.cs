@@ -611,12 +611,12 @@ namespace SkatteberakningMain
 
             multipleKeys = WinSkattMain.Instance.AnyForm.GetXField(925010003, 1).Split(new char[] { '-' });
             multiplikator = 1;
-            if (multipleKeys.Length > 1)
+            // The part after the first '-' is the multiplier. For example, a key "X-2" gives 2,
+            // and a key with no '-' or with a part that isn't a whole number keeps 1. Anything
+            // after a second '-' is ignored.
+            if (multipleKeys.Length > 1 && !long.TryParse(multipleKeys[1], out multiplikator))
             {
-                // The part after the first '-' is the multiplier. For example, a key "X-2" gives
-                // 2, and a key with no '-' keeps 1. long.Parse throws a FormatException when that
-                // part isn't a whole number, and anything after a second '-' is ignored.
-                multiplikator = long.Parse(multipleKeys[1]);
+                multiplikator = 1;
             }
 
             // The open form is refreshed only when it is form 846 with the same multiplier as the
