@@ -513,15 +513,13 @@ namespace SkatteberakningMain
             aIndata = null;
 
             // 915010003 is split on '-', and the second piece is used as the form's mult number.
-            // For example "X-3" gives 3, "X-3-1" also gives 3, and text with no '-' keeps the
-            // default 1.
+            // For example "X-3" gives 3, "X-3-1" also gives 3, and text with no '-', or whose
+            // second piece is not a whole number (as in "X-"), keeps the default 1.
             string[] aSplitBilaga = WinSkattMain.Instance.AnyForm.GetXField(915010003, 1).Split(new char[] { '-' });
             long aBilagaMult = 1;
-            if (aSplitBilaga.Length > 1)
+            if (aSplitBilaga.Length > 1 && !long.TryParse(aSplitBilaga[1], out aBilagaMult))
             {
-              // long.Parse throws FormatException when the text after the first '-' is not a whole
-              // number. An empty piece, as in "X-", also throws.
-              aBilagaMult = long.Parse(aSplitBilaga[1]);
+              aBilagaMult = 1;
             }
 
             // F846
