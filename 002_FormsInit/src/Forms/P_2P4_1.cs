@@ -436,11 +436,10 @@ namespace Forms
                 }
             }
 
-            // The totals are written and locked when 182000906 is checked and a link was found, or
-            // when neither 216 nor 183 exists. A total is shown as 0 only when both totals are 0.
-            if( ( IsXSet(182000906) && foundLink )
-              || ( !FormExist(216) && !FormExist(183) )
-              )
+            // The totals are written and locked when a link was found and either 182000906 is
+            // checked or neither 216 nor 183 exists. A total is shown as 0 only when both totals are 0.
+            if( ( IsXSet(182000906) || ( !FormExist(216) && !FormExist(183) ) )
+              && foundLink )
             {
               if( totaltForandringsLan == 0 && totaltForandringSkuld == 0 )
                 SetShowZero( true , 182000012 );
