@@ -30,13 +30,14 @@ namespace Forms
             // Barcode for worksheet 222, page "1".
             SetField(222000799, ApplicationInfo.FormInfo.GetWorkSheetBarCode(222, "1"));
                         
-            // RakenAr is split on '-' into start and end. A non-empty value needs at least one
-            // hyphen, or index [1] does not exist.
+            // RakenAr is split on '-' into start and end. A value without a hyphen only sets the
+            // start.
             if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
             {
                 string[] raknearConvert = WinSkattMain.Instance.AppData.RakenAr.Split(new char[] { '-' });
                 SetField(222000003, raknearConvert[0]);
-                SetField(222000004, raknearConvert[1]);
+                if (raknearConvert.Length > 1)
+                    SetField(222000004, raknearConvert[1]);
             }
             return 0;
         }
