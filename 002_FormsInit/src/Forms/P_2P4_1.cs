@@ -50,12 +50,13 @@ namespace Forms
             }
 
             // RakenAr is split at '-' into 182000007 and 182000008. When RakenAr is empty, both
-            // fields keep their values.
+            // fields keep their values; without a '-' only 182000007 is set.
             if ( WinSkattMain.Instance.AppData.RakenAr.Length > 0 )
             {
               string[] arPnr = WinSkattMainClass.WinSkattMain.Instance.AppData.RakenAr.Split( '-' );
               SetField( 182000007 , arPnr[0] );
-              SetField( 182000008 , arPnr[1] );
+              if ( arPnr.Length > 1 )
+                SetField( 182000008 , arPnr[1] );
             }
 
             // 182000012 and 182000013 are locked while this form is linked to form 216 mult 1, and
