@@ -28,12 +28,13 @@ namespace Forms
             {
                 if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
                 {
-                    // RakenAr is expected to be "from-to" with exactly one hyphen. Index 1 must
-                    // exist whenever the string is non-empty.
+                    // RakenAr is expected to be "from-to" with one hyphen. Without a hyphen only
+                    // the from-field is set.
                     string[] rakneAr = WinSkattMain.Instance.AppData.RakenAr.Split('-');
 
                     SetField(409000022, rakneAr[0]);    //RY-FROM
-                    SetField(409000023, rakneAr[1]);    //RY-TOM
+                    if (rakneAr.Length > 1)
+                        SetField(409000023, rakneAr[1]);    //RY-TOM
                 }
             }
 
