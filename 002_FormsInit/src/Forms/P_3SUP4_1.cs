@@ -32,14 +32,16 @@ namespace Forms
                         
             if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
             {
-                // RakenAr must hold a hyphen when non-empty, since both halves are read.
+                // RakenAr is split at the hyphen; without one only the start fields are set.
                 string[] raknearConvert = WinSkattMain.Instance.AppData.RakenAr.Split(new char[] { '-' });
                 SetField(215000002, raknearConvert[0]);
-                SetField(215000003, raknearConvert[1]);
+                if (raknearConvert.Length > 1)
+                    SetField(215000003, raknearConvert[1]);
 
                 // Also fills page 2's year fields, so they match before page 2 is processed.
                 SetField(215005002, raknearConvert[0]);
-                SetField(215005003, raknearConvert[1]);
+                if (raknearConvert.Length > 1)
+                    SetField(215005003, raknearConvert[1]);
             }            
             return 0;
         }
