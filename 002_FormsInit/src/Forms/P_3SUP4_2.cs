@@ -34,7 +34,8 @@ namespace Forms
             {
                 string[] raknearConvert = WinSkattMain.Instance.AppData.RakenAr.Split(new char[] { '-' });                
                 SetField(215005002, raknearConvert[0]);
-                SetField(215005003, raknearConvert[1]);
+                if (raknearConvert.Length > 1)
+                    SetField(215005003, raknearConvert[1]);
             }
 
             // The person number is rewritten from the basic info on every preprocess.
