@@ -33,11 +33,12 @@ namespace Forms
             // Rakenar
             if (WinSkattMainClass.WinSkattMain.Instance.AppData.RakenAr.Length > 0)
             {
-                // RakenAr is split on '-' and both the first and second parts are used, so a
-                // non-empty value must contain a hyphen or the index 1 access throws.
+                // RakenAr is split on '-' into the first and second parts; a value without a
+                // hyphen only sets the first.
                 string[] rakenArFlis = WinSkattMainClass.WinSkattMain.Instance.AppData.RakenAr.Split('-');
                 SetField(217000008, rakenArFlis[0]);
-                SetField(217000009, rakenArFlis[1]);
+                if (rakenArFlis.Length > 1)
+                    SetField(217000009, rakenArFlis[1]);
             }
 
             // No 868 (Deklarancens telefonnumrer)
