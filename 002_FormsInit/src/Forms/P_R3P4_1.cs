@@ -39,15 +39,17 @@ namespace Forms {
 
 			SetField( bar2FieldNo, ApplicationInfo.FormInfo.GetWorkSheetBarCode( ( long )WSForms.R3P4, "1" ) );
 
-			// RakenAr is read as "from-tom"; with no '-' in it, tmpAr[1] would not exist. An empty
+			// RakenAr is read as "from-tom"; with no '-' in it, only the from-fields are set. An empty
 			// value leaves the date fields as they are.
 			if ( WinSkattMain.Instance.AppData.RakenAr.Length != 0 ) {
 				string[] tmpAr = WinSkattMain.Instance.AppData.RakenAr.Split(new char[] { '-' });
 
 				SetField(borjadRakenarFromFieldNo, tmpAr[0]);
-				SetField(borjadRekarnarTomFieldNo, tmpAr[1]);
+				if ( tmpAr.Length > 1 )
+					SetField(borjadRekarnarTomFieldNo, tmpAr[1]);
 				SetField(avslutadRakenarFromFieldNo, tmpAr[0]);
-				SetField(avslutadRekarnarTomFieldNo, tmpAr[1]);
+				if ( tmpAr.Length > 1 )
+					SetField(avslutadRekarnarTomFieldNo, tmpAr[1]);
 			}
 
 			// Totals and their mismatch colour are calculated as soon as the page opens, not only
