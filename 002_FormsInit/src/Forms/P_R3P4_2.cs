@@ -35,12 +35,13 @@ namespace Forms {
 
 			SetField( bar3FieldNo, ApplicationInfo.FormInfo.GetWorkSheetBarCode( ( long )WSForms.R3P4, "2" ) );
 
-			// Only the closing-year fields are set here; the "from-tom" split has the same
-			// dependency on '-' as on page 1.
+			// Only the closing-year fields are set here; the "from-tom" split is read as on
+			// page 1.
 			if ( WinSkattMain.Instance.AppData.RakenAr.Length != 0 ) {
 				string[] tmpAr = WinSkattMain.Instance.AppData.RakenAr.Split(new char[] { '-' });
 				SetField(avslutadRakenarFromFieldNo, tmpAr[0]);
-				SetField(avslutadRekarnarTomFieldNo, tmpAr[1]);
+				if ( tmpAr.Length > 1 )
+					SetField(avslutadRekarnarTomFieldNo, tmpAr[1]);
 			}
 			SetField(textrutaFieldNo, WinSkattMain.Instance.BasInfo.PersonNo);
 
