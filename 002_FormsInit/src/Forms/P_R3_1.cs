@@ -28,14 +28,16 @@ public class P_R3_1 : P_R3
         // Page 1 also fills the period fields on page 2 (191005004 and 191005005), so both pages
         // show the same dates.
         this.SetField(191000799, CoreInfo.ApplicationInfo.FormInfo.GetWorkSheetBarCode(191, "1"));
-        // Assumes a non-empty period contains a '-', because tmpAr[1] is read without a check.
+        // The period is split at '-'; without one only the start fields are set.
         if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
         {
             string[] tmpAr = WinSkattMain.Instance.AppData.RakenAr.Split('-');
             this.SetField(191000002, tmpAr[0]);
-            this.SetField(191000003, tmpAr[1]);
+            if (tmpAr.Length > 1)
+                this.SetField(191000003, tmpAr[1]);
             this.SetField(191005004, tmpAr[0]);
-            this.SetField(191005005, tmpAr[1]);
+            if (tmpAr.Length > 1)
+                this.SetField(191005005, tmpAr[1]);
         }
 
         // Recalculates on open so the red or grey colouring matches the stored values.
