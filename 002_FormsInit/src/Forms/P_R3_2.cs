@@ -32,7 +32,8 @@ public class P_R3_2 : P_R3
         {
             string[] tmpAr = WinSkattMain.Instance.AppData.RakenAr.Split('-');
             this.SetField(191005004, tmpAr[0]);
-            this.SetField(191005005, tmpAr[1]);
+            if (tmpAr.Length > 1)
+                this.SetField(191005005, tmpAr[1]);
         }
         this.SetField(191005010, WinSkattMain.Instance.BasInfo.PersonNo);
 
