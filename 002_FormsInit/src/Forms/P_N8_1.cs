@@ -27,13 +27,14 @@ public class P_N8_1 : WinSkattFormWorksheet
         base.PreProcessForm();
         // Stamps the barcode for worksheet 189, page "1", each time the page is prepared.
         this.SetField(189000799, CoreInfo.ApplicationInfo.FormInfo.GetWorkSheetBarCode(189, "1"));
-        // Splits the accounting period at '-' into a start and an end. This assumes a hyphen is
-        // present whenever the string is non-empty, because tmpAr[1] is read without a check.
+        // Splits the accounting period at '-' into a start and an end. Without a hyphen only the
+        // start is set.
         if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
         {
             string[] tmpAr = WinSkattMain.Instance.AppData.RakenAr.Split('-');
             this.SetField(189000003, tmpAr[0]);
-            this.SetField(189000004, tmpAr[1]);
+            if (tmpAr.Length > 1)
+                this.SetField(189000004, tmpAr[1]);
         }           
 
         return (0);
