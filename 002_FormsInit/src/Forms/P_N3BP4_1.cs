@@ -40,13 +40,13 @@ namespace Forms
 			SetField(241000799, ApplicationInfo.FormInfo.GetWorkSheetBarCode(241, "1"));
 
 			string[] rakenDates;
-			// RakenAr must hold a '-' between start and end; with no '-', Split returns one
-			// element and index 1 throws.
+			// RakenAr holds a '-' between start and end; with no '-', only the start is set.
 			if (WinSkattMain.Instance.AppData.RakenAr.Length > 0)
 			{
 				rakenDates = WinSkattMain.Instance.AppData.RakenAr.Split('-');
 				SetField(241000008, rakenDates[0]);
-				SetField(241000009, rakenDates[1]);
+				if (rakenDates.Length > 1)
+					SetField(241000009, rakenDates[1]);
 			}
 
 			GetValuesFromBAAHB();
