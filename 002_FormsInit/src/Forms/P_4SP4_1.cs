@@ -38,7 +38,8 @@ namespace Forms
 			{
 				string[] rakenDates = WinSkattMain.Instance.AppData.RakenAr.Split('-');
 				SetField(218000002, rakenDates[0]);
-				SetField(218000003, rakenDates[1]);
+				if (rakenDates.Length > 1)
+					SetField(218000003, rakenDates[1]);
 			}
 
 			GetValuesFromLinkedForms();
