@@ -672,7 +672,8 @@ namespace WinSkattMainClass {
         /// <summary>
         /// Moves the fiscal year one year on. The year is "start-end"; the new start is the day
         /// after the old end, and the new end is the old end with its leading four-digit year
-        /// raised by one, so an end of 20131231 gives 20141231.
+        /// raised by one, so an end of 20131231 gives 20141231. A year without '-' is left as it
+        /// is.
         /// </summary>
         public void CreateNewRakenskapsar(AppData appData = null) {
             string rakenAr = "";
@@ -682,6 +683,8 @@ namespace WinSkattMainClass {
             // so only one of the two is ever moved on.
             if (appData != null && appData.RakenAr != null && appData.RakenAr != "") {
                 rakenAr = appData.RakenAr;
+                if (!rakenAr.Contains("-"))
+                    return;
                 add = rakenAr.Split('-')[1];
                 current = current + Date.AddXNoOfDays(add, 1) + "-";
                 current = current + (int.Parse(add.Substring(0, 4)) + 1).ToString();
@@ -691,6 +694,8 @@ namespace WinSkattMainClass {
             }
             if (Instance.AppData.RakenAr != null && Instance.AppData.RakenAr != "") {
                 rakenAr = Instance.AppData.RakenAr;
+                if (!rakenAr.Contains("-"))
+                    return;
                 add = rakenAr.Split('-')[1];
                 current = current + Date.AddXNoOfDays(add, 1) + "-";
                 current = current + (int.Parse(add.Substring(0, 4)) + 1).ToString();
