@@ -1014,17 +1014,17 @@ namespace WinSkattMainClass
             {
                 return "P4";
             }
-            // A non-empty year string must contain a '-'. The part after the first dash is read as
+            // When the year string contains a '-', the part after the first dash is read as
             // a yyyyMMdd integer. For example, "20120901-20130831" gives 20130831, which falls in
             // P3. If that part does not parse, the value stays 0 and the result is P4.
-            if (aRakenAr != "")
+            if (aRakenAr.Contains("-"))
             {
                 int.TryParse(aRakenAr.Split('-')[1], out startDate);
             }
 
             // Dates as yyyyMMdd integers sort in calendar order, so plain range checks work. P1
             // ends on or before 30 April, P2 by 30 June, P3 by 31 August, and P4 by 31 December.
-            // Any date outside 2013, or an empty year string, also gives P4.
+            // Any date outside 2013, or a year string without '-', also gives P4.
             if ((startDate >= int.Parse("20130101")) && (startDate <= int.Parse("20130430")))
             {
                 return "P1";
