@@ -141,16 +141,18 @@ namespace Forms {
 
 							// Only negative (sold) rows dated 2014 that are not gifts or
 							// inheritances become choices. The tag stores the count, the shares
-							// held before the sale and the running amount, separated by '¤', and
-							// the sale is then added to the totals.
+							// held before the sale and the running amount, separated by '¤'. Every
+							// dated negative row is then added to the totals.
 							if ( ( datum == "2014" ) && ( ( double )dr[3] < 0 ) && ( fsg != "Gåva/arv (-)" ) ) {
 								var cbItem = new ComboBoxItem();
 								cbItem.Tag = dr[3].ToString() + "¤" + tmpAndelar.ToString() + "¤" + tmpKapitalunderlag.ToString();
 								cbItem.Content = dr[2].ToString();
 								cbFsg.Items.Add( cbItem );
+								omkostnadThisYear += ( double )dr[5];
+							}
+							if ( ( dr[2].ToString() != "" ) && ( ( double )dr[3] < 0 ) ) {
 								tmpAndelar += ( double )dr[3];
 								tmpKapitalunderlag += ( double )dr[5];
-								omkostnadThisYear += ( double )dr[5];
 							}
 						}
 
