@@ -566,13 +566,13 @@ namespace SkatteberakningMain
 
             // The attachment name is split on '-'. The second part, when present, is parsed as the
             // number compared with the open form's MultNo; otherwise the number is 1. For example,
-            // "X-2" gives 2 and "X" gives 1; parts after the second are ignored. Int64.Parse
-            // throws when the second part is not a whole number.
+            // "X-2" gives 2 and "X" gives 1; parts after the second are ignored. A second part
+            // that is not a whole number also gives 1.
             string[] bilagaDelar = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(905010003, 1, null).Split(new char[] { '-' });
             Int64 bilagaMultNo = 1;
-            if (bilagaDelar.Length > 1)
+            if (bilagaDelar.Length > 1 && !Int64.TryParse(bilagaDelar[1], out bilagaMultNo))
             {
-                bilagaMultNo = Int64.Parse(bilagaDelar[1]);
+                bilagaMultNo = 1;
             }
             // The open form is refreshed only when it is form 846, its MultNo equals that number,
             // and the first part of the name does not contain "INK2". The casts to
