@@ -32,10 +32,10 @@ namespace CommonWinSkattFunctions
                 // ------------ 4620
                 string[] codeAndMultNo = GetXField(915010003, 1).Split('-');
                 long coreTableRowNo = 1;
-                if (codeAndMultNo.Length > 1)
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out coreTableRowNo))
                 {
-                    // long.Parse throws if the text after "-" is not a number.
-                    coreTableRowNo = long.Parse(codeAndMultNo[1]);
+                    // Text after "-" that is not a number gives row 1.
+                    coreTableRowNo = 1;
                 }
 
                 if (FormExist(412) && codeAndMultNo[0].Trim() == "4620")
@@ -78,9 +78,9 @@ namespace CommonWinSkattFunctions
                 // ------------ 4620
                 string[] codeAndMultNo = GetXField(905010003, 1).Split('-');
                 long coreTableRowNo = 1;
-                if (codeAndMultNo.Length > 1)
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out coreTableRowNo))
                 {
-                    coreTableRowNo = long.Parse(codeAndMultNo[1]);
+                    coreTableRowNo = 1;
                 }
 
                 if (FormExist(412) && codeAndMultNo[0].Trim() == "4620")
@@ -168,9 +168,9 @@ namespace CommonWinSkattFunctions
             {
                 string[] codeAndMultNo = GetXField(925010003, 1).Split('-');
                 long coreTableRowNo = 1;
-                if (codeAndMultNo.Length > 1)
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out coreTableRowNo))
                 {
-                    coreTableRowNo = long.Parse(codeAndMultNo[1]);
+                    coreTableRowNo = 1;
                 }
 
                 // Only the instance named after the "-" in the code field is read.
@@ -198,9 +198,9 @@ namespace CommonWinSkattFunctions
             {
                 string[] codeAndMultNo = GetXField(920010003, 1).Split('-');
                 long coreTableRowNo = 1;
-                if (codeAndMultNo.Length > 1)
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out coreTableRowNo))
                 {
-                    coreTableRowNo = long.Parse(codeAndMultNo[1]);
+                    coreTableRowNo = 1;
                 }
 
                 if (FormExist(409, coreTableRowNo) && codeAndMultNo[0].Trim() == "4313")
