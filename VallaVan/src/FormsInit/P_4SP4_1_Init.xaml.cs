@@ -25,18 +25,18 @@ namespace FormsInit
 	    static P_4SP4_1 form = null;
 	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
         {
-            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem rootTabItem = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
             TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
 
             // Only the sub tab tagged 218000 goes on; a null or non-numeric tag throws.
-            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 218000)
+            if (rootTabItem != null && Int64.Parse(tiSub.Tag.ToString()) == 218000)
             {
-                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The form number is the worksheet number times 1000, so worksheet 218 gives
                 // 218000.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A root tab without a tag gives declaration id 0.
-                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
                 // If creation or the cast gives null, the last focused field is not restored.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_4SP4_1;

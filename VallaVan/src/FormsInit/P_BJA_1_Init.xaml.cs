@@ -25,19 +25,19 @@ namespace FormsInit
 	    static P_BJA_1 form = null;
 	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
         {
-            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem rootTabItem = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
             TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
 
             // The first page of this worksheet matches sub tab 630000, with offset 0; a
             // non-numeric tag throws.
-            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 630000)
+            if (rootTabItem != null && Int64.Parse(tiSub.Tag.ToString()) == 630000)
             {
-                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // No offset here: worksheet 630 gives form 630000, which matches the tag checked
                 // above.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A missing root tab tag gives declaration id 0.
-                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
                 // A null result, also from a failed cast, skips restoring focus.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_BJA_1;

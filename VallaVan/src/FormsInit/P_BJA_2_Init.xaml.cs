@@ -25,17 +25,17 @@ namespace FormsInit
 	    static P_BJA_2 form = null;
 	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
         {
-            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem rootTabItem = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
             TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
 
             // The second page of the worksheet uses sub tab 630005.
-            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 630005)
+            if (rootTabItem != null && Int64.Parse(tiSub.Tag.ToString()) == 630005)
             {
-                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The offset 5 must match the tag above: worksheet 630 gives 630000 + 5 = 630005.
                 Int64 formNo = (worksheetNumeric * 1000) + 5;
                 // A missing root tab tag gives declaration id 0.
-                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
                 // A null result, also from a failed cast, skips restoring focus.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_BJA_2;

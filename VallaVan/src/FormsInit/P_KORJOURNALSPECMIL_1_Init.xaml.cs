@@ -25,19 +25,19 @@ namespace FormsInit
 	    static P_KORJOURNALSPECMIL_1 form = null;
 	    public void CanvasLoaded(System.Object sender, RoutedEventArgs e)
         {
-            TabItem dogBtn = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+            TabItem rootTabItem = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
             TabItem tiSub = WinSkattMainClass.WinSkattMain.Instance.GetSubTabItem();
 
             // Only acts when the sub tab tag parses to 865000; a null or non-numeric tag throws
             // here instead of skipping.
-            if (dogBtn != null && Int64.Parse(tiSub.Tag.ToString()) == 865000)
+            if (rootTabItem != null && Int64.Parse(tiSub.Tag.ToString()) == 865000)
             {
-                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(dogBtn.Name);
+                Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The form number is the worksheet number times 1000, so worksheet 865 gives form
                 // 865000.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A root tab without a tag falls back to declaration id 0.
-                Int64 taxDeclID = (dogBtn.Tag != null) ? (Int64)dogBtn.Tag : 0;
+                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
                 // The existing instance is passed in, so a reopened page can get the same object
                 // back; a null result skips the focus restore.
