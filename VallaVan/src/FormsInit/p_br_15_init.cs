@@ -74,11 +74,11 @@ namespace FormsInit
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
             var root = WinSkattMain.Instance.GetRootTabItem();
-            var sheet = WinSkattMain.Instance.GetSubTabItem();
+            var subTabItem = WinSkattMain.Instance.GetSubTabItem();
 
             // The root check comes first, so the sub tab tag is parsed only when a root tab
             // exists. It must then hold a numeric string.
-            if (root != null && Int64.Parse(sheet.Tag.ToString()) == 586070)
+            if (root != null && Int64.Parse(subTabItem.Tag.ToString()) == 586070)
             {
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(root.Name);
                 // Worksheet number times 1000 plus 70. Worksheet 586 gives 586070, the value the

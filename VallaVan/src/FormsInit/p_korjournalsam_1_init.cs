@@ -54,8 +54,8 @@ namespace FormsInit
         public void CanvasLoaded(object sender, RoutedEventArgs e)
         {
             System.Windows.Controls.TabItem root = WinSkattMain.Instance.GetRootTabItem();
-            System.Windows.Controls.TabItem rootTab = WinSkattMain.Instance.GetSubTabItem();
-            if (root != null && long.Parse(rootTab.Tag.ToString()) == 860000L)
+            System.Windows.Controls.TabItem subTabItem = WinSkattMain.Instance.GetSubTabItem();
+            if (root != null && long.Parse(subTabItem.Tag.ToString()) == 860000L)
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(root.Name);
                 long formNo = ((long)worksheetNo) * 1000;
