@@ -44,13 +44,13 @@ namespace FormsInit
             // because long.Parse throws on null or non-numeric text.
             if (tabItemRoot != null && long.Parse(tabItemChild.Tag.ToString()) == 555000)
             {
-                long formId = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
+                long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
                 // One instance per worksheet number. For example, worksheet 12 gives instance id
                 // 12000.
-                long formInstanceId = formId * 1000;
+                long formInstanceId = worksheetNo * 1000;
                 // The root tab's Tag is unboxed as long. With no Tag the row is 0.
                 long rowId = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
-                long controlId = EventManager.Instance.GetLastFocusedElement(formId, rowId, formInstanceId);
+                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, rowId, formInstanceId);
                 ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, rowId, ActiveForm, sender) as Forms.P_BSK_1;
                 if (ActiveForm != null) {
                     // Restoring focus runs only after an instance exists. A null from creation

@@ -25,10 +25,10 @@ namespace FormsInit
             // The worksheet name is the first two '_'-separated parts of the canvas name; "A_B_C"
             // gives "A_B".
             string parentName = canvas.Name.Split('_')[0];
-            long worksheetNoTag = cInfo.GetWorksheetNo(parentName + "_" + canvas.Name.Split('_')[1]);
+            long worksheetNo = cInfo.GetWorksheetNo(parentName + "_" + canvas.Name.Split('_')[1]);
             // Form number is the worksheet number times 1000; worksheet 12 gives 12000.
-            long formNoTag = worksheetNoTag * 1000;
-            long formNoTag2 = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNoTag, multNo, formNoTag);
+            long formNoTag = worksheetNo * 1000;
+            long formNoTag2 = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNoTag);
 
             // No tab check here, so this loads on every canvas load.
             form = GeneralFunctions.K4_OnLoaded(formNoTag, multNo, formNoTag2, form, sender, e) as Forms.P_K4DIALOG_1;

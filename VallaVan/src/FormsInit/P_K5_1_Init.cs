@@ -25,13 +25,13 @@ namespace FormsInit
             // the form untouched.
             if (tRoot == null || long.Parse(tSub.Tag.ToString()) != 180000) return;
 
-            long worksheetNoTag = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(tRoot.Name);
+            long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(tRoot.Name);
             // Form number is the worksheet number times 1000; worksheet 12 gives 12000.
-            long formNo = worksheetNoTag * 1000;
+            long formNo = worksheetNo * 1000;
 
             // Without a root tag the first copy, 0, is used.
             long multNo = tRoot.Tag != null ? (long)tRoot.Tag : 0;
-            long realRow = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNoTag, multNo, formNo);
+            long realRow = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
             form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_K5_1;
             // Loading runs only when an instance was found or created.

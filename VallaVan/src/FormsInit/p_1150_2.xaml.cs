@@ -56,14 +56,14 @@ namespace FormsInit
             // long.Parse throws otherwise.
             if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 525005)
             {
-                long subNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
                 // The offset of 5 separates this page from its sibling on the same worksheet;
                 // worksheet 7 gives id 7005.
-                long id = subNo * 1000 + 5;
+                long id = worksheetNo * 1000 + 5;
                 // A root tab with no tag maps to content number 0.
                 long contentNumber = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
-                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(subNo, contentNumber, id);
+                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(worksheetNo, contentNumber, id);
 
                 // The focus tag is read before the instance is created or restored. OnLoaded runs
                 // only when a form exists.

@@ -56,13 +56,13 @@ namespace FormsInit
             // long.Parse throws otherwise.
             if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 526000)
             {
-                long subNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
+                long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
                 // Worksheet number scaled by 1000; worksheet 7 gives id 7000.
-                long id = subNo * 1000;
+                long id = worksheetNo * 1000;
                 // A root tab with no tag maps to content number 0.
                 long contentNumber = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
-                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(subNo, contentNumber, id);
+                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(worksheetNo, contentNumber, id);
 
                 // The focus tag is read before the instance is created or restored. OnLoaded runs
                 // only when a form exists.

@@ -41,13 +41,13 @@ namespace FormsInit
             // throws.
             if (tabItemRoot != null && long.Parse(tabItemChild.Tag.ToString()) == 970005)
             {
-                long formId = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
+                long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
                 // The offset of 5 keeps this page apart from page one. For example, worksheet 12
                 // gives 12005, against 12000 for page one.
-                long formInstanceId = formId * 1000 + 5;
+                long formInstanceId = worksheetNo * 1000 + 5;
                 // The root tab's Tag is unboxed as long. With no Tag the row is 0.
                 long rowId = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
-                long controlId = EventManager.Instance.GetLastFocusedElement(formId, rowId, formInstanceId);
+                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, rowId, formInstanceId);
                 ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, rowId, ActiveForm, sender) as Forms.P_BSKA_2;
                 if (ActiveForm != null)
                 {
