@@ -36,13 +36,13 @@ namespace FormsInit
                 // 198000.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A missing root tab tag gives declaration id 0.
-                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
-                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring the last focused field.
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_2191_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_2191_1;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_2191_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_2191_1;
                 }
             }
         }    

@@ -45,15 +45,15 @@ namespace FormsInit
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 long formNo = worksheetNo * 1000;
-                long emNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, emNo, formNo);
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // Creates a new instance if needed. (needed if form is not loaded)
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, emNo, form, sender) as Forms.P_2SP4_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_2SP4_1;
 
                 // Trigger loaded stuff.
                 if (form != null) 
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, emNo, lastFocusedElement, form, sender, e) as Forms.P_2SP4_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_2SP4_1;
             }
         }
 

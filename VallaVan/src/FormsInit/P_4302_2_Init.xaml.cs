@@ -47,19 +47,19 @@ namespace FormsInit
                 long FormNr = WsNr * 1000 + 5;
 
                 //Hämtar förklaringsblanketens nr. OBS Finns bara gentemot blanketten. Blir 0 annars
-                long ExplanationFormNo = Flik.Tag != null ? (long)Flik.Tag : 0;
+                long multNo = Flik.Tag != null ? (long)Flik.Tag : 0;
                  
                 //Hämtar filschemats informationsnr i den aktuella tabben
-                long LastFocusedElement = EventManager.Instance.GetLastFocusedElement(WsNr, ExplanationFormNo, FormNr);
+                long LastFocusedElement = EventManager.Instance.GetLastFocusedElement(WsNr, multNo, FormNr);
 
                 //Skapar på nytt formuläret i den aktuella tabben
-                form = GeneralFunctions.OnLoadedCreateInstance(FormNr, ExplanationFormNo, form, sender) as Forms.P_4302_2;
+                form = GeneralFunctions.OnLoadedCreateInstance(FormNr, multNo, form, sender) as Forms.P_4302_2;
 
                 //Kontrollerar on formuläret har skapats eller ej
                 if (form != null)
                 {
                     //Fyller grid med innehåll först, innan filschemats informationsnr används.
-                    form = GeneralFunctions.OnLoaded(FormNr, ExplanationFormNo, LastFocusedElement, form, sender, e) as Forms.P_4302_2;
+                    form = GeneralFunctions.OnLoaded(FormNr, multNo, LastFocusedElement, form, sender, e) as Forms.P_4302_2;
 
                 }
             }

@@ -27,12 +27,12 @@ namespace FormsInit
             {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(selectedTabItem.Name);
                 long worksheetId = worksheetNo * 1000;
-                long indexNamespace = (selectedTabItem.Tag != null) ? (long)selectedTabItem.Tag : 0;
-                long genericFieldID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, indexNamespace, worksheetId);
+                long multNo = (selectedTabItem.Tag != null) ? (long)selectedTabItem.Tag : 0;
+                long genericFieldID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, worksheetId);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(worksheetId, indexNamespace, form, sender) as Forms.P_4314_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(worksheetId, multNo, form, sender) as Forms.P_4314_1;
                 if (form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(worksheetId, indexNamespace, genericFieldID, form, sender, e) as Forms.P_4314_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(worksheetId, multNo, genericFieldID, form, sender, e) as Forms.P_4314_1;
             }
         }
 

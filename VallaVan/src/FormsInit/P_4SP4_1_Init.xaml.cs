@@ -36,13 +36,13 @@ namespace FormsInit
                 // 218000.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A root tab without a tag gives declaration id 0.
-                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
-                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // If creation or the cast gives null, the last focused field is not restored.
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_4SP4_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_4SP4_1;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_4SP4_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_4SP4_1;
                 }
             }
         }    

@@ -29,12 +29,12 @@ namespace FormsInit
 
             long worksheetNo = FormInfo.GetWorksheetNo(rootTabItem.Name);
             long formNo = worksheetNo * 1000L;
-            long documentNo = (rootTabItem.Tag == null) ? 0L : ((long) rootTabItem.Tag);
-            long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, documentNo, formNo);
-            form = GeneralFunctions.OnLoadedCreateInstance(formNo, documentNo, form, sender) as Forms.P_ARSMOMS_1;
+            long multNo = (rootTabItem.Tag == null) ? 0L : ((long) rootTabItem.Tag);
+            long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+            form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_ARSMOMS_1;
             if (form != null)
             {
-                form = GeneralFunctions.OnLoaded(formNo, documentNo, lastFocusedElement, form, sender, e) as Forms.P_ARSMOMS_1;
+                form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_ARSMOMS_1;
             }
         }
 

@@ -29,19 +29,19 @@ namespace FormsInit {
                 // Position key for this page. For example, worksheetNo 4 gives 4000.
                 long position = worksheetNo * 1000;
                 // A root tab without a tag maps to id 0.
-                long id = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
+                long multNo = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
 
                 // Read before the form is created or restored, so focus can return to the last
                 // used element.
-                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, id, position);
+                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, position);
 
                 // The current static form is passed in so an existing instance can be reused. The
                 // cast yields null if the result is not this form type.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(position, id, form, sender) as Forms.P_BDF_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(position, multNo, form, sender) as Forms.P_BDF_1;
                 
                 // OnLoaded runs only when a form of this type was obtained.
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(position, id, lastFocused, form, sender, e) as Forms.P_BDF_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(position, multNo, lastFocused, form, sender, e) as Forms.P_BDF_1;
                 }
             }
         }

@@ -42,13 +42,13 @@ namespace FormsInit
             {
                 long worksheetNo = FormInfo.GetWorksheetNo(rootItem.Name);
                 long formNo = worksheetNo * 1000;
-                long documentNo = (rootItem.Tag == null) ? 0 : (long)rootItem.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, documentNo, formNo);
+                long multNo = (rootItem.Tag == null) ? 0 : (long)rootItem.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, documentNo, form, sender) as Forms.P_BERAKNINGSHJALP_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BERAKNINGSHJALP_1;
 
                 if (form!=null)
-                    form = GeneralFunctions.OnLoaded(formNo, documentNo, lastFocusedElement, form, sender, e) as Forms.P_BERAKNINGSHJALP_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BERAKNINGSHJALP_1;
 
             }
 

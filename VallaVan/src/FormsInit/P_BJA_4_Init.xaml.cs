@@ -36,13 +36,13 @@ namespace FormsInit
                 // 630015.
                 Int64 formNo = (worksheetNumeric * 1000) + 15;
                 // A missing root tab tag gives declaration id 0.
-                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
-                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring focus.
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_BJA_4;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_BJA_4;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_BJA_4;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_BJA_4;
                 }
             }
         }    

@@ -35,20 +35,20 @@ namespace FormsInit
                 // For example, worksheetNo 4 gives 4005.
                 long position = worksheetNo * 1000 + 5;
                 // A root tab without a tag maps to id 0.
-                long id = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
+                long multNo = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
 
                 // Read before the form is created or restored, so focus can return to the element
                 // last used for this worksheet, id and position.
-                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, id, position);
+                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, position);
 
                 // The current static form is passed in so an existing instance can be reused. The
                 // cast yields null if the result is not this form type.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(position, id, form, sender) as Forms.P_BJB_2;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(position, multNo, form, sender) as Forms.P_BJB_2;
                 
                 // OnLoaded runs only when a form of this type was obtained.
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(position, id, lastFocused, form, sender, e) as Forms.P_BJB_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(position, multNo, lastFocused, form, sender, e) as Forms.P_BJB_2;
                 }
             }
         }

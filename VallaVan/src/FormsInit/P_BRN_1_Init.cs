@@ -40,14 +40,14 @@ namespace FormsInit
                     long startCellID = (worksheetNo * 1000);
                     // Tag is unboxed straight to long, so a root-tab Tag holding an int or any
                     // other non-long value throws here; a null Tag counts as tab index 0.
-                    long tabIndex = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
-                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, tabIndex, startCellID);
+                    long multNo = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
+                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, startCellID);
 
                     // The current static form goes in, and a result that is not a P_BRN_1 comes
                     // back as null, which skips OnLoaded.
-                    form = GeneralFunctions.OnLoadedCreateInstance(startCellID, tabIndex, form, sender) as P_BRN_1;
+                    form = GeneralFunctions.OnLoadedCreateInstance(startCellID, multNo, form, sender) as P_BRN_1;
                     if (form != null)
-                        form = GeneralFunctions.OnLoaded(startCellID, tabIndex, lastFocusedElement, form, sender, e) as P_BRN_1;
+                        form = GeneralFunctions.OnLoaded(startCellID, multNo, lastFocusedElement, form, sender, e) as P_BRN_1;
 
                 }
          

@@ -40,14 +40,14 @@ namespace FormsInit
 			{
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(mainTabItem.Name);
                 long blockID = worksheetNo * 1000 + 50;
-                long rosterNo = mainTabItem.Tag != null ? (long)mainTabItem.Tag : 0;
-                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, rosterNo, blockID);
+                long multNo = mainTabItem.Tag != null ? (long)mainTabItem.Tag : 0;
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, blockID);
 
-				form = GeneralFunctions.OnLoadedCreateInstance(blockID, rosterNo, form, sender) as Forms.P_BR_11;
+				form = GeneralFunctions.OnLoadedCreateInstance(blockID, multNo, form, sender) as Forms.P_BR_11;
 				
 				if(form != null)
 				{
-					form = GeneralFunctions.OnLoaded(blockID, rosterNo, lastFocusedElement, form, sender, e) as Forms.P_BR_11;
+					form = GeneralFunctions.OnLoaded(blockID, multNo, lastFocusedElement, form, sender, e) as Forms.P_BR_11;
 				}
 			}
 		}

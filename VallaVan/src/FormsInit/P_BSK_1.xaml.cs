@@ -49,13 +49,13 @@ namespace FormsInit
                 // 12000.
                 long formInstanceId = worksheetNo * 1000;
                 // The root tab's Tag is unboxed as long. With no Tag the row is 0.
-                long rowId = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
-                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, rowId, formInstanceId);
-                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, rowId, ActiveForm, sender) as Forms.P_BSK_1;
+                long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
+                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formInstanceId);
+                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, multNo, ActiveForm, sender) as Forms.P_BSK_1;
                 if (ActiveForm != null) {
                     // Restoring focus runs only after an instance exists. A null from creation
                     // skips it.
-                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formInstanceId, rowId, controlId, ActiveForm, sender, e) as Forms.P_BSK_1;
+                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formInstanceId, multNo, controlId, ActiveForm, sender, e) as Forms.P_BSK_1;
                 }
             }
         }

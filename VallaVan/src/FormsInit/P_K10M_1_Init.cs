@@ -37,16 +37,16 @@ namespace FormsInit {
                 long miniNo = worksheetNo * 1000 + 0;
                 // An untagged root tab counts as row 0. The cast throws if the tag holds anything
                 // other than a boxed long.
-                long rowNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
                 // The last focused field is read before the form is created, so focus can be
                 // restored.
-                long elementNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, rowNo, miniNo);
+                long elementNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, miniNo);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(miniNo, rowNo, form, sender) as Forms.P_K10M_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(miniNo, multNo, form, sender) as Forms.P_K10M_1;
                 // OnLoaded runs only when the created form is a P_K10M_1, since `as` gives null
                 // for any other type.
                 if (form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(miniNo, rowNo, elementNo, form, sender, e) as Forms.P_K10M_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(miniNo, multNo, elementNo, form, sender, e) as Forms.P_K10M_1;
             }
         }
 

@@ -37,14 +37,14 @@ namespace FormsInit
                 // 865000.
                 Int64 formNo = (worksheetNumeric * 1000);
                 // A root tab without a tag falls back to declaration id 0.
-                Int64 taxDeclID = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
-                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, taxDeclID, formNo);
+                Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
+                Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // The existing instance is passed in, so a reopened page can get the same object
                 // back; a null result skips the focus restore.
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, taxDeclID, form, sender) as P_KORJOURNALSPECMIL_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_KORJOURNALSPECMIL_1;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(formNo, taxDeclID, lastFocusedElement, form, sender, e) as P_KORJOURNALSPECMIL_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_KORJOURNALSPECMIL_1;
                 }
             }
         }    

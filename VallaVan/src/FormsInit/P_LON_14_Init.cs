@@ -73,21 +73,21 @@ namespace FormsInit
 
                 // Falls back to 0 when the root tab has no Tag; a Tag that is not a boxed long
                 // throws on unboxing.
-                long weId = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
+                long multNo = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
 
                 long elementNo =
-                    CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, weId, formNo);
+                    CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, multNo, formNo);
 
 
                 // Nedan skapas en instans av formuläret, ska göras innan man kan använda formulärets metoder och properties
                 form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance
-                    (formNo, weId, form, sender) as Forms.P_LON_14;
+                    (formNo, multNo, form, sender) as Forms.P_LON_14;
 
                 // OnLoaded runs only when creation gave a P_LON_14, since "as" turns any other
                 // result into null.
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, weId, elementNo, form,
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, elementNo, form,
                         sender, e) as Forms.P_LON_14;
                 }
             }

@@ -55,19 +55,19 @@ namespace FormsInit
 
                 // Falls back to 0 when the root tab has no Tag; a Tag that is not a boxed long
                 // throws on unboxing.
-                long weId = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
+                long multNo = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
                 long elementNo =
-                    CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, weId, formNo);
+                    CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, multNo, formNo);
 
                 // The current form goes in and is replaced by the result, and "as" turns any other
                 // type into null.
                 form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance
-                    (formNo, weId, form, sender) as Forms.P_LON_9;
+                    (formNo, multNo, form, sender) as Forms.P_LON_9;
 
                 // OnLoaded runs only when creation gave a P_LON_9.
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, weId, elementNo, form,
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, elementNo, form,
                         sender, e) as Forms.P_LON_9;
                 }
             }

@@ -35,18 +35,18 @@ namespace FormsInit
                 long formNo = worksheetNo * 1000;
                 // A non-null Tag must be a boxed long, or the cast throws. A null Tag gives part
                 // 0.
-                long part = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 
                 // Returnera det älement som har focus i arket formNo
-                long focusId = EventManager.Instance.GetLastFocusedElement(worksheetNo, part, formNo);
+                long focusId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current form is passed in so an existing instance can be reused for this
                 // canvas.
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, part, form, sender) as P_N3A_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N3A_1;
 
                 // Focus is restored only if an instance of this form type was obtained.
                 if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, part, focusId, form, sender, e) as P_N3A_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, focusId, form, sender, e) as P_N3A_1;
             }
         }
 

@@ -45,19 +45,19 @@ namespace FormsInit
 				long formNo = worksheetNo * 1000 + 15;
 				// A root tab with no tag counts as sheet 0. A non-null tag must be a boxed long,
 				// because unboxing an int or a string this way throws.
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
 				// The last focused element is looked up with the same worksheet, sheet and form
 				// numbers used below.
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
 				// The stored form is passed in and the result stored back, so the helper may reuse
 				// it, replace it or return null. The "as" cast turns a result of another type into
 				// null.
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N3A_4);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N3A_4);
 				// Focus is restored only when an instance of this form type exists. The element
 				// read above is handed over so the field focused last time gets focus again.
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N3A_4);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N3A_4);
 			}
 		}
 
@@ -120,12 +120,12 @@ namespace FormsInit
 				// No offset here, so worksheet 197 gives form 197000, the same value as the tag
 				// checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N3B_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N3B_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N3B_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N3B_1);
 			}
 		}
 
@@ -177,12 +177,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 241 gives form 241000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N3BP4_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N3BP4_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N3BP4_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N3BP4_1);
 			}
 		}
 
@@ -234,12 +234,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 250 gives form 250000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N4_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N4_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N4_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N4_1);
 			}
 		}
 
@@ -291,12 +291,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 242 gives form 242000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N4P4_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N4P4_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N4P4_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N4P4_1);
 			}
 		}
 
@@ -348,12 +348,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 186 gives form 186000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N7_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N7_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N7_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N7_1);
 			}
 		}
 
@@ -405,12 +405,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 222 gives form 222000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N7P4_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N7P4_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N7P4_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N7P4_1);
 			}
 		}
 
@@ -462,12 +462,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 189 gives form 189000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N8_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N8_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N8_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N8_1);
 			}
 		}
 
@@ -519,12 +519,12 @@ namespace FormsInit
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
 				// Worksheet 223 gives form 223000, the same value as the tag checked above.
 				long formNo = worksheetNo * 1000;
-				long sheetNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
+				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, sheetNo, formNo);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, sheetNo, form, sender) as P_N8P4_1);
-				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, sheetNo, lastFocusedElement, form, sender, e) as P_N8P4_1);
+				form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_N8P4_1);
+				if (form != null) form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_N8P4_1);
 			}
 		}
 

@@ -41,13 +41,13 @@ namespace FormsInit {
             {
                 long wsNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootItem.Name);
                 long wsElementNo = (wsNo * 1000) + 5;
-                long rowId = (rootItem.Tag != null) ? (long)rootItem.Tag : 0;
-                long lastFocusedControlNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsNo, rowId, wsElementNo);
+                long multNo = (rootItem.Tag != null) ? (long)rootItem.Tag : 0;
+                long lastFocusedControlNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsNo, multNo, wsElementNo);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(wsElementNo, rowId, form, sender) as Forms.P_R2P4_2;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(wsElementNo, multNo, form, sender) as Forms.P_R2P4_2;
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(wsElementNo, rowId, lastFocusedControlNo, form, sender, e) as Forms.P_R2P4_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(wsElementNo, multNo, lastFocusedControlNo, form, sender, e) as Forms.P_R2P4_2;
 			    }
             }
         }

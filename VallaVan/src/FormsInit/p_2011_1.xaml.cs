@@ -45,18 +45,18 @@ namespace FormsInit
 
                 // A root tab without a Tag counts as number 0; otherwise the Tag must be a boxed
                 // long for this cast.
-                long no = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 
-                long lastInForm = EventManager.Instance.GetLastFocusedElement(currentWS, no, formNo);
+                long lastInForm = EventManager.Instance.GetLastFocusedElement(currentWS, multNo, formNo);
 
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, no, form, sender) as P_2011_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_2011_1;
 
                 // Sets the values and function classes
                 if (form != null)
                 {
                     // Runs only when an instance exists; it receives the focus position read above
                     // so focus can be restored.
-                    form = GeneralFunctions.OnLoaded(formNo, no, lastInForm, form, sender, e) as P_2011_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastInForm, form, sender, e) as P_2011_1;
                 }
             }
         }

@@ -39,15 +39,15 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000L + 65;
                 // A missing root Tag means sub sequence 0. Any other Tag must be a boxed long, or
                 // the unboxing cast throws.
-                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+                long multNo = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The stored form is passed in and replaced. The "as" cast yields null when the
                 // result is not a P_BJA_14, and then OnLoaded is skipped.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_14;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_14;
 
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_14;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_14;
                 }
             }
         }

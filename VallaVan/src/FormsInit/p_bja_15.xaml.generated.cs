@@ -39,15 +39,15 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000L + 70;
                 // A null root Tag means sub sequence 0. Otherwise the Tag must hold a boxed long,
                 // or the cast throws.
-                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+                long multNo = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current form is handed over and replaced. If the result is not a P_BJA_15,
                 // the cast gives null and OnLoaded is not called.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_15;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_15;
 
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_15;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_15;
                 }
             }
         }

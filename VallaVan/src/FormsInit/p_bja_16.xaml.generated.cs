@@ -39,15 +39,15 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000L + 75;
                 // With no root Tag the sub sequence is 0. Any Tag that is present must be a boxed
                 // long, or the cast throws.
-                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+                long multNo = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The stored form goes in and the result replaces it. A result that is not a
                 // P_BJA_16 becomes null, which skips OnLoaded.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_16;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_16;
 
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_16;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_16;
                 }
             }
         }

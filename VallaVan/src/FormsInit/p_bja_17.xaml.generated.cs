@@ -39,15 +39,15 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000L + 80;
                 // A null root Tag gives sub sequence 0. Otherwise the Tag must be a boxed long, or
                 // the unboxing throws.
-                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+                long multNo = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current form is passed in and the result replaces it. If the result is not a
                 // P_BJA_17, the cast gives null and OnLoaded is skipped.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_17;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_17;
 
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_17;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_17;
                 }
             }
         }

@@ -39,15 +39,15 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000L + 85;
                 // No root Tag means sub sequence 0. A Tag that is not a boxed long makes the cast
                 // throw.
-                long subSequence = root.Tag == null ? 0 : (long)root.Tag;
-                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, subSequence, formNo);
+                long multNo = root.Tag == null ? 0 : (long)root.Tag;
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The stored form is passed in and replaced. The "as" cast yields null for
                 // anything other than a P_BJA_18, and then OnLoaded does not run.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subSequence, form, sender) as Forms.P_BJA_18;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_18;
 
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subSequence, lastFocusedElement, form, sender, e) as Forms.P_BJA_18;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_18;
                 }
             }
         }

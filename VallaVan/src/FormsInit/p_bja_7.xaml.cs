@@ -54,19 +54,19 @@ namespace FormsInit
                 long formNo = (worksheetNo * 1000) + 30;
 
                 // Hämta id för huvudobjektet
-                long rootNo = activeRootTab.Tag != null ? (long)activeRootTab.Tag : 0;
+                long multNo = activeRootTab.Tag != null ? (long)activeRootTab.Tag : 0;
 
                 // Hämta last focused to skicka som parameter
-                long lastFocusedFormId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, rootNo, formNo);
+                long lastFocusedFormId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // Kolla om instans av formulär inte redan är skapad
-                form = GeneralFunctions.OnLoadedCreateInstance(formNo, rootNo, form, sender) as Forms.P_BJA_7;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_7;
                 // The as-cast leaves form null if the returned object is null or of another type.
                 // In that case OnLoaded is skipped.
                 if (form != null)
                 {
                     // Skickar vidare taggar och last focused element till OnLoaded
-                    form = GeneralFunctions.OnLoaded(formNo, rootNo, lastFocusedFormId, form, sender, e) as Forms.P_BJA_7;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedFormId, form, sender, e) as Forms.P_BJA_7;
                 }
             }
 		}

@@ -46,13 +46,13 @@ namespace FormsInit
                 // gives 12005, against 12000 for page one.
                 long formInstanceId = worksheetNo * 1000 + 5;
                 // The root tab's Tag is unboxed as long. With no Tag the row is 0.
-                long rowId = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
-                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, rowId, formInstanceId);
-                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, rowId, ActiveForm, sender) as Forms.P_BSKA_2;
+                long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
+                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formInstanceId);
+                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, multNo, ActiveForm, sender) as Forms.P_BSKA_2;
                 if (ActiveForm != null)
                 {
                     // Restoring focus runs only after an instance exists.
-                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formInstanceId, rowId, controlId, ActiveForm, sender, e) as Forms.P_BSKA_2;
+                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formInstanceId, multNo, controlId, ActiveForm, sender, e) as Forms.P_BSKA_2;
                 }
             }
         }

@@ -40,15 +40,15 @@ namespace FormsInit
                 // This is the worksheet's first page, so there is no offset: worksheet 778 gives
                 // 778000.
                 long formId = worksheetNo * 1000;
-                long grupp = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-                var senasteFokusElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, grupp, formId);
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                var senasteFokusElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formId);
 
-                form = GeneralFunctions.OnLoadedCreateInstance(formId, grupp, form, sender) as P_CHKWINFAAB_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formId, multNo, form, sender) as P_CHKWINFAAB_1;
 
                 // A failed create or cast leaves the page null, so setup is skipped.
                 if (form is P_CHKWINFAAB_1)
                 {
-                    form = GeneralFunctions.OnLoaded(formId, grupp, senasteFokusElement, form, sender, e) as P_CHKWINFAAB_1;
+                    form = GeneralFunctions.OnLoaded(formId, multNo, senasteFokusElement, form, sender, e) as P_CHKWINFAAB_1;
                 }
             }
         }

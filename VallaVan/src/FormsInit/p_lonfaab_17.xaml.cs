@@ -41,15 +41,15 @@ namespace FormsInit
                 // Page id is the worksheet number times 1000 plus this page's offset, e.g.
                 // worksheet 782 gives 782080, the same value as the sub-tab tag.
                 long formId = worksheetNo * 1000 + 80;
-                long grupp = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-                var senasteFokusElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, grupp, formId);
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                var senasteFokusElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formId);
 
-                form = GeneralFunctions.OnLoadedCreateInstance(formId, grupp, form, sender) as P_LONFAAB_17;
+                form = GeneralFunctions.OnLoadedCreateInstance(formId, multNo, form, sender) as P_LONFAAB_17;
 
                 // A failed create or cast leaves the page null, so setup is skipped.
                 if (form is P_LONFAAB_17)
                 {
-                    form = GeneralFunctions.OnLoaded(formId, grupp, senasteFokusElement, form, sender, e) as P_LONFAAB_17;
+                    form = GeneralFunctions.OnLoaded(formId, multNo, senasteFokusElement, form, sender, e) as P_LONFAAB_17;
                 }
             }
         }

@@ -35,16 +35,16 @@ namespace FormsInit
                 // worksheet keep distinct IDs.
                 long attachedToID = (long)worksheetNo * 1000 + 30;
                 // Tag must box a long; unboxing any other type throws. No Tag gives 0.
-                long organizationID = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+                long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
                 // Read before OnLoaded so it can refocus that field.
-                long focusedElementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, organizationID, attachedToID);
+                long focusedElementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, attachedToID);
 
                 //Create new instance
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(attachedToID, organizationID, form, sender) as Forms.P_LONFAAB_7;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(attachedToID, multNo, form, sender) as Forms.P_LONFAAB_7;
                 //Initialize form
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(attachedToID, organizationID, focusedElementID, form, sender, e) as Forms.P_LONFAAB_7;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(attachedToID, multNo, focusedElementID, form, sender, e) as Forms.P_LONFAAB_7;
                 }
             }
         }

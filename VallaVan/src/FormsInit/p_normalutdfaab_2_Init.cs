@@ -30,15 +30,15 @@ namespace FormsInit
                 long formID = wsID * 1000 + 5;
 
                 //Global FormTag: SKV or ID in Baslage
-                long rootTag = (root.Tag != null) ? (long)root.Tag : 0; 
+                long multNo = (root.Tag != null) ? (long)root.Tag : 0; 
 
                 //Determine the Focus of the Form
-                long elementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsID, rootTag, formID);
+                long elementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsID, multNo, formID);
     
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formID, rootTag, form, sender) as Forms.P_NORMALUTDFAAB_2;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formID, multNo, form, sender) as Forms.P_NORMALUTDFAAB_2;
 
                 if(form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formID, rootTag, elementID, form, sender, e) as Forms.P_NORMALUTDFAAB_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formID, multNo, elementID, form, sender, e) as Forms.P_NORMALUTDFAAB_2;
             }       
         }
 

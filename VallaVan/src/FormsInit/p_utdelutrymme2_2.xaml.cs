@@ -32,20 +32,20 @@ namespace FormsInit
                 long frmNo = (wsNo * 1000) + 5;
                 // The root tab's Tag holds the form row when one is set. A missing Tag falls back
                 // to row 0, so the focus lookup and the created form both use row 0.
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
                 // The last focused element is read before the form is created or restored, so the
                 // saved focus position comes from the previous visit, not from this load.
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 // The current static form is passed in, so an instance kept from an earlier load
                 // can be reused instead of building a new one. Because of the cast, a result of
                 // another type becomes null.
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_UTDELUTRYMME2_2;
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_UTDELUTRYMME2_2;
                 if (form != null)
                 {
                     
                     // The second setup pass and the focus restore run only when a form instance
                     // exists. A null result from creation skips this load.
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_UTDELUTRYMME2_2;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_UTDELUTRYMME2_2;
                     
                 }
                 
@@ -98,15 +98,15 @@ namespace FormsInit
                 // Offset 0 makes the form number the worksheet number times 1000. For example,
                 // worksheet 774 gives 774000, which matches the Tag check.
                 long frmNo = (wsNo * 1000) + 0;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
                 // The saved focus is read before the form is created, so it reflects the previous
                 // visit to this page.
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_1;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_1;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_1;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_1;
                     
                 }
                 
@@ -151,13 +151,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 5 gives 774005, the value the Tag check expects.
                 long frmNo = (wsNo * 1000) + 5;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_2;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_2;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_2;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_2;
                     
                 }
                 
@@ -197,13 +197,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 10 gives 774010.
                 long frmNo = (wsNo * 1000) + 10;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_3;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_3;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_3;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_3;
                     
                 }
                 
@@ -243,13 +243,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 15 gives 774015.
                 long frmNo = (wsNo * 1000) + 15;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_4;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_4;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_4;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_4;
                     
                 }
                 
@@ -289,13 +289,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 20 gives 774020.
                 long frmNo = (wsNo * 1000) + 20;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_5;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_5;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_5;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_5;
                     
                 }
                 
@@ -335,13 +335,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 25 gives 774025.
                 long frmNo = (wsNo * 1000) + 25;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_6;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_6;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_6;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_6;
                     
                 }
                 
@@ -381,13 +381,13 @@ namespace FormsInit
                 long wsNo = ApplicationInfo.FormInfo.GetWorksheetNo(main.Name);
                 // Worksheet 774 with offset 30 gives 774030.
                 long frmNo = (wsNo * 1000) + 30;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_7;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_7;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_7;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_7;
                     
                 }
                 
@@ -428,13 +428,13 @@ namespace FormsInit
                 // Worksheet 774 with offset 35 gives 774035. The salary pages are spaced five
                 // apart, so each page needs its own offset in both the Tag check and this sum.
                 long frmNo = (wsNo * 1000) + 35;
-                long formrow = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, formrow, frmNo);
-                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, formrow, form, sender) as P_LON_8;
+                long multNo = main.Tag != null ? (long)main.Tag : 0;
+                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_8;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, formrow, isFocusedElementNo, form, sender, e) as P_LON_8;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_8;
                     
                 }
                 

@@ -40,15 +40,15 @@ namespace SkatteberakningsInit
             long searchHelp1 = worksheetNo * 1000;
             // The tab's Tag holds the current row and must be a boxed long, or the cast throws; a
             // missing Tag means row 0.
-            long currRow = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, currRow, searchHelp1);
+            long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, searchHelp1);
 
             // The existing form is passed in so it can be reused instead of recreated; a null
             // result skips OnLoaded.
-            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, currRow, form, sender) as Forms.P_BSCU_1;
+            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, multNo, form, sender) as Forms.P_BSCU_1;
             if (form != null)
             {
-                form = GeneralFunctions.OnLoaded(searchHelp1, currRow, lastFocusedElement, form, sender, e) as Forms.P_BSCU_1;
+                form = GeneralFunctions.OnLoaded(searchHelp1, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSCU_1;
             }
 
         }

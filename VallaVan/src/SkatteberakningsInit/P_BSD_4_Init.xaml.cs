@@ -37,14 +37,14 @@ namespace SkatteberakningsInit
             // Offset 15 keeps this page's key apart from its siblings; worksheet 7 gives 7015.
             long searchHelp1 = worksheetNo * 1000 + 15;
             // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
-            long currRow = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, currRow, searchHelp1);
+            long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
+            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, searchHelp1);
 
             // The existing form is handed back for reuse; a null result skips OnLoaded.
-            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, currRow, form, sender) as Forms.P_BSD_4;
+            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, multNo, form, sender) as Forms.P_BSD_4;
             if (form != null)
             {
-                form = GeneralFunctions.OnLoaded(searchHelp1, currRow, lastFocusedElement, form, sender, e) as Forms.P_BSD_4;
+                form = GeneralFunctions.OnLoaded(searchHelp1, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSD_4;
             }
 
         }

@@ -32,15 +32,15 @@ namespace SkatteberakningsInit
             long formNo = (worksheetNo * 1000) + 10;     // traditionellt
             // Tag must hold a boxed long when set, because the unboxing cast throws for any other
             // type. A missing Tag means sub number 0.
-            long subNo = root.Tag != null ? (long)root.Tag : 0;
-            long focusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, subNo, formNo);
+            long multNo = root.Tag != null ? (long)root.Tag : 0;
+            long focusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-            form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, subNo, form, sender) as Forms.P_BSNE_3;
+            form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BSNE_3;
 
             // OnLoaded runs only when an instance exists. It gets the focus value read above,
             // before the instance was created or reused.
             if (form != null)
-                form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, subNo, focusedElement, form, sender, e) as Forms.P_BSNE_3;
+                form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, focusedElement, form, sender, e) as Forms.P_BSNE_3;
         }
 
         public void CanvasUnloaded(object sender, System.Windows.RoutedEventArgs e)
