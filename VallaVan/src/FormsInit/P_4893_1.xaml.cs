@@ -26,13 +26,13 @@ namespace FormsInit
             if (selectedTabItem != null && Int64.Parse(selectedSubTabItem.Tag.ToString()) == 416000)
             {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(selectedTabItem.Name);
-                long worksheetId = worksheetNo * 1000;
+                long formNo = worksheetNo * 1000;
                 long multNo = (selectedTabItem.Tag != null) ? (long)selectedTabItem.Tag : 0;
-                long genericFieldID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, worksheetId);
+                long genericFieldID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(worksheetId, multNo, form, sender) as Forms.P_4893_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_4893_1;
                 if (form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(worksheetId, multNo, genericFieldID, form, sender, e) as Forms.P_4893_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, genericFieldID, form, sender, e) as Forms.P_4893_1;
             }
         }
 

@@ -54,13 +54,13 @@ namespace FormsInit
 			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == (long)545005)
 			{
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-				long num = worksheetNo * (long)1000 + (long)5;
+				long formNo = worksheetNo * (long)1000 + (long)5;
 				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : (long)0;
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, num);
-				P_BAA_2_Init.form = (GeneralFunctions.OnLoadedCreateInstance(num, multNo, P_BAA_2_Init.form, sender) as Forms.P_BAA_2);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+				P_BAA_2_Init.form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, P_BAA_2_Init.form, sender) as Forms.P_BAA_2);
 				if (P_BAA_2_Init.form != null)
 				{
-					P_BAA_2_Init.form = (GeneralFunctions.OnLoaded(num, multNo, lastFocusedElement, P_BAA_2_Init.form, sender, e) as Forms.P_BAA_2);
+					P_BAA_2_Init.form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, P_BAA_2_Init.form, sender, e) as Forms.P_BAA_2);
 				}
 			}
 		}

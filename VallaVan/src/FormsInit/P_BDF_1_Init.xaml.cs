@@ -27,21 +27,21 @@ namespace FormsInit {
             if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 710000) {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // Position key for this page. For example, worksheetNo 4 gives 4000.
-                long position = worksheetNo * 1000;
+                long formNo = worksheetNo * 1000;
                 // A root tab without a tag maps to id 0.
                 long multNo = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
 
                 // Read before the form is created or restored, so focus can return to the last
                 // used element.
-                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, position);
+                long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current static form is passed in so an existing instance can be reused. The
                 // cast yields null if the result is not this form type.
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(position, multNo, form, sender) as Forms.P_BDF_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BDF_1;
                 
                 // OnLoaded runs only when a form of this type was obtained.
                 if (form != null) {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(position, multNo, lastFocused, form, sender, e) as Forms.P_BDF_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocused, form, sender, e) as Forms.P_BDF_1;
                 }
             }
         }

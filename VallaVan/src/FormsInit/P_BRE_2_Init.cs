@@ -37,17 +37,17 @@ namespace FormsInit
                     long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(activeRootTab.Name);
                     // This second page is offset by 5 on the same worksheet, so worksheet 12
                     // starts at cell 12005 instead of 12000.
-                    long startCellID = (worksheetNo * 1000)+5;
+                    long formNo = (worksheetNo * 1000)+5;
                     // Tag is unboxed straight to long, so a root-tab Tag holding an int or any
                     // other non-long value throws here; a null Tag counts as tab index 0.
                     long multNo = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
-                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, startCellID);
+                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                     // The current static form goes in, and a result that is not a P_BRE_2 comes
                     // back as null, which skips OnLoaded.
-                    form = GeneralFunctions.OnLoadedCreateInstance(startCellID, multNo, form, sender) as P_BRE_2;
+                    form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_BRE_2;
                     if (form != null)
-                        form = GeneralFunctions.OnLoaded(startCellID, multNo, lastFocusedElement, form, sender, e) as P_BRE_2;
+                        form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_BRE_2;
 
                 }
          

@@ -37,17 +37,17 @@ namespace FormsInit
                     // Cell IDs for the form start at worksheetNo * 1000, so worksheet 12 gives a
                     // starting cell of 12000.
                     long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(activeRootTab.Name);
-                    long startCellID = (worksheetNo * 1000);
+                    long formNo = (worksheetNo * 1000);
                     // Tag is unboxed straight to long, so a root-tab Tag holding an int or any
                     // other non-long value throws here; a null Tag counts as tab index 0.
                     long multNo = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
-                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, startCellID);
+                    long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                     // The current static form goes in, and a result that is not a P_BRN_1 comes
                     // back as null, which skips OnLoaded.
-                    form = GeneralFunctions.OnLoadedCreateInstance(startCellID, multNo, form, sender) as P_BRN_1;
+                    form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_BRN_1;
                     if (form != null)
-                        form = GeneralFunctions.OnLoaded(startCellID, multNo, lastFocusedElement, form, sender, e) as P_BRN_1;
+                        form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_BRN_1;
 
                 }
          

@@ -39,15 +39,15 @@ namespace FormsInit
 			if (mainTabItem != null && Int64.Parse(subTabItem.Tag.ToString()) == 586015)
 			{
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(mainTabItem.Name);
-                long blockID = worksheetNo * 1000 + 15;
+                long formNo = worksheetNo * 1000 + 15;
                 long multNo = mainTabItem.Tag != null ? (long)mainTabItem.Tag : 0;
-                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, blockID);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-				form = GeneralFunctions.OnLoadedCreateInstance(blockID, multNo, form, sender) as Forms.P_BR_4;
+				form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BR_4;
 				
 				if(form != null)
 				{
-					form = GeneralFunctions.OnLoaded(blockID, multNo, lastFocusedElement, form, sender, e) as Forms.P_BR_4;
+					form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BR_4;
 				}
 			}
 		}

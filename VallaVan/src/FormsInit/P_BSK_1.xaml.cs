@@ -47,15 +47,15 @@ namespace FormsInit
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
                 // One instance per worksheet number. For example, worksheet 12 gives instance id
                 // 12000.
-                long formInstanceId = worksheetNo * 1000;
+                long formNo = worksheetNo * 1000;
                 // The root tab's Tag is unboxed as long. With no Tag the row is 0.
                 long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
-                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formInstanceId);
-                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formInstanceId, multNo, ActiveForm, sender) as Forms.P_BSK_1;
+                long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, ActiveForm, sender) as Forms.P_BSK_1;
                 if (ActiveForm != null) {
                     // Restoring focus runs only after an instance exists. A null from creation
                     // skips it.
-                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formInstanceId, multNo, controlId, ActiveForm, sender, e) as Forms.P_BSK_1;
+                    ActiveForm = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, controlId, ActiveForm, sender, e) as Forms.P_BSK_1;
                 }
             }
         }

@@ -54,13 +54,13 @@ namespace FormsInit
 			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == (long)570000)
 			{
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-				long num = worksheetNo * (long)1000;
+				long formNo = worksheetNo * (long)1000;
 				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : (long)0;
-				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, num);
-				P_BUFL_1_Init.form = (GeneralFunctions.OnLoadedCreateInstance(num, multNo, P_BUFL_1_Init.form, sender) as Forms.P_BUFL_1);
+				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+				P_BUFL_1_Init.form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, P_BUFL_1_Init.form, sender) as Forms.P_BUFL_1);
 				if (P_BUFL_1_Init.form != null)
 				{
-					P_BUFL_1_Init.form = (GeneralFunctions.OnLoaded(num, multNo, lastFocusedElement, P_BUFL_1_Init.form, sender, e) as Forms.P_BUFL_1);
+					P_BUFL_1_Init.form = (GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, P_BUFL_1_Init.form, sender, e) as Forms.P_BUFL_1);
 				}
 			}
 		}

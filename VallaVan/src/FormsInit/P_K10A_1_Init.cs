@@ -34,19 +34,19 @@ namespace FormsInit {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The sheet number is the worksheet number times 1000 plus this page's offset, 0
                 // here. For example, worksheet 12 gives 12000.
-                long miniNo = worksheetNo * 1000 + 0;
+                long formNo = worksheetNo * 1000 + 0;
                 // An untagged root tab counts as row 0. The cast throws if the tag holds anything
                 // other than a boxed long.
                 long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
                 // The last focused field is read before the form is created, so focus can be
                 // restored.
-                long elementNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, miniNo);
+                long elementNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(miniNo, multNo, form, sender) as Forms.P_K10A_1;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_K10A_1;
                 // OnLoaded runs only when the created form is a P_K10A_1, since `as` gives null
                 // for any other type.
                 if (form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(miniNo, multNo, elementNo, form, sender, e) as Forms.P_K10A_1;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, elementNo, form, sender, e) as Forms.P_K10A_1;
             }
         }
 

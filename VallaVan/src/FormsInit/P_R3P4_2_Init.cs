@@ -40,14 +40,14 @@ namespace FormsInit {
             if (rootItem != null && long.Parse(subTabItem.Tag.ToString()) == 194005)
             {
                 long wsNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootItem.Name);
-                long wsElementNo = (wsNo * 1000) + 5;
+                long formNo = (wsNo * 1000) + 5;
                 long multNo = (rootItem.Tag != null) ? (long)rootItem.Tag : 0;
-                long lastFocusedControlNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsNo, multNo, wsElementNo);
+                long lastFocusedControlNo = CoreEventManager.EventManager.Instance.GetLastFocusedElement(wsNo, multNo, formNo);
 
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(wsElementNo, multNo, form, sender) as Forms.P_R3P4_2;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_R3P4_2;
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(wsElementNo, multNo, lastFocusedControlNo, form, sender, e) as Forms.P_R3P4_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedControlNo, form, sender, e) as Forms.P_R3P4_2;
 			    }
             }
         }

@@ -59,18 +59,18 @@ namespace FormsInit
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
                 // Worksheet number scaled by 1000; worksheet 7 gives id 7000.
-                long id = worksheetNo * 1000;
+                long formNo = worksheetNo * 1000;
                 // A root tab with no tag maps to content number 0.
                 long multNo = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
-                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, id);
+                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The focus tag is read before the instance is created or restored. OnLoaded runs
                 // only when a form exists.
-                form = GeneralFunctions.OnLoadedCreateInstance(id, multNo, form, sender) as P_BUFH_1;
+                form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_BUFH_1;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(id, multNo, focusedElementTag, form, sender, e) as P_BUFH_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, focusedElementTag, form, sender, e) as P_BUFH_1;
                 }
             }
         }

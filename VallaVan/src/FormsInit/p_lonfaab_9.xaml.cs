@@ -33,18 +33,18 @@ namespace FormsInit
                 long worksheetNo = (long)CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // Worksheet 12 gives 12040; the offset must stay below 1000 so pages of one
                 // worksheet keep distinct IDs.
-                long attachedToID = (long)worksheetNo * 1000 + 40;
+                long formNo = (long)worksheetNo * 1000 + 40;
                 // Tag must box a long; unboxing any other type throws. No Tag gives 0.
                 long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
                 // Read before OnLoaded so it can refocus that field.
-                long focusedElementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, attachedToID);
+                long focusedElementID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 //Create new instance
-                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(attachedToID, multNo, form, sender) as Forms.P_LONFAAB_9;
+                form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_LONFAAB_9;
                 //Initialize form
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(attachedToID, multNo, focusedElementID, form, sender, e) as Forms.P_LONFAAB_9;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, focusedElementID, form, sender, e) as Forms.P_LONFAAB_9;
                 }
             }
         }

@@ -37,18 +37,18 @@ namespace SkatteberakningsInit
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
             // The search key is the worksheet number times 1000 with offset 0 for this page;
             // worksheet 7 gives 7000.
-            long searchHelp1 = worksheetNo * 1000;
+            long formNo = worksheetNo * 1000;
             // The tab's Tag holds the current row and must be a boxed long, or the cast throws; a
             // missing Tag means row 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, searchHelp1);
+            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
             // The existing form is passed in so it can be reused instead of recreated; a null
             // result skips OnLoaded.
-            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, multNo, form, sender) as Forms.P_BSCU_1;
+            form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BSCU_1;
             if (form != null)
             {
-                form = GeneralFunctions.OnLoaded(searchHelp1, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSCU_1;
+                form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSCU_1;
             }
 
         }

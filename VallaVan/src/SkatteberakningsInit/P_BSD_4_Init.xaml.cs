@@ -35,16 +35,16 @@ namespace SkatteberakningsInit
 
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
             // Offset 15 keeps this page's key apart from its siblings; worksheet 7 gives 7015.
-            long searchHelp1 = worksheetNo * 1000 + 15;
+            long formNo = worksheetNo * 1000 + 15;
             // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
-            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, searchHelp1);
+            long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
             // The existing form is handed back for reuse; a null result skips OnLoaded.
-            form = GeneralFunctions.OnLoadedCreateInstance(searchHelp1, multNo, form, sender) as Forms.P_BSD_4;
+            form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BSD_4;
             if (form != null)
             {
-                form = GeneralFunctions.OnLoaded(searchHelp1, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSD_4;
+                form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BSD_4;
             }
 
         }
