@@ -38,14 +38,14 @@ namespace FormsInit
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
 				// This is read before the form is created, so the saved focus position can be
 				// handed to OnLoaded below.
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				// The static form is passed in and the result replaces it. If the returned object
 				// is not a P_R4P4_1, the "as" cast gives null and OnLoaded is skipped.
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_R4P4_1;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_R4P4_1;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_R4P4_1;
 				}
 			}
 		}
@@ -116,14 +116,14 @@ namespace FormsInit
 				// Offset 5 matches the check above. Worksheet 219 gives 219005.
 				long formNumber = worksheetNumber * 1000 + 5;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				// A result of another type becomes null through "as", and then OnLoaded is not
 				// called.
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_R4P4_2;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_R4P4_2;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_R4P4_2;
 				}
 			}
 		}
@@ -188,13 +188,13 @@ namespace FormsInit
 				// Offset 0 pairs with tag 208000. Worksheet 208 gives 208000.
 				long formNumber = worksheetNumber * 1000 + 0;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				// OnLoaded runs only when this returns a P_2110B_1.
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2110B_1;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2110B_1;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2110B_1;
 				}
 			}
 		}
@@ -259,12 +259,12 @@ namespace FormsInit
 				// Worksheet 208 with offset 5 gives 208005.
 				long formNumber = worksheetNumber * 1000 + 5;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2110B_2;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2110B_2;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2110B_2;
 				}
 			}
 		}
@@ -329,12 +329,12 @@ namespace FormsInit
 				// Worksheet 181 with offset 0 gives 181000.
 				long formNumber = worksheetNumber * 1000 + 0;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2197_1;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2197_1;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2197_1;
 				}
 			}
 		}
@@ -399,12 +399,12 @@ namespace FormsInit
 				// Worksheet 181 with offset 5 gives 181005.
 				long formNumber = worksheetNumber * 1000 + 5;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2197_2;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2197_2;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2197_2;
 				}
 			}
 		}
@@ -469,12 +469,12 @@ namespace FormsInit
 				// Worksheet 228 with offset 0 gives 228000.
 				long formNumber = worksheetNumber * 1000 + 0;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2198_1;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2198_1;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2198_1;
 				}
 			}
 		}
@@ -539,12 +539,12 @@ namespace FormsInit
 				// Worksheet 228 with offset 5 gives 228005.
 				long formNumber = worksheetNumber * 1000 + 5;
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2198_2;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2198_2;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2198_2;
 				}
 			}
 		}
@@ -611,12 +611,12 @@ namespace FormsInit
 				// A set root tab Tag must be a boxed long, or the unboxing throws. A missing Tag
 				// gives 0.
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
-				long lastFocusedViva = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
+				long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNumber, multNo, formNumber);
 
 				form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNumber, multNo, form, sender) as Forms.P_2199_1;				
 				if (form != null)
 				{
-					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedViva, form, sender, e) as Forms.P_2199_1;
+					form = WorksheetInit.GeneralFunctions.OnLoaded(formNumber, multNo, lastFocusedElement, form, sender, e) as Forms.P_2199_1;
 				}
 			}
 		}

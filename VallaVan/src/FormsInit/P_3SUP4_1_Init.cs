@@ -39,11 +39,11 @@ namespace FormsInit
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 long formNo = worksheetNo * 0x3e8L;
                 long instanceNo = (rootTabItem.Tag != null) ? ((long) rootTabItem.Tag) : 0L;
-                long num4 = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, instanceNo, formNo);
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, instanceNo, formNo);
                 this.ActiveForm = GeneralFunctions.OnLoadedCreateInstance(formNo, instanceNo, this.ActiveForm, sender) as P_3SUP4_1;
                 if (this.ActiveForm != null)
                 {
-                    this.ActiveForm = GeneralFunctions.OnLoaded(formNo, instanceNo, num4, this.ActiveForm, sender, e) as P_3SUP4_1;
+                    this.ActiveForm = GeneralFunctions.OnLoaded(formNo, instanceNo, lastFocusedElement, this.ActiveForm, sender, e) as P_3SUP4_1;
                 }
             }
         }

@@ -28,11 +28,11 @@ namespace FormsInit
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(selectedTabItem.Name);
                 long formNo = worksheetNo * 1000 + 5;
                 long multNo = (selectedTabItem.Tag != null) ? (long)selectedTabItem.Tag : 0;
-                long genericFieldID = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_4620_2;
                 if (form != null)
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, genericFieldID, form, sender, e) as Forms.P_4620_2;
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_4620_2;
             }
         }
 

@@ -46,11 +46,11 @@ namespace FormsInit {
                 long formNo = worksheetNo * 1000;
                 // A non-null Tag must hold a boxed long or the cast throws; a null Tag gives 0.
                 long multNo = rootTab.Tag != null ? (long)rootTab.Tag : 0;
-                long focused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
                 P_K12_1_Init.form = (WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, P_K12_1_Init.form, sender)) as Forms.P_K12_1;
                 if (P_K12_1_Init.form != null) {//kolla för inläsning
                     // Runs only when an instance exists, and restores the last focused field.
-                    P_K12_1_Init.form = (WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, focused, P_K12_1_Init.form, sender, e)) as Forms.P_K12_1;
+                    P_K12_1_Init.form = (WorksheetInit.GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, P_K12_1_Init.form, sender, e)) as Forms.P_K12_1;
                 }
             }
             

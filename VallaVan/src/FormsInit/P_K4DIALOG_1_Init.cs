@@ -28,10 +28,10 @@ namespace FormsInit
             long worksheetNo = cInfo.GetWorksheetNo(parentName + "_" + canvas.Name.Split('_')[1]);
             // Form number is the worksheet number times 1000; worksheet 12 gives 12000.
             long formNoTag = worksheetNo * 1000;
-            long formNoTag2 = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNoTag);
+            long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNoTag);
 
             // No tab check here, so this loads on every canvas load.
-            form = GeneralFunctions.K4_OnLoaded(formNoTag, multNo, formNoTag2, form, sender, e) as Forms.P_K4DIALOG_1;
+            form = GeneralFunctions.K4_OnLoaded(formNoTag, multNo, lastFocusedElement, form, sender, e) as Forms.P_K4DIALOG_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)

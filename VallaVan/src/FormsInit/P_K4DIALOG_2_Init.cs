@@ -28,10 +28,10 @@ namespace FormsInit
             long worksheetNo = cInfo.GetWorksheetNo(parentName + "_" + canvas.Name.Split('_')[1]);
             // Second page: worksheet number times 1000 plus 5; worksheet 12 gives 12005.
             long formNoTag = (worksheetNo * 1000) + 5;
-            long formNoTag2 = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNoTag);
+            long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNoTag);
 
             // No tab check here, so this loads on every canvas load.
-            form = GeneralFunctions.K4_OnLoaded(formNoTag, multNo, formNoTag2, form, sender, e) as Forms.P_K4DIALOG_2;
+            form = GeneralFunctions.K4_OnLoaded(formNoTag, multNo, lastFocusedElement, form, sender, e) as Forms.P_K4DIALOG_2;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)

@@ -31,11 +31,11 @@ namespace FormsInit
 
             // Without a root tag the first copy, 0, is used.
             long multNo = tRoot.Tag != null ? (long)tRoot.Tag : 0;
-            long realRow = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+            long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
             form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_K5_1;
             // Loading runs only when an instance was found or created.
-            if (form != null) form = GeneralFunctions.OnLoaded(formNo, multNo, realRow, form, sender, e) as Forms.P_K5_1;
+            if (form != null) form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_K5_1;
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)

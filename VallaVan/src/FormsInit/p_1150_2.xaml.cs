@@ -63,14 +63,14 @@ namespace FormsInit
                 // A root tab with no tag maps to content number 0.
                 long multNo = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
-                long focusedElementTag = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The focus tag is read before the instance is created or restored. OnLoaded runs
                 // only when a form exists.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_1150_2;
                 if (form != null)
                 {
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, focusedElementTag, form, sender, e) as P_1150_2;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as P_1150_2;
                 }
             }
         }

@@ -57,7 +57,7 @@ namespace FormsInit
                 long multNo = activeRootTab.Tag != null ? (long)activeRootTab.Tag : 0;
 
                 // Hämta last focused to skicka som parameter
-                long lastFocusedFormId = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // Kolla om instans av formulär inte redan är skapad
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_BJA_12;
@@ -66,7 +66,7 @@ namespace FormsInit
                 if (form != null)
                 {
                     // Skickar vidare taggar och last focused element till OnLoaded
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedFormId, form, sender, e) as Forms.P_BJA_12;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_BJA_12;
                 }
             }
         }

@@ -90,13 +90,13 @@ namespace FormsInit
 
                 // Last focused field for this worksheet, instance and page, passed on so focus can
                 // be restored.
-                long cbMessageCode = EventManager.Instance.GetLastFocusedElement(wsNo, instansNo, formID);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, instansNo, formID);
 
                 form = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formID, instansNo, form, sender) as P_BR_16;
                 // The as cast gives null for any other type, and OnLoaded is then skipped.
                 if (form != null)
                 {
-                    form = WorksheetInit.GeneralFunctions.OnLoaded(formID, instansNo, cbMessageCode, form, sender, e)
+                    form = WorksheetInit.GeneralFunctions.OnLoaded(formID, instansNo, lastFocusedElement, form, sender, e)
                            as P_BR_16;
                 }
             }

@@ -60,11 +60,11 @@ namespace FormsInit
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(root.Name);
                 long formNo = ((long)worksheetNo) * 1000;
                 long multNo = root.Tag != null ? (long)root.Tag : 0;
-                long lastEvent = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as Forms.P_DEBABHB_1;
                 if (form != null)
-                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastEvent, form, sender, e) as Forms.P_DEBABHB_1;
+                    form = GeneralFunctions.OnLoaded(formNo, multNo, lastFocusedElement, form, sender, e) as Forms.P_DEBABHB_1;
             }
         }
 

@@ -35,7 +35,7 @@ namespace FormsInit
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
                 // The last focused element is read before the form is created or restored, so the
                 // saved focus position comes from the previous visit, not from this load.
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 // The current static form is passed in, so an instance kept from an earlier load
                 // can be reused instead of building a new one. Because of the cast, a result of
                 // another type becomes null.
@@ -45,7 +45,7 @@ namespace FormsInit
                     
                     // The second setup pass and the focus restore run only when a form instance
                     // exists. A null result from creation skips this load.
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_UTDELUTRYMME2_2;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_UTDELUTRYMME2_2;
                     
                 }
                 
@@ -101,12 +101,12 @@ namespace FormsInit
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
                 // The saved focus is read before the form is created, so it reflects the previous
                 // visit to this page.
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_1;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_1;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_1;
                     
                 }
                 
@@ -152,12 +152,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 5 gives 774005, the value the Tag check expects.
                 long frmNo = (wsNo * 1000) + 5;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_2;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_2;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_2;
                     
                 }
                 
@@ -198,12 +198,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 10 gives 774010.
                 long frmNo = (wsNo * 1000) + 10;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_3;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_3;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_3;
                     
                 }
                 
@@ -244,12 +244,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 15 gives 774015.
                 long frmNo = (wsNo * 1000) + 15;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_4;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_4;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_4;
                     
                 }
                 
@@ -290,12 +290,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 20 gives 774020.
                 long frmNo = (wsNo * 1000) + 20;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_5;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_5;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_5;
                     
                 }
                 
@@ -336,12 +336,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 25 gives 774025.
                 long frmNo = (wsNo * 1000) + 25;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_6;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_6;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_6;
                     
                 }
                 
@@ -382,12 +382,12 @@ namespace FormsInit
                 // Worksheet 774 with offset 30 gives 774030.
                 long frmNo = (wsNo * 1000) + 30;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_7;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_7;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_7;
                     
                 }
                 
@@ -429,12 +429,12 @@ namespace FormsInit
                 // apart, so each page needs its own offset in both the Tag check and this sum.
                 long frmNo = (wsNo * 1000) + 35;
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
-                long isFocusedElementNo = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
+                long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(wsNo, multNo, frmNo);
                 form = GeneralFunctions.OnLoadedCreateInstance(frmNo, multNo, form, sender) as P_LON_8;
                 if (form != null)
                 {
                     
-                    form = GeneralFunctions.OnLoaded(frmNo, multNo, isFocusedElementNo, form, sender, e) as P_LON_8;
+                    form = GeneralFunctions.OnLoaded(frmNo, multNo, lastFocusedElement, form, sender, e) as P_LON_8;
                     
                 }
                 
