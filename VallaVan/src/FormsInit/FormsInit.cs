@@ -34,7 +34,7 @@ namespace FormsInit
 				// against.
 				long formNumber = worksheetNumber * 1000 + 0;
 				// A set root tab Tag must be a boxed long, since unboxing any other type throws. A
-				// missing Tag gives rutin number 0.
+				// missing Tag gives mult number 0.
 				long multNo = selectedRootTabItem.Tag != null ? (long)selectedRootTabItem.Tag : 0;
 				// This is read before the form is created, so the saved focus position can be
 				// handed to OnLoaded below.

@@ -35,7 +35,7 @@ namespace FormsInit
                 // The form number is the worksheet number times 1000, so worksheet 199 gives
                 // 199000.
                 Int64 formNo = (worksheetNumeric * 1000);
-                // A missing root tab tag falls back to declaration id 0.
+                // A missing root tab tag falls back to mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring the last focused field.

@@ -33,8 +33,8 @@ namespace FormsInit
                 long worksheetNo = FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The offset 5 picks this page. For example, worksheetNo 184 gives formNo 184005.
                 long formNo = worksheetNo * 1000 + 5;
-                // A non-null Tag must be a boxed long, or the cast throws. A null Tag gives part
-                // 0.
+                // A non-null Tag must be a boxed long, or the cast throws. A null Tag gives mult
+                // number 0.
                 long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 
                 // Returnera det älement som har focus i arket formNo

@@ -46,7 +46,7 @@ namespace FormsInit
                 //Hämtar blankettens projketnr Ex: 2600/1000 för blankett 2:1
                 long FormNr = WsNr * 1000;
 
-                //Hämtar förklaringsblanketens nr. OBS Finns bara gentemot blanketten. Blir 0 annars
+                //The mult number from the root tab's Tag; 0 when it has none.
                 long multNo = Flik.Tag != null ? (long)Flik.Tag : 0;
                  
                 //Hämtar filschemats informationsnr i den aktuella tabben

@@ -35,7 +35,7 @@ namespace FormsInit
                 // The form number is the worksheet number times 1000, so worksheet 218 gives
                 // 218000.
                 Int64 formNo = (worksheetNumeric * 1000);
-                // A root tab without a tag gives declaration id 0.
+                // A root tab without a tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // If creation or the cast gives null, the last focused field is not restored.

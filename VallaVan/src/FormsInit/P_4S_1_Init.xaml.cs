@@ -35,7 +35,7 @@ namespace FormsInit
                 // The form number is the worksheet number times 1000, with no offset for this
                 // first page.
                 Int64 formNo = (worksheetNumeric * 1000);
-                // A missing root tab tag gives declaration id 0.
+                // A missing root tab tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, leaves the form null and skips restoring

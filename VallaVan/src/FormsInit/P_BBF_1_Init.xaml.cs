@@ -31,13 +31,13 @@ namespace FormsInit
             if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 700000)
             {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-                // Position key for this page. For example, worksheetNo 4 gives 4000.
+                // Page number of this page. For example, worksheetNo 4 gives 4000.
                 long formNo = worksheetNo * 1000;
-                // A root tab without a tag maps to id 0.
+                // A root tab without a tag maps to mult number 0.
                 long multNo = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
 
                 // Read before the form is created or restored, so focus can return to the element
-                // last used for this worksheet, id and position.
+                // last used for this worksheet, mult number and page.
                 long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current static form is passed in so an existing instance can be reused. The

@@ -34,11 +34,11 @@ namespace FormsInit
                 // Adding 5 keeps this second page apart from the first page of the same worksheet.
                 // For example, worksheetNo 4 gives 4005.
                 long formNo = worksheetNo * 1000 + 5;
-                // A root tab without a tag maps to id 0.
+                // A root tab without a tag maps to mult number 0.
                 long multNo = rootTabItem.Tag == null ? 0 : (long)rootTabItem.Tag;
 
                 // Read before the form is created or restored, so focus can return to the element
-                // last used for this worksheet, id and position.
+                // last used for this worksheet, mult number and page.
                 long lastFocused = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
                 // The current static form is passed in so an existing instance can be reused. The

@@ -36,7 +36,7 @@ namespace FormsInit
                 // No offset here: worksheet 630 gives form 630000, which matches the tag checked
                 // above.
                 Int64 formNo = (worksheetNumeric * 1000);
-                // A missing root tab tag gives declaration id 0.
+                // A missing root tab tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring focus.

@@ -34,7 +34,7 @@ namespace FormsInit
                 Int64 worksheetNumeric = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
                 // The offset 5 must match the tag above: worksheet 630 gives 630000 + 5 = 630005.
                 Int64 formNo = (worksheetNumeric * 1000) + 5;
-                // A missing root tab tag gives declaration id 0.
+                // A missing root tab tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring focus.

@@ -35,7 +35,7 @@ namespace FormsInit
                 // The offset 10 must match the tag above: worksheet 630 gives 630000 + 10 =
                 // 630010.
                 Int64 formNo = (worksheetNumeric * 1000) + 10;
-                // A missing root tab tag gives declaration id 0.
+                // A missing root tab tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring focus.

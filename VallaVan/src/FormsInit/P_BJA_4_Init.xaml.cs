@@ -35,7 +35,7 @@ namespace FormsInit
                 // The offset 15 must match the tag above: worksheet 630 gives 630000 + 15 =
                 // 630015.
                 Int64 formNo = (worksheetNumeric * 1000) + 15;
-                // A missing root tab tag gives declaration id 0.
+                // A missing root tab tag gives mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // A null result, also from a failed cast, skips restoring focus.

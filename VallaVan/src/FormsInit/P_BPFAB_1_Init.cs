@@ -34,12 +34,11 @@ namespace FormsInit
                 if (activeRootTab != null && (long.Parse(activeSubTab.Tag.ToString()) == 830000) )
                 {
 
-                    // Cell IDs for the form start at worksheetNo * 1000, so worksheet 12 gives a
-                    // starting cell of 12000.
+                    // The page number is worksheetNo * 1000, so worksheet 12 gives 12000.
                     long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(activeRootTab.Name);
                     long formNo = (worksheetNo * 1000);
                     // Tag is unboxed straight to long, so a root-tab Tag holding an int or any
-                    // other non-long value throws here; a null Tag counts as tab index 0.
+                    // other non-long value throws here; a null Tag counts as mult number 0.
                     long multNo = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
                     long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

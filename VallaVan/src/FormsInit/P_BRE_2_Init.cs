@@ -35,11 +35,11 @@ namespace FormsInit
                 {
 
                     long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(activeRootTab.Name);
-                    // This second page is offset by 5 on the same worksheet, so worksheet 12
-                    // starts at cell 12005 instead of 12000.
+                    // This second page is offset by 5 on the same worksheet, so worksheet 12 gives
+                    // page number 12005 instead of 12000.
                     long formNo = (worksheetNo * 1000)+5;
                     // Tag is unboxed straight to long, so a root-tab Tag holding an int or any
-                    // other non-long value throws here; a null Tag counts as tab index 0.
+                    // other non-long value throws here; a null Tag counts as mult number 0.
                     long multNo = (activeRootTab.Tag != null) ? (long)activeRootTab.Tag : 0;
                     long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

@@ -42,10 +42,10 @@ namespace FormsInit
             if (tabItemRoot != null && long.Parse(tabItemChild.Tag.ToString()) == 265000)
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
-                // The base instance of the worksheet. For example, worksheet 12 gives 12000, and
-                // page two uses 12005.
+                // The page number of the worksheet's first page. For example, worksheet 12 gives
+                // 12000, and page two uses 12005.
                 long formNo = worksheetNo * 1000;
-                // The root tab's Tag is unboxed as long. With no Tag the row is 0.
+                // The root tab's Tag is unboxed as long. With no Tag the mult number is 0.
                 long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
                 long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
                 ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, ActiveForm, sender) as Forms.P_FR_1;

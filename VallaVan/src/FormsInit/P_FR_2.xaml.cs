@@ -45,7 +45,7 @@ namespace FormsInit
                 // The offset of 5 keeps this page apart from page one. For example, worksheet 12
                 // gives 12005, against 12000 for page one.
                 long formNo = worksheetNo * 1000 + 5;
-                // The root tab's Tag is unboxed as long. With no Tag the row is 0.
+                // The root tab's Tag is unboxed as long. With no Tag the mult number is 0.
                 long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
                 long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
                 ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, ActiveForm, sender) as Forms.P_FR_2;

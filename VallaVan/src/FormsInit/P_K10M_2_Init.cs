@@ -32,11 +32,11 @@ namespace FormsInit {
             // is missing or not numeric.
             if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 211005) {
                 long worksheetNo = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-                // The sheet number is the worksheet number times 1000 plus this page's offset, 5
+                // The page number is the worksheet number times 1000 plus this page's offset, 5
                 // here. For example, worksheet 12 gives 12005.
                 long formNo = worksheetNo * 1000 + 5;
-                // An untagged root tab counts as row 0. The cast throws if the tag holds anything
-                // other than a boxed long.
+                // An untagged root tab counts as mult number 0. The cast throws if the tag holds
+                // anything other than a boxed long.
                 long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
                 // The last focused field is read before the form is created, so focus can be
                 // restored.

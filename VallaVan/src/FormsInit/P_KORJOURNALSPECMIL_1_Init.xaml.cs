@@ -36,7 +36,7 @@ namespace FormsInit
                 // The form number is the worksheet number times 1000, so worksheet 865 gives form
                 // 865000.
                 Int64 formNo = (worksheetNumeric * 1000);
-                // A root tab without a tag falls back to declaration id 0.
+                // A root tab without a tag falls back to mult number 0.
                 Int64 multNo = (rootTabItem.Tag != null) ? (Int64)rootTabItem.Tag : 0;
                 Int64 lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNumeric, multNo, formNo);
                 // The existing instance is passed in, so a reopened page can get the same object

@@ -58,8 +58,8 @@ namespace FormsInit
                 // throws on unboxing.
                 long multNo = rootTab.Tag != null ? (Int64)rootTab.Tag : 0;
 
-                // Looked up with the same worksheet, id and form number that are passed on, so the
-                // field focused last on this page is restored.
+                // Looked up with the same worksheet, mult and form number that are passed on, so
+                // the field focused last on this page is restored.
                 long elementNo =
                     CoreEventManager.EventManager.Instance.GetLastFocusedElement(blankettNummer, multNo, formNo);
 

@@ -43,11 +43,11 @@ namespace FormsInit
 				// Form number is the worksheet number times 1000 plus 15, so worksheet 196 gives
 				// 196015, the same value as the sub tab tag this handler accepts.
 				long formNo = worksheetNo * 1000 + 15;
-				// A root tab with no tag counts as sheet 0. A non-null tag must be a boxed long,
-				// because unboxing an int or a string this way throws.
+				// A root tab with no tag counts as mult number 0. A non-null tag must be a boxed
+				// long, because unboxing an int or a string this way throws.
 				long multNo = tabItemRoot.Tag == null ? 0 : (long) tabItemRoot.Tag;
 
-				// The last focused element is looked up with the same worksheet, sheet and form
+				// The last focused element is looked up with the same worksheet, mult and form
 				// numbers used below.
 				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

@@ -42,10 +42,10 @@ namespace FormsInit
             if (tabItemRoot != null && long.Parse(tabItemChild.Tag.ToString()) == 542000)
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(tabItemRoot.Name);
-                // One instance per worksheet number. For example, worksheet 12 gives instance id
-                // 12000.
+                // The page number is the worksheet number times 1000. For example, worksheet 12
+                // gives 12000.
                 long formNo = worksheetNo * 1000;
-                // The root tab's Tag is unboxed as long. With no Tag the row is 0.
+                // The root tab's Tag is unboxed as long. With no Tag the mult number is 0.
                 long multNo = (tabItemRoot.Tag != null) ? (long)tabItemRoot.Tag : 0;
                 long controlId = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
                 ActiveForm = WorksheetInit.GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, ActiveForm, sender) as Forms.P_SB2_1;

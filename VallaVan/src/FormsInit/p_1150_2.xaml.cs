@@ -58,15 +58,15 @@ namespace FormsInit
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
                 // The offset of 5 separates this page from its sibling on the same worksheet;
-                // worksheet 7 gives id 7005.
+                // worksheet 7 gives page number 7005.
                 long formNo = worksheetNo * 1000 + 5;
-                // A root tab with no tag maps to content number 0.
+                // A root tab with no tag maps to mult number 0.
                 long multNo = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
                 long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-                // The focus tag is read before the instance is created or restored. OnLoaded runs
-                // only when a form exists.
+                // The last focused element is read before the instance is created or restored.
+                // OnLoaded runs only when a form exists.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_1150_2;
                 if (form != null)
                 {

@@ -57,15 +57,15 @@ namespace FormsInit
             if (rootTab != null && long.Parse(subTab.Tag.ToString()) == 500000)
             {
                 long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
-                // Worksheet number scaled by 1000; worksheet 7 gives id 7000.
+                // Worksheet number scaled by 1000; worksheet 7 gives page number 7000.
                 long formNo = worksheetNo * 1000;
-                // A root tab with no tag maps to content number 0.
+                // A root tab with no tag maps to mult number 0.
                 long multNo = rootTab.Tag != null ? (long) rootTab.Tag : 0;
 
                 long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
-                // The focus tag is read before the instance is created or restored. OnLoaded runs
-                // only when a form exists.
+                // The last focused element is read before the instance is created or restored.
+                // OnLoaded runs only when a form exists.
                 form = GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, form, sender) as P_1200_1;
                 if (form != null)
                 {

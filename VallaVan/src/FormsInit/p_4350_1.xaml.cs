@@ -43,8 +43,8 @@ namespace FormsInit
                 // worksheet 337 gives 337000.
                 long formNo = currentWS * 1000;
 
-                // A root tab without a Tag counts as number 0; otherwise the Tag must be a boxed
-                // long for this cast.
+                // A root tab without a Tag counts as mult number 0; otherwise the Tag must be a
+                // boxed long for this cast.
                 long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 
                 long lastInForm = EventManager.Instance.GetLastFocusedElement(currentWS, multNo, formNo);

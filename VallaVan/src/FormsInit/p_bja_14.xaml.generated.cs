@@ -37,7 +37,7 @@ namespace FormsInit {
                 // Form number is the worksheet number times 1000 plus 65. For example, worksheet
                 // 630 gives 630065.
                 long formNo = worksheetNo * 1000L + 65;
-                // A missing root Tag means sub sequence 0. Any other Tag must be a boxed long, or
+                // A missing root Tag means mult number 0. Any other Tag must be a boxed long, or
                 // the unboxing cast throws.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);

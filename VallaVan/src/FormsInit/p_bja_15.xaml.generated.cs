@@ -37,8 +37,8 @@ namespace FormsInit {
                 // Form number is the worksheet number times 1000 plus 70. For example, worksheet
                 // 630 gives 630070.
                 long formNo = worksheetNo * 1000L + 70;
-                // A null root Tag means sub sequence 0. Otherwise the Tag must hold a boxed long,
-                // or the cast throws.
+                // A null root Tag means mult number 0. Otherwise the Tag must hold a boxed long, or
+                // the cast throws.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

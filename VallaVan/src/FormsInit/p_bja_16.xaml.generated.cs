@@ -37,7 +37,7 @@ namespace FormsInit {
                 // Form number is the worksheet number times 1000 plus 75. For example, worksheet
                 // 630 gives 630075.
                 long formNo = worksheetNo * 1000L + 75;
-                // With no root Tag the sub sequence is 0. Any Tag that is present must be a boxed
+                // With no root Tag the mult number is 0. Any Tag that is present must be a boxed
                 // long, or the cast throws.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);

@@ -37,7 +37,7 @@ namespace FormsInit {
                 // Form number is the worksheet number times 1000 plus 85. For example, worksheet
                 // 630 gives 630085.
                 long formNo = worksheetNo * 1000L + 85;
-                // No root Tag means sub sequence 0. A Tag that is not a boxed long makes the cast
+                // No root Tag means mult number 0. A Tag that is not a boxed long makes the cast
                 // throw.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);

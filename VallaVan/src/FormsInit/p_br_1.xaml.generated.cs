@@ -37,7 +37,7 @@ namespace FormsInit {
                 // There is no offset here, so the form number is the worksheet number times 1000.
                 // For example, worksheet 586 gives 586000.
                 long formNo = worksheetNo * 1000L;
-                // A null root Tag means sub sequence 0. Otherwise the Tag must be a boxed long, or
+                // A null root Tag means mult number 0. Otherwise the Tag must be a boxed long, or
                 // the cast throws.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);

@@ -37,7 +37,7 @@ namespace FormsInit {
                 // Form number is the worksheet number times 1000 plus 5. For example, worksheet
                 // 586 gives 586005.
                 long formNo = worksheetNo * 1000L + 5;
-                // A null root Tag means sub sequence 0. Otherwise the Tag must be a boxed long, or
+                // A null root Tag means mult number 0. Otherwise the Tag must be a boxed long, or
                 // the cast throws.
                 long multNo = root.Tag == null ? 0 : (long)root.Tag;
                 long lastFocusedElement = CoreEventManager.EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);

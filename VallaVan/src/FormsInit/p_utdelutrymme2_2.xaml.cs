@@ -30,8 +30,8 @@ namespace FormsInit
                 // example, worksheet 784 with offset 5 gives 784005, which is the same value the
                 // sub-tab Tag check above expects.
                 long frmNo = (wsNo * 1000) + 5;
-                // The root tab's Tag holds the form row when one is set. A missing Tag falls back
-                // to row 0, so the focus lookup and the created form both use row 0.
+                // The root tab's Tag holds the mult number when one is set. A missing Tag falls
+                // back to 0, so the focus lookup and the created form both use mult number 0.
                 long multNo = main.Tag != null ? (long)main.Tag : 0;
                 // The last focused element is read before the form is created or restored, so the
                 // saved focus position comes from the previous visit, not from this load.

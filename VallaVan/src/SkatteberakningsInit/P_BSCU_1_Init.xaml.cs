@@ -35,11 +35,11 @@ namespace SkatteberakningsInit
                 return;
 
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-            // The search key is the worksheet number times 1000 with offset 0 for this page;
+            // The page number is the worksheet number times 1000 with offset 0 for this page;
             // worksheet 7 gives 7000.
             long formNo = worksheetNo * 1000;
-            // The tab's Tag holds the current row and must be a boxed long, or the cast throws; a
-            // missing Tag means row 0.
+            // The root tab's Tag holds the mult number and must be a boxed long, or the cast
+            // throws; a missing Tag means mult number 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
             long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

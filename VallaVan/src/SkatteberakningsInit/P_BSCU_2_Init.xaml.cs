@@ -34,10 +34,10 @@ namespace SkatteberakningsInit
                 return;
 
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-            // Offset 5 separates this page's key from sibling pages of the same worksheet;
+            // Offset 5 separates this page's number from sibling pages of the same worksheet;
             // worksheet 7 gives 7005.
             long formNo = worksheetNo * 1000 + 5;
-            // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
+            // Tag must be a boxed long or the cast throws; a missing Tag means mult number 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
             long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

@@ -34,9 +34,9 @@ namespace SkatteberakningsInit
                 return;
 
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-            // Offset 10 keeps this page's key apart from its siblings; worksheet 7 gives 7010.
+            // Offset 10 keeps this page's number apart from its siblings; worksheet 7 gives 7010.
             long formNo = worksheetNo * 1000 + 10;
-            // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
+            // Tag must be a boxed long or the cast throws; a missing Tag means mult number 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
             long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

@@ -34,9 +34,9 @@ namespace SkatteberakningsInit
                 return;
 
             long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-            // Single page of this worksheet uses offset 0; worksheet 7 gives key 7000.
+            // Single page of this worksheet uses offset 0; worksheet 7 gives page number 7000.
             long formNo = worksheetNo * 1000;
-            // Tag must be a boxed long or the cast throws; a missing Tag means row 0.
+            // Tag must be a boxed long or the cast throws; a missing Tag means mult number 0.
             long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
             long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

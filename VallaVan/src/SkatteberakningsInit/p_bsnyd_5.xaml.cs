@@ -31,7 +31,7 @@ namespace SkatteberakningsInit
             // each page gets its own number.
             long formNo = (worksheetNo * 1000) + 20;     // traditionellt
             // Tag must hold a boxed long when set, because the unboxing cast throws for any other
-            // type. A missing Tag means sub number 0.
+            // type. A missing Tag means mult number 0.
             long multNo = root.Tag != null ? (long)root.Tag : 0;
             long focusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 

@@ -30,7 +30,7 @@ namespace SkatteberakningsInit
             // 1000, e.g. worksheet 3 gives 3000. Later pages add 5 and 10.
             long formNo = (worksheetNo * 1000);     // traditionellt
             // Tag must hold a boxed long when set, because the unboxing cast throws for any other
-            // type. A missing Tag means sub number 0.
+            // type. A missing Tag means mult number 0.
             long multNo = root.Tag != null ? (long)root.Tag : 0;
             long focusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 
