@@ -104,7 +104,7 @@ namespace Tests
             appData.RakenAr = "20130101-20131231";
             appData.NotWK = true;
             appData.AddContextButtonStatus = new object[] { 187L, 1L, "rbDoljNoll", true };
-            appData.AddContextPopupButtonStatus = new object[] { 187L, 1L, "rbHamtaVardenFranBilaga", (long)3, true };
+            appData.AddContextPopupButtonStatus = new object[] { 187L, 1L, "rbHamtaVardenFranBilaga", 3L, true };
 
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sk3");
             List<object> first;
