@@ -445,27 +445,27 @@ namespace SkatteberakningMain
         /// </summary>
         public virtual void FastighetsSkatt()
         {
-            double tak = Kr(6000 * indata.INKOMSTBASBELOPP / 48000.0) * Math.Max(1, indata.antalVardeEnheterFastighetsAvgift);
+            double tak = Kr(WinSkattConstants.Constants.GRUNDFASTIGHETSAVGIFT * indata.INKOMSTBASBELOPP / (double)WinSkattConstants.Constants.GRUND_IBB_2008) * Math.Max(1, indata.antalVardeEnheterFastighetsAvgift);
             double smahus = 0;
             if (indata.underlagFastighetsSkatt != 0)
             {
                 bool hel = indata.helEllerHalvFastighetSkatt == 1;
-                smahus = Math.Min(Kr((hel ? 0.0075 : 0.00375) * indata.underlagFastighetsSkatt), hel ? tak : Kr(tak / 2));
+                smahus = Math.Min(Kr((hel ? WinSkattConstants.Constants.HEL_SMAHUS_FASTIGHETSAVGIFT_PROCENT : WinSkattConstants.Constants.HALV_SMAHUS_FASTIGHETSAVGIFT_PROCENT) * indata.underlagFastighetsSkatt), hel ? tak : Kr(tak / 2));
             }
-            smahus += Math.Min(Kr(0.0075 * indata.smahusFullSkatt), tak) + Math.Min(Kr(0.00375 * indata.smahusHalvSkatt), Kr(tak / 2));
-            double ovrigt = Kr(0.003 * indata.hyreshusFullSkatt) + Kr(0.0015 * indata.hyreshusHalvSkatt)
-                          + Kr(0.0075 * indata.smahusFullAvgift) + Kr(0.00375 * indata.smahusHalvAvgift)
-                          + Kr(0.003 * indata.hyreshusFullAvgift) + Kr(0.0015 * indata.hyreshusHalvAvgift)
-                          + Kr(0.01 * indata.tomtSmahusHusUnderUppforande) + Kr(0.004 * indata.tomtHyreshusUnderUppforande)
-                          + Kr(0.01 * (indata.lokaler + indata.lokalerNy)) + Kr(0.005 * (indata.industri + indata.industriNy))
-                          + Kr(0.028 * (indata.vattenkraft + indata.vattenkraftNy)) + Kr(0.002 * (indata.vindkraftverk + indata.vindkraftverkNy));
+            smahus += Math.Min(Kr(WinSkattConstants.Constants.HEL_SMAHUS_FASTIGHETSAVGIFT_PROCENT * indata.smahusFullSkatt), tak) + Math.Min(Kr(WinSkattConstants.Constants.HALV_SMAHUS_FASTIGHETSAVGIFT_PROCENT * indata.smahusHalvSkatt), Kr(tak / 2));
+            double ovrigt = Kr(WinSkattConstants.Constants.HEL_HYRES_FASTIGHETSAVGIFT_PROCENT * indata.hyreshusFullSkatt) + Kr(WinSkattConstants.Constants.HALV_HYRES_FASTIGHETSAVGIFT_PROCENT * indata.hyreshusHalvSkatt)
+                          + Kr(WinSkattConstants.Constants.HEL_SMAHUS_FASTIGHETSAVGIFT_PROCENT * indata.smahusFullAvgift) + Kr(WinSkattConstants.Constants.HALV_SMAHUS_FASTIGHETSAVGIFT_PROCENT * indata.smahusHalvAvgift)
+                          + Kr(WinSkattConstants.Constants.HEL_HYRES_FASTIGHETSAVGIFT_PROCENT * indata.hyreshusFullAvgift) + Kr(WinSkattConstants.Constants.HALV_HYRES_FASTIGHETSAVGIFT_PROCENT * indata.hyreshusHalvAvgift)
+                          + Kr(WinSkattConstants.Constants.TOMTSMAHUS * indata.tomtSmahusHusUnderUppforande) + Kr(WinSkattConstants.Constants.TOMTHYRESHUSUNDERUPPFORANDE * indata.tomtHyreshusUnderUppforande)
+                          + Kr(WinSkattConstants.Constants.FASTIGHETSSKATT_LOKALER_PROCENT * (indata.lokaler + indata.lokalerNy)) + Kr(WinSkattConstants.Constants.FASTIGHETSSKATT_INDUSTRI_PROCENT * (indata.industri + indata.industriNy))
+                          + Kr(WinSkattConstants.Constants.FASTIGHETSSKATT_VATTENKRAFT_PROCENT * (indata.vattenkraft + indata.vattenkraftNy)) + Kr(WinSkattConstants.Constants.FASTIGHETSSKATT_VINDKRAFTVERK_PROCENT * (indata.vindkraftverk + indata.vindkraftverkNy));
             utdata.FastighetsSkatt = smahus + ovrigt;
 
             utdata.underlagFastighetReduktion = 0;
             utdata.reduktionFastighetsSkatt = 0;
             if ((IsPensionar() || indata.fortidsPension) && smahus > 0)
             {
-                double golv = Kr(2800 * indata.BASBELOPP / 41000.0);
+                double golv = Kr(WinSkattConstants.Constants.GRUNDSPARRBELOPPFASTIGHETSAVGIFT * indata.BASBELOPP / (double)WinSkattConstants.Constants.GRUND_PBB_2008);
                 utdata.underlagFastighetReduktion = Math.Max(Kr(0.04 * utdata.SkattepliktigInkomst) + Pos(Kr(0.04 * utdata.InkomstKap)), golv);
                 utdata.reduktionFastighetsSkatt = Pos(smahus - utdata.underlagFastighetReduktion);
             }
@@ -714,7 +714,7 @@ namespace SkatteberakningMain
         /// </summary>
         public virtual void AvkastningsSkatt()
         {
-            utdata.avkastningsSkatt = Kr(0.15 * Pos(indata.underlagAvkastningsSkatt_15)) + Kr(0.27 * Pos(indata.underlagAvkastningsSkatt_27));
+            utdata.avkastningsSkatt = Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_150 * Pos(indata.underlagAvkastningsSkatt_15)) + Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_270 * Pos(indata.underlagAvkastningsSkatt_27));
         }
 
         /// <summary>
