@@ -302,16 +302,16 @@ namespace SkatteberakningMain
         /// </summary>
         public Fysiker_Indata()
         {
-            BESKATTNINGSAR = "2013";
-            PENSIONARSAR = "1948";
-            PENSIONARSAR_GAMLA_SYSTEMET = "1937";
+            BESKATTNINGSAR = WinSkattConstants.Constants.CURRENT_BESKATTNINGS_AR_STR;
+            PENSIONARSAR = WinSkattConstants.Constants.PENSIONARSAR_THIS_YEAR;
+            PENSIONARSAR_GAMLA_SYSTEMET = WinSkattConstants.Constants.PENSION_GAMLA_SYSTEMET;
 
-            BASBELOPP = 44500;
-            INKOMSTBASBELOPP = 56600;
+            BASBELOPP = WinSkattConstants.Constants.BASBELOPP_THIS_YEAR;
+            INKOMSTBASBELOPP = WinSkattConstants.Constants.INKOMSTBASBELOPP_THIS_YEAR;
             BRYTPUNKT = 413200;
             BRYTPUNKT_HIGH = 591600;
-            BRYTPUNKT_INKL_GRUNDAVDRAG = 426300;
-            BRYTPUNKT_HIGH_INKL_GRUNDAVDRAG = 604700;
+            BRYTPUNKT_INKL_GRUNDAVDRAG = WinSkattConstants.Constants.BRYTPUNKT_INKL_GRUNDAVDRAG_THIS_YEAR;
+            BRYTPUNKT_HIGH_INKL_GRUNDAVDRAG = WinSkattConstants.Constants.BRYTPUNKT_HIGH_INKL_GRUNDAVDRAG_THIS_YEAR;
             BRYTPUNKT_TAX_AR_MINUS_1 = 401100;
             BRYTPUNKT_TAX_AR_MINUS_2 = 383000;
             BRYTPUNKT_TAX_AR_MINUS_3 = 372100;
@@ -321,7 +321,7 @@ namespace SkatteberakningMain
             KAPSKATT = 30.0 / 100.0;
             FORMOGENHETS_PROCENT = 0;
             EXPANSIONSMEDEL_PROCENT = 22.0 / 100.0;
-            STATSLANERANTA = 0.0149;
+            STATSLANERANTA = WinSkattConstants.Constants.SLR;
             PENSIONSAVGIFT = 7.0 / 100.0;
             HUNDRA_AVRUNDNING = 100;
             BASBELOPP_VIKT = 1.0;
