@@ -1274,8 +1274,8 @@ namespace SkatteberakningMain
             // The factor is cut by RoundDecimalsDown before it multiplies 2800, so the floor
             // amount in 933035004 depends on the decimal count passed here. 933035005 takes the
             // larger of the 4 % sum and this floor.
-            double uppraknFaktor = CoreCommonTypes.CTMath.RoundDecimalsDown(4, 1.0853658536585367);
-            WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035004, CoreCommonTypes.CTMath.RoundDown(2800 * uppraknFaktor), 1);
+            double uppraknFaktor = CoreCommonTypes.CTMath.RoundDecimalsDown(4, (double)WinSkattConstants.Constants.BASBELOPP_THIS_YEAR / WinSkattConstants.Constants.GRUND_PBB_2008);
+            WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035004, CoreCommonTypes.CTMath.RoundDown(WinSkattConstants.Constants.GRUNDSPARRBELOPPFASTIGHETSAVGIFT * uppraknFaktor), 1);
             WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035005, CoreCommonTypes.CTMath.MaxValue(WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035003, 1), WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035004, 1)), 1);
 
             // Caps the fee base. takBelopp is divided by 0.0075 and rounded, then multiplied by
@@ -1283,9 +1283,9 @@ namespace SkatteberakningMain
             // underlagFastighetsSkatt is stored. Example: a takBelopp of 6000 gives 800000, so two
             // units give a cap of 1600000, and an underlag of 1200000 is kept as 1200000. When the
             // underlag in 910000132 is 0, 0 is stored without using the cap.
-            double avgiftFaktor = CoreCommonTypes.CTMath.RoundDecimalsDown(4, 1.1791666666666667);
-            double takBelopp = CoreCommonTypes.CTMath.RoundDown(avgiftFaktor * 6000);
-            double takVarde = CoreCommonTypes.CTMath.Round(takBelopp / 0.0075);
+            double avgiftFaktor = CoreCommonTypes.CTMath.RoundDecimalsDown(4, (double)WinSkattConstants.Constants.INKOMSTBASBELOPP_THIS_YEAR / WinSkattConstants.Constants.GRUND_IBB_2008);
+            double takBelopp = CoreCommonTypes.CTMath.RoundDown(avgiftFaktor * WinSkattConstants.Constants.GRUNDFASTIGHETSAVGIFT);
+            double takVarde = CoreCommonTypes.CTMath.Round(takBelopp / WinSkattConstants.Constants.HEL_SMAHUS_FASTIGHETSAVGIFT_PROCENT);
             if (WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000132, 1) != 0)
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035006, CoreCommonTypes.CTMath.MinValue(takVarde * WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000133, 1), WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910000132, 1)), 1);
             else
@@ -1299,13 +1299,13 @@ namespace SkatteberakningMain
             {
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035011, 1, 1);
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035012, 0, 1);
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035007, CoreCommonTypes.CTMath.RoundDown(WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035006, 1) * 0.0075), 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035007, CoreCommonTypes.CTMath.RoundDown(WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035006, 1) * WinSkattConstants.Constants.HEL_SMAHUS_FASTIGHETSAVGIFT_PROCENT), 1);
             }
             else
             {
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035011, 0, 1);
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035012, 1, 1);
-                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035007, CoreCommonTypes.CTMath.RoundDown(WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035006, 1) * 0.00375), 1);
+                WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933035007, CoreCommonTypes.CTMath.RoundDown(WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(933035006, 1) * WinSkattConstants.Constants.HALV_SMAHUS_FASTIGHETSAVGIFT_PROCENT), 1);
             }
 
             // 933035010 is the fee minus the 933035005 amount, floored at 0. For example, 9000 −
