@@ -85,7 +85,7 @@ namespace SkatteberakningMain
 
         public override void AvkastningsSkatt()
         {
-            abUtdata.avkastningsSkatt = Kr(0.15 * Pos(abIndata.underlagAvkastningsSkatt150)) + Kr(0.27 * Pos(abIndata.underlagAvkastningsSkatt270));
+            abUtdata.avkastningsSkatt = Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_150 * Pos(abIndata.underlagAvkastningsSkatt150)) + Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_270 * Pos(abIndata.underlagAvkastningsSkatt270));
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace SkatteberakningMain
         /// </summary>
         public virtual void LoneSkatt()
         {
-            abUtdata.loneSkatt = Kr(0.2426 * abIndata.underlagPensionskostnader2426) + Kr(0.1789 * abIndata.underlagPensionskostnader1789);
+            abUtdata.loneSkatt = Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_2426 * abIndata.underlagPensionskostnader2426) + Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_1789 * abIndata.underlagPensionskostnader1789);
         }
 
         public override void FastighetsSkatt()
@@ -154,9 +154,9 @@ namespace SkatteberakningMain
     {
         public Aktiebolag_Indata_New()
         {
-            BESKATTNINGSAR = "2014";
-            BASBELOPP = 44400;
-            INKOMSTBASBELOPP = 56900;
+            BESKATTNINGSAR = WinSkattConstants.Constants.NEXT_BESKATTNINGS_AR_STR;
+            BASBELOPP = WinSkattConstants.Constants.BASBELOPP_NEXT_YEAR;
+            INKOMSTBASBELOPP = WinSkattConstants.Constants.INKOMSTBASBELOPP_NEXT_YEAR;
             kiRantaBasRantaDatum = "20150212";
         }
     }

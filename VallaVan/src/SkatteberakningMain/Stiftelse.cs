@@ -50,7 +50,7 @@ namespace SkatteberakningMain
 
         public override void AvkastningsSkatt()
         {
-            sUtdata.avkastningsSkatt = Kr(0.15 * Pos(sIndata.UnderlagAvkastningsSkatt150)) + Kr(0.27 * Pos(sIndata.UnderlagAvkastningsSkatt270));
+            sUtdata.avkastningsSkatt = Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_150 * Pos(sIndata.UnderlagAvkastningsSkatt150)) + Kr(WinSkattConstants.Constants.AVKASTNINGS_PROCENT_270 * Pos(sIndata.UnderlagAvkastningsSkatt270));
         }
 
         /// <summary>
@@ -58,8 +58,8 @@ namespace SkatteberakningMain
         /// </summary>
         public virtual void LoneSkatt()
         {
-            sUtdata.loneSkatt = Kr(0.2426 * sIndata.UnderlagPensionskostnader2426) + Kr(0.2242 * sIndata.UnderlagPensionskostnader2242)
-                              + Kr(0.2139 * sIndata.UnderlagPensionskostnader2139) + Kr(0.1789 * sIndata.UnderlagPensionskostnader1789);
+            sUtdata.loneSkatt = Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_2426 * sIndata.UnderlagPensionskostnader2426) + Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_2242 * sIndata.UnderlagPensionskostnader2242)
+                              + Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_2139 * sIndata.UnderlagPensionskostnader2139) + Kr(WinSkattConstants.Constants.LONESKATT_PROCENT_1789 * sIndata.UnderlagPensionskostnader1789);
         }
 
         public override void FastighetsSkatt()
@@ -117,9 +117,9 @@ namespace SkatteberakningMain
     {
         public Stiftelse_Indata_New()
         {
-            BESKATTNINGSAR = "2014";
-            BASBELOPP = 44400;
-            INKOMSTBASBELOPP = 56900;
+            BESKATTNINGSAR = WinSkattConstants.Constants.NEXT_BESKATTNINGS_AR_STR;
+            BASBELOPP = WinSkattConstants.Constants.BASBELOPP_NEXT_YEAR;
+            INKOMSTBASBELOPP = WinSkattConstants.Constants.INKOMSTBASBELOPP_NEXT_YEAR;
             kiRantaBasRantaDatum = "20150212";
         }
     }
