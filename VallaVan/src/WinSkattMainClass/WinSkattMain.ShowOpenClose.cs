@@ -422,13 +422,13 @@ namespace WinSkattMainClass
 						{
 							PauseTimerExtern();
 
-							var windowsiffy = new CoreSharedResources.Dialogs.ScheduledBackupDlg
+							var scheduledBackupDlg = new CoreSharedResources.Dialogs.ScheduledBackupDlg
                                                   {
                                                       ProgramExtension = ".sk3",
 													  RegDataPath = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\data",
 													  SavePath = @"Software\BL\BL Skatt\BL Skatt besk 2013\mappar\backupextern"
                                                   };
-							windowsiffy.ShowDialog();
+							scheduledBackupDlg.ShowDialog();
 
                             if (programSettings.Read("backupFileOnClose") == "1" || programSettings.Read("backupAllFilesOnClose") == "1")
                             {
@@ -610,7 +610,7 @@ namespace WinSkattMainClass
 			var sk = ((FrameworkElement)MainWindow).FindName("rpbInlamnadSKV") as RadioButton;
 			var un = ((FrameworkElement)MainWindow).FindName("rpbUnderskriven") as RadioButton;
 			var ho = ((FrameworkElement)MainWindow).FindName("rpbHosklient") as RadioButton;
-			var statpbr = ((FrameworkElement)MainWindow).FindName("rpbStatusPopupButton") as PopupButton;
+			var statusPopupButton = ((FrameworkElement)MainWindow).FindName("rpbStatusPopupButton") as PopupButton;
 
 			// Code "32" and any unknown code both check the not-started button and show an italic
 			// placeholder label.
@@ -625,7 +625,7 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = false;
 						radioBtnName = "Ändra här...   ";
-						statpbr.FontStyle = System.Windows.FontStyles.Italic;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Italic;
 						break;
 					}
 				case "0":
@@ -637,7 +637,7 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = false;
 						radioBtnName = bo.Content.ToString();
-						statpbr.FontStyle = System.Windows.FontStyles.Normal;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "1":
@@ -649,7 +649,7 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = false;
 						radioBtnName = fa.Content.ToString();
-						statpbr.FontStyle = System.Windows.FontStyles.Normal;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "8":
@@ -661,7 +661,7 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = false;
 						radioBtnName = sk.Content.ToString();
-						statpbr.FontStyle = System.Windows.FontStyles.Normal;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "4":
@@ -673,7 +673,7 @@ namespace WinSkattMainClass
 						un.IsChecked = true;
 						ho.IsChecked = false;
 						radioBtnName = un.Content.ToString();
-						statpbr.FontStyle = System.Windows.FontStyles.Normal;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "2":
@@ -685,7 +685,7 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = true;
 						radioBtnName = ho.Content.ToString();
-						statpbr.FontStyle = System.Windows.FontStyles.Normal;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				default:
@@ -697,11 +697,11 @@ namespace WinSkattMainClass
 						un.IsChecked = false;
 						ho.IsChecked = false;
 						radioBtnName = "Ändra här...   ";
-						statpbr.FontStyle = System.Windows.FontStyles.Italic;
+						statusPopupButton.FontStyle = System.Windows.FontStyles.Italic;
 						break;
 					}
 			}
-			statpbr.Label = radioBtnName;
+			statusPopupButton.Label = radioBtnName;
 		}
 
 		/// <summary>
@@ -739,7 +739,7 @@ namespace WinSkattMainClass
             if (radionbtn == null) return;
 
 			var radioBtnName = radionbtn.Content.ToString();
-			var statpbr = ((FrameworkElement)MainWindow).FindName("rpbStatusPopupButton") as PopupButton;
+			var statusPopupButton = ((FrameworkElement)MainWindow).FindName("rpbStatusPopupButton") as PopupButton;
 
 			// The status is always kept in AppData. The database is written only when a connection
 			// can be obtained.
@@ -749,8 +749,8 @@ namespace WinSkattMainClass
 			{
 				Instance.AppData.Status = "32";
 				if (dbState) { UpdateDBStatus("32", DateTime.Today.Date.ToShortDateString()); }
-				statpbr.FontStyle = System.Windows.FontStyles.Italic;
-				statpbr.Label = "Ändra här";
+				statusPopupButton.FontStyle = System.Windows.FontStyles.Italic;
+				statusPopupButton.Label = "Ändra här";
 			}
 			else if (radionbtn == ((FrameworkElement)MainWindow).FindName("rpbPaBorjad") as RadioButton)
 			{
@@ -785,8 +785,8 @@ namespace WinSkattMainClass
 
 			if (Instance.AppData.Status != "32")
 			{
-				statpbr.FontStyle = System.Windows.FontStyles.Normal;
-				statpbr.Label = radioBtnName;
+				statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
+				statusPopupButton.Label = radioBtnName;
 			}
 
 			if (Instance.AnyForm.FormExist(3, 1))
