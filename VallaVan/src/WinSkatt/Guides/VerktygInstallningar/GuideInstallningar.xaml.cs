@@ -48,16 +48,16 @@ namespace WinSkatt.Guides.VerktygInstallningar
         public bool finished;
         public bool recreateAnnualReport;
 
-        private Slider sl1;
-        private double sl1OriginalValue;
-        private Slider sl2;
-        private double sl2OriginalValue;
-        private Slider sl3;
-        private double sl3OriginalValue;
-        private Slider sl4;
-        private double sl4OriginalValue;
-        private Slider sl5;
-        private double sl5OriginalValue;
+        private Slider formSlider;
+        private double formSliderOriginalValue;
+        private Slider menuSlider;
+        private double menuSliderOriginalValue;
+        private Slider rightNavPaneSlider;
+        private double rightNavPaneSliderOriginalValue;
+        private Slider dialogSlider;
+        private double dialogSliderOriginalValue;
+        private Slider leftNavPaneSlider;
+        private double leftNavPaneSliderOriginalValue;
         private int selectedIndexThemeOrig;
         private bool silentBotManagerOriginalValue;
         private bool showInternetPageOriginalValue;
@@ -954,25 +954,25 @@ namespace WinSkatt.Guides.VerktygInstallningar
             // Each guide slider uses the main window's slider as its DataContext, and its Value
             // binding is TwoWay. Moving a guide slider therefore zooms the main window at once.
             // The original values are kept for PageOvriga_Cancel.
-            sl1 = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderForm") as Slider);
-            scaleSliderGuideForm.DataContext = sl1;
-            sl1OriginalValue = sl1.Value;
+            formSlider = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderForm") as Slider);
+            scaleSliderGuideForm.DataContext = formSlider;
+            formSliderOriginalValue = formSlider.Value;
 
-            sl2 = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderMenu") as Slider);
-            scaleSliderGuideMenu.DataContext = sl2;
-            sl2OriginalValue = sl2.Value;
+            menuSlider = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderMenu") as Slider);
+            scaleSliderGuideMenu.DataContext = menuSlider;
+            menuSliderOriginalValue = menuSlider.Value;
 
-            sl3 = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderRightNavPane") as Slider);
-            scaleSliderGuideRightNavPane.DataContext = sl3;
-            sl3OriginalValue = sl3.Value;
+            rightNavPaneSlider = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderRightNavPane") as Slider);
+            scaleSliderGuideRightNavPane.DataContext = rightNavPaneSlider;
+            rightNavPaneSliderOriginalValue = rightNavPaneSlider.Value;
 
-            sl4 = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderGuideDialoger") as Slider);
-            scaleSliderGuideDialoger.DataContext = sl4;
-            sl4OriginalValue = sl4.Value;
+            dialogSlider = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderGuideDialoger") as Slider);
+            scaleSliderGuideDialoger.DataContext = dialogSlider;
+            dialogSliderOriginalValue = dialogSlider.Value;
 
-            sl5 = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderLeftNavPane") as Slider);
-            scaleSliderGuideLeftNavPane.DataContext = sl5;
-            sl5OriginalValue = sl5.Value;
+            leftNavPaneSlider = (((Window) WinSkattMain.Instance.MainWindow).FindName("scaleSliderLeftNavPane") as Slider);
+            scaleSliderGuideLeftNavPane.DataContext = leftNavPaneSlider;
+            leftNavPaneSliderOriginalValue = leftNavPaneSlider.Value;
 
             // The crash file flag is read through the crash reporter's registry object, which
             // is the same settings key as the other values.
@@ -1748,13 +1748,13 @@ namespace WinSkatt.Guides.VerktygInstallningar
                 : (int) vars.A3_Duplex;
             A3_Fack.SelectedIndex = A3_Fack.Items.Count < vars.A3_Fack + 1 ? 0 : vars.A3_Fack;
 
-            WinSkattMain.CPrintSettingsManager.TeckenSnittObject teckentaxl =
+            WinSkattMain.CPrintSettingsManager.TeckenSnittObject teckenSnitt =
                 WinSkattMain.CPrintSettingsManager.GetTeckenSnittVariables();
 
-            FetCheckBox.IsChecked = teckentaxl.isFetStil;
-            KursivCheckBox.IsChecked = teckentaxl.isKursiv;
+            FetCheckBox.IsChecked = teckenSnitt.isFetStil;
+            KursivCheckBox.IsChecked = teckenSnitt.isKursiv;
             // textSize is stored as 0–3 for sizes 11–14. Any other value shows 11.
-            switch (teckentaxl.textSize)
+            switch (teckenSnitt.textSize)
             {
                 case 0:
                     Size11RadionButton.IsChecked = true;
@@ -1906,24 +1906,24 @@ namespace WinSkatt.Guides.VerktygInstallningar
 
                 // Ingen is saved when no alignment button is checked. With several checked, the
                 // last test that matches wins, in the order center, left, right.
-                WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment selalpos =
+                WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment footNoteAlignment =
                     WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.Ingen;
 
                 if (centerRadioButton.IsChecked == true)
                 {
-                    selalpos = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.CenterStall;
+                    footNoteAlignment = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.CenterStall;
                 }
                 if (leftRadioButton.IsChecked == true)
                 {
-                    selalpos = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.Vansterstall;
+                    footNoteAlignment = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.Vansterstall;
                 }
                 if (rightRadioButton.IsChecked == true)
                 {
-                    selalpos = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.Hogerstall;
+                    footNoteAlignment = WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.Hogerstall;
                 }
 
                 WinSkattMain.CPrintSettingsManager.SetFootNoteVariables(
-                    new WinSkattMain.CPrintSettingsManager.FootNoteVariables(selalpos, progNameCheckBox.IsChecked.Value,
+                    new WinSkattMain.CPrintSettingsManager.FootNoteVariables(footNoteAlignment, progNameCheckBox.IsChecked.Value,
                         datumCheckBox.IsChecked.Value, klockslagCheckBox.IsChecked.Value,
                         pagenrCheckBox.IsChecked.Value, logotypCheckBox.IsChecked.Value,
                         skatteberakningCheckBox.IsChecked.Value, foljebrevCheckBox.IsChecked.Value, logoFilePath.Text,
@@ -2451,11 +2451,11 @@ namespace WinSkatt.Guides.VerktygInstallningar
             WinSkattMain.Instance.ThemeManager.SetTheme(WinSkattMain.Instance.MainWindow);
             // Cancel undoes the live zoom and theme preview. Because of the two-way binding,
             // setting the main sliders also moves the guide sliders.
-            sl1.Value = sl1OriginalValue;
-            sl2.Value = sl2OriginalValue;
-            sl3.Value = sl3OriginalValue;
-            sl4.Value = sl4OriginalValue;
-            sl5.Value = sl5OriginalValue;
+            formSlider.Value = formSliderOriginalValue;
+            menuSlider.Value = menuSliderOriginalValue;
+            rightNavPaneSlider.Value = rightNavPaneSliderOriginalValue;
+            dialogSlider.Value = dialogSliderOriginalValue;
+            leftNavPaneSlider.Value = leftNavPaneSliderOriginalValue;
         }
 
         private void PageOvrigaTema_SelectionChanged(object sender, SelectionChangedEventArgs e)
