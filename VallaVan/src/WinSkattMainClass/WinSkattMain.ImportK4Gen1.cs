@@ -610,12 +610,12 @@ namespace WinSkattMainClass
 
                 if (fileLoaded)
                 {
-                    StreamReader quodStrReader = new StreamReader(fileData, Encoding.UTF8, false);
+                    StreamReader dataReader = new StreamReader(fileData, Encoding.UTF8, false);
                     string keyStr = "k";
                     int keyLen = keyStr.Length;
 
                     int keyPos = 0;
-                    string data_original = quodStrReader.ReadToEnd();
+                    string data_original = dataReader.ReadToEnd();
                     for (int i = 0; i < data_original.Length; i++)
                     {
                         char OrginalSign = data_original[i];
@@ -643,7 +643,7 @@ namespace WinSkattMainClass
                         keyPos++;
                         keyPos = keyPos < keyLen ? keyPos : 0;
                     }
-                    quodStrReader.Close();
+                    dataReader.Close();
                 }
 
 
@@ -673,7 +673,7 @@ namespace WinSkattMainClass
                     long serieNoSerieList = 0, formNoFormList = 0, multNoFormList = 0, pageNo = 0, fieldNo = 0;
                     string type = "", textValue = "";
                     double _realValue = 0;
-                    bool inputValue = false;
+                    bool isUserChangedField = false;
 
                     XmlReader reader = XmlReader.Create(new StringReader(CoreCommonTypes.FormatString.SanitizeXmlString(sb.ToString())));
 
@@ -812,7 +812,7 @@ namespace WinSkattMainClass
                                                                                                 }
                                                                                                 if (items6[j7].Name == "UC")
                                                                                                 {
-                                                                                                    inputValue = bool.Parse(items6[j7].InnerText);
+                                                                                                    isUserChangedField = bool.Parse(items6[j7].InnerText);
                                                                                                 }
                                                                                                 if (items6[j7].Name == "FieldNo")
                                                                                                 {
@@ -848,7 +848,7 @@ namespace WinSkattMainClass
                                                                                                         // number 2251012.
                                                                                                         controlno = ((pageNo * 1000) + fieldNo).ToString();
                                                                                                         AnyForm.SetField(FormatString.StringToLong(controlno), _realValue, multNoFormList);
-                                                                                                        AnyForm.SetUserChangedField(FormatString.StringToLong(controlno), multNoFormList, inputValue);
+                                                                                                        AnyForm.SetUserChangedField(FormatString.StringToLong(controlno), multNoFormList, isUserChangedField);
                                                                                                         AnyForm.FarProcessControl(FormatString.StringToLong(controlno));
                                                                                                         _realValue = 0;
                                                                                                     }
@@ -935,7 +935,7 @@ namespace WinSkattMainClass
                                                                                                             // The field-type rules above apply only if the page
                                                                                                             // and field were found.
                                                                                                             AnyForm.SetField(FormatString.StringToLong(controlno), textValue, multNoFormList);
-                                                                                                            AnyForm.SetUserChangedField(FormatString.StringToLong(controlno), multNoFormList, inputValue);
+                                                                                                            AnyForm.SetUserChangedField(FormatString.StringToLong(controlno), multNoFormList, isUserChangedField);
                                                                                                             AnyForm.FarProcessControl(FormatString.StringToLong(controlno));
                                                                                                         }
                                                                                                     }

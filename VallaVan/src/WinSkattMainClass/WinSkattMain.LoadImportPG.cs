@@ -87,7 +87,7 @@ namespace WinSkattMainClass
 					long fieldNo = 0;
 					string type = "";
 					string linkNo = "";
-					string valueInt = "";
+					string enclNoInternal = "";
 					string tempstring = "";
 					double value = 0;
 					bool isUserChangedField = false;
@@ -155,7 +155,7 @@ namespace WinSkattMainClass
 																}
 															}
 															if (AnyTypeFormlist[m].Name == "EnclNoInternal") {
-																valueInt = AnyTypeFormlist[m].InnerText;
+																enclNoInternal = AnyTypeFormlist[m].InnerText;
 															}
 															if (AnyTypeFormlist[m].Name == "EnclNoExternal") {
 																string valueExt2 = AnyTypeFormlist[m].InnerText;
@@ -178,7 +178,7 @@ namespace WinSkattMainClass
                                                                 // These are the values read so far, so FormNo,
                                                                 // MultNo, EnclNoInternal and LinkNo must come before
                                                                 // PageList in the file.
-                                                                gen1_FormInformation.Add(formNo + "¤" + multNo + "¤" + valueInt + "¤" + linkNo);
+                                                                gen1_FormInformation.Add(formNo + "¤" + multNo + "¤" + enclNoInternal + "¤" + linkNo);
 																XmlNodeList PageList = AnyTypeFormlist[m].ChildNodes;
 																for(int j22 = 0; j22 < PageList.Count; j22++) {
 																	xnodelistitem = PageList[j22];
