@@ -76,19 +76,19 @@ namespace CommonWinSkattFunctions
             if (OverHundredYearsOld(pNo))
                 return true;
 
-            string borntYear = "";
+            string birthYear = "";
             if (pNo.Length > 2)
             {
                 // The century comes from BornAfter2000. A "+" number has already returned true
                 // above, so it never gets here.
                 if (BornAfter2000(pNo))
-                    borntYear = "20" + pNo.Substring(0, 2);
+                    birthYear = "20" + pNo.Substring(0, 2);
                 else
-                    borntYear = "19" + pNo.Substring(0, 2);
+                    birthYear = "19" + pNo.Substring(0, 2);
 
                 // Anyone born in 1937 or earlier counts. For example, "370101-1234" gives "1937"
                 // and returns true.
-                return (FormatString.StringToDouble(borntYear) <= FormatString.StringToDouble("1937"));
+                return (FormatString.StringToDouble(birthYear) <= FormatString.StringToDouble("1937"));
             }
             else
                 return false;
@@ -107,9 +107,9 @@ namespace CommonWinSkattFunctions
 			if (!WinSkattDialogs.GrunddataK10.Cancel)
 			{
 				//uppdatera formuläret med belopp
-				WinSkattFormWorksheet inkomstRapute = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(this.PageNo, this.MultNo);
+				WinSkattFormWorksheet templateForm = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(this.PageNo, this.MultNo);
 				// Sums are recomputed before UpdateCtrls so that the controls show the new totals.
-				inkomstRapute.SumAll();
+				templateForm.SumAll();
 				UpdateCtrls();
 				// Warnings are rebuilt after the values change, then re-evaluated for this form,
 				// instance and page.
