@@ -423,12 +423,12 @@ namespace Forms
                     }
                 }
 
-                double fordelningachmist = GetLinkValue(135, 595, 595000055);
-                double forskjuxubskottandftg = GetLinkValue(135, 595, 595000193);
+                double bls55Value = GetLinkValue(135, 595, 595000055);
+                double bls193Value = GetLinkValue(135, 595, 595000193);
                 SetField(135000021, plus);                      //bokfört resultat
                 SetField(135000031, minus);
-                SetField(135000023, fordelningachmist);
-                SetField(135000024, forskjuxubskottandftg);
+                SetField(135000023, bls55Value);
+                SetField(135000024, bls193Value);
             }
             else
             {
