@@ -279,11 +279,11 @@ namespace Forms
             double proc = 100;
             bool show = false;
             #region Får ut ägarens andel på 
-            double temperateproc = 0;
-            double.TryParse(WinSkattMain.Instance.GetProcFordelning(depaToShow), out temperateproc);
+            double procFordelning = 0;
+            double.TryParse(WinSkattMain.Instance.GetProcFordelning(depaToShow), out procFordelning);
             // The owner's share turns a percentage into a factor, such as 50 becoming 0.5. A zero,
             // negative or unparsable share becomes 1, meaning the full holding.
-            proc = temperateproc / 100 > 0 ? temperateproc / 100 : 1;
+            proc = procFordelning / 100 > 0 ? procFordelning / 100 : 1;
             #endregion
 
             for (int i = 0; i < VardepapperTable.Rows.Count; i++)
