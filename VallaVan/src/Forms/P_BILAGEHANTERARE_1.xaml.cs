@@ -2160,8 +2160,8 @@ namespace Forms
                     WinSkattMain.Instance.ShowForm(GetElementObject(button).Form.FormNo, GetElementObject(button).Form.MultNo);
                     break;
                 case "Del":
-                    string massage = "Är du säker på att du vill ta bort blanketten?";
-                    if (QuickMessage.Show(massage, massage, QuickMessage.Type.CONFIRMATION, QuickMessage.Image.WARNING) != QuickMessage.ReturnValue.Yes)
+                    string deleteMessage = "Är du säker på att du vill ta bort blanketten?";
+                    if (QuickMessage.Show(deleteMessage, deleteMessage, QuickMessage.Type.CONFIRMATION, QuickMessage.Image.WARNING) != QuickMessage.ReturnValue.Yes)
                     {
                         return;
                     }
@@ -2353,8 +2353,8 @@ namespace Forms
                     this.UpdateContextPanels();
                     break;
                 case "Mul_Del":
-                    string massage1 = "Är du säker på att du vill ta bort de markerade blanketterna?";
-                    if (QuickMessage.Show(massage1, massage1, QuickMessage.Type.CONFIRMATION, QuickMessage.Image.WARNING) == QuickMessage.ReturnValue.Yes)
+                    string deleteMarkedMessage = "Är du säker på att du vill ta bort de markerade blanketterna?";
+                    if (QuickMessage.Show(deleteMarkedMessage, deleteMarkedMessage, QuickMessage.Type.CONFIRMATION, QuickMessage.Image.WARNING) == QuickMessage.ReturnValue.Yes)
                     {
                         this.DeleteSelectedElements();
                         CreateDeklarationskontroll();
