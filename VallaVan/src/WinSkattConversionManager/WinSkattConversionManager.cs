@@ -851,10 +851,10 @@ namespace WinSkattConversionManager
                             winSkattAppData.StatusAnstand = WinSkattAppData.AnstandStatus.INGET;
                         values[2] = winSkattAppData;
 
-                        BasInfo formInto = new BasInfo();
-                        formInto.FromSaveList((List<object>)values[0]);
-                        formInto.ProgramVersion = "2013.13.106";
-                        values[0] = formInto;
+                        BasInfo basInfo = new BasInfo();
+                        basInfo.FromSaveList((List<object>)values[0]);
+                        basInfo.ProgramVersion = "2013.13.106";
+                        values[0] = basInfo;
 
                         DocumentSettings.WinSkattDocSettings docSettings = new DocumentSettings.WinSkattDocSettings();
                         docSettings.FromSaveList((List<object>)values[3]);
