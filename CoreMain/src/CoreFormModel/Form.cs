@@ -167,11 +167,11 @@ namespace CoreFormModel
             string wsName = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo);
             bool loop = true;
             long nopages = 0;
-            long tmpskipper = 0;
+            long pageIndex = 0;
             do
             {
-                tmpskipper++;
-                string tmpWsName = wsName + "_" + tmpskipper;
+                pageIndex++;
+                string tmpWsName = wsName + "_" + pageIndex;
                 try
                 {
                     if ((System.Windows.FrameworkTemplate)rw.FindResource(tmpWsName) != null)
@@ -183,7 +183,7 @@ namespace CoreFormModel
                 {
                     // The first missing index ends the search, so a gap in the numbering hides
                     // every later page.
-                    nopages = tmpskipper - 1;
+                    nopages = pageIndex - 1;
                     loop = false;
                 }
             } while (loop);
