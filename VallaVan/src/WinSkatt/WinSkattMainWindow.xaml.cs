@@ -87,16 +87,16 @@ namespace WinSkatt
 			Color lighterPurple = new Color() { A = 255, R = 173, G = 168, B = 172 };
 			Color lightestPurple = new Color() { A = 255, R = 204, G = 208, B = 208 };
 
-			LinearGradientBrush gradientBresh = new LinearGradientBrush();
+			LinearGradientBrush gradientBrush = new LinearGradientBrush();
 			// StartPoint and EndPoint share X = 0.5, so the gradient runs straight down, the same
 			// direction as the 90-degree angle used elsewhere.
-			gradientBresh.StartPoint = new System.Windows.Point(0.5, 0);
-			gradientBresh.EndPoint = new System.Windows.Point(0.5, 1);
+			gradientBrush.StartPoint = new System.Windows.Point(0.5, 0);
+			gradientBrush.EndPoint = new System.Windows.Point(0.5, 1);
 			// The stops sit at offsets 0.9 and 1, so the top 90% of the area is solid darkPurple
 			// and only the bottom 10% blends to lightPurple. Offsets are relative to the bounding
 			// box: a 200 px tall bar stays solid for 180 px and fades over the last 20 px.
-			gradientBresh.GradientStops.Add(new GradientStop(darkPurple, 0.9));
-			gradientBresh.GradientStops.Add(new GradientStop(lightPurple, 1));
+			gradientBrush.GradientStops.Add(new GradientStop(darkPurple, 0.9));
+			gradientBrush.GradientStops.Add(new GradientStop(lightPurple, 1));
 
 			// Get the black dictionary for NavigationBar.
 			rd = ThemeManager.GetResourceDictionary("Office2007Black", "NavigationBar");
@@ -117,7 +117,7 @@ namespace WinSkatt
 			//Restyle
 			rd = ThemeManager.GetResourceDictionary("Office2007Blue", "NavigationBar");
 			rd.Remove(NavigationBarCommonDictionary.BackgroundBrushKey);
-			rd.Add(NavigationBarCommonDictionary.BackgroundBrushKey, gradientBresh);
+			rd.Add(NavigationBarCommonDictionary.BackgroundBrushKey, gradientBrush);
 
 			rd.Remove(NavigationBarCommonDictionary.WindowBackgroundBrushKey);
 			// northernBlueColor has A = 240, so this fill is about 94% opaque (240 / 255 ≈ 0.94)
