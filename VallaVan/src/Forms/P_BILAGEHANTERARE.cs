@@ -902,15 +902,15 @@ namespace Forms
             return formattedText.Width;
         }
         /// <summary>
-        /// Sets lastElement to the first child, and leaves it untouched when parent has no
+        /// Sets firstElement to the first child, and leaves it untouched when parent has no
         /// children.
         /// </summary>
-        public void GetFirstElementOfParent(TreeViewItem parent, ref TreeViewItem lastElement)
+        public void GetFirstElementOfParent(TreeViewItem parent, ref TreeViewItem firstElement)
         {
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 TreeViewItem item = (TreeViewItem)parent.Items[i];
-                lastElement = item;
+                firstElement = item;
                 break;
             }
         }
