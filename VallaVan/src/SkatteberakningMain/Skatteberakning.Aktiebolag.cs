@@ -67,7 +67,7 @@ namespace SkatteberakningMain
                 // selection. Otherwise 905010003 is not written here.
                 if (ABChooseBilaga.SelectedItem != null)
                 {
-                    WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(905010003, SetRecommendedFromActiveForm(), 1);
+                    WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(905010003, GetRecommendedFromActiveForm(), 1);
                 }
             }
 

@@ -60,7 +60,7 @@ namespace SkatteberakningMain
               WinSkattMain.Instance.AnyForm.SetField(915000026, 1, 1);
               if (ABNYChooseBilaga.SelectedItem != null)
               {
-                WinSkattMain.Instance.AnyForm.SetField(915010003, SetRecommendedFromActiveForm(), 1);
+                WinSkattMain.Instance.AnyForm.SetField(915010003, GetRecommendedFromActiveForm(), 1);
               }
             }
             if (!WinSkattMain.Instance.AnyForm.FormExist(937, 1) ||

@@ -85,7 +85,7 @@ namespace SkatteberakningMain
                 // the reselection near the end falls back to the first item if no item text
                 // matches.
                 if (FysikerChooseBilaga.SelectedItem != null)
-                    WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900010037, SetRecommendedFromActiveForm(), 1);
+                    WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(900010037, GetRecommendedFromActiveForm(), 1);
             }
 
             // The table constants are written on every call, not only at creation, using the

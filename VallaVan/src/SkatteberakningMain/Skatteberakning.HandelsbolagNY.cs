@@ -23,7 +23,7 @@ namespace SkatteberakningMain
                 WinSkattMain.Instance.AnyForm.SetField(375000005, 1);
                 if (HBNYChooseBilaga.SelectedItem != null)
                 {
-                    WinSkattMain.Instance.AnyForm.SetField(375000003, SetRecommendedFromActiveForm());
+                    WinSkattMain.Instance.AnyForm.SetField(375000003, GetRecommendedFromActiveForm());
                 }
             }
             // Automatic copying runs only when 375000005 is 0; form 140 takes precedence over form

@@ -103,7 +103,7 @@ namespace SkatteberakningMain
         /// The casts assume the active form is a FormControlEvent and that each combo box has a
         /// ComboBoxItem selected.
         /// </summary>
-        private string SetRecommendedFromActiveForm()
+        private string GetRecommendedFromActiveForm()
         {
             switch (typeOfBerakning)
             {

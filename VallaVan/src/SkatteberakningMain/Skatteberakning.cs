@@ -27,7 +27,7 @@ namespace SkatteberakningMain
                 WinSkattMain.Instance.CreateForm(370, 1);
                 WinSkattMain.Instance.AnyForm.SetField(370000005, 0, 1);
                 if (HBChooseBilaga.SelectedItem != null)
-                    WinSkattMain.Instance.AnyForm.SetField(370000003, SetRecommendedFromActiveForm(), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000003, GetRecommendedFromActiveForm(), 1);
             }
             // Copying happens only while 370000005 is 0, the state shown as HB_Auto checked. Form
             // 140 is checked before 217, so when both exist form 140 supplies the values.

@@ -67,7 +67,7 @@ namespace SkatteberakningMain {
                 // find the attachment number.
                 if (StiftelseChooseBilaga.SelectedItem != null)
                 {
-                    WinSkattMain.Instance.AnyForm.SetField(920010003, SetRecommendedFromActiveForm(), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(920010003, GetRecommendedFromActiveForm(), 1);
                 }
             }
 

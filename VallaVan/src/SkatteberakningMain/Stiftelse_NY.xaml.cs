@@ -57,7 +57,7 @@ namespace SkatteberakningMain
 
                 // The attachment key is written only when an item is selected.
                 if (StiftelseNYChooseBilaga.SelectedItem != null)
-                { WinSkattMain.Instance.AnyForm.SetField(925010003, SetRecommendedFromActiveForm()); }
+                { WinSkattMain.Instance.AnyForm.SetField(925010003, GetRecommendedFromActiveForm()); }
             }
 
 
