@@ -95,17 +95,17 @@ namespace WinSkatt {
         long f = WinSkattMain.Instance.AnyForm.GetMainForm(null);
 
         // Endast en Skatteberäkning ska öppnas
-        bool Ff = WinSkattMain.Instance.AnyForm.FormExist(410, WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(410));
-        bool Ef = WinSkattMain.Instance.AnyForm.FormExist(411, 1);
-        bool Bif = WinSkattMain.Instance.AnyForm.FormExist(415, 1);
-        bool Af = WinSkattMain.Instance.AnyForm.FormExist(409, WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(409));
+        bool form410Exists = WinSkattMain.Instance.AnyForm.FormExist(410, WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(410));
+        bool form411Exists = WinSkattMain.Instance.AnyForm.FormExist(411, 1);
+        bool form415Exists = WinSkattMain.Instance.AnyForm.FormExist(415, 1);
+        bool form409Exists = WinSkattMain.Instance.AnyForm.FormExist(409, WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(409));
         // Form 410 (and 409 below) is checked at its first multiple number, while 411 and 415 are
         // checked only at number 1.
-        if((Ff || Ef || Bif) && f == 0) {
+        if((form410Exists || form411Exists || form415Exists) && f == 0) {
           // fx blad 100 FPU är inte definierat -> välj 102 FPU
           f = 102;
         } else {
-          if(Af && f == 0) {
+          if(form409Exists && f == 0) {
             // fx Här bygger du en fåmansföretagsgrupp
             f = 409;
           }
