@@ -732,13 +732,13 @@ namespace ContextPanel
 
 		public void Anlaggningstillgang_UpdateColumnVisiblity(object sender, RoutedEventArgs e)
 		{
-			var a1_Checkbox = sender as CheckBox;
+			var checkBox = sender as CheckBox;
 			var a2_RadioButton = sender as System.Windows.Controls.RadioButton;
 			PopupButton SelectButton = null;
 
-			if (a1_Checkbox != null)
+			if (checkBox != null)
 			{
-				SelectButton = ((a1_Checkbox.Parent as Menu).Parent as PopupButton);
+				SelectButton = ((checkBox.Parent as Menu).Parent as PopupButton);
 			}
 			else if (a2_RadioButton != null)
 			{
@@ -775,16 +775,16 @@ namespace ContextPanel
 		}
 		public void Verification_Text(object sender, RoutedEventArgs e)
 		{
-			var a1_Checkbox = sender as CheckBox;
-			PopupButton SelectButton = (((a1_Checkbox.Parent as Menu).Parent as PopupButton));
+			var checkBox = sender as CheckBox;
+			PopupButton SelectButton = (((checkBox.Parent as Menu).Parent as PopupButton));
 
 			SelectButton.IsPopupOpen = true;
 			SelectButton.Focus();
 		}
 		public void Verification_TextColumnAuto(object sender, RoutedEventArgs e)
 		{
-			var a1_Checkbox = sender as CheckBox;
-			PopupButton SelectButton = (((a1_Checkbox.Parent as Menu).Parent as PopupButton));
+			var checkBox = sender as CheckBox;
+			PopupButton SelectButton = (((checkBox.Parent as Menu).Parent as PopupButton));
 
 			SelectButton.IsPopupOpen = true;
 			SelectButton.Focus();
@@ -1142,8 +1142,8 @@ namespace ContextPanel
 		#region Bokföringsverifikat
 		public void AvsnittArIntervall(object sender, RoutedEventArgs e)
 		{
-				var a1_Checkbox = sender as CheckBox;
-				PopupButton SelectButton = (((a1_Checkbox.Parent as Menu).Parent as PopupButton));
+				var checkBox = sender as CheckBox;
+				PopupButton SelectButton = (((checkBox.Parent as Menu).Parent as PopupButton));
 				SelectButton.IsPopupOpen = true;
 				SelectButton.Focus();
 		}
@@ -1695,8 +1695,8 @@ namespace ContextPanel
 			ModifyRegistry reg = WinSkattMain.Instance.GetRegistry(@"Software\BL\BL Skatt\BL Skatt besk 2013\installningar");
 			printer = reg.Read("Skrivare");
 
-			PopupButton I5 = sender as PopupButton;
-			Menu Menu = I5.PopupContent as Menu;
+			PopupButton popupButton = sender as PopupButton;
+			Menu Menu = popupButton.PopupContent as Menu;
 			// The first item in the menu is assumed to be the quick-print button.
 			Button BT = (Menu.Items[0]) as Button;
 			BT.Label = "Snabbutskrift till " + printer;
