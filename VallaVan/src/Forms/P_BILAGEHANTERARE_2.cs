@@ -1633,10 +1633,10 @@ namespace Forms
 
         private bool CheckIfMarkedToPrint()
         {
-            bool foo = CheckIfMarkedToPrint(TreeViewItem_Forms1);
-            bool foo2 = CheckIfMarkedToPrint(TreeViewItem_Forms2);
+            bool forms1Marked = CheckIfMarkedToPrint(TreeViewItem_Forms1);
+            bool forms2Marked = CheckIfMarkedToPrint(TreeViewItem_Forms2);
 
-            if(foo == true || foo2 == true)
+            if(forms1Marked == true || forms2Marked == true)
             {
                 return true;
             }
@@ -2203,12 +2203,12 @@ namespace Forms
 
                         for (int i = 0; i < list.Count; i++)
                         {
-                            Button foo = GetButton(list[i]);
+                            Button selectedButton = GetButton(list[i]);
 
-                            GetElementObject(foo).Form.Finished = true;
-                            InitializeMessages(foo);
-                            SetField(CoreMainForm.MainForm.FormNoToControlNo(GetElementObject(foo).Form.FormNo, 1, 888), 1, GetElementObject(foo).Form.MultNo);
-                            WinSkattMain.Instance.UpdateTabItemToWorksheetStatus(GetElementObject(foo).Form);
+                            GetElementObject(selectedButton).Form.Finished = true;
+                            InitializeMessages(selectedButton);
+                            SetField(CoreMainForm.MainForm.FormNoToControlNo(GetElementObject(selectedButton).Form.FormNo, 1, 888), 1, GetElementObject(selectedButton).Form.MultNo);
+                            WinSkattMain.Instance.UpdateTabItemToWorksheetStatus(GetElementObject(selectedButton).Form);
                         }
                         list.Clear();
 
@@ -2234,12 +2234,12 @@ namespace Forms
 
                         for (int i = 0; i < list.Count; i++)
                         {
-                            Button foo = GetButton(list[i]);
+                            Button selectedButton = GetButton(list[i]);
 
-                            GetElementObject(foo).Form.Finished = false;
-                            InitializeMessages(foo);
-                            SetField(CoreMainForm.MainForm.FormNoToControlNo(GetElementObject(foo).Form.FormNo, 1, 888), 0, GetElementObject(foo).Form.MultNo);
-                            WinSkattMain.Instance.UpdateTabItemToWorksheetStatus(GetElementObject(foo).Form);
+                            GetElementObject(selectedButton).Form.Finished = false;
+                            InitializeMessages(selectedButton);
+                            SetField(CoreMainForm.MainForm.FormNoToControlNo(GetElementObject(selectedButton).Form.FormNo, 1, 888), 0, GetElementObject(selectedButton).Form.MultNo);
+                            WinSkattMain.Instance.UpdateTabItemToWorksheetStatus(GetElementObject(selectedButton).Form);
                         }
                         list.Clear();
 
