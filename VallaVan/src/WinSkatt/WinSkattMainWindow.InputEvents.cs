@@ -308,10 +308,10 @@ namespace WinSkatt
                         break;
                     case Key.PageUp:
                     case Key.PageDown:
-                        TabItem scroll = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
-                        var t7 = scroll.Content as TabControl;
-                        ScrollViewer scroll1 = t7.SelectedContent as ScrollViewer;
-                        if (scroll1 == null)
+                        TabItem root = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
+                        var subTabControl = root.Content as TabControl;
+                        ScrollViewer scroll = subTabControl.SelectedContent as ScrollViewer;
+                        if (scroll == null)
                         {
                             // Returning here also skips the bot managers below for this key.
                             return;
@@ -319,11 +319,11 @@ namespace WinSkatt
 
                         if (e.Key == Key.PageUp)
                         {
-                            scroll1.PageUp();
+                            scroll.PageUp();
                         }
                         else
                         {
-                            scroll1.PageDown();
+                            scroll.PageDown();
                         }
 
                         break;
@@ -408,8 +408,8 @@ namespace WinSkatt
                 if (!found && WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.IsMouseOver)
                 {
                     TabItem root = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
-                    var t7 = root.Content as TabControl;
-                    ScrollViewer scroll = t7.SelectedContent as ScrollViewer;
+                    var subTabControl = root.Content as TabControl;
+                    ScrollViewer scroll = subTabControl.SelectedContent as ScrollViewer;
                     // Drag-scrolling starts only when the page can scroll vertically. A page that
                     // scrolls only sideways gets none, and the bot managers are skipped for this
                     // press.
@@ -469,8 +469,8 @@ namespace WinSkatt
                 if (mouseMove)
                 {
                     TabItem root = WinSkattMainClass.WinSkattMain.Instance.GetRootTabItem();
-                    var t7 = root.Content as TabControl;
-                    ScrollViewer scroll = t7.SelectedContent as ScrollViewer;
+                    var subTabControl = root.Content as TabControl;
+                    ScrollViewer scroll = subTabControl.SelectedContent as ScrollViewer;
                     if (scroll == null)
                     {
                         return;
