@@ -155,15 +155,15 @@ namespace WinSkattExportSRU
         /// </summary>
         public long GetMainForm()
         {
-            Form fld;
+            Form form;
 
             for (int i = 0; i < formModel.Formlist.Count; i++)
             {
-                fld = formModel.Formlist[i] as Form;
+                form = formModel.Formlist[i] as Form;
 
-                if (ApplicationInfo.FormInfo.IsMainForm(fld.FormNo))
+                if (ApplicationInfo.FormInfo.IsMainForm(form.FormNo))
                 {
-                    return fld.FormNo;
+                    return form.FormNo;
                 }
             }
 
