@@ -864,24 +864,24 @@ namespace WinSkattMainClass
 			public static void Element_GotFocus(object sender, System.EventArgs e)
 			{
 					// The sender must be a TextBox; anything else makes the Name lookup throw.
-					TextBox checkBox = sender as TextBox;
+					TextBox textBox = sender as TextBox;
 					var root = lastRootUsed;
 
 					// Acts only on boxes found in the remembered canvas, and removes that box's
 					// temporary line while it has focus.
-					if(root is Canvas  && (root as Canvas).FindName(checkBox.Name) != null)
+					if(root is Canvas  && (root as Canvas).FindName(textBox.Name) != null)
 					{
-						Clear(root, checkBox.Name + "_TemporaryLine");
+						Clear(root, textBox.Name + "_TemporaryLine");
 					}
 			}
 
 			public static void Element_LostFocus(object sender, System.EventArgs e)
 			{
-					TextBox checkBox = sender as TextBox;
+					TextBox textBox = sender as TextBox;
 					var root = lastRootUsed;
 					// When focus leaves, the lines are set up again from the remembered form, root
 					// and page.
-					if(root is Canvas  && (root as Canvas).FindName(checkBox.Name) != null)
+					if(root is Canvas  && (root as Canvas).FindName(textBox.Name) != null)
 					{
 						Setup(lastFormUsed, lastRootUsed, lastpageUsed, false);
 					}
