@@ -289,11 +289,10 @@ namespace WinSkattMainClass
                             fd = precalculatedDocument[m];
 
                             //hämta första sidan av dokumentet.
-                            FixedDocument x1 = fd;
                             // Only the Tag of each document's first page is read. That Tag decides
                             // whether the document is a pre-printed form, its form number and its
                             // page number. A document with no pages would throw here.
-                            FixedPage fp = x1.Pages[0].Child;
+                            FixedPage fp = fd.Pages[0].Child;
 
                             PrintPageInfo fortry = fp.Tag as PrintPageInfo;
 
@@ -501,16 +500,16 @@ namespace WinSkattMainClass
                             // the M.
                             if (isPrintManually)
                             {
-                                FixedPage x1 = fd.Pages[0].Child;
-                                PrintPageInfo fp = x1.Tag as PrintPageInfo;
-                                String formName = CoreInfo.ApplicationInfo.FormInfo.GetVisualFormName(CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(fp.FormNo));
+                                FixedPage firstPage = fd.Pages[0].Child;
+                                PrintPageInfo pageInfo = firstPage.Tag as PrintPageInfo;
+                                String formName = CoreInfo.ApplicationInfo.FormInfo.GetVisualFormName(CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(pageInfo.FormNo));
 
                                 if (formName == "1M" || formName == "K10M")
                                 {
                                     formName = formName.Replace("M", "");
                                 }
 
-                                QuickMessage.Show("Ladda skrivaren med blankett " + formName + " sida " + fp.PageNo);
+                                QuickMessage.Show("Ladda skrivaren med blankett " + formName + " sida " + pageInfo.PageNo);
                             }
 
                             try
