@@ -588,9 +588,9 @@ namespace WinSkattMainClass
                         }
                     }
 
-                    string s8 = CoreInfo.ApplicationInfo.FormInfo.GetVisualFormName(CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo));
+                    string visualFormName = CoreInfo.ApplicationInfo.FormInfo.GetVisualFormName(CoreInfo.ApplicationInfo.FormInfo.GetWorksheetName(formNo));
 
-                    if (CreateImportArray(sieImport, s8, ApplicationPath) && sieImport.CreateDataList() == true)
+                    if (CreateImportArray(sieImport, visualFormName, ApplicationPath) && sieImport.CreateDataList() == true)
                     {
                         sieImport.multNo = neaMultNo;
                         sieImport.formNo = formNo.ToString();
