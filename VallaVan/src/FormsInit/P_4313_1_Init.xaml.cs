@@ -37,7 +37,7 @@ namespace FormsInit
             // yields 0. The "as" casts give null on a wrong type, and that skips OnLoaded. The
             // last focused element is read before the rebuild and applied after the grid is
             // filled.
-            if (Flik != null && long.Parse(tabItem.Tag.ToString()) == (long)409000)
+            if (Flik != null && long.Parse(tabItem.Tag.ToString()) == 409000)
             {
 
                 //Hämtar blankettens orginalnr Ex: 2600 = blankett 2

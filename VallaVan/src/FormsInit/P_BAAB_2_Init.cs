@@ -51,11 +51,11 @@ namespace FormsInit
 		{
 			TabItem rootTabItem = WinSkattMain.Instance.GetRootTabItem();
 			TabItem subTabItem = WinSkattMain.Instance.GetSubTabItem();
-			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == (long)547005)
+			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 547005)
 			{
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-				long formNo = worksheetNo * (long)1000 + (long)5;
-				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : (long)0;
+				long formNo = worksheetNo * 1000 + 5;
+				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 				P_BAAB_2_Init.form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, P_BAAB_2_Init.form, sender) as Forms.P_BAAB_2);
 				if (P_BAAB_2_Init.form != null)

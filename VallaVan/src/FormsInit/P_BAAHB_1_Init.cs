@@ -51,11 +51,11 @@ namespace FormsInit
 		{
 			TabItem rootTabItem = WinSkattMain.Instance.GetRootTabItem();
 			TabItem subTabItem = WinSkattMain.Instance.GetSubTabItem();
-			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == (long)548000)
+			if (rootTabItem != null && long.Parse(subTabItem.Tag.ToString()) == 548000)
 			{
 				long worksheetNo = ApplicationInfo.FormInfo.GetWorksheetNo(rootTabItem.Name);
-				long formNo = worksheetNo * (long)1000;
-				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : (long)0;
+				long formNo = worksheetNo * 1000;
+				long multNo = rootTabItem.Tag != null ? (long)rootTabItem.Tag : 0;
 				long lastFocusedElement = EventManager.Instance.GetLastFocusedElement(worksheetNo, multNo, formNo);
 				P_BAAHB_1_Init.form = (GeneralFunctions.OnLoadedCreateInstance(formNo, multNo, P_BAAHB_1_Init.form, sender) as Forms.P_BAAHB_1);
 				if (P_BAAHB_1_Init.form != null)

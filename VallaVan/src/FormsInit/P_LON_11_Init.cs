@@ -69,7 +69,7 @@ namespace FormsInit
 
                 // The page offset 50 matches the last digits of the sub-tab Tag checked above; for
                 // example, worksheet 12 gives form number 12050.
-                long formNo = (Int64)blankettNummer * 1000 + (Int64)50;
+                long formNo = (Int64)blankettNummer * 1000 + 50;
 
                 // Falls back to 0 when the root tab has no Tag; a Tag that is not a boxed long
                 // throws on unboxing.

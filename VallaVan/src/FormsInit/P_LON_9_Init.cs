@@ -51,7 +51,7 @@ namespace FormsInit
                 long blankettNummer = CoreInfo.ApplicationInfo.FormInfo.GetWorksheetNo(rootTab.Name);
                 // The page offset 40 matches the last digits of the sub-tab Tag checked above; for
                 // example, worksheet 12 gives form number 12040.
-                long formNo = (Int64)blankettNummer * 1000 + (Int64)40;
+                long formNo = (Int64)blankettNummer * 1000 + 40;
 
                 // Falls back to 0 when the root tab has no Tag; a Tag that is not a boxed long
                 // throws on unboxing.
