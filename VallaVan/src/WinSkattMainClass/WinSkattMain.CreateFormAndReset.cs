@@ -527,21 +527,21 @@ namespace WinSkattMainClass
                             // Option indexes 1 to 4 come from four separate registry settings. A
                             // setting counts as set only when it reads exactly "1". A missing
                             // value reads as not set.
-                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", (long)1, isSelected };
+                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", 1L, isSelected };
 
                             isSelected = false;
                             if (reg.Read("cbtomformogenhet") == "1")
                             {
                                 isSelected = true;
                             }
-                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", (long)2, isSelected };
+                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", 2L, isSelected };
 
                             isSelected = false;
                             if (reg.Read("cbuseaktielist") == "1")
                             {
                                 isSelected = true;
                             }
-                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", (long)3, isSelected };
+                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", 3L, isSelected };
 
                             isSelected = false;
                             if (reg.Read("cbgetaktieutdelning") == "1")
@@ -550,7 +550,7 @@ namespace WinSkattMainClass
                             }
                             // The fourth option is stored inverted: a "cbgetaktieutdelning"
                             // setting of "1" leaves it unselected, and any other value selects it.
-                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", (long)4, !isSelected };
+                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", 4L, !isSelected };
 
                             break;
                         }
@@ -559,7 +559,7 @@ namespace WinSkattMainClass
                     case 850:
                     case 865:
                         {
-                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", (long)3, true };
+                            Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", 3L, true };
                             break;
                         }
                 }
