@@ -221,7 +221,7 @@ namespace SkatteberakningMain
                 int convVal;
                 // When the four characters do not parse, the 0.263 branch is taken, the same as
                 // for a number below 2013.
-                if (int.TryParse(input, out convVal) && convVal >= Int64.Parse("2013"))
+                if (int.TryParse(input, out convVal) && convVal >= 2013)
                 {
                     WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(905010052, 0.22, 1);
                 }

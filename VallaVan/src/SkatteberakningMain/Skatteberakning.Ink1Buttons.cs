@@ -181,7 +181,7 @@ namespace SkatteberakningMain
                     // combo box selection is returned instead, so this type never yields an empty
                     // string.
                     if (WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null &&
-                        GetYearFromActivePrelForm() == long.Parse("2013"))
+                        GetYearFromActivePrelForm() == 2013)
                     {
                         switch (WinSkattMainClass.WinSkattMain.Instance.ActiveForm.FormNo)
                         {
@@ -203,7 +203,7 @@ namespace SkatteberakningMain
                     // This is the same rule as for Fysiker, but the year must be 2014 and the
                     // FysikerNY combo box is used.
                     if (WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null &&
-                        GetYearFromActivePrelForm() == long.Parse("2014"))
+                        GetYearFromActivePrelForm() == 2014)
                     {
                         switch (WinSkattMainClass.WinSkattMain.Instance.ActiveForm.FormNo)
                         {

@@ -195,7 +195,7 @@ namespace SkatteberakningMain
 						string declareOnINK = WinSkattMain.Instance.AnyForm.GetXField(900010037);
 						// The year-specific update applies only when the flag is set and the year
 						// is 2013; otherwise it is called with false.
-						if (isKomProd && currentYear == long.Parse("2013"))
+						if (isKomProd && currentYear == 2013)
 							SB.UpdateForPD4XXX(!declareOnINK.Contains("INK1"));
 						else
 							SB.UpdateForPD4XXX(false);
@@ -226,7 +226,7 @@ namespace SkatteberakningMain
 
 						//PD 4313
                         string declareOnINK = WinSkattMain.Instance.AnyForm.GetXField(920010003);
-						if (isKomProd && currentYear == long.Parse("2013"))
+						if (isKomProd && currentYear == 2013)
 							SB.UpdateForPD4313(!declareOnINK.Contains("INK3"));
 						else
 							SB.UpdateForPD4313(false);
@@ -257,7 +257,7 @@ namespace SkatteberakningMain
 						SB.Sum("SH", 0);
 
 						string declareOnINK = WinSkattMain.Instance.AnyForm.GetXField(370000003);
-						if (isKomProd && currentYear == long.Parse("2013"))
+						if (isKomProd && currentYear == 2013)
 							SB.UpdateForPD4313(!declareOnINK.Contains("INK4"));
 						else
 							SB.UpdateForPD4313(false);
@@ -344,7 +344,7 @@ namespace SkatteberakningMain
 
 						SetupEvents("Fysiker");
 						SetComboBoxItems("Fysiker");
-						if (year == long.Parse("2014"))
+						if (year == 2014)
 						{
 							tabControl.SelectedIndex = 1;
 							FysikerNY.Focus();
@@ -371,7 +371,7 @@ namespace SkatteberakningMain
 						SetComboBoxItems("AktieBolag");
 						// Companies, foundations and partnerships pick the later tab for 2014 or
 						// 2015; persons and form 409 pick it only for 2014.
-						if (year == long.Parse("2014") || year == (long.Parse("2014") + 1) )
+						if (year == 2014 || year == (2014 + 1) )
 						{
 							tabControl.SelectedIndex = 3;
 							AktieBolag_NY.Focus();
@@ -398,7 +398,7 @@ namespace SkatteberakningMain
 						SetupEvents("Stiftelse");
 						SetComboBoxItems("Stiftelse");
 
-						if (year == long.Parse("2014") || year == (long.Parse("2014") + 1))
+						if (year == 2014 || year == (2014 + 1))
 						{
 							tabControl.SelectedIndex = 5;
 							Stiftelse_NY.Focus();
@@ -423,7 +423,7 @@ namespace SkatteberakningMain
 
 						SetupEvents("HB");
 						SetComboBoxItems("HB");
-						if (year == long.Parse("2014") || year == (long.Parse("2014") + 1))
+						if (year == 2014 || year == (2014 + 1))
 						{
 							tabControl.SelectedIndex = 7;
 							HB_ItemNY.Focus();
@@ -453,7 +453,7 @@ namespace SkatteberakningMain
 
 							SetupEvents("AktieBolag");
 							SetComboBoxItems("AktieBolag");
-							if (year == long.Parse("2014"))
+							if (year == 2014)
 							{
 								tabControl.SelectedIndex = 3;
 								AktieBolag_NY.Focus();
@@ -473,7 +473,7 @@ namespace SkatteberakningMain
 
 							SetupEvents("Stiftelse");
 							SetComboBoxItems("Stiftelse");
-							if (year == long.Parse("2014"))
+							if (year == 2014)
 							{
 								tabControl.SelectedIndex = 5;
 								Stiftelse_NY.Focus();
@@ -493,7 +493,7 @@ namespace SkatteberakningMain
 
 							SetupEvents("HB");
 							SetComboBoxItems("HB");
-							if (year == long.Parse("2014"))
+							if (year == 2014)
 							{
 								tabControl.SelectedIndex = 7;
 								HB_ItemNY.Focus();

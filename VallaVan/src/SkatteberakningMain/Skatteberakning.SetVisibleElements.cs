@@ -352,7 +352,7 @@ namespace SkatteberakningMain
                     // The debit list only appears when a preliminary form exists and the year is
                     // 2013. Every other case collapses it, so no visibility from an earlier call
                     // is left behind.
-                    if ( prelxist && year1 == long.Parse( "2013" ) )
+                    if ( prelxist && year1 == 2013 )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 905010003, 1 );
                         // Field 905010003 names the chosen form. Any value containing "INK2"
@@ -379,7 +379,7 @@ namespace SkatteberakningMain
                             // The active preliminary form belongs to the later year, 2014 or 2015,
                             // so the view switches to the other type's tab instead of choosing an
                             // attachment on this one.
-                            if ( yearFromForm == long.Parse( "2014" ) || yearFromForm == ( long.Parse( "2014" ) + 1 ) )
+                            if ( yearFromForm == 2014 || yearFromForm == ( 2014 + 1 ) )
                             {
                                 // ResetCurrentTab and Focus run before CanChangefocus is set and
                                 // the index is changed. This lets the tab change go through as a
@@ -423,7 +423,7 @@ namespace SkatteberakningMain
                 case TypeOfBerakning.AktiebolagNY:
                     // Unlike the other second-year checks, this one accepts both 2014 and 2015
                     // (2014 + 1). FysikerNY accepts only 2014.
-                    if ( prelxist && ( year2 == long.Parse( "2014" ) || year2 == ( long.Parse( "2014" ) + 1 ) ) )
+                    if ( prelxist && ( year2 == 2014 || year2 == ( 2014 + 1 ) ) )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 915010003, 1 );
                         if ( !formId.Contains( "INK2" ) )
@@ -444,7 +444,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2013" ) )
+                            if ( yearFromForm == 2013 )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -473,7 +473,7 @@ namespace SkatteberakningMain
                     }
                     break;
                 case TypeOfBerakning.Fysiker:
-                    if ( prelxist && year1 == long.Parse( "2013" ) )
+                    if ( prelxist && year1 == 2013 )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 900010037, 1 );
                         // For individuals, forms 4301 and 4302 hide the debit list just as INK1
@@ -500,7 +500,7 @@ namespace SkatteberakningMain
                             long yearFromForm = this.GetYearFromActivePrelForm();
                             // For individuals the switch to the next-year tab happens only for
                             // 2014. The company types also accept 2015.
-                            if ( yearFromForm == long.Parse( "2014" ) )
+                            if ( yearFromForm == 2014 )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -531,7 +531,7 @@ namespace SkatteberakningMain
                 case TypeOfBerakning.FysikerNY:
                     // This case accepts only year2 == 2014, while the company NY cases also allow
                     // 2015.
-                    if ( prelxist && year2 == long.Parse( "2014" ) )
+                    if ( prelxist && year2 == 2014 )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 910010037, 1 );
                         if ( !formId.Contains( "INK1" ) && !formId.Contains( "4301" ) && !formId.Contains( "4302" ) )
@@ -553,7 +553,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2013" ) )
+                            if ( yearFromForm == 2013 )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -582,7 +582,7 @@ namespace SkatteberakningMain
                     }
                     break;
                 case TypeOfBerakning.Handelsbolag:
-                    if ( prelxist && year1 == long.Parse( "2013" ) )
+                    if ( prelxist && year1 == 2013 )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 370000003, 1 );
                         if ( !formId.Contains( "INK4" ) )
@@ -605,7 +605,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2014" ) || yearFromForm == ( long.Parse( "2014" ) + 1 ) )
+                            if ( yearFromForm == 2014 || yearFromForm == ( 2014 + 1 ) )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -616,7 +616,7 @@ namespace SkatteberakningMain
                     }
                     break;
                 case TypeOfBerakning.HandelsbolagNY:
-                    if ( prelxist && ( year2 == long.Parse( "2014" ) || year2 == ( long.Parse( "2014" ) + 1 ) ) )
+                    if ( prelxist && ( year2 == 2014 || year2 == ( 2014 + 1 ) ) )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 375000003, 1 );
                         if ( !formId.Contains( "INK4" ) )
@@ -637,7 +637,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2013" ) )
+                            if ( yearFromForm == 2013 )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -648,7 +648,7 @@ namespace SkatteberakningMain
                     }
                     break;
                 case TypeOfBerakning.Stiftelse:
-                    if ( prelxist && year1 == long.Parse( "2013" ) )
+                    if ( prelxist && year1 == 2013 )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 920010003, 1 );
                         if ( !formId.Contains( "INK3" ) )
@@ -670,7 +670,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2014" ) || yearFromForm == ( long.Parse( "2014" ) + 1 ) )
+                            if ( yearFromForm == 2014 || yearFromForm == ( 2014 + 1 ) )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();
@@ -699,7 +699,7 @@ namespace SkatteberakningMain
                     }
                     break;
                 case TypeOfBerakning.StiftelseNY:
-                    if ( prelxist && ( year2 == long.Parse( "2014" ) || year2 == ( long.Parse( "2014" ) + 1 ) ) )
+                    if ( prelxist && ( year2 == 2014 || year2 == ( 2014 + 1 ) ) )
                     {
                         string formId = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 925010003, 1 );
                         if ( !formId.Contains( "INK3" ) )
@@ -720,7 +720,7 @@ namespace SkatteberakningMain
                         if ( prelxist && WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null )
                         {
                             long yearFromForm = this.GetYearFromActivePrelForm();
-                            if ( yearFromForm == long.Parse( "2013" ) )
+                            if ( yearFromForm == 2013 )
                             {
                                 this.ResetCurrentTab();
                                 this.Focus();

@@ -59,7 +59,7 @@ namespace SkatteberakningMain
                         // The option only applies when a preliminary assessment for 2013 was
                         // found; prelYear1 holds 0 when no form gave that year, so the comparison
                         // fails safely.
-                        bool updateCurrentYear = prelExist && prelYear1 == long.Parse("2013");
+                        bool updateCurrentYear = prelExist && prelYear1 == 2013;
                         
                         if (updateCurrentYear)
                         {
@@ -122,7 +122,7 @@ namespace SkatteberakningMain
                         string no910010037 = WinSkattMain.Instance.AnyForm.GetXField(910010037, 1);
                         // The next-year tab compares prelYear2, which GetPreliminarYear only sets
                         // when a form holds 2014.
-                        bool updateCurrentYear = prelExist && prelYear2 == long.Parse("2014");
+                        bool updateCurrentYear = prelExist && prelYear2 == 2014;
                         
                         if (updateCurrentYear)
                         {
@@ -181,7 +181,7 @@ namespace SkatteberakningMain
                             SetVisibleElements(prelYear1, prelYear2, prelExist);
                             
                             string no905010003 = WinSkattMain.Instance.AnyForm.GetXField(905010003, 1);
-                            bool updateCurrentYear = prelExist && prelYear1 == long.Parse("2013");
+                            bool updateCurrentYear = prelExist && prelYear1 == 2013;
                             
                             if (updateCurrentYear)
                             {
@@ -242,7 +242,7 @@ namespace SkatteberakningMain
                         string prevSelForm = WinSkattMain.Instance.AnyForm.GetXField(915010003, 1);
                         // The next-year company tab also accepts a preliminary year one above
                         // 2014, giving 2015, while the individual next-year tab accepts only 2014.
-                        if (prelExist && (prelYear2 == long.Parse("2014") || prelYear2 == long.Parse("2014")+1))
+                        if (prelExist && (prelYear2 == 2014 || prelYear2 == 2014+1))
                         {
                             UpdateForPD4313(!prevSelForm.Contains("INK2"));
                         }
@@ -293,7 +293,7 @@ namespace SkatteberakningMain
                         Sum("SS");
                         SetVisibleElements(prelYear1, prelYear2, prelExist);
                         string no920010003 = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1);
-                        bool updateCurrentYear = prelExist && prelYear1 == long.Parse("2013");
+                        bool updateCurrentYear = prelExist && prelYear1 == 2013;
                         
                         if (updateCurrentYear)
                         {
@@ -348,7 +348,7 @@ namespace SkatteberakningMain
                         SetVisibleElements(prelYear1, prelYear2, prelExist);
                         string prevSelForm = WinSkattMain.Instance.AnyForm.GetXField(925010003, 1);
 
-                        if (prelExist && (prelYear2 == long.Parse("2014") || prelYear2 == long.Parse("2014") + 1))
+                        if (prelExist && (prelYear2 == 2014 || prelYear2 == 2014 + 1))
                         {
                             UpdateForPD4313(!prevSelForm.Contains("INK3"));
                         }
@@ -400,7 +400,7 @@ namespace SkatteberakningMain
                         Sum("SH");
                         SetVisibleElements(prelYear1, prelYear2, prelExist);
                         string no370000003 = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1);
-                        bool updateCurrentYear = prelExist && prelYear1 == long.Parse("2013");
+                        bool updateCurrentYear = prelExist && prelYear1 == 2013;
                         
                         if (updateCurrentYear)
                         {
@@ -447,7 +447,7 @@ namespace SkatteberakningMain
                         Sum("SHNY");
                         SetVisibleElements(prelYear1, prelYear2, prelExist);
                         string prevSelForm = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1);
-                        if (prelExist && (prelYear2 == long.Parse("2014") || prelYear2 == long.Parse("2014") + 1))
+                        if (prelExist && (prelYear2 == 2014 || prelYear2 == 2014 + 1))
                         {
                             UpdateForPD4313(!prevSelForm.Contains("INK4"));
                         }
@@ -512,9 +512,9 @@ namespace SkatteberakningMain
                                 // match, the last one read wins, which is harmless since the
                                 // stored value is the year itself.
                                 year = FormatString.StringToLong(WinSkattMain.Instance.AnyForm.GetXField(410000001, j));
-                                if (year == long.Parse("2013"))
+                                if (year == 2013)
                                     year1 = year;
-                                else if (year == long.Parse("2014"))
+                                else if (year == 2014)
                                 {
                                     year2 = year;
                                 }
@@ -524,9 +524,9 @@ namespace SkatteberakningMain
                         if (fastVarda)
                         {
                             year = FormatString.StringToLong(WinSkattMain.Instance.AnyForm.GetXField(411000001, 1));
-                            if (year == long.Parse("2013"))
+                            if (year == 2013)
                                 year1 = year;
-                            else if (year == long.Parse("2014"))
+                            else if (year == 2014)
                             {
                                 year2 = year;
                             }
@@ -534,7 +534,7 @@ namespace SkatteberakningMain
                         if (egenVarderingF)
                         {
                             year = FormatString.StringToLong(WinSkattMain.Instance.AnyForm.GetXField(415000050, 1));
-                            if (year == long.Parse("2013"))
+                            if (year == 2013)
                             {
                                 year1 = year;
                                 // This break leaves the whole switch, not just this block, so a
@@ -542,7 +542,7 @@ namespace SkatteberakningMain
                                 // case, so nothing is skipped.
                                 break;
                             }
-                            if (year == long.Parse("2014"))
+                            if (year == 2014)
                             {
                                 year2 = year;
                             }
@@ -571,9 +571,9 @@ namespace SkatteberakningMain
                                 // value shorter than 13 characters gives year 0.
                                 string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, j);
                                 year = field409.Length >= 13 ? FormatString.StringToLong(field409.Substring(9, 4)) : 0;
-                                if (year == long.Parse("2013"))
+                                if (year == 2013)
                                     year1 = year;
-                                else if (year == long.Parse("2014"))
+                                else if (year == 2014)
                                 {
                                     year2 = year;
                                 }

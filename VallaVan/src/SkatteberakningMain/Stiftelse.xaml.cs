@@ -273,7 +273,7 @@ namespace SkatteberakningMain {
                 s = s.Substring(0, 4);
                 // If the four characters do not parse, the else branch writes 0.263, the same as
                 // for a year before 2013.
-                if (int.TryParse(s, out taxYear) && taxYear >= Int64.Parse("2013"))
+                if (int.TryParse(s, out taxYear) && taxYear >= 2013)
                 {
                     WinSkattMain.Instance.AnyForm.SetField(920010052, 0.22, 1);
                 }
