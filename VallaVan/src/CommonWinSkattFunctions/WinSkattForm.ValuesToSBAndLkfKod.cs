@@ -37,7 +37,7 @@ namespace CommonWinSkattFunctions {
 			switch ( aPageNo ) {
 				case 1:
 					if (FormExist(900, 1)) {
-						double inkomstAr = double.Parse("2013");
+						double inkomstAr = 2013;
 						if (WinSkattMainClass.WinSkattMain.Instance.BasInfo.DodsAr != 0) {
 							if (WinSkattMainClass.WinSkattMain.Instance.BasInfo.DodsAr == inkomstAr) {
 								dIsDead2013 = 1;
@@ -81,7 +81,7 @@ namespace CommonWinSkattFunctions {
 
 				case 2:
 					if (FormExist(910, 1)) {
-						double nastaAr = double.Parse("2014");
+						double nastaAr = 2014;
 						if (WinSkattMainClass.WinSkattMain.Instance.BasInfo.DodsAr != 0) {
 							if (WinSkattMainClass.WinSkattMain.Instance.BasInfo.DodsAr == nastaAr) {
 								dIsDead2014 = 1;

@@ -100,7 +100,7 @@ namespace Forms
                         // The empty check must come first because Substring(0, 4) needs at least
                         // four characters. An end date in 2015 is rejected and the field is
                         // cleared.
-                        if (!EmptyField(controlNo) && (GetXField(controlNo).Substring(0, 4) == FormatString.LongToString(long.Parse("2014") + 1))) // 2014 + 1 = 2015
+                        if (!EmptyField(controlNo) && (GetXField(controlNo).Substring(0, 4) == FormatString.LongToString(2014 + 1))) // 2014 + 1 = 2015
                         {
                             QuickMessage.Show("För beskattningsår som avslutats under 2015 stöds ej av programmet");
                             SetField(controlNo, null);
@@ -201,7 +201,7 @@ namespace Forms
 
                 if (to >= 101 && to <= 430)
                 {
-                    if (from == long.Parse("2013")) {
+                    if (from == 2013) {
                         if (CheckRYearLength(GetXField(409000022), "20130430"))
                             SetField(409000001, GetXField(409000022).Replace("-", "") + "-20130430");
                         else
@@ -216,7 +216,7 @@ namespace Forms
                 }
                 else if (to >= 501 && to <= 630)
                 {
-                    if(from == long.Parse("2013")) {
+                    if(from == 2013) {
                         if (CheckRYearLength(GetXField(409000022), "20130630"))
                             SetField(409000001, GetXField(409000022).Replace("-", "") + "-20130630");
                         else
@@ -231,7 +231,7 @@ namespace Forms
                 }
                 else if (to >= 701 && to <= 831)
                 {
-                    if(from == long.Parse("2013")) {
+                    if(from == 2013) {
                         if (CheckRYearLength(GetXField(409000022), "20130831"))
                             SetField(409000001, GetXField(409000022).Replace("-", "") + "-20130831");
                         else
@@ -246,7 +246,7 @@ namespace Forms
                 }
                 else if (to >= 901 && to <= 1231)
                 {
-                    if (from == long.Parse("2013"))
+                    if (from == 2013)
                     {
                         if (CheckRYearLength(GetXField(409000022), "20131231"))
                             SetField(409000001, GetXField(409000022).Replace("-", "") + "-20131231");

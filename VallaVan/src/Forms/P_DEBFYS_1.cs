@@ -301,7 +301,7 @@ namespace Forms
 
                 if (fysikerIndata != null && fysikerUtdata != null && fysiker != null)
                 {
-                    double year = double.Parse("2013");
+                    double year = 2013;
                     if (WinSkattMain.Instance.BasInfo.DodsAr != 0)
                     {
                         // A death within the three years before 2013 counts as an estate; a death
@@ -393,7 +393,7 @@ namespace Forms
 
                 if (fysikerIndata != null && fysikerUtdata != null && fysiker != null)
                 {
-                    double year = double.Parse("2013");
+                    double year = 2013;
                     if (WinSkattMain.Instance.BasInfo.DodsAr != 0)
                     {
                         // Unlike the 2014 branch, a death year of 2013 or later also counts as an

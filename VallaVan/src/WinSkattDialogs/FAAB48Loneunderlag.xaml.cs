@@ -176,7 +176,7 @@ namespace WinSkattDialogs
             // The simulation button is hidden for every year except 2013. The 2013 block below is
             // the only calculation this dialog has, so for other years only the headings are
             // filled in.
-            if (KalenderAr != Int32.Parse("2013"))
+            if (KalenderAr != 2013)
                 this.btnSimulering.Visibility = Visibility.Collapsed;
 
             // Beräkning för inkomstår 2013

@@ -608,7 +608,7 @@ namespace WinSkattMainClass {
                 }
                 // For a person whose year of death is 2013, the advance-payment form 900 gets its
                 // flag field set to 1.
-                if (forskottsbetalningFound && internalBasInfo.DodsAr == double.Parse("2013")) {
+                if (forskottsbetalningFound && internalBasInfo.DodsAr == 2013) {
                     Field f = internalFormModel.GetForm(900, 1).GetPage(900000).GetField(900000031);
                     f.GetCurrent().Value = 1;
                 }

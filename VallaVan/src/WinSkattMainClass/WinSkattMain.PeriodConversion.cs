@@ -1025,19 +1025,19 @@ namespace WinSkattMainClass
             // Dates as yyyyMMdd integers sort in calendar order, so plain range checks work. P1
             // ends on or before 30 April, P2 by 30 June, P3 by 31 August, and P4 by 31 December.
             // Any date outside 2013, or a year string without '-', also gives P4.
-            if ((startDate >= int.Parse("20130101")) && (startDate <= int.Parse("20130430")))
+            if ((startDate >= 20130101) && (startDate <= 20130430))
             {
                 return "P1";
             }
-            if ((startDate >= int.Parse("20130501")) && (startDate <= int.Parse("20130630")))
+            if ((startDate >= 20130501) && (startDate <= 20130630))
             {
                 return "P2";
             }
-            if ((startDate >= int.Parse("20130701")) && (startDate <= int.Parse("20130831")))
+            if ((startDate >= 20130701) && (startDate <= 20130831))
             {
                 return "P3";
             }
-            if ((startDate >= int.Parse("20130901")) && (startDate <= int.Parse("20131231")))
+            if ((startDate >= 20130901) && (startDate <= 20131231))
             {
                 return "P4";
             }
