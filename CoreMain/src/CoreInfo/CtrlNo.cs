@@ -215,7 +215,7 @@ namespace CoreInfo
         /// </summary>
         public static class P_216_1
         {
-            // Assigned, not known: no source outside this class names either field.
+            // Assigned, not known: no code gives the numbers of these two fields.
             public const long SUMMA_DEB = 216000098;
             public const long SUMMA_KRE = 216000099;
         }
@@ -285,7 +285,7 @@ namespace CoreInfo
         /// </summary>
         public static class P_ARSMOMS_1
         {
-            // Assigned, not known: no source outside this class names these fields.
+            // Assigned, not known: no code gives the numbers of these fields.
             public const long MOMSPLIKTIG_FORS_25 = 170000001;
             public const long MOMSPLIKTIG_FORS_12 = 170000002;
             public const long MOMSPLIKTIG_FORS_6 = 170000003;
@@ -327,7 +327,7 @@ namespace CoreInfo
         /// </summary>
         public static class P_CHECKLISTAINK4_1
         {
-            // Assigned, not known: no source outside this class names these fields.
+            // Assigned, not known: no code gives the numbers of these fields.
             public const long DATUM = 147000001;
             public const long UPPRATTAD_AV = 147000002;
             public const long MOTJLISTA = 147000010;
