@@ -481,8 +481,8 @@ namespace WinSkattConversionManager
                         long clientInfoFormNo = 125;
                         // Only the first instance of form 125 gets the new default cover-page
                         // texts; the texts are set as default text, leaving entered text alone.
-                        long cifmN = formModel.GetFirstMultNo(clientInfoFormNo);
-                        Form clientInfoForm = formModel.GetForm(clientInfoFormNo, cifmN);
+                        long clientInfoMultNo = formModel.GetFirstMultNo(clientInfoFormNo);
+                        Form clientInfoForm = formModel.GetForm(clientInfoFormNo, clientInfoMultNo);
                         Page clientInfoPage = null;
                         if (clientInfoForm != null)
                         {
@@ -492,70 +492,70 @@ namespace WinSkattConversionManager
                                 "eller ofullständig deklaration kan ge skattetillägg med upp till 40 % av den skatt som belöper på felet. Vi vill uppmärksamma dig på att " +
                                 "du är ansvarig för innehållet i deklarationen.";
                             clientInfoPage = clientInfoForm.GetPage(clientInfoForm.GetFirstPageNo());
-                            Field field125000040 = clientInfoPage.GetField(125000040);
-                            if (field125000040 != null)
-                                field125000040.GetCurrent().DefaultText = thirdText;
-                            field125000040 = clientInfoPage.GetField(125000050);
-                            if (field125000040 != null)
-                                field125000040.GetCurrent().DefaultText = "Originalblanketten skrivs under och återsänds eller lämnas till oss snarast.";
-                            field125000040 = clientInfoPage.GetField(125000060);
-                            if (field125000040 != null)
-                                field125000040.GetCurrent().DefaultText = "När vi har mottagit den undertecknade originalblanketten ansvarar vi för att deklarationen lämnas i tid till Skatteverket.";
-                            field125000040 = clientInfoPage.GetField(125000070);
-                            if (field125000040 != null)
-                                field125000040.GetCurrent().DefaultText = "Kopian behåller du. Tveka inte att kontakta oss om du har frågor kring deklarationen eller om något är oklart.";
+                            Field textField = clientInfoPage.GetField(125000040);
+                            if (textField != null)
+                                textField.GetCurrent().DefaultText = thirdText;
+                            textField = clientInfoPage.GetField(125000050);
+                            if (textField != null)
+                                textField.GetCurrent().DefaultText = "Originalblanketten skrivs under och återsänds eller lämnas till oss snarast.";
+                            textField = clientInfoPage.GetField(125000060);
+                            if (textField != null)
+                                textField.GetCurrent().DefaultText = "När vi har mottagit den undertecknade originalblanketten ansvarar vi för att deklarationen lämnas i tid till Skatteverket.";
+                            textField = clientInfoPage.GetField(125000070);
+                            if (textField != null)
+                                textField.GetCurrent().DefaultText = "Kopian behåller du. Tveka inte att kontakta oss om du har frågor kring deklarationen eller om något är oklart.";
                         }
-                        long formNrRadioSilvia3 = 188;
-                        long mnRadioSilvia3 = formModel.GetFirstMultNo(formNrRadioSilvia3);
+                        long formNoToMark = 188;
+                        long multNoToMark = formModel.GetFirstMultNo(formNoToMark);
                         // GetFirstMultNo and GetNextMultNo return 0 when no more instances remain,
                         // which ends these loops. Each instance's two fields are marked
                         // user-changed; the fields are assumed to exist, since the template pass
                         // above added any missing ones.
-                        while (mnRadioSilvia3 != 0)
+                        while (multNoToMark != 0)
 	                    {
-                            clientInfoForm = formModel.GetForm(formNrRadioSilvia3, mnRadioSilvia3);
+                            clientInfoForm = formModel.GetForm(formNoToMark, multNoToMark);
                             clientInfoPage = clientInfoForm.GetPage(clientInfoForm.GetFirstPageNo());
                             Field field = clientInfoPage.GetField(188000012);
                             field.GetCurrent().IsUserChangedField = true;
                             field = clientInfoPage.GetField(188000013);
                             field.GetCurrent().IsUserChangedField = true;
-                            mnRadioSilvia3 = formModel.GetNextMultNo(formNrRadioSilvia3, mnRadioSilvia3);
+                            multNoToMark = formModel.GetNextMultNo(formNoToMark, multNoToMark);
 	                    }
-                        formNrRadioSilvia3 = 187;
-                        mnRadioSilvia3 = formModel.GetFirstMultNo(formNrRadioSilvia3);
-                        while (mnRadioSilvia3 != 0)
+                        formNoToMark = 187;
+                        multNoToMark = formModel.GetFirstMultNo(formNoToMark);
+                        while (multNoToMark != 0)
 	                    {
-                            clientInfoForm = formModel.GetForm(formNrRadioSilvia3, mnRadioSilvia3);
+                            clientInfoForm = formModel.GetForm(formNoToMark, multNoToMark);
                             clientInfoPage = clientInfoForm.GetPage(clientInfoForm.GetFirstPageNo());
                             Field field = clientInfoPage.GetField(187000012);
                             field.GetCurrent().IsUserChangedField = true;
                             field = clientInfoPage.GetField(187000013);
                             field.GetCurrent().IsUserChangedField = true;
-                            mnRadioSilvia3 = formModel.GetNextMultNo(formNrRadioSilvia3, mnRadioSilvia3);
+                            multNoToMark = formModel.GetNextMultNo(formNoToMark, multNoToMark);
 	                    }
-                        formNrRadioSilvia3 = 196;
-                        mnRadioSilvia3 = formModel.GetFirstMultNo(formNrRadioSilvia3);
-                        while (mnRadioSilvia3 != 0)
+                        formNoToMark = 196;
+                        multNoToMark = formModel.GetFirstMultNo(formNoToMark);
+                        while (multNoToMark != 0)
 	                    {
-                            clientInfoForm = formModel.GetForm(formNrRadioSilvia3, mnRadioSilvia3);
+                            clientInfoForm = formModel.GetForm(formNoToMark, multNoToMark);
                             clientInfoPage = clientInfoForm.GetPage(clientInfoForm.GetFirstPageNo());
                             Field field = clientInfoPage.GetField(196000008);
                             field.GetCurrent().IsUserChangedField = true;
                             field = clientInfoPage.GetField(196000009);
                             field.GetCurrent().IsUserChangedField = true;
-                            mnRadioSilvia3 = formModel.GetNextMultNo(formNrRadioSilvia3, mnRadioSilvia3);
+                            multNoToMark = formModel.GetNextMultNo(formNoToMark, multNoToMark);
 	                    }
-                        formNrRadioSilvia3 = 197;
-                        mnRadioSilvia3 = formModel.GetFirstMultNo(formNrRadioSilvia3);
-                        while (mnRadioSilvia3 != 0)
+                        formNoToMark = 197;
+                        multNoToMark = formModel.GetFirstMultNo(formNoToMark);
+                        while (multNoToMark != 0)
 	                    {
-                            clientInfoForm = formModel.GetForm(formNrRadioSilvia3, mnRadioSilvia3);
+                            clientInfoForm = formModel.GetForm(formNoToMark, multNoToMark);
                             clientInfoPage = clientInfoForm.GetPage(clientInfoForm.GetFirstPageNo());
                             Field field = clientInfoPage.GetField(197000008);
                             field.GetCurrent().IsUserChangedField = true;
                             field = clientInfoPage.GetField(197000009);
                             field.GetCurrent().IsUserChangedField = true;
-                            mnRadioSilvia3 = formModel.GetNextMultNo(formNrRadioSilvia3, mnRadioSilvia3);
+                            multNoToMark = formModel.GetNextMultNo(formNoToMark, multNoToMark);
 	                    }
                         nrOfVersion = "2013.5.103";
                         break;
