@@ -1001,12 +1001,12 @@ namespace WinSkattMainClass
 
             if ((int)CoreInfo.ApplicationInfo.FormInfo.GetSerie(formNo) == 1)
             {
-                CommonWinSkattFunctions.WinSkattForm tstClass = new CommonWinSkattFunctions.WinSkattForm(0, 0);
+                CommonWinSkattFunctions.WinSkattForm formHelper = new CommonWinSkattFunctions.WinSkattForm(0, 0);
 
                 if (createParents == true)
                 {
                     //Hittar huvudblanketten
-                    long mainFormNo = tstClass.GetMainForm(null);
+                    long mainFormNo = formHelper.GetMainForm(null);
 
                     //Hittar en eventuell Kapitalförsäkringsbilaga/en eventuell Skogsbilaga
                     long formBlankettNo = formNo;
@@ -1072,7 +1072,7 @@ namespace WinSkattMainClass
                 else// Länkar med endast moderblanketten om den finns med
                 {
                     // Hittar huvudblanketten
-                    long mainFormNo = tstClass.GetMainForm(null);
+                    long mainFormNo = formHelper.GetMainForm(null);
 
                     //Hittar en eventuell Kapitalförsäkringsbilaga/en eventuell Skogsbilaga
                     long formBlankettNo = formNo;
@@ -1090,7 +1090,7 @@ namespace WinSkattMainClass
                     }
                 }
 
-                tstClass = null;
+                formHelper = null;
 
 
                 #region Create Template Form

@@ -33,7 +33,7 @@ namespace WinSkattMainClass
             Konto kToImport = null; //kontodata som importeras en i taget
             bool abVarning1 = false;
             bool fbVarning2 = false;
-            WinSkattForm Hufak = new WinSkattForm(0, 0);//öppnar huvudformuläret (orgnr och tf§)          
+            WinSkattForm formHelper = new WinSkattForm(0, 0);//öppnar huvudformuläret (orgnr och tf§)          
                 
             if (SieImport.personNo.Length > 3) //kontrollerar om tf§ och nr har rätt värden
             {
@@ -52,14 +52,14 @@ namespace WinSkattMainClass
             }
             // The declaration check runs after the flags are computed but before either warning is
             // shown. A match returns before any state changes.
-            if (Hufak.GetMainForm(null) == 135 || Hufak.GetMainForm(null) == 214 || Hufak.GetMainForm(null) == 190 || Hufak.GetMainForm(null) == 214 || Hufak.GetMainForm(null) == 140 || Hufak.GetMainForm(null) == 217)//om fel deklaration
+            if (formHelper.GetMainForm(null) == 135 || formHelper.GetMainForm(null) == 214 || formHelper.GetMainForm(null) == 190 || formHelper.GetMainForm(null) == 214 || formHelper.GetMainForm(null) == 140 || formHelper.GetMainForm(null) == 217)//om fel deklaration
             {
                 QuickMessage.Show("Du måste byta till: Allmän självdeklaration för att importera denna SIE fil.", "BL Skatt 2013.13.106", QuickMessage.Type.Information, QuickMessage.Image.Information, false, "");
                 return;//avbryter importen
             }
             //identifiera BN6 etc 
 
-            Hufak = null;//nollar hufak
+            formHelper = null;//nollar formHelper
 
             QuickMessage.ReturnValue ab_message;
             QuickMessage.ReturnValue fb_message;
