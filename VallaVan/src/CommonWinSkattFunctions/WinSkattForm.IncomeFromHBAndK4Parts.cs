@@ -58,7 +58,7 @@ namespace CommonWinSkattFunctions
                     return;
                 }
 
-                var i = WinSkattMain.Instance.CreateTemplateForm(formSkattedag.GetFirstPageNo(), formSkattedag.MultNo) as WinSkattFormWorksheet;
+                var worksheet = WinSkattMain.Instance.CreateTemplateForm(formSkattedag.GetFirstPageNo(), formSkattedag.MultNo) as WinSkattFormWorksheet;
 
                 // Nothing is summed unless at least one of the two import flags is set; otherwise
                 // the fields stay editable.
@@ -80,7 +80,7 @@ namespace CommonWinSkattFunctions
                         {
                             // Every matching row on an instance is added, but once any row
                             // matches, no further instances of the form are scanned.
-                            if (i.GetXField(k, maxIncomeForm145, fm) == taxYear)
+                            if (worksheet.GetXField(k, maxIncomeForm145, fm) == taxYear)
                             {
                                 Ranta += GetField(k + 1, maxIncomeForm145, fm);
                                 Utdelning += GetField(k + 2, maxIncomeForm145, fm);
@@ -97,7 +97,7 @@ namespace CommonWinSkattFunctions
                     {
                         for (long k = 221000040; k <= 221000260; k += 10)
                         {
-                            if (i.GetXField(k, maxIncomeForm221, fm) == taxYear)
+                            if (worksheet.GetXField(k, maxIncomeForm221, fm) == taxYear)
                             {
                                 Ranta += GetField(k + 1, maxIncomeForm221, fm);
                                 Utdelning += GetField(k + 2, maxIncomeForm221, fm);

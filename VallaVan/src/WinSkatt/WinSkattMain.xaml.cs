@@ -559,8 +559,8 @@ namespace WinSkatt {
         // If form 3 exists, the worksheet template 3000 is created and its FarPreProcessForm runs
         // before the first form is shown.
         if(WinSkattMain.Instance.AnyForm.FormExist(3, 1)) {
-          var wsgW = (CommonWinSkattFunctions.WinSkattGeneralFormWorksheet)WinSkattMain.Instance.CreateTemplateForm(3000, 1);
-          wsgW.FarPreProcessForm();
+          var worksheet = (CommonWinSkattFunctions.WinSkattGeneralFormWorksheet)WinSkattMain.Instance.CreateTemplateForm(3000, 1);
+          worksheet.FarPreProcessForm();
         }
         WinSkattMain.Instance.ShowForm(1, 1);
       } else if(wasSavedToTaxcontrol) {

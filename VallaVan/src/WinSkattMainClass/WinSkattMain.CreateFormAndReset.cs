@@ -1097,10 +1097,10 @@ namespace WinSkattMainClass
 
                 // The worksheet is built for the form's first page and summed at once, so computed
                 // fields are correct as soon as it is shown.
-                WinSkattFormWorksheet intempFormVisual = CreateTemplateForm(newForm.GetFirstPageNo(), newForm.MultNo) as WinSkattFormWorksheet;
-                if (intempFormVisual != null)
+                WinSkattFormWorksheet worksheet = CreateTemplateForm(newForm.GetFirstPageNo(), newForm.MultNo) as WinSkattFormWorksheet;
+                if (worksheet != null)
                 {
-                    intempFormVisual.SumAll();
+                    worksheet.SumAll();
                 }
 
                 CoreFormModel.Form form = FormModel.GetForm(1, 1);

@@ -544,20 +544,20 @@ namespace WinSkattMainClass
 			            // variables and removed from the list. After the loop it is recreated as
 			            // instance 1 with these values, so only one copy remains.
 			            if ((int)iForm.SerieNo == 3) {
-			                CommonWinSkattFunctions.WinSkattFormWorksheet bilA = (CommonWinSkattFunctions.WinSkattFormWorksheet)Instance.CreateTemplateForm(iForm.GetFirstPageNo(), iForm.MultNo);
-			                ActiveForm = bilA;
-			                if (bilA.FormNo == 900) {
+			                CommonWinSkattFunctions.WinSkattFormWorksheet worksheet = (CommonWinSkattFunctions.WinSkattFormWorksheet)Instance.CreateTemplateForm(iForm.GetFirstPageNo(), iForm.MultNo);
+			                ActiveForm = worksheet;
+			                if (worksheet.FormNo == 900) {
 			                    tempBool = true;
-			                    if (bilA.GetField(900000031, iForm.MultNo) == 1) {
+			                    if (worksheet.GetField(900000031, iForm.MultNo) == 1) {
 			                        // When field 900000031 equals 1, the year of death is set to
 			                        // 2011.
 			                        Instance.BasInfo.DodsAr = 2011;
 			                    }
-			                    kPGridKommunalSkatt = bilA.GetField(900000049, iForm.MultNo);
-			                    kPGridForsamlingsSkatt = bilA.GetField(900000067, iForm.MultNo);
-			                    kPGridBegravningsavgift = bilA.GetField(900000068, iForm.MultNo);
-			                    kPGkyrklig = bilA.GetField(900000030, iForm.MultNo);
-			                    kPGbegravsum = bilA.GetField(900000114, iForm.MultNo);
+			                    kPGridKommunalSkatt = worksheet.GetField(900000049, iForm.MultNo);
+			                    kPGridForsamlingsSkatt = worksheet.GetField(900000067, iForm.MultNo);
+			                    kPGridBegravningsavgift = worksheet.GetField(900000068, iForm.MultNo);
+			                    kPGkyrklig = worksheet.GetField(900000030, iForm.MultNo);
+			                    kPGbegravsum = worksheet.GetField(900000114, iForm.MultNo);
 			                    // After RemoveAt, i is decremented so the element that shifted
 			                    // into this slot is not skipped.
 			                    Instance.FormModel.Formlist.RemoveAt(i);
@@ -565,47 +565,47 @@ namespace WinSkattMainClass
 			                }
 			            }
 			            if ((int)iForm.SerieNo == 1) {
-			                CommonWinSkattFunctions.WinSkattFormWorksheet form910 = (CommonWinSkattFunctions.WinSkattFormWorksheet)Instance.CreateTemplateForm(iForm.GetFirstPageNo(), iForm.MultNo);
-			                ActiveForm = form910;
+			                CommonWinSkattFunctions.WinSkattFormWorksheet worksheet = (CommonWinSkattFunctions.WinSkattFormWorksheet)Instance.CreateTemplateForm(iForm.GetFirstPageNo(), iForm.MultNo);
+			                ActiveForm = worksheet;
 			                bool shouldCalcAgain = true;
-			                if (ApplicationInfo.FormInfo.IsMainForm(form910.FormNo)) {
+			                if (ApplicationInfo.FormInfo.IsMainForm(worksheet.FormNo)) {
 			                    noTypFormMainForms++;
 			                }
 			                // In form 205, field 205000010 is cleared when field 205000011 is
 			                // zero.
-			                if (form910.FormNo == 205 && form910.GetField(205000011, iForm.MultNo) == 0) {
-			                    form910.SetField(205000010, (object)0, iForm.MultNo);
+			                if (worksheet.FormNo == 205 && worksheet.GetField(205000011, iForm.MultNo) == 0) {
+			                    worksheet.SetField(205000010, (object)0, iForm.MultNo);
 			                }
-			                if (form910.FormNo == 180) {
+			                if (worksheet.FormNo == 180) {
 			                    // Forms 180 and 195 are not kept. If their check field is "X", a
 			                    // new form 240 is created and given the text from field 180000003
 			                    // or 195000006, respectively.
-			                    if (form910.GetXField(180005015, iForm.MultNo) == "X") {
+			                    if (worksheet.GetXField(180005015, iForm.MultNo) == "X") {
 			                        long free240 = Instance.AnyForm.GetFirstFreeMultNoInForm(240);
 			                        Instance.CreateForm(240, free240);
-			                        Instance.AnyForm.SetField(240000034, (object)form910.GetXField(180000003, iForm.MultNo), free240);
+			                        Instance.AnyForm.SetField(240000034, (object)worksheet.GetXField(180000003, iForm.MultNo), free240);
 			                    }
 			                    Instance.FormModel.Formlist.RemoveAt(i);
 			                    i--;
 			                    shouldCalcAgain = false;
 			                }
-			                if (form910.FormNo == 195) {
-			                    if (form910.GetXField(195005010, iForm.MultNo) == "X") {
+			                if (worksheet.FormNo == 195) {
+			                    if (worksheet.GetXField(195005010, iForm.MultNo) == "X") {
 			                        long free240 = Instance.AnyForm.GetFirstFreeMultNoInForm(240);
 			                        Instance.CreateForm(240, free240);
-			                        Instance.AnyForm.SetField(240000034, (object)form910.GetXField(195000006, iForm.MultNo), free240);
+			                        Instance.AnyForm.SetField(240000034, (object)worksheet.GetXField(195000006, iForm.MultNo), free240);
 			                    }
 			                    Instance.FormModel.Formlist.RemoveAt(i);
 			                    i--;
 			                    shouldCalcAgain = false;
 			                }
-			                if (form910.FormNo == 185) {
-			                    form910.FarPreProcessForm();
+			                if (worksheet.FormNo == 185) {
+			                    worksheet.FarPreProcessForm();
 			                    shouldCalcAgain = false;
 			                }
 			                if (shouldCalcAgain) {
-			                    form910.FarPreProcessForm();
-			                    form910.FarSumAll();
+			                    worksheet.FarPreProcessForm();
+			                    worksheet.FarSumAll();
 			                }
 			            }
 			        }
