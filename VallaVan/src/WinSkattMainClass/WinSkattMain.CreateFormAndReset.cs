@@ -1058,13 +1058,13 @@ namespace WinSkattMainClass
                         {
                             long tempMultNo = FormModel.GetFirstMultNo(formBlankettNo);
 
-                            CoreFormModel.Form intempForm = FormModel.GetForm(formBlankettNo, tempMultNo);
-                            if ((intempForm != null))
+                            CoreFormModel.Form fatherForm = FormModel.GetForm(formBlankettNo, tempMultNo);
+                            if ((fatherForm != null))
                             {
                                 // The link text is "<parent form number>-<parent internal
                                 // attachment number>". For example, parent 136 with internal
                                 // number 2 gives "136-2". It points at the parent's first copy.
-                                newForm.Link = Convert.ToString(intempForm.FormNo) + "-" + Convert.ToString(intempForm.EnclNoInternal);
+                                newForm.Link = Convert.ToString(fatherForm.FormNo) + "-" + Convert.ToString(fatherForm.EnclNoInternal);
                             }
                         }
                     }
@@ -1081,11 +1081,11 @@ namespace WinSkattMainClass
                     if (CoreInfo.ApplicationInfo.FormInfo.GetFatherFormNo(ref formBlankettNo, mainFormNo))
                     {
                         long tempMultNo = FormModel.GetFirstMultNo(formBlankettNo);
-                        CoreFormModel.Form intempForm = FormModel.GetForm(formBlankettNo, tempMultNo);
+                        CoreFormModel.Form fatherForm = FormModel.GetForm(formBlankettNo, tempMultNo);
                         // Finns det en länk ska aktuell blankett länkas
-                        if ((intempForm != null) && (formBlankettNo != formNo))
+                        if ((fatherForm != null) && (formBlankettNo != formNo))
                         {
-                            newForm.Link = Convert.ToString(intempForm.FormNo) + "-" + Convert.ToString(intempForm.EnclNoInternal);
+                            newForm.Link = Convert.ToString(fatherForm.FormNo) + "-" + Convert.ToString(fatherForm.EnclNoInternal);
                         }
                     }
                 }

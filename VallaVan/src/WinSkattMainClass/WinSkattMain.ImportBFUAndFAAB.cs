@@ -618,16 +618,16 @@ namespace WinSkattMainClass
                                 importForm.RemoveAllLinks();
 
                                 // Test if any form in idendity worksheet
-                                long fID = AnyForm.GetMainForm();
+                                long mainFormNo = AnyForm.GetMainForm();
                                 long rFormNo = blankett.formNo;
                                 // The imported form is linked to the first instance of its father
                                 // form, as "formNo-enclNoInternal", when such a form exists.
-                                ApplicationInfo.FormInfo.GetFatherFormNo(ref rFormNo, fID);
-                                long fMult = FormModel.GetFirstMultNo(rFormNo);
-                                Form idF = FormModel.GetForm(rFormNo, fMult);
-                                if (idF != null)
+                                ApplicationInfo.FormInfo.GetFatherFormNo(ref rFormNo, mainFormNo);
+                                long fatherMultNo = FormModel.GetFirstMultNo(rFormNo);
+                                Form fatherForm = FormModel.GetForm(rFormNo, fatherMultNo);
+                                if (fatherForm != null)
                                 {
-                                    importForm.Link = idF.FormNo.ToString() + "-" + idF.EnclNoInternal.ToString();
+                                    importForm.Link = fatherForm.FormNo.ToString() + "-" + fatherForm.EnclNoInternal.ToString();
                                 }
                                 // Add the imported form to model
                                 Instance.FormModel.Formlist.Add(importForm);
