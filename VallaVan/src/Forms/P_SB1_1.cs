@@ -155,12 +155,12 @@ namespace Forms
                             }
 
                             // Uppdatera NE för att bryta nya avdraget
-                            Form ormodelNE = FormModel.GetForm(102, 1);
+                            Form ink1Form = FormModel.GetForm(102, 1);
                             // Form 102 is recalculated whether the answer was Yes or the prompt
                             // was skipped, so it picks up the newly chosen deduction type.
-                            WinSkattFormWorksheet NEformVB = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(ormodelNE.GetFirstPageNo(), ormodelNE.MultNo);
-                            NEformVB.PreProcessForm();
-                            NEformVB.SumAll();
+                            WinSkattFormWorksheet ink1Worksheet = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(ink1Form.GetFirstPageNo(), ink1Form.MultNo);
+                            ink1Worksheet.PreProcessForm();
+                            ink1Worksheet.SumAll();
                         }
 
                         // Uppdatera lastcontrolnumber
@@ -276,10 +276,10 @@ namespace Forms
             SetAndel(540000077, 540000075, 540000076, GetMultNo());
             if (maskiner != GetField(540000077) && FormExist(102, 1))
             {
-                Form ormodelNeTaxprog = FormModel.GetForm(102, 1);
-                WinSkattFormWorksheet NEformVB = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(ormodelNeTaxprog.GetFirstPageNo(), ormodelNeTaxprog.MultNo);
-                NEformVB.PreProcessForm();
-                NEformVB.SumAll();
+                Form ink1Form = FormModel.GetForm(102, 1);
+                WinSkattFormWorksheet ink1Worksheet = (WinSkattFormWorksheet)WinSkattMainClass.WinSkattMain.Instance.CreateTemplateForm(ink1Form.GetFirstPageNo(), ink1Form.MultNo);
+                ink1Worksheet.PreProcessForm();
+                ink1Worksheet.SumAll();
             }
         }
     }

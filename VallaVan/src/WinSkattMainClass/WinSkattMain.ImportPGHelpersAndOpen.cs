@@ -530,9 +530,9 @@ namespace WinSkattMainClass {
 
                     //OBS! Bara för artonde året 2013 -> Vi förvandlar blankett 240 till en knyten blankett under H3.
                     if (activeForm.FormNo == 240 && Instance.AnyForm.GetMainForm(internalFormModel) == 102) {
-                        Form activeMultFormh4 = internalFormModel.GetForm(102, 1);
-                        if (!activeForm.IsLinkedTo(activeMultFormh4))
-                            activeForm.AddLink(activeMultFormh4);
+                        Form ink1Form = internalFormModel.GetForm(102, 1);
+                        if (!activeForm.IsLinkedTo(ink1Form))
+                            activeForm.AddLink(ink1Form);
                     }
                     activeForm.Finished = false;
 
