@@ -166,123 +166,123 @@ namespace WinSkattMainClass
                 
                 if (importBas96)
                 {
-                    WinSkattForm Hantering = new WinSkattForm(formNo, multNo);//öppnar huvudformuläret
-                    Hantering.SetField(585000002, SieImport.name); //hämta siefilens namn
+                    WinSkattForm bn6Form = new WinSkattForm(formNo, multNo);//öppnar BN6-formuläret
+                    bn6Form.SetField(585000002, SieImport.name); //hämta siefilens namn
                     // The field numbers are not in ascending order; each one is paired with one
                     // range. Every UB field on page 585005 has the same last three digits as its
                     // IB field on page 585000, for example 585000005 and 585005005.
-                    Hantering.SetField(585000005, IBkonto1010_1019);
-                    Hantering.SetField(585000006, IBkonto1020_1099);
-                    Hantering.SetField(585000010, IBkonto1200_1299);
-                    Hantering.SetField(585000011, IBkonto1300_1399);
-                    Hantering.SetField(585000013, IBkonto1400_1469);
-                    Hantering.SetField(585000012, IBkonto1470_1489);
-                    Hantering.SetField(585000015, IBkonto1490_1499);
-                    Hantering.SetField(585000014, IBkonto1500_1599);
-                    Hantering.SetField(585000007, IBkonto1613_1617__1619);
-                    Hantering.SetField(585000017, IBkonto1618);
-                    Hantering.SetField(585000019, IBkonto1620_1639);
-                    Hantering.SetField(585000020, IBkonto1640_1689);
-                    Hantering.SetField(585000023, IBkonto1690_1799__1960_1969__1990_1999);
-                    Hantering.SetField(585000022, IBkonto1800_1899);
-                    Hantering.SetField(585000025, IBkonto2100_2199);
-                    Hantering.SetField(585000027, IBkonto2300_2309__2340_2399);
-                    Hantering.SetField(585000026, IBkonto2310_2339);
-                    Hantering.SetField(585000028, IBkonto2410_2439__2480_2489);
-                    Hantering.SetField(585000031, IBkonto2010_2090__2200_2299__2530_2699);
-                    Hantering.SetField(585000030, IBkonto2510_2529);
-                    Hantering.SetField(585000032, IBkonto2700_2799);
-                    Hantering.SetField(585000033, IBkonto2820_2829);
-                    Hantering.SetField(585000034, IBkonto2830_2839);
-                    Hantering.SetField(585000040, IBkonto2800_2819__2840_2849__2860_2869__2880_2889);
-                    Hantering.SetField(585000055, _585000055);//sätter ursprungsvärdet på 585000055
-                    Hantering.SetField(585005002, SieImport.name); //hämta siefilens namn
-                    Hantering.SetField(585005005, UBkonto1010_1019);
-                    Hantering.SetField(585005006, UBkonto1020_1099);
-                    Hantering.SetField(585005010, UBkonto1200_1299);
-                    Hantering.SetField(585005011, UBkonto1300_1399);
-                    Hantering.SetField(585005013, UBkonto1400_1469);
-                    Hantering.SetField(585005012, UBkonto1470_1489);
-                    Hantering.SetField(585005015, UBkonto1490_1499);
-                    Hantering.SetField(585005014, UBkonto1500_1599);
-                    Hantering.SetField(585005007, UBkonto1613_1617__1619);
-                    Hantering.SetField(585005017, UBkonto1618);
-                    Hantering.SetField(585005019, UBkonto1620_1639);
-                    Hantering.SetField(585005020, UBkonto1640_1689);
-                    Hantering.SetField(585005023, UBkonto1690_1799__1960_1969__1990_1999);
-                    Hantering.SetField(585005022, UBkonto1800_1899);
-                    Hantering.SetField(585005025, UBkonto2100_2199);
-                    Hantering.SetField(585005027, UBkonto2300_2309__2340_2399);
-                    Hantering.SetField(585005026, UBkonto2310_2339);
-                    Hantering.SetField(585005028, UBkonto2410_2439__2480_2489);
-                    Hantering.SetField(585005031, UBkonto2010_2090__2200_2299__2530_2699);
-                    Hantering.SetField(585005030, UBkonto2510_2529);
-                    Hantering.SetField(585005032, UBkonto2700_2799);
-                    Hantering.SetField(585005033, UBkonto2820_2829);
-                    Hantering.SetField(585005034, UBkonto2830_2839);
-                    Hantering.SetField(585005040, UBkonto2800_2819__2840_2849__2860_2869__2880_2889);
+                    bn6Form.SetField(585000005, IBkonto1010_1019);
+                    bn6Form.SetField(585000006, IBkonto1020_1099);
+                    bn6Form.SetField(585000010, IBkonto1200_1299);
+                    bn6Form.SetField(585000011, IBkonto1300_1399);
+                    bn6Form.SetField(585000013, IBkonto1400_1469);
+                    bn6Form.SetField(585000012, IBkonto1470_1489);
+                    bn6Form.SetField(585000015, IBkonto1490_1499);
+                    bn6Form.SetField(585000014, IBkonto1500_1599);
+                    bn6Form.SetField(585000007, IBkonto1613_1617__1619);
+                    bn6Form.SetField(585000017, IBkonto1618);
+                    bn6Form.SetField(585000019, IBkonto1620_1639);
+                    bn6Form.SetField(585000020, IBkonto1640_1689);
+                    bn6Form.SetField(585000023, IBkonto1690_1799__1960_1969__1990_1999);
+                    bn6Form.SetField(585000022, IBkonto1800_1899);
+                    bn6Form.SetField(585000025, IBkonto2100_2199);
+                    bn6Form.SetField(585000027, IBkonto2300_2309__2340_2399);
+                    bn6Form.SetField(585000026, IBkonto2310_2339);
+                    bn6Form.SetField(585000028, IBkonto2410_2439__2480_2489);
+                    bn6Form.SetField(585000031, IBkonto2010_2090__2200_2299__2530_2699);
+                    bn6Form.SetField(585000030, IBkonto2510_2529);
+                    bn6Form.SetField(585000032, IBkonto2700_2799);
+                    bn6Form.SetField(585000033, IBkonto2820_2829);
+                    bn6Form.SetField(585000034, IBkonto2830_2839);
+                    bn6Form.SetField(585000040, IBkonto2800_2819__2840_2849__2860_2869__2880_2889);
+                    bn6Form.SetField(585000055, _585000055);//sätter ursprungsvärdet på 585000055
+                    bn6Form.SetField(585005002, SieImport.name); //hämta siefilens namn
+                    bn6Form.SetField(585005005, UBkonto1010_1019);
+                    bn6Form.SetField(585005006, UBkonto1020_1099);
+                    bn6Form.SetField(585005010, UBkonto1200_1299);
+                    bn6Form.SetField(585005011, UBkonto1300_1399);
+                    bn6Form.SetField(585005013, UBkonto1400_1469);
+                    bn6Form.SetField(585005012, UBkonto1470_1489);
+                    bn6Form.SetField(585005015, UBkonto1490_1499);
+                    bn6Form.SetField(585005014, UBkonto1500_1599);
+                    bn6Form.SetField(585005007, UBkonto1613_1617__1619);
+                    bn6Form.SetField(585005017, UBkonto1618);
+                    bn6Form.SetField(585005019, UBkonto1620_1639);
+                    bn6Form.SetField(585005020, UBkonto1640_1689);
+                    bn6Form.SetField(585005023, UBkonto1690_1799__1960_1969__1990_1999);
+                    bn6Form.SetField(585005022, UBkonto1800_1899);
+                    bn6Form.SetField(585005025, UBkonto2100_2199);
+                    bn6Form.SetField(585005027, UBkonto2300_2309__2340_2399);
+                    bn6Form.SetField(585005026, UBkonto2310_2339);
+                    bn6Form.SetField(585005028, UBkonto2410_2439__2480_2489);
+                    bn6Form.SetField(585005031, UBkonto2010_2090__2200_2299__2530_2699);
+                    bn6Form.SetField(585005030, UBkonto2510_2529);
+                    bn6Form.SetField(585005032, UBkonto2700_2799);
+                    bn6Form.SetField(585005033, UBkonto2820_2829);
+                    bn6Form.SetField(585005034, UBkonto2830_2839);
+                    bn6Form.SetField(585005040, UBkonto2800_2819__2840_2849__2860_2869__2880_2889);
                     // Called once after all fields are set, so the controls show the new values.
-                    Hantering.UpdateCtrls();//Uppdaterar                
-                    Hantering = null;
+                    bn6Form.UpdateCtrls();//Uppdaterar                
+                    bn6Form = null;
                 }
                 else
                 {
-                    WinSkattForm Hantering = new WinSkattForm(formNo, multNo);//öppnar huvudformuläret
-                    Hantering.SetField(585000002, SieImport.name); //hämta siefilens namn
+                    WinSkattForm bn6Form = new WinSkattForm(formNo, multNo);//öppnar BN6-formuläret
+                    bn6Form.SetField(585000002, SieImport.name); //hämta siefilens namn
                     /*referenser till olika delar av blanketten i eubas*/
-                    Hantering.SetField(585000005, EU99IBkonto1900_1919);
-                    Hantering.SetField(585000006, EU99IBkonto1920_1969);
-                    Hantering.SetField(585000010, EU99IBkonto1500_1599);
-                    Hantering.SetField(585000011, EU99IBkonto1700_1799);
-                    Hantering.SetField(585000013, EU99IBkonto1600_1649__1660_1689);
-                    Hantering.SetField(585000012, EU99IBkonto1650_1659);
-                    Hantering.SetField(585000015, EU99IBkonto1690_1699);
-                    Hantering.SetField(585000014, EU99IBkonto1400_1499);
-                    Hantering.SetField(585000007, EU99IBkonto1974_1979);
-                    Hantering.SetField(585000017, EU99IBkonto1973);
-                    Hantering.SetField(585000019, EU99IBkonto1310_1319__1330_1339__1350_1359);
-                    Hantering.SetField(585000020, EU99IBkonto1320_1329__1340_1349__1380_1399);
-                    Hantering.SetField(585000023, EU99IBkonto1000_1099);
-                    Hantering.SetField(585000022, EU99IBkonto1200_1299);
-                    Hantering.SetField(585000025, EU99IBkonto2400_2499);
-                    Hantering.SetField(585000027, EU99IBkonto2900_2909__2960_2999);
-                    Hantering.SetField(585000026, EU99IBkonto2910_2959);
-                    Hantering.SetField(585000028, EU99IBkonto2600_2659);
-                    Hantering.SetField(585000031, EU99IBkonto2500_2519__2660_2699__2730_2899);
-                    Hantering.SetField(585000030, EU99IBkonto2700_2719);
-                    Hantering.SetField(585000032, EU99IBkonto2300_2399);
-                    Hantering.SetField(585000033, EU99IBkonto2150_2159);
-                    Hantering.SetField(585000034, EU99IBkonto2160_2179);
-                    Hantering.SetField(585000040, EU99IBkonto2180_2196__2199);
-                    Hantering.SetField(585000055, _585000055);
-                    Hantering.SetField(585005002, SieImport.name); //hämta siefilens namn                   
+                    bn6Form.SetField(585000005, EU99IBkonto1900_1919);
+                    bn6Form.SetField(585000006, EU99IBkonto1920_1969);
+                    bn6Form.SetField(585000010, EU99IBkonto1500_1599);
+                    bn6Form.SetField(585000011, EU99IBkonto1700_1799);
+                    bn6Form.SetField(585000013, EU99IBkonto1600_1649__1660_1689);
+                    bn6Form.SetField(585000012, EU99IBkonto1650_1659);
+                    bn6Form.SetField(585000015, EU99IBkonto1690_1699);
+                    bn6Form.SetField(585000014, EU99IBkonto1400_1499);
+                    bn6Form.SetField(585000007, EU99IBkonto1974_1979);
+                    bn6Form.SetField(585000017, EU99IBkonto1973);
+                    bn6Form.SetField(585000019, EU99IBkonto1310_1319__1330_1339__1350_1359);
+                    bn6Form.SetField(585000020, EU99IBkonto1320_1329__1340_1349__1380_1399);
+                    bn6Form.SetField(585000023, EU99IBkonto1000_1099);
+                    bn6Form.SetField(585000022, EU99IBkonto1200_1299);
+                    bn6Form.SetField(585000025, EU99IBkonto2400_2499);
+                    bn6Form.SetField(585000027, EU99IBkonto2900_2909__2960_2999);
+                    bn6Form.SetField(585000026, EU99IBkonto2910_2959);
+                    bn6Form.SetField(585000028, EU99IBkonto2600_2659);
+                    bn6Form.SetField(585000031, EU99IBkonto2500_2519__2660_2699__2730_2899);
+                    bn6Form.SetField(585000030, EU99IBkonto2700_2719);
+                    bn6Form.SetField(585000032, EU99IBkonto2300_2399);
+                    bn6Form.SetField(585000033, EU99IBkonto2150_2159);
+                    bn6Form.SetField(585000034, EU99IBkonto2160_2179);
+                    bn6Form.SetField(585000040, EU99IBkonto2180_2196__2199);
+                    bn6Form.SetField(585000055, _585000055);
+                    bn6Form.SetField(585005002, SieImport.name); //hämta siefilens namn                   
                     /*referenser till olika delar av blanketten i eubas*/
-                    Hantering.SetField(585005005, EU99UBkonto1900_1919);
-                    Hantering.SetField(585005006, EU99UBkonto1920_1969);
-                    Hantering.SetField(585005010, EU99UBkonto1500_1599);
-                    Hantering.SetField(585005011, EU99UBkonto1700_1799);
-                    Hantering.SetField(585005013, EU99UBkonto1600_1649__1660_1689);
-                    Hantering.SetField(585005012, EU99UBkonto1650_1659);
-                    Hantering.SetField(585005015, EU99UBkonto1690_1699);
-                    Hantering.SetField(585005014, EU99UBkonto1400_1499);
-                    Hantering.SetField(585005007, EU99UBkonto1974_1979);
-                    Hantering.SetField(585005017, EU99UBkonto1973);
-                    Hantering.SetField(585005019, EU99UBkonto1310_1319__1330_1339__1350_1359);
-                    Hantering.SetField(585005020, EU99UBkonto1320_1329__1340_1349__1380_1399);
-                    Hantering.SetField(585005023, EU99UBkonto1000_1099);
-                    Hantering.SetField(585005022, EU99UBkonto1200_1299);
-                    Hantering.SetField(585005025, EU99UBkonto2400_2499);
-                    Hantering.SetField(585005027, EU99UBkonto2900_2909__2960_2999);
-                    Hantering.SetField(585005026, EU99UBkonto2910_2959);
-                    Hantering.SetField(585005028, EU99UBkonto2600_2659);
-                    Hantering.SetField(585005031, EU99UBkonto2500_2519__2660_2699__2730_2899);
-                    Hantering.SetField(585005030, EU99UBkonto2700_2719);
-                    Hantering.SetField(585005032, EU99UBkonto2300_2399);
-                    Hantering.SetField(585005033, EU99UBkonto2150_2159);
-                    Hantering.SetField(585005034, EU99UBkonto2160_2179);
-                    Hantering.SetField(585005040, EU99UBkonto2180_2196__2199);
-                    Hantering.UpdateCtrls();//Uppdaterar                
-                    Hantering = null;
+                    bn6Form.SetField(585005005, EU99UBkonto1900_1919);
+                    bn6Form.SetField(585005006, EU99UBkonto1920_1969);
+                    bn6Form.SetField(585005010, EU99UBkonto1500_1599);
+                    bn6Form.SetField(585005011, EU99UBkonto1700_1799);
+                    bn6Form.SetField(585005013, EU99UBkonto1600_1649__1660_1689);
+                    bn6Form.SetField(585005012, EU99UBkonto1650_1659);
+                    bn6Form.SetField(585005015, EU99UBkonto1690_1699);
+                    bn6Form.SetField(585005014, EU99UBkonto1400_1499);
+                    bn6Form.SetField(585005007, EU99UBkonto1974_1979);
+                    bn6Form.SetField(585005017, EU99UBkonto1973);
+                    bn6Form.SetField(585005019, EU99UBkonto1310_1319__1330_1339__1350_1359);
+                    bn6Form.SetField(585005020, EU99UBkonto1320_1329__1340_1349__1380_1399);
+                    bn6Form.SetField(585005023, EU99UBkonto1000_1099);
+                    bn6Form.SetField(585005022, EU99UBkonto1200_1299);
+                    bn6Form.SetField(585005025, EU99UBkonto2400_2499);
+                    bn6Form.SetField(585005027, EU99UBkonto2900_2909__2960_2999);
+                    bn6Form.SetField(585005026, EU99UBkonto2910_2959);
+                    bn6Form.SetField(585005028, EU99UBkonto2600_2659);
+                    bn6Form.SetField(585005031, EU99UBkonto2500_2519__2660_2699__2730_2899);
+                    bn6Form.SetField(585005030, EU99UBkonto2700_2719);
+                    bn6Form.SetField(585005032, EU99UBkonto2300_2399);
+                    bn6Form.SetField(585005033, EU99UBkonto2150_2159);
+                    bn6Form.SetField(585005034, EU99UBkonto2160_2179);
+                    bn6Form.SetField(585005040, EU99UBkonto2180_2196__2199);
+                    bn6Form.UpdateCtrls();//Uppdaterar                
+                    bn6Form = null;
                 }                   
             }//end sätt in information på rad Ub och Ib
             // The check form is rebuilt only if showCHKSIE became true after the reset in
