@@ -31,8 +31,8 @@ namespace WinSkattMainClass
             SieKontoParser parser = new SieKontoParser(sieImport, filePath, true);
             parser.Compile(false);
             Konto kToImport = null; //kontodata som importeras en i taget
-            bool abVarning1 = false;
-            bool fbVarning2 = false;
+            bool isAbOrgNo = false;
+            bool isHbOrgNo = false;
             WinSkattForm formHelper = new WinSkattForm(0, 0);//öppnar huvudformuläret (orgnr och tf§)          
                 
             if (SieImport.personNo.Length > 3) //kontrollerar om tf§ och nr har rätt värden
@@ -41,13 +41,13 @@ namespace WinSkattMainClass
                 // 5 whose third character is neither 0 nor 1 is treated as a company (AB) number.
                 if (SieImport.personNo.Substring(0, 1) == "5" && SieImport.personNo.Substring(2, 1) != "0" && SieImport.personNo.Substring(2, 1) != "1") //AB orgnr
                 {
-                    abVarning1 = true;
+                    isAbOrgNo = true;
                 }
                 // A number starting with 9, with second character not 0 and third character
                 // neither 0 nor 1, is treated as a partnership (HB) number.
                 if (SieImport.personNo.Substring(0, 1) == "9" && SieImport.personNo.Substring(1, 1) != "0" && SieImport.personNo.Substring(2, 1) != "0" && SieImport.personNo.Substring(2, 1) != "1") //HB orgnr
                 {
-                    fbVarning2 = true;
+                    isHbOrgNo = true;
                 }
             }
             // The declaration check runs after the flags are computed but before either warning is
@@ -61,12 +61,12 @@ namespace WinSkattMainClass
 
             formHelper = null;//nollar formHelper
 
-            QuickMessage.ReturnValue ab_message;
-            QuickMessage.ReturnValue fb_message;
-            if (SieImport.personNo.Length != 0 && abVarning1 != false)   //Sie filens orgnr tyder på att det inte är en BEL fil att importerer
+            QuickMessage.ReturnValue abAnswer;
+            QuickMessage.ReturnValue hbAnswer;
+            if (SieImport.personNo.Length != 0 && isAbOrgNo != false)   //Sie filens orgnr tyder på att det inte är en BEL fil att importerer
             {
-                ab_message = QuickMessage.Show("Sie filen är sannolikt för ett AB, BL Skatt importerar till BN6. Vill du fortfarande importera filen till BN6?", "BL Skatt 2013.13.106", QuickMessage.Type.YesNo, QuickMessage.Image.Question, false, "");
-                if (ab_message == QuickMessage.ReturnValue.No)//om svar nej .......
+                abAnswer = QuickMessage.Show("Sie filen är sannolikt för ett AB, BL Skatt importerar till BN6. Vill du fortfarande importera filen till BN6?", "BL Skatt 2013.13.106", QuickMessage.Type.YesNo, QuickMessage.Image.Question, false, "");
+                if (abAnswer == QuickMessage.ReturnValue.No)//om svar nej .......
                 {
                     return;//avbryter funktionen
                 }
@@ -75,10 +75,10 @@ namespace WinSkattMainClass
             {
                 // The HB question is asked only when the AB flag is not set, so at most one
                 // warning is shown.
-                if (fbVarning2)
+                if (isHbOrgNo)
                 {
-                    fb_message = QuickMessage.Show("Sie filen är sannolikt för ett HB, BL Skatt importerar till BN6. Vill du fortfarande importera filen till BN6?", "BL Skatt 2013.13.106", QuickMessage.Type.YesNo, QuickMessage.Image.Question, false, "");
-                    if (fb_message == QuickMessage.ReturnValue.No)//om svar nej .......
+                    hbAnswer = QuickMessage.Show("Sie filen är sannolikt för ett HB, BL Skatt importerar till BN6. Vill du fortfarande importera filen till BN6?", "BL Skatt 2013.13.106", QuickMessage.Type.YesNo, QuickMessage.Image.Question, false, "");
+                    if (hbAnswer == QuickMessage.ReturnValue.No)//om svar nej .......
                     {
                         return;//avbryter funktionen
                     }
