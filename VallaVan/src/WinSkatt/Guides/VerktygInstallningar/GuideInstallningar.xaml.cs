@@ -1696,25 +1696,25 @@ namespace WinSkatt.Guides.VerktygInstallningar
                 radioButtonColorFormat_Color.IsChecked = true;
             }
 
-            WinSkattMain.CPrintSettingsManager.MarginsObject uttag = WinSkattMain.CPrintSettingsManager.GetMargins();
+            WinSkattMain.CPrintSettingsManager.MarginsObject margins = WinSkattMain.CPrintSettingsManager.GetMargins();
 
-            YMarginsPaper.Value = uttag.YMarginsPaper;
-            YMarginsSKV.Value = uttag.YMarginsSKV;
-            XMarginsPaperOdd.Value = uttag.XMarginsPaperOdd;
-            XMarginsPaperEven.Value = uttag.XMarginsPaperEven;
-            XMarginsSKVOdd.Value = uttag.XMarginsSKVOdd;
-            XMarginsSKVEven.Value = uttag.XMarginsSKVEven;
+            YMarginsPaper.Value = margins.YMarginsPaper;
+            YMarginsSKV.Value = margins.YMarginsSKV;
+            XMarginsPaperOdd.Value = margins.XMarginsPaperOdd;
+            XMarginsPaperEven.Value = margins.XMarginsPaperEven;
+            XMarginsSKVOdd.Value = margins.XMarginsSKVOdd;
+            XMarginsSKVEven.Value = margins.XMarginsSKVEven;
 
-            WinSkattMain.CPrintSettingsManager.MinorVariablesObject feat =
+            WinSkattMain.CPrintSettingsManager.MinorVariablesObject minorVariables =
                 WinSkattMain.CPrintSettingsManager.GetMinorVariables();
 
             Foresla_sida_istallet_for_blankett_pa_utskriftsmenyn.IsChecked =
-                feat.Foresla_sida_istallet_for_blankett_pa_utskriftsmenyn;
-            Skriv_ut_pa_A3.IsChecked = feat.Skriv_ut_pa_A3;
-            Anvand_skrivarens_installningar.IsChecked = feat.Anvand_skrivarens_installningar;
-            Manual_duplex.IsChecked = feat.Manual_duplex;
-            KombineraSetDuplex.IsChecked = feat.KombineraSetDuplex;
-            ForenkladUtskrift.IsChecked = feat.ForenkladUtskrift;
+                minorVariables.Foresla_sida_istallet_for_blankett_pa_utskriftsmenyn;
+            Skriv_ut_pa_A3.IsChecked = minorVariables.Skriv_ut_pa_A3;
+            Anvand_skrivarens_installningar.IsChecked = minorVariables.Anvand_skrivarens_installningar;
+            Manual_duplex.IsChecked = minorVariables.Manual_duplex;
+            KombineraSetDuplex.IsChecked = minorVariables.KombineraSetDuplex;
+            ForenkladUtskrift.IsChecked = minorVariables.ForenkladUtskrift;
 
             InitializeSkrivareCombo();
 
@@ -1788,24 +1788,24 @@ namespace WinSkatt.Guides.VerktygInstallningar
                     break;
             }
 
-            WinSkattMain.CPrintSettingsManager.FootNoteVariables klot =
+            WinSkattMain.CPrintSettingsManager.FootNoteVariables footNoteVariables =
                 WinSkattMain.CPrintSettingsManager.GetFootNoteVariables();
 
-            progNameCheckBox.IsChecked = klot.showVersion;
-            datumCheckBox.IsChecked = klot.showDate;
-            klockslagCheckBox.IsChecked = klot.showClock;
-            pagenrCheckBox.IsChecked = klot.showPageNr;
-            logotypCheckBox.IsChecked = klot.showLogotyp;
-            skatteberakningCheckBox.IsChecked = klot.skatteberakning;
-            foljebrevCheckBox.IsChecked = klot.foljebrev;
-            logoFilePath.Text = klot.logoPath;
-            Text1.Text = klot.text1;
-            Text2.Text = klot.text2;
-            Text3.Text = klot.text3;
+            progNameCheckBox.IsChecked = footNoteVariables.showVersion;
+            datumCheckBox.IsChecked = footNoteVariables.showDate;
+            klockslagCheckBox.IsChecked = footNoteVariables.showClock;
+            pagenrCheckBox.IsChecked = footNoteVariables.showPageNr;
+            logotypCheckBox.IsChecked = footNoteVariables.showLogotyp;
+            skatteberakningCheckBox.IsChecked = footNoteVariables.skatteberakning;
+            foljebrevCheckBox.IsChecked = footNoteVariables.foljebrev;
+            logoFilePath.Text = footNoteVariables.logoPath;
+            Text1.Text = footNoteVariables.text1;
+            Text2.Text = footNoteVariables.text2;
+            Text3.Text = footNoteVariables.text3;
 
             // An alignment of Ingen matches no case, so the radio buttons keep whatever state they
             // already had.
-            switch (klot.alignment)
+            switch (footNoteVariables.alignment)
             {
                 case WinSkattMain.CPrintSettingsManager.FootNoteVariables.TextAlignment.CenterStall:
                     centerRadioButton.IsChecked = true;
