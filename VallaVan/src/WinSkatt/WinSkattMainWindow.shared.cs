@@ -233,28 +233,28 @@ namespace WinSkatt {
             
             CoreUtilities.ModifyRegistry reg = WinSkattMainClass.WinSkattMain.GetRegistry();
 
-            string zoom = reg.Read("zoomMeny");
-            string zoom2 = reg.Read("zoomBlankett");
-            string zoom3 = reg.Read("zoomHögerPanel");
-            string zoom4 = reg.Read("zoomVänsterPanel");
-            string zoom5 = reg.Read("zoomDialog");
+            string zoomMenu = reg.Read("zoomMeny");
+            string zoomForm = reg.Read("zoomBlankett");
+            string zoomRightPane = reg.Read("zoomHögerPanel");
+            string zoomLeftPane = reg.Read("zoomVänsterPanel");
+            string zoomDialog = reg.Read("zoomDialog");
 
             // Empty or missing zoom values leave the slider at its XAML default; a non-numeric
             // stored value throws.
-            if (zoom != null && zoom.Length != 0)
-                scaleSliderMenu.Value = double.Parse(zoom);
+            if (zoomMenu != null && zoomMenu.Length != 0)
+                scaleSliderMenu.Value = double.Parse(zoomMenu);
 
-            if (zoom2 != null && zoom2.Length != 0)
-                scaleSliderForm.Value = double.Parse(zoom2);
+            if (zoomForm != null && zoomForm.Length != 0)
+                scaleSliderForm.Value = double.Parse(zoomForm);
 
-            if (zoom3 != null && zoom3.Length != 0)
-                scaleSliderRightNavPane.Value = double.Parse(zoom3);
+            if (zoomRightPane != null && zoomRightPane.Length != 0)
+                scaleSliderRightNavPane.Value = double.Parse(zoomRightPane);
 
-            if (zoom4 != null && zoom4.Length != 0)
-                scaleSliderLeftNavPane.Value = double.Parse(zoom4);
+            if (zoomLeftPane != null && zoomLeftPane.Length != 0)
+                scaleSliderLeftNavPane.Value = double.Parse(zoomLeftPane);
 
-            if (zoom5 != null && zoom5.Length != 0)
-                scaleSliderGuideDialoger.Value = double.Parse(zoom5);
+            if (zoomDialog != null && zoomDialog.Length != 0)
+                scaleSliderGuideDialoger.Value = double.Parse(zoomDialog);
 
 
             string themeIndex = reg.Read("themeIndex");
