@@ -604,12 +604,12 @@ namespace WinSkattMainClass
 		{
 			var status = Instance.AppData.Status;
 			string radioBtnName = "";
-			var ej = ((FrameworkElement)MainWindow).FindName("rpbEjPaBorjad") as RadioButton;
-			var bo = ((FrameworkElement)MainWindow).FindName("rpbPaBorjad") as RadioButton;
-			var fa = ((FrameworkElement)MainWindow).FindName("rpbInlamnad") as RadioButton;
-			var sk = ((FrameworkElement)MainWindow).FindName("rpbInlamnadSKV") as RadioButton;
-			var un = ((FrameworkElement)MainWindow).FindName("rpbUnderskriven") as RadioButton;
-			var ho = ((FrameworkElement)MainWindow).FindName("rpbHosklient") as RadioButton;
+			var notStartedButton = ((FrameworkElement)MainWindow).FindName("rpbEjPaBorjad") as RadioButton;
+			var startedButton = ((FrameworkElement)MainWindow).FindName("rpbPaBorjad") as RadioButton;
+			var finishedButton = ((FrameworkElement)MainWindow).FindName("rpbInlamnad") as RadioButton;
+			var submittedSkvButton = ((FrameworkElement)MainWindow).FindName("rpbInlamnadSKV") as RadioButton;
+			var signedButton = ((FrameworkElement)MainWindow).FindName("rpbUnderskriven") as RadioButton;
+			var atClientButton = ((FrameworkElement)MainWindow).FindName("rpbHosklient") as RadioButton;
 			var statusPopupButton = ((FrameworkElement)MainWindow).FindName("rpbStatusPopupButton") as PopupButton;
 
 			// Code "32" and any unknown code both check the not-started button and show an italic
@@ -618,84 +618,84 @@ namespace WinSkattMainClass
 			{
 				case "32":
 					{
-						ej.IsChecked = true;
-						bo.IsChecked = false;
-						fa.IsChecked = false;
-						sk.IsChecked = false;
-						un.IsChecked = false;
-						ho.IsChecked = false;
+						notStartedButton.IsChecked = true;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = false;
 						radioBtnName = "Ändra här...   ";
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Italic;
 						break;
 					}
 				case "0":
 					{
-						ej.IsChecked = false;
-						bo.IsChecked = true;
-						fa.IsChecked = false;
-						sk.IsChecked = false;
-						un.IsChecked = false;
-						ho.IsChecked = false;
-						radioBtnName = bo.Content.ToString();
+						notStartedButton.IsChecked = false;
+						startedButton.IsChecked = true;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = false;
+						radioBtnName = startedButton.Content.ToString();
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "1":
 					{
-						ej.IsChecked = false;
-						bo.IsChecked = false;
-						fa.IsChecked = true;
-						sk.IsChecked = false;
-						un.IsChecked = false;
-						ho.IsChecked = false;
-						radioBtnName = fa.Content.ToString();
+						notStartedButton.IsChecked = false;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = true;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = false;
+						radioBtnName = finishedButton.Content.ToString();
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "8":
 					{
-						ej.IsChecked = false;
-						bo.IsChecked = false;
-						fa.IsChecked = false;
-						sk.IsChecked = true;
-						un.IsChecked = false;
-						ho.IsChecked = false;
-						radioBtnName = sk.Content.ToString();
+						notStartedButton.IsChecked = false;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = true;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = false;
+						radioBtnName = submittedSkvButton.Content.ToString();
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "4":
 					{
-						ej.IsChecked = false;
-						bo.IsChecked = false;
-						fa.IsChecked = false;
-						sk.IsChecked = false;
-						un.IsChecked = true;
-						ho.IsChecked = false;
-						radioBtnName = un.Content.ToString();
+						notStartedButton.IsChecked = false;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = true;
+						atClientButton.IsChecked = false;
+						radioBtnName = signedButton.Content.ToString();
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				case "2":
 					{
-						ej.IsChecked = false;
-						bo.IsChecked = false;
-						fa.IsChecked = false;
-						sk.IsChecked = false;
-						un.IsChecked = false;
-						ho.IsChecked = true;
-						radioBtnName = ho.Content.ToString();
+						notStartedButton.IsChecked = false;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = true;
+						radioBtnName = atClientButton.Content.ToString();
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Normal;
 						break;
 					}
 				default:
 					{
-						ej.IsChecked = true;
-						bo.IsChecked = false;
-						fa.IsChecked = false;
-						sk.IsChecked = false;
-						un.IsChecked = false;
-						ho.IsChecked = false;
+						notStartedButton.IsChecked = true;
+						startedButton.IsChecked = false;
+						finishedButton.IsChecked = false;
+						submittedSkvButton.IsChecked = false;
+						signedButton.IsChecked = false;
+						atClientButton.IsChecked = false;
 						radioBtnName = "Ändra här...   ";
 						statusPopupButton.FontStyle = System.Windows.FontStyles.Italic;
 						break;
