@@ -237,26 +237,26 @@ namespace WinSkattMainClass
           this.AddContextPanel(this.GetPanel("rsp_Forms_contextPanel_1"));
           this.UpdateContextPanelLabel(formNo, multNo);
 
-          bool IsDatumEnabled4 = false;
-          DataTable table4 = this.TableModel.GetTable("SruKontroll");
+          bool hasSruKontrollRow = false;
+          DataTable sruKontrollTable = this.TableModel.GetTable("SruKontroll");
 
           // Scans the SruKontroll table for a row whose columns 6 and 7 match this form and
           // instance, compared as strings. The first match enables rbSruKontroll. An empty table
           // leaves it hidden.
-          for (int i = 0; i < table4.Rows.Count; i++)
+          for (int i = 0; i < sruKontrollTable.Rows.Count; i++)
           {
-            DataRow row = table4.Rows[i];
+            DataRow row = sruKontrollTable.Rows[i];
             if ((row[6].ToString() == formNo.ToString()) && (row[7].ToString() == multNo.ToString()))
             {
-              IsDatumEnabled4 = true;
+              hasSruKontrollRow = true;
               break;
             }
           }
-          string[] lsEditItems4 = {"rbContextImportSIE", "rbSruKontroll" };
-          // This array pairs with lsEditItems4 by index, so both must keep the same length and
+          string[] buttonNames = {"rbContextImportSIE", "rbSruKontroll" };
+          // This array pairs with buttonNames by index, so both must keep the same length and
           // order.
-          bool[] lsIsEnabled4 = { true, IsDatumEnabled4 };
-          this.UpdateContextPanelButtonsVisibility(lsEditItems4, lsIsEnabled4);
+          bool[] buttonVisible = { true, hasSruKontrollRow };
+          this.UpdateContextPanelButtonsVisibility(buttonNames, buttonVisible);
 
 
           if (formNo == 136 || formNo == 183)
