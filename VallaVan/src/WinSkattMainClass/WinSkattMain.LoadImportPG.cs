@@ -522,10 +522,10 @@ namespace WinSkattMainClass
 								((WinSkattInfo.WinSkattAppData)Instance.AppData).MedlemISvenskaKyrkan = false;
 								((WinSkattInfo.WinSkattAppData)Instance.AppData).NotWK = false;
 							}
-							XmlNodeList PageList23 = xnodelistitem.ChildNodes;
-							for(int j = 0; j < PageList23.Count; j++) {
-								string tagName = PageList23[j].Name;
-								string tagValue = PageList23[j].InnerText;
+							XmlNodeList partEntries = xnodelistitem.ChildNodes;
+							for(int j = 0; j < partEntries.Count; j++) {
+								string tagName = partEntries[j].Name;
+								string tagValue = partEntries[j].InnerText;
                                 SetImportedPGInfo (tagName, tagValue);
 							}
 							ApplicationRoot.AppData = Instance.AppData;
@@ -678,7 +678,7 @@ namespace WinSkattMainClass
 			// LKF code and then by municipality and parish. If both lookups fail, the parish, the
 			// code and all three rates are cleared.
 			if (!((WinSkattInfo.WinSkattAppData)Instance.AppData).UseEgenKommunalSkatt) {
-				bool tempbool4 = true;
+				bool kommunFound = true;
 				if (WinSkattDialogs.KommunSkatt.SearchDataTable("","",((WinSkattInfo.WinSkattAppData)Instance.AppData).LkfKod, true, false, false, false)) {
 					((WinSkattInfo.WinSkattAppData)Instance.AppData).Kommun = WinSkattDialogs.KommunSkatt.Kommun;
 					((WinSkattInfo.WinSkattAppData)Instance.AppData).Forsamling = WinSkattDialogs.KommunSkatt.Forsamling;
@@ -696,10 +696,10 @@ namespace WinSkattMainClass
 					((WinSkattInfo.WinSkattAppData)Instance.AppData).BegravningsSkatt = FormatString.StringToDouble(WinSkattDialogs.KommunSkatt.Begravningsavgift);
 				}
 				else {
-					tempbool4 = false;
+					kommunFound = false;
 				}
 
-				if (tempbool4) {
+				if (kommunFound) {
 					// For an estate, marked by "Dödsbo", both the church fee and the burial fee
 					// are zeroed. For a non-member, only the church fee is zeroed. Members keep
 					// both.
