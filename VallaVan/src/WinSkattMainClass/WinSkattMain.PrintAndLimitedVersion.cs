@@ -758,11 +758,11 @@ namespace WinSkattMainClass
         /// <param name="openFile">Filnamn för filen som ska öppnas</param>
         public long ReCreateDocument(string openFile, bool changeFileName = true)
         {
-            string reStr1 = "Filen är redan öppnad.";
+            string alreadyOpenMessage = "Filen är redan öppnad.";
 
             if (Instance.FileName.Length != 0 && Instance.FileName == openFile)
             {
-                CoreSharedResources.Dialogs.QuickMessage.Show(reStr1, reStr1, QuickMessage.Type.OK, QuickMessage.Image.Warning);
+                CoreSharedResources.Dialogs.QuickMessage.Show(alreadyOpenMessage, alreadyOpenMessage, QuickMessage.Type.OK, QuickMessage.Image.Warning);
                 return 0;
             }
             // The file is deserialized before Close runs, because Close receives the deserialized
