@@ -597,11 +597,11 @@ namespace WinSkattMainClass
         /// <returns>False if the setting turns the page off, else true.</returns>
         public override bool ShowInternetPage()
         {
-            CoreUtilities.ModifyRegistry retvalue = Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
+            CoreUtilities.ModifyRegistry reg = Instance.GetRegistry("Software\\BL\\BL Skatt\\BL Skatt besk 2013\\installningar");
 
             // Only the stored value "0" turns the page off. A missing or any other value keeps it
             // on.
-            if (retvalue.Read("openinternetpage") == "0")
+            if (reg.Read("openinternetpage") == "0")
             {
                 return false;
             }
