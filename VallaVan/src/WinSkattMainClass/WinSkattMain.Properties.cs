@@ -185,27 +185,27 @@ namespace WinSkattMainClass
                         WinSkattMain.Instance.ActiveForm.SetField(205000006L, OrgNr, multNo);
                     }
 
-                    DataRow row13 = null;
-                    DataRow row14 = null;
-                    bool b14 = false;
+                    DataRow row2013 = null;
+                    DataRow row2014 = null;
+                    bool has2014Row = false;
                     for (int i = 0; i < uTable.Rows.Count; i++)
                     {
                         DataRow row = uTable.Rows[i];
                         int aar = 0;
                         // Only rows whose second column parses as an integer year are considered.
                         // If several rows carry the same year, the last one wins, because each
-                        // match overwrites row13 or row14.
+                        // match overwrites row2013 or row2014.
                         if (row[1] != null && Int32.TryParse(row[1].ToString(), out aar))
                         {
                             if (aar == 2013)
                             {
-                                row13 = row;
+                                row2013 = row;
                             }
 
                             if (aar == 2014)
                             {
-                                row14 = row;
-                                b14 = true;
+                                row2014 = row;
+                                has2014Row = true;
                             }
                         }
                     }
@@ -213,19 +213,19 @@ namespace WinSkattMainClass
                     // The year-specific fields are filled only when both a 2014 row and a 2013 row
                     // exist. Without them, K10 keeps only the name, organisation number and the
                     // preserved fields.
-                    if (b14 && row13 != null)
+                    if (has2014Row && row2013 != null)
                     {
                         WinSkattMain.Instance.ActiveForm.SetCheckBoxStatus(205000917L, true);
                         WinSkattMain.Instance.ActiveForm.SetCheckBoxStatus(205005918L, true);
-                        // row13 and row14 are both non-null here, as the condition above requires.
-                        WinSkattMain.Instance.ActiveForm.SetField(205000907L, row13[15], multNo);
+                        // row2013 and row2014 are both non-null here, as the condition above requires.
+                        WinSkattMain.Instance.ActiveForm.SetField(205000907L, row2013[15], multNo);
 
-                        WinSkattMain.Instance.ActiveForm.SetField(205000905L, row14[15], multNo);
-                        WinSkattMain.Instance.ActiveForm.SetField(205000010L, row13[15], multNo);
-                        WinSkattMain.Instance.ActiveForm.SetField(205000011L, row13[16], multNo);
-                        WinSkattMain.Instance.ActiveForm.SetField(205000306L, row13[3], multNo);
-                        WinSkattMain.Instance.ActiveForm.SetField(205000015L, row13[2], multNo);
-                        WinSkattMain.Instance.ActiveForm.SetField(205000020L, row13[8], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000905L, row2014[15], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000010L, row2013[15], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000011L, row2013[16], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000306L, row2013[3], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000015L, row2013[2], multNo);
+                        WinSkattMain.Instance.ActiveForm.SetField(205000020L, row2013[8], multNo);
 
                         // The 774095152 value is copied only when it is neither empty nor "0".
                         // That keeps 205015002 blank rather than showing a zero.
