@@ -509,8 +509,8 @@ namespace WinSkattMainClass
             if (!tmpFootNote.foljebrev)
                 tmpFL = "";
 
-            string tmpProtcol = ((WinSkattAppData)Instance.AppData).StartYearBJA;
-            string tmpProtcol2 = ((WinSkattAppData)Instance.AppData).StartYearBR;
+            string startYearBja = ((WinSkattAppData)Instance.AppData).StartYearBJA;
+            string startYearBr = ((WinSkattAppData)Instance.AppData).StartYearBR;
 
             List<string> tmpProtColList = null;
             List<FixedDocument> tmpList = new List<FixedDocument>();
@@ -520,23 +520,23 @@ namespace WinSkattMainClass
                  // Only multi-page forms 630 and 586 get protocol entries, and only when their
                  // start year is set. The entry format is form¤mult¤year offset¤pages. Example:
                  // start year "2014" gives offset 19.
-                 if (forms[i].PageList.Count != 1 && forms[i].FormNo == 630 && tmpProtcol != "")
+                 if (forms[i].PageList.Count != 1 && forms[i].FormNo == 630 && startYearBja != "")
                  {
                      if (tmpProtColList == null)
                      {
                          tmpProtColList = new List<string>();
                      }
                     // The start year must be numeric, because it goes through int.Parse.
-                    var tmpYearCon = (int.Parse(tmpProtcol) - 1995);
+                    var tmpYearCon = (int.Parse(startYearBja) - 1995);
                     tmpProtColList.Add(forms[i].FormNo + "¤" + forms[i].MultNo + "¤" + tmpYearCon + "¤" + forms[i].NoOfPages);
                  }
-                 else if (forms[i].PageList.Count != 1 && forms[i].FormNo == 586 && tmpProtcol2 != "")
+                 else if (forms[i].PageList.Count != 1 && forms[i].FormNo == 586 && startYearBr != "")
                  {
                       if(tmpProtColList == null)
                      {
                          tmpProtColList = new List<string>();
                      }
-                    var tmpYearCon = (int.Parse(tmpProtcol2) - 1995);
+                    var tmpYearCon = (int.Parse(startYearBr) - 1995);
                     tmpProtColList.Add(forms[i].FormNo + "¤" + forms[i].MultNo + "¤" + tmpYearCon + "¤" + forms[i].NoOfPages);
               
                  }
