@@ -67,8 +67,8 @@ namespace WinSkatt
             {
                 for (int i = 0; i < this.ribbonPanel.Tabs.Count; i++)
                 {
-                    ActiproSoftware.Windows.Controls.Ribbon.Controls.Tab ram = this.ribbonPanel.Tabs[i];
-                    if (ram.Items.Remove(controlToCollapse)) 
+                    ActiproSoftware.Windows.Controls.Ribbon.Controls.Tab tab = this.ribbonPanel.Tabs[i];
+                    if (tab.Items.Remove(controlToCollapse)) 
                     {
                       return;
                     }

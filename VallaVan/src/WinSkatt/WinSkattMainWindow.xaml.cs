@@ -294,7 +294,7 @@ namespace WinSkatt
 				// navigation bar, explorer bar and ribbon. Changing one instance changes every
 				// place it is used.
 				Brush backgroundBrush = new SolidColorBrush(Colors.LightGray);
-				Brush foregrondBrush = new SolidColorBrush(Colors.DarkGray);
+				Brush groupLabelBackgroundBrush = new SolidColorBrush(Colors.DarkGray);
 				Brush winBackBrush = new SolidColorBrush(Colors.Black);
 
 				rd.Remove(NavigationBarCommonDictionary.BackgroundBrushKey);
@@ -391,10 +391,10 @@ namespace WinSkatt
 				rd.Remove(RibbonCommonDictionary.GroupLabelBackgroundNormalBrushKey);
 				// Group label background gets the DarkGray brush for both normal and hover, with
 				// white label text set just above.
-				rd.Add(RibbonCommonDictionary.GroupLabelBackgroundNormalBrushKey, foregrondBrush);
+				rd.Add(RibbonCommonDictionary.GroupLabelBackgroundNormalBrushKey, groupLabelBackgroundBrush);
 
 				rd.Remove(RibbonCommonDictionary.GroupLabelBackgroundHoverBrushKey);
-				rd.Add(RibbonCommonDictionary.GroupLabelBackgroundHoverBrushKey, foregrondBrush);
+				rd.Add(RibbonCommonDictionary.GroupLabelBackgroundHoverBrushKey, groupLabelBackgroundBrush);
 
 				rd.Remove(RibbonCommonDictionary.RibbonBackgroundBrushKey);
 				brush = new SolidColorBrush(Colors.Black);

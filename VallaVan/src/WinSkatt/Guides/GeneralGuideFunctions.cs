@@ -22,22 +22,22 @@ namespace WinSkatt.Guides
         /// </summary>
         public static void TextBox_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            TextBox txbx = sender as TextBox;
-            System.Windows.Controls.UIElementCollection tb = null;
+            TextBox textBox = sender as TextBox;
+            System.Windows.Controls.UIElementCollection siblings = null;
 
-            // Exact type comparison: a subclass of Grid or Canvas does not match and leaves tb
+            // Exact type comparison: a subclass of Grid or Canvas does not match and leaves siblings
             // null.
-            if (txbx.Parent.GetType() == typeof(System.Windows.Controls.Grid))
-                tb = (txbx.Parent as System.Windows.Controls.Grid).Children;
-            else if (txbx.Parent.GetType() == typeof(System.Windows.Controls.Canvas))
-                tb = (txbx.Parent as System.Windows.Controls.Canvas).Children;
+            if (textBox.Parent.GetType() == typeof(System.Windows.Controls.Grid))
+                siblings = (textBox.Parent as System.Windows.Controls.Grid).Children;
+            else if (textBox.Parent.GetType() == typeof(System.Windows.Controls.Canvas))
+                siblings = (textBox.Parent as System.Windows.Controls.Canvas).Children;
 
-            if (tb == null) return;
+            if (siblings == null) return;
 
             switch (e.Key)
 	        {
         		 case System.Windows.Input.Key.Up:
-                    FocusNextCtrl_Limited(tb, System.Windows.Input.FocusNavigationDirection.Previous);
+                    FocusNextCtrl_Limited(siblings, System.Windows.Input.FocusNavigationDirection.Previous);
                     // Marking the key handled stops the TextBox from also moving its caret or
                     // scrolling.
                     e.Handled = true;
@@ -45,7 +45,7 @@ namespace WinSkatt.Guides
                 case System.Windows.Input.Key.Right:
                     break;
                 case System.Windows.Input.Key.Down:
-                    FocusNextCtrl_Limited(tb);
+                    FocusNextCtrl_Limited(siblings);
                     e.Handled = true;
                     break;
                 default:
