@@ -3137,8 +3137,8 @@ namespace Forms
             }
             WinSkattMain.Instance.WorksheetAppearance = MainCore.WorksheetAppearanceEnum.Antipated;         
             WinSkattMain.Instance.UpdateZoom();
-            ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton wsAppropButton = WinSkattMain.Instance.MainWindow.FindName("rpbWorksheetAppearancePopupButton") as ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton;
-            wsAppropButton.Visibility = Visibility.Collapsed;
+            ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton worksheetAppearanceButton = WinSkattMain.Instance.MainWindow.FindName("rpbWorksheetAppearancePopupButton") as ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton;
+            worksheetAppearanceButton.Visibility = Visibility.Collapsed;
         }
         /// <summary>
         /// Saves the zoom used on this page, then restores the zoom recorded by SetupRegistry. If
@@ -3161,8 +3161,8 @@ namespace Forms
         {
             WinSkattMain.Instance.WorksheetAppearance = oldWorksheetAppearance;
             WinSkattMain.Instance.SetWorksheetAppearanceStatus(WinSkattMain.Instance.WorksheetAppearance);
-            ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton wsAppropButton = WinSkattMain.Instance.MainWindow.FindName("rpbWorksheetAppearancePopupButton") as ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton;
-            wsAppropButton.Visibility = Visibility.Visible;
+            ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton worksheetAppearanceButton = WinSkattMain.Instance.MainWindow.FindName("rpbWorksheetAppearancePopupButton") as ActiproSoftware.Windows.Controls.Ribbon.Controls.PopupButton;
+            worksheetAppearanceButton.Visibility = Visibility.Visible;
         }
 
             #region

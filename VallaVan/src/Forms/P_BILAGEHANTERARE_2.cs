@@ -70,9 +70,9 @@ namespace Forms
             {
                 #region New Window Setup
 
-                ContentControl Win = Canvas.TemplatedParent as ContentControl;
+                ContentControl templatedParent = Canvas.TemplatedParent as ContentControl;
                 
-                Canvas mainCanvas = Win.Parent as Canvas;
+                Canvas mainCanvas = templatedParent.Parent as Canvas;
                 Viewbox BilageHanterareViewbox = mainCanvas.Parent as Viewbox;
                 MainScreen_Scroller = BilageHanterareViewbox.Parent as ScrollViewer;
                 BilageHanterareViewbox.HorizontalAlignment = HorizontalAlignment.Left;
@@ -864,12 +864,12 @@ namespace Forms
             }
 
             TreeViewItem lastVisible = null;
-            TreeViewItem BlanketBlanket = TreeViewItem_Forms2;
-            P_BILAGEHANTERARE.GetLastVisibleElementOfParent(BlanketBlanket, ref lastVisible);
+            TreeViewItem formsRoot = TreeViewItem_Forms2;
+            P_BILAGEHANTERARE.GetLastVisibleElementOfParent(formsRoot, ref lastVisible);
 
             if (lastVisible == null)
             {
-                lastVisible = BlanketBlanket;
+                lastVisible = formsRoot;
             }
             
             GeneralTransform trans = lastVisible.TransformToAncestor(MainScreen_Canvas);
