@@ -76,39 +76,39 @@ namespace WinSkatt.Guides.ImportFranFil
 
         private void SkrivUt(object sender, RoutedEventArgs e)
         {
-            Report Rubrik = new Report();
-            Rubrik.UserData = new List<string>();
+            Report report = new Report();
+            report.UserData = new List<string>();
 
-            Rubrik.Columns = new List<Column>();
+            report.Columns = new List<Column>();
             Column temp = new Column();
             temp.Bredd = 30;
             temp.Rubrik = "Rad";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
 
             temp = new Column();
             temp.Bredd = 190;
             temp.Rubrik = "Namn";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
             
             temp = new Column();
             temp.Bredd = 190;
             temp.Rubrik = "Filnamn";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
 
             temp = new Column();
             temp.Bredd = 85;
             temp.Rubrik = "Orgnr";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
 
             temp = new Column();
             temp.Bredd = 65;
             temp.Rubrik = "Kundnr";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
 
             temp = new Column();
             temp.Bredd = 75;
             temp.Rubrik = "Fildatum";
-            Rubrik.Columns.Add(temp);
+            report.Columns.Add(temp);
 
 
 
@@ -138,10 +138,10 @@ namespace WinSkatt.Guides.ImportFranFil
                     FileListSelectedRow.Orgnr + "¤" +
                     FileListSelectedRow.Kundnr + "¤" +
                     FileListSelectedRow.Fildatum;
-                Rubrik.UserData.Add(userdata);
+                report.UserData.Add(userdata);
                 lopnr++;
             }
-            WinSkattDialogs.PreviewDialog.printDialogUserData = Rubrik;
+            WinSkattDialogs.PreviewDialog.printDialogUserData = report;
             WinSkattDialogs.PreviewDialog.Show("LISTA");
         }
 
