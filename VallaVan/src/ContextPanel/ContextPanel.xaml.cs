@@ -1378,16 +1378,16 @@ namespace ContextPanel
 		// Not Utskriftsformat Item in popupbutton
 		private void ContextPopupButtonNotUtskriftsformatItemClicked(object sender, RoutedEventArgs e)
 		{
-				System.Windows.Controls.RadioButton Item1 = sender as System.Windows.Controls.RadioButton;
-				CheckBox				Item2 = sender as CheckBox;
+				System.Windows.Controls.RadioButton radioButton = sender as System.Windows.Controls.RadioButton;
+				CheckBox				checkBox = sender as CheckBox;
 				PopupButton			SelectButton = null;
-				if (Item1 != null)
+				if (radioButton != null)
 				{
-						SelectButton = (((Item1.Parent as Menu).Parent as PopupButton));
+						SelectButton = (((radioButton.Parent as Menu).Parent as PopupButton));
 				}
-				else if (Item2 != null)
+				else if (checkBox != null)
 				{
-						SelectButton = (((Item2.Parent as Menu).Parent as PopupButton));
+						SelectButton = (((checkBox.Parent as Menu).Parent as PopupButton));
 				}
 
 				// Setting Uid to "Ignore" before reopening the popup makes the Opened handler skip
@@ -1472,16 +1472,16 @@ namespace ContextPanel
 		// K10 object
 		private void ContextPopupButtonGetValueFromFormItemClicked(object sender, RoutedEventArgs e)
 		{
-			CheckBox Item1 = sender as CheckBox;
-			System.Windows.Controls.RadioButton Item2 = sender as System.Windows.Controls.RadioButton;
+			CheckBox checkBox = sender as CheckBox;
+			System.Windows.Controls.RadioButton radioButton = sender as System.Windows.Controls.RadioButton;
 			PopupButton SelectButton;
-			if (Item1 != null)
+			if (checkBox != null)
 			{
-				SelectButton = (((Item1.Parent as Menu).Parent as PopupButton));
+				SelectButton = (((checkBox.Parent as Menu).Parent as PopupButton));
 			}
 			else
 			{
-				SelectButton = (((Item2.Parent as Menu).Parent as PopupButton));
+				SelectButton = (((radioButton.Parent as Menu).Parent as PopupButton));
 			}
 
 			long formNo = WinSkattMain.Instance.ActiveForm.FormNo;
@@ -1491,10 +1491,10 @@ namespace ContextPanel
 
 			// For check boxes, each tag is stored or removed on its own, so several sources can be
 			// active at the same time.
-			if (Item1 != null)
+			if (checkBox != null)
 			{
-				tag = (long)Item1.Tag;
-				if (Item1.IsChecked.Value)
+				tag = (long)checkBox.Tag;
+				if (checkBox.IsChecked.Value)
 				{
 					WinSkattMain.Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", tag, true };
 				}
@@ -1508,14 +1508,14 @@ namespace ContextPanel
 				// A radio choice is final, so the popup closes; check boxes leave it open for
 				// further toggling.
 				keepOpen = false;
-				tag = (long)Item2.Tag;
+				tag = (long)radioButton.Tag;
 				WinSkattMain.Instance.AppData.AddContextPopupButtonStatus = new object[] { formNo, multNo, "rbHamtaVardenFranBilaga", tag, true };
 				// Only one source may be stored for a radio popup, so every other tag in the same
 				// menu is removed from AppData. The cast assumes the menu holds only radio
 				// buttons.
-				for (int a = 0; a < (Item2.Parent as Menu).Items.Count; a++)
+				for (int a = 0; a < (radioButton.Parent as Menu).Items.Count; a++)
 				{
-					long num = (long)((System.Windows.Controls.RadioButton)(Item2.Parent as Menu).Items[a]).Tag;
+					long num = (long)((System.Windows.Controls.RadioButton)(radioButton.Parent as Menu).Items[a]).Tag;
 					if (num != tag)
 					{
 						WinSkattMain.Instance.AppData.RemoveContextPopupButtonStatus(formNo, multNo, "rbHamtaVardenFranBilaga", num);
