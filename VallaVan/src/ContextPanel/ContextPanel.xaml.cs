@@ -90,13 +90,13 @@ namespace ContextPanel
 				// The active form and its copy number are written into form 800 so that it knows
 				// which form to show SRU codes for. The source values must be read before ShowForm
 				// changes ActiveForm.
-				long form1 = ((WinSkattFormWorksheet)(WinSkattMain.Instance.ActiveForm)).FormNo;
-				long form2 = ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo;
+				long sourceFormNo = ((WinSkattFormWorksheet)(WinSkattMain.Instance.ActiveForm)).FormNo;
+				long sourceMultNo = ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo;
 
 				// After ShowForm, ActiveForm is form 800, so the SetField calls below write to it.
 				WinSkattMain.Instance.ShowForm(800,1);
-				WinSkattMain.Instance.ActiveForm.SetField(800000004, form1, 1);
-				WinSkattMain.Instance.ActiveForm.SetField(800000005, form2, 1);
+				WinSkattMain.Instance.ActiveForm.SetField(800000004, sourceFormNo, 1);
+				WinSkattMain.Instance.ActiveForm.SetField(800000005, sourceMultNo, 1);
 		}
 
 		private void ShowBook(object sender, RoutedEventArgs e)
