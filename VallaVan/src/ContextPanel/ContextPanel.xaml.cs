@@ -1608,20 +1608,20 @@ namespace ContextPanel
 				Button rb = sender as Button;
 				if (rb.Name == "rbGoToUTD")
 				{
-					ForetagFAAB sked = null;
+					ForetagFAAB foretag = null;
 					// Only the company whose copy number matches the active form is marked active;
 					// every other company is marked inactive.
 					for (int i = 0; i < (WinSkattMain.Instance.ForetagListFAAB.Count); i++)
 					{
-						sked = WinSkattMain.Instance.ForetagListFAAB[i];
-						if (sked.MultNo != ((FormControlEvent) WinSkattMain.Instance.ActiveForm).MultNo)
+						foretag = WinSkattMain.Instance.ForetagListFAAB[i];
+						if (foretag.MultNo != ((FormControlEvent) WinSkattMain.Instance.ActiveForm).MultNo)
 						{
-							sked.IsActiveftg = false;
+							foretag.IsActiveftg = false;
 						}
 						else
 						{
-							sked.IsActiveftg = true;
-							WinSkattMain.Instance.ActiveForetagFAAB = sked;
+							foretag.IsActiveftg = true;
+							WinSkattMain.Instance.ActiveForetagFAAB = foretag;
 						}
 					}
 					WinSkatt.WinSkattMainWindow.InitFaabMenuChoices(WinSkattMain.Instance.ActiveForetagFAAB);
