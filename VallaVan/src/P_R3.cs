@@ -35,26 +35,26 @@ public class P_R3 : WinSkattFormWorksheet
             GetField(191000071) + GetLoopValues(191000080, 191000084);
         this.SetField(191000090, sum2);
 
-        System.Windows.Media.SolidColorBrush sumEngColour = null;
+        System.Windows.Media.SolidColorBrush brush = null;
         // Income and direct costs are meant to balance. When they differ, both totals are shown in
         // red; otherwise both go back to grey (103,103,103).
         if (GetField(191000040) != GetField(191000090))
         {
-            sumEngColour = System.Windows.Media.Brushes.Red;
+            brush = System.Windows.Media.Brushes.Red;
         }
         else
         {
-            sumEngColour = new SolidColorBrush(Color.FromArgb(255, 103, 103, 103));
+            brush = new SolidColorBrush(Color.FromArgb(255, 103, 103, 103));
         }
-        SetControlForegroundBrush(191000040, sumEngColour);
-        SetControlForegroundBrush(191000090, sumEngColour);
+        SetControlForegroundBrush(191000040, brush);
+        SetControlForegroundBrush(191000090, brush);
     }
 
     public void UpdatePage2()
     {
         // Spara gamla värden för jämförelse
-        double oElMom = GetField(191005080);
-        double oHMom = GetField(191005081);
+        double origOverskott = GetField(191005080);
+        double origUnderskott = GetField(191005081);
         
         // Each line's sign is part of the rule: plus lines add to the result and minus lines
         // reduce it. Changing a sign changes 191005049.
@@ -102,8 +102,8 @@ public class P_R3 : WinSkattFormWorksheet
         this.SetField(191005080, CoreCommonTypes.CTMath.PosValue(res1));
         this.SetField(191005081, CoreCommonTypes.CTMath.AbsNegValue(res1));
 
-        if (oElMom != GetField(191005080) ||
-            oHMom != GetField(191005081))
+        if (origOverskott != GetField(191005080) ||
+            origUnderskott != GetField(191005081))
         {   // Uppdatera länkade blanketter
             SumLinkedForms(202, 191, false);
         }
