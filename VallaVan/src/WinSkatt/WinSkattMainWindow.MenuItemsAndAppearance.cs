@@ -33,10 +33,9 @@ namespace WinSkatt
       TextBox textBox = null;
       RichTextBox richTextBox = null;
       // Starts at Int32.MinValue so any real TabIndex wins the first comparison; the scan keeps
-      // the highest TabIndex, so despite the variable names this picks the last field in tab
-      // order, not the lowest.
-      int lowestTabInxex = Int32.MinValue;
-      int lowestlowestHomeIndex = 0;
+      // the highest TabIndex, so this picks the last field in tab order.
+      int highestTabIndex = Int32.MinValue;
+      int chosenCtrlIndex = 0;
       bool isTextBox = false;
       bool isRichTextBox = false;
       string name = "";
@@ -70,10 +69,10 @@ namespace WinSkatt
             int currentTabIndex = textBox.TabIndex;
             // Strict greater-than means that when two fields share a TabIndex, the one earlier in
             // CtrlList is kept.
-            if (currentTabIndex > lowestTabInxex)
+            if (currentTabIndex > highestTabIndex)
             {
-              lowestTabInxex = currentTabIndex;
-              lowestlowestHomeIndex = arrayIndex;
+              highestTabIndex = currentTabIndex;
+              chosenCtrlIndex = arrayIndex;
               isTextBox = true;
               isRichTextBox = false;
             }
@@ -87,10 +86,10 @@ namespace WinSkatt
           if (richTextBox.IsVisible && !richTextBox.IsReadOnly && richTextBox.Focusable && richTextBox.IsEnabled)
           {
             int currentTabIndex = richTextBox.TabIndex;
-            if (currentTabIndex > lowestTabInxex)
+            if (currentTabIndex > highestTabIndex)
             {
-              lowestTabInxex = currentTabIndex;
-              lowestlowestHomeIndex = arrayIndex;
+              highestTabIndex = currentTabIndex;
+              chosenCtrlIndex = arrayIndex;
               isRichTextBox = true;
               isTextBox = false;
             }
@@ -101,7 +100,7 @@ namespace WinSkatt
       // CtrlList index was kept during the scan, not the object itself.
       if (isTextBox || isRichTextBox)
       {
-        name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[lowestlowestHomeIndex].name.ToString();
+        name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[chosenCtrlIndex].name.ToString();
         if (FormMode.StaticInstance.CurrentFormMode.Length > 0)
         {
           name = name + "_" + FormMode.StaticInstance.CurrentFormMode;
@@ -109,7 +108,7 @@ namespace WinSkatt
         obj = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.FindName(name);
         if (obj == null)
         {
-          name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[lowestlowestHomeIndex].name.ToString();
+          name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[chosenCtrlIndex].name.ToString();
           obj = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.FindName(name);
         }
       }
@@ -146,8 +145,8 @@ namespace WinSkatt
       RichTextBox richTextBox = null;
       // Starts at Int32.MaxValue so any real TabIndex is lower; the scan keeps the lowest
       // TabIndex, that is, the first field in tab order.
-      int lowestTabInxex = Int32.MaxValue;
-      int lowestlowestHomeIndex = 0;
+      int lowestTabIndex = Int32.MaxValue;
+      int chosenCtrlIndex = 0;
       bool isTextBox = false;
       bool isRichTextBox = false;
       string name = "";
@@ -179,10 +178,10 @@ namespace WinSkatt
           if (textBox.IsVisible && !textBox.IsReadOnly && textBox.Focusable && textBox.IsEnabled && textBox.Background != null)
           {
             int currentTabIndex = textBox.TabIndex;
-            if (currentTabIndex < lowestTabInxex)
+            if (currentTabIndex < lowestTabIndex)
             {
-              lowestTabInxex = currentTabIndex;
-              lowestlowestHomeIndex = arrayIndex;
+              lowestTabIndex = currentTabIndex;
+              chosenCtrlIndex = arrayIndex;
               isTextBox = true;
               isRichTextBox = false;
               //Eftersom det är fältet som HOME syftar på
@@ -199,10 +198,10 @@ namespace WinSkatt
           if (richTextBox.IsVisible && !richTextBox.IsReadOnly && richTextBox.Focusable && richTextBox.IsEnabled)
           {
             int currentTabIndex = richTextBox.TabIndex;
-            if (currentTabIndex < lowestTabInxex)
+            if (currentTabIndex < lowestTabIndex)
             {
-              lowestTabInxex = currentTabIndex;
-              lowestlowestHomeIndex = arrayIndex;
+              lowestTabIndex = currentTabIndex;
+              chosenCtrlIndex = arrayIndex;
               isRichTextBox = true;
               isTextBox = false;
               //Eftersom det är fältet som HOME syftar på
@@ -216,7 +215,7 @@ namespace WinSkatt
       }
       if (isTextBox || isRichTextBox)
       {
-        name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[lowestlowestHomeIndex].name.ToString(CultureInfo.InvariantCulture);
+        name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[chosenCtrlIndex].name.ToString(CultureInfo.InvariantCulture);
         if (FormMode.StaticInstance.CurrentFormMode.Length > 0)
         {
           name = name + "_" + FormMode.StaticInstance.CurrentFormMode;
@@ -224,7 +223,7 @@ namespace WinSkatt
         obj = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.FindName(name);
         if (obj == null)
         {
-          name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[lowestlowestHomeIndex].name.ToString(CultureInfo.InvariantCulture);
+          name = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.Name + "_" + WinSkattMainClass.WinSkattMain.Instance.ActiveForm.CtrlList[chosenCtrlIndex].name.ToString(CultureInfo.InvariantCulture);
           obj = WinSkattMainClass.WinSkattMain.Instance.ActiveForm.Canvas.FindName(name);
         }
       }
