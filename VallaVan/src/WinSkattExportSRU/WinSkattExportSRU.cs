@@ -489,13 +489,13 @@ namespace WinSkattExportSRU
         {
             // The field number 950 on page 0 of the form acts as the control field for whether the
             // form is sent. For example, form 205 gives 205 * 1000 * 1000 + 950 = 205000950.
-            long controlNo990 = aFormNo * 1000 * 1000 + 950;
+            long sendControlNo = aFormNo * 1000 * 1000 + 950;
 
             // If the control field is missing or equals 1, the form is exported whenever any field
             // has a value. If it equals 0, the form is never exported. Any other value leaves
             // noSRUValues unchanged from what the caller set.
-            if (!FieldExists(controlNo990, aMultNo) || 
-                 FieldExists(controlNo990, aMultNo) && GetValue(controlNo990, aMultNo) == 1)//Blankett skall skickas med
+            if (!FieldExists(sendControlNo, aMultNo) || 
+                 FieldExists(sendControlNo, aMultNo) && GetValue(sendControlNo, aMultNo) == 1)//Blankett skall skickas med
             {
                 // For the 4DU delagare forms, the presence of a form is enough to mark it for
                 // export. ExportDelagare then skips the rows that have no personal number.
@@ -519,7 +519,7 @@ namespace WinSkattExportSRU
                     }
                 }
             }
-            else if (FieldExists(controlNo990, aMultNo) && GetValue(controlNo990, aMultNo) == 0) //Skickas bara med om ett värde blir ifyllt
+            else if (FieldExists(sendControlNo, aMultNo) && GetValue(sendControlNo, aMultNo) == 0) //Skickas bara med om ett värde blir ifyllt
             {
                 noSRUValues = true;
             }
