@@ -997,7 +997,7 @@ namespace WinSkattExportSRU
         /// <summary>
         /// Returns "0" for zero and otherwise the whole-number rounded value.
         /// </summary>
-        string SetZeroField(double v)
+        string FormatZeroField(double v)
         {
             #region -noll
             if (v == 0)
