@@ -492,20 +492,20 @@ namespace CommonWinSkattFunctions
 							SetField(910000012, GetOneOfTwoValues(102000020,102000021,1));
 
 							double	sinkningTest;
-							double	sinkning8000;
-							double	maxOfZeroandSinkning;
+							double	sinkningOver10000;
+							double	minOfZeroAndSinkning;
 							double	SinkningMax;
 
 							
 							sinkningTest	=	0;
-							// sinkningTest is always 0, and sinkning8000 is never negative. The
+							// sinkningTest is always 0, and sinkningOver10000 is never negative. The
 							// MinValue therefore always yields 0, and the stored value equals the
 							// source field alone.
-							sinkning8000	=	CTMath.MaxValue(0,CTMath.PosValue(GetField(102000014,1)-10000));
-							maxOfZeroandSinkning	=	CTMath.MinValue(sinkningTest,sinkning8000);
+							sinkningOver10000	=	CTMath.MaxValue(0,CTMath.PosValue(GetField(102000014,1)-10000));
+							minOfZeroAndSinkning	=	CTMath.MinValue(sinkningTest,sinkningOver10000);
 							
 							SinkningMax	=	0;
-							SinkningMax	=	GetField(102000960,1) + maxOfZeroandSinkning ;
+							SinkningMax	=	GetField(102000960,1) + minOfZeroAndSinkning ;
 							
 							SetField(910000017, SinkningMax);
 
