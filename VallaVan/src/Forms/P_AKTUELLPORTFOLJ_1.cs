@@ -308,8 +308,8 @@ namespace Forms
                     show = false;
                     String forandringKr = "";
                     String forandringProcent = "";
-                    String forandringKrPart2 = "";
-                    Double tmpAnskaffningspris = CalculateAnskaffningsPris(ref noOfStocks, tmpName, depaToShow, fromDate, toDate, proc, ref show, ref forandringKrPart2);
+                    String holdingLastTransactionDate = "";
+                    Double tmpAnskaffningspris = CalculateAnskaffningsPris(ref noOfStocks, tmpName, depaToShow, fromDate, toDate, proc, ref show, ref holdingLastTransactionDate);
                     if (show)
                     {
                         #region Är något fel med antalet aktier, visa inte
@@ -324,15 +324,15 @@ namespace Forms
                         {
                             #region Ta bort minustecken för räkning av senaste tidpunkten då transaktionen ägt rum
                             long tmpLastTransDateValue = 0;
-                            long tmpLastTrandDateValue2 = 0;
+                            long holdingLastTransDateValue = 0;
                             long.TryParse(lastTransactionDate.Replace("-", ""), out tmpLastTransDateValue);
-                            long.TryParse(forandringKrPart2.Replace("-", ""), out tmpLastTrandDateValue2);
+                            long.TryParse(holdingLastTransactionDate.Replace("-", ""), out holdingLastTransDateValue);
                             // Keeps the latest transaction date over all holdings shown, with
                             // dashes removed to compare YYYYMMDD numbers, 20240315 beating
                             // 20231231.
-                            if (tmpLastTransDateValue < tmpLastTrandDateValue2 || lastTransactionDate == "")
+                            if (tmpLastTransDateValue < holdingLastTransDateValue || lastTransactionDate == "")
                             {
-                                lastTransactionDate = forandringKrPart2;
+                                lastTransactionDate = holdingLastTransactionDate;
                             }
                             #endregion
                             #region Beräkna (Markvarde - Ansk) / Ansk *100
