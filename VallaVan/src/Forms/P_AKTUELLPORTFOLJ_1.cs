@@ -523,7 +523,7 @@ namespace Forms
                                                  ref String lastTransactionDate)
         {
             double sum = 0;
-            double no = 0;
+            double averageCost = 0;
             // Escaped because the name and account are pasted into a DataTable filter expression.
             String filter = "Namn LIKE '" + EscapeLikeValue(Name) + "'";
             if (!depaToShow.Contains("Visa alla depåer"))
@@ -578,20 +578,20 @@ namespace Forms
                                 if (noOfStocks == 0)
                                 {
                                     sum = 0;
-                                    no = 0;
+                                    averageCost = 0;
                                 }
                                 noOfStocks = noOfStocks + tmpAntal;
                                 sum = sum + tmpMarknadsvardeHandelsedatum;
                                 // Average cost per share at two decimals, such as 100 shares for
                                 // 1050 giving 10.50.
-                                no = System.Math.Round(sum / noOfStocks, 2);
+                                averageCost = System.Math.Round(sum / noOfStocks, 2);
                             }
                             else if (tmpHandelsetyp.Contains("Sälj"))
                             {
                                 // A sale lowers the count by the absolute quantity, and the cost
                                 // by the absolute quantity times the average.
                                 noOfStocks = noOfStocks - System.Math.Abs(tmpAntal);
-                                sum = sum - (no * System.Math.Abs(tmpAntal));
+                                sum = sum - (averageCost * System.Math.Abs(tmpAntal));
                             }
                         }
                     }
