@@ -38,15 +38,15 @@ namespace CommonWinSkattFunctions
                 SetField(196000004, info.PersonNo);
 
                 // Check if form 145 exists
-                long maxIncomeForm145 = fm.GetFirstMultNo(145);
-                long maxIncomeForm221 = fm.GetFirstMultNo(221);
+                long multNo145 = fm.GetFirstMultNo(145);
+                long multNo221 = fm.GetFirstMultNo(221);
 
-                var formSkattedag = fm.GetForm(145, maxIncomeForm145);
+                var formSkattedag = fm.GetForm(145, multNo145);
                 // When a form 221 instance exists it replaces form 145 as the worksheet template,
                 // even if form 145 also exists.
-                if (maxIncomeForm221 != 0)
+                if (multNo221 != 0)
                 {
-                    formSkattedag = fm.GetForm(221, maxIncomeForm221);
+                    formSkattedag = fm.GetForm(221, multNo221);
                 }
 
                 // Without either form there is nothing to sum, so the file field is cleared and
@@ -71,7 +71,7 @@ namespace CommonWinSkattFunctions
                     bool found = false;
 
                     // Utdelning + Ränta blankett 145
-                    while (maxIncomeForm145 != 0 && !found)
+                    while (multNo145 != 0 && !found)
                     {
                         // Each year row spans ten field ids, so 22 rows are scanned: the year cell
                         // at k, with interest, dividends, share gains and unit gains at k+1 to
@@ -80,33 +80,33 @@ namespace CommonWinSkattFunctions
                         {
                             // Every matching row on an instance is added, but once any row
                             // matches, no further instances of the form are scanned.
-                            if (worksheet.GetXField(k, maxIncomeForm145, fm) == taxYear)
+                            if (worksheet.GetXField(k, multNo145, fm) == taxYear)
                             {
-                                Ranta += GetField(k + 1, maxIncomeForm145, fm);
-                                Utdelning += GetField(k + 2, maxIncomeForm145, fm);
-                                KursvinstAktier += GetField(k + 3, maxIncomeForm145, fm);
-                                KurvinstAndelar += GetField(k + 4, maxIncomeForm145, fm);
+                                Ranta += GetField(k + 1, multNo145, fm);
+                                Utdelning += GetField(k + 2, multNo145, fm);
+                                KursvinstAktier += GetField(k + 3, multNo145, fm);
+                                KurvinstAndelar += GetField(k + 4, multNo145, fm);
                                 found = true;
                             }
                         }
-                        maxIncomeForm145 = fm.GetNextMultNo(145, maxIncomeForm145);
+                        multNo145 = fm.GetNextMultNo(145, multNo145);
                     }
 
                     // Ränta och utdelning blankett 221
-                    while (maxIncomeForm221 != 0 && !found)
+                    while (multNo221 != 0 && !found)
                     {
                         for (long k = 221000040; k <= 221000260; k += 10)
                         {
-                            if (worksheet.GetXField(k, maxIncomeForm221, fm) == taxYear)
+                            if (worksheet.GetXField(k, multNo221, fm) == taxYear)
                             {
-                                Ranta += GetField(k + 1, maxIncomeForm221, fm);
-                                Utdelning += GetField(k + 2, maxIncomeForm221, fm);
-                                KursvinstAktier += GetField(k + 3, maxIncomeForm221, fm);
-                                KurvinstAndelar += GetField(k + 4, maxIncomeForm221, fm);
+                                Ranta += GetField(k + 1, multNo221, fm);
+                                Utdelning += GetField(k + 2, multNo221, fm);
+                                KursvinstAktier += GetField(k + 3, multNo221, fm);
+                                KurvinstAndelar += GetField(k + 4, multNo221, fm);
                                 found = true;
                             }
                         }
-                        maxIncomeForm221 = fm.GetNextMultNo(221, maxIncomeForm221);
+                        multNo221 = fm.GetNextMultNo(221, multNo221);
                     }
 
                     if (IsXSet(196000902))
