@@ -296,8 +296,8 @@ namespace Forms
 
             // Field 070 is fed by four appendix forms through the same flag. It is locked if any
             // one of them is linked, and 071 depends on form 525 alone.
-            bool isLinked1 = false;
-            bool isLinked2 = false;
+            bool lock070 = false;
+            bool lock071 = false;
 
             #region 4AGFIB
 
@@ -307,7 +307,7 @@ namespace Forms
             {
                 if (FormModel.IsLinkedTo(330, forNo, 218, 1)) //  4B
                 {
-                    isLinked1 = true;
+                    lock070 = true;
                     summaDjurIbOv4120 += GetField(330000173, forNo);
                 }
 
@@ -322,7 +322,7 @@ namespace Forms
             {
                 if (FormModel.IsLinkedTo(525, forNo, 218, 1)) //  4B
                 {
-                    isLinked2 = true;
+                    lock071 = true;
                     summaLoneforbEjAvdragsgOv4120 += GetField(525000327, forNo) + GetField(525005230, forNo);
                 }
 
@@ -337,7 +337,7 @@ namespace Forms
             {
                 if (FormModel.IsLinkedTo(515, forNo, 218, 1)) //  4B
                 {
-                    isLinked1 = true;
+                    lock070 = true;
                     summaDjurIbOv4120 += GetField(515000173, forNo);
                 }
 
@@ -352,7 +352,7 @@ namespace Forms
             {
                 if (FormModel.IsLinkedTo(510, forNo, 218, 1)) //  4B
                 {
-                    isLinked1 = true;
+                    lock070 = true;
                     summaDjurIbOv4120 += GetField(510000181, forNo);
                 }
 
@@ -367,7 +367,7 @@ namespace Forms
             {
                 if (FormModel.IsLinkedTo(505, forNo, 218, 1)) //  4B
                 {
-                    isLinked1 = true;
+                    lock070 = true;
                     summaDjurIbOv4120 += GetField(505000179, forNo);
                 }
 
@@ -375,7 +375,7 @@ namespace Forms
             }
             #endregion
 
-            if (isLinked1)
+            if (lock070)
             {
                 SetReadOnlyOnControl(218000070, true, true);
                 SetField(218000070, summaDjurIbOv4120);
@@ -384,7 +384,7 @@ namespace Forms
             {
                 SetReadOnlyOnControl(218000070);
             }
-            if (isLinked2)
+            if (lock071)
             {
                 SetReadOnlyOnControl(218000071, true, true);
                 SetField(218000071, summaLoneforbEjAvdragsgOv4120);
