@@ -2989,7 +2989,7 @@ namespace Forms
                 }
 
                 (sp_newElement.Children[0] as Button).Width = templateButton.Width;
-                (sp_newElement.Children[0] as Button).MouseDoubleClick += GetWarningControl;
+                (sp_newElement.Children[0] as Button).MouseDoubleClick += GoToWarningControl;
                 (sp_newElement.Children[0] as Button).Focusable = false;
 
                 (sp_newElement.Children[0] as Button).ContextMenu = new ContextMenu();
@@ -3056,7 +3056,7 @@ namespace Forms
                 butt_Goto.Height = 24;
                 butt_Goto.HorizontalAlignment = HorizontalAlignment.Left;
                 butt_Goto.Template = ApplicationRoot.MainWindow.FindResource("ButtonControlTemplate1") as ControlTemplate;
-                butt_Goto.Click += GetWarningControl;
+                butt_Goto.Click += GoToWarningControl;
                 sp.Children.Add(butt_Goto);
             }
             else if (MessageList[position].controlToSetFocusOn < 0)
@@ -3071,7 +3071,7 @@ namespace Forms
                 butt_OpenDialog.Height = 24;
                 butt_OpenDialog.HorizontalAlignment = HorizontalAlignment.Left;
                 butt_OpenDialog.Template = ApplicationRoot.MainWindow.FindResource("ButtonControlTemplate1") as ControlTemplate;
-                butt_OpenDialog.Click += GetWarningControl;
+                butt_OpenDialog.Click += GoToWarningControl;
                 sp.Children.Add(butt_OpenDialog);
             }
 
@@ -3328,7 +3328,7 @@ namespace Forms
             this.CreatePopupMenuOnDeklaration(sender as Button);
         }
 
-        private void GetWarningControl(object sender, RoutedEventArgs e)
+        private void GoToWarningControl(object sender, RoutedEventArgs e)
         {
             Button button = sender as Button;
 
