@@ -175,13 +175,13 @@ namespace SkatteberakningMain
             HB_AutoNY.IsChecked = WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 0;
             // Interest input is disabled when the excess amount is derived from 375000157.
             HB_Ranta.IsEnabled = WinSkattMain.Instance.AnyForm.GetField(375000158, 1) == 1 ? false : true;
-            string SelInKv = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1);
+            string valdBilaga = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1);
             bool Found = false;
             // Restores the combo box to the stored choice by matching item text exactly; if
             // nothing matches, the first item is selected, which does not change the stored field.
             for (int i = 0; i < HBNYChooseBilaga.Items.Count; i++)
             {
-                if (SelInKv == (HBNYChooseBilaga.Items[i] as ComboBoxItem).Content.ToString())
+                if (valdBilaga == (HBNYChooseBilaga.Items[i] as ComboBoxItem).Content.ToString())
                 {
                     HBNYChooseBilaga.SelectedIndex = i;
                     Found = true;

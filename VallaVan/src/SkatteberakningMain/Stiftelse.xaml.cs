@@ -35,9 +35,9 @@ namespace SkatteberakningMain {
             Stiftelse calc = new Stiftelse(Stiftelse_Indata, Stiftelse_Utdata);
             string s;
             int taxYear;
-            string done;
-            bool b;
-            int x;
+            string valdBilaga;
+            bool found;
+            int i;
             string[] Resrultatpostnummer_split;
             long Resulatpostnummer;
 
@@ -498,19 +498,19 @@ namespace SkatteberakningMain {
 
             // Finds the item whose content text equals 920010003 exactly, case included. Every
             // item must be a ComboBoxItem with non-null Content, or the cast or ToString throws.
-            done = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1);
-            b = false;
-            for (x = 0; x < StiftelseChooseBilaga.Items.Count; x++)
+            valdBilaga = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1);
+            found = false;
+            for (i = 0; i < StiftelseChooseBilaga.Items.Count; i++)
             {
-                if (done == ((ComboBoxItem)StiftelseChooseBilaga.Items[x]).Content.ToString())
+                if (valdBilaga == ((ComboBoxItem)StiftelseChooseBilaga.Items[i]).Content.ToString())
                 {
-                    StiftelseChooseBilaga.SelectedIndex = x;
-                    b = true;
+                    StiftelseChooseBilaga.SelectedIndex = i;
+                    found = true;
                     break;
                 }
             }
 
-            if (b == false && StiftelseChooseBilaga.Items.Count > 0)
+            if (found == false && StiftelseChooseBilaga.Items.Count > 0)
             {
                 StiftelseChooseBilaga.SelectedIndex = 0;
             }
