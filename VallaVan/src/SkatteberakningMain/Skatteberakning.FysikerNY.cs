@@ -1575,14 +1575,14 @@ namespace SkatteberakningMain
                 WinSkattMainClass.WinSkattMain.Instance.AnyForm.SetField(933015034, WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetField(910005019, 1));
             }
 
-            // The stored bilaga text is split on '-', and deligaIds[1], when present, is parsed as
+            // The stored bilaga text is split on '-', and codeAndMultNo[1], when present, is parsed as
             // the instance number. For example, "X-3" gives 3 and "A-2-5" gives 2. Without any
             // '-', or when the second part is not a whole number, the number is 1.
-            string[] deligaIds = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(910010037, 1).Split('-');
+            string[] codeAndMultNo = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(910010037, 1).Split('-');
 
             long deligaNr = 1;
             
-            if (deligaIds.Length > 1 && !long.TryParse(deligaIds[1], out deligaNr))
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out deligaNr))
                 deligaNr = 1;
 
             // The active form is reprocessed only if it is form 840, its MultNo equals deligaNr,
@@ -1590,7 +1590,7 @@ namespace SkatteberakningMain
             // first, and && stops evaluation there, so FormNo and MultNo are never read on a null
             // ActiveForm.
             if (WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null && WinSkattMainClass.WinSkattMain.Instance.ActiveForm.FormNo == 840
-                && deligaNr == WinSkattMainClass.WinSkattMain.Instance.ActiveForm.MultNo && !deligaIds[0].Contains("INK1"))
+                && deligaNr == WinSkattMainClass.WinSkattMain.Instance.ActiveForm.MultNo && !codeAndMultNo[0].Contains("INK1"))
             {
                 WinSkattMainClass.WinSkattMain.Instance.ActiveForm.PreProcessForm();
                 WinSkattMainClass.WinSkattMain.Instance.ActiveForm.UpdateCtrls();

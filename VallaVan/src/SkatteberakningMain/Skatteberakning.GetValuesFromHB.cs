@@ -41,11 +41,11 @@ namespace SkatteberakningMain
                 // Split always returns at least one element, so index 0 exists. An empty id gives
                 // one empty part, which never contains "INK4" and never equals a form name, so
                 // nothing is copied.
-                string[] visitPagFromId = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1).Split('-');
+                string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1).Split('-');
                 // Figures are copied only while 370000005 holds 1. Form 140 takes precedence over
                 // form 217 when both exist. "INK4" is matched anywhere in the name part, not only
                 // as the whole name.
-                if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(140, 1) && visitPagFromId[0].Contains("INK4"))
+                if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(140, 1) && codeAndMultNo[0].Contains("INK4"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(140000112, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(140000111, 1), 1);
@@ -65,7 +65,7 @@ namespace SkatteberakningMain
                     WinSkattMain.Instance.AnyForm.SetField(370000067, WinSkattMain.Instance.AnyForm.GetField(140000090, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(140000134, 1), 1);
                 }
-                else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(217, 1) && visitPagFromId[0].Contains("INK4"))
+                else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(217, 1) && codeAndMultNo[0].Contains("INK4"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(217000112, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(217000111, 1), 1);
@@ -83,10 +83,10 @@ namespace SkatteberakningMain
                     WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(217000134, 1), 1);
 
                 }
-                else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && !visitPagFromId[0].Contains("INK4"))
+                else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && !codeAndMultNo[0].Contains("INK4"))
                 {
                     long visitPagNum = 1;
-                    if (visitPagFromId.Length > 1 && !long.TryParse(visitPagFromId[1], out visitPagNum))
+                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out visitPagNum))
                     {
                         // The attachment id is read as "name-page", so "4313-2" selects page 2 of
                         // form 409, and an id without a dash keeps page 1. A non-numeric page part
@@ -97,13 +97,13 @@ namespace SkatteberakningMain
                     // Form 412 is always read from page 1, whatever page the id names, and only
                     // field 370000015 is taken from it. All other sheet fields keep their earlier
                     // values.
-                    if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && visitPagFromId[0].Trim() == "4620")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && codeAndMultNo[0].Trim() == "4620")
                     {
                         WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(412005039, 1), 1);
                     }
                     // Both names are compared after Trim and cannot match at once, so at most one
                     // of these two blocks runs. A name matching neither copies nothing.
-                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && visitPagFromId[0].Trim() == "4313")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && codeAndMultNo[0].Trim() == "4313")
                     {
                         WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, visitPagNum), 1);
                         WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, visitPagNum), 1);
@@ -137,10 +137,10 @@ namespace SkatteberakningMain
                         WinSkattMain.Instance.AnyForm.SetField(375000003, ((ComboBoxItem)HBNYChooseBilaga.SelectedItem).Content.ToString(), 1);
                     }
                 }
-                string[] visitPagFromId = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
+                string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
                 // This mapping mirrors the 370 sheet field for field. A change to one half needs
                 // the same change in the other, including the 409 mapping further down.
-                if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(140, 1) && visitPagFromId[0].Contains("INK4"))
+                if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(140, 1) && codeAndMultNo[0].Contains("INK4"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(375000010, WinSkattMain.Instance.AnyForm.GetField(140000112, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(375000011, WinSkattMain.Instance.AnyForm.GetField(140000111, 1), 1);
@@ -157,7 +157,7 @@ namespace SkatteberakningMain
                     WinSkattMain.Instance.AnyForm.SetField(375000067, WinSkattMain.Instance.AnyForm.GetField(140000090, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(375000068, WinSkattMain.Instance.AnyForm.GetField(140000134, 1), 1);
                 }
-                else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(217, 1) && visitPagFromId[0].Contains("INK4"))
+                else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && WinSkattMain.Instance.AnyForm.FormExist(217, 1) && codeAndMultNo[0].Contains("INK4"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(375000010, WinSkattMain.Instance.AnyForm.GetField(217000112, 1), 1);
                     WinSkattMain.Instance.AnyForm.SetField(375000011, WinSkattMain.Instance.AnyForm.GetField(217000111, 1), 1);
@@ -175,22 +175,22 @@ namespace SkatteberakningMain
                     WinSkattMain.Instance.AnyForm.SetField(375000068, WinSkattMain.Instance.AnyForm.GetField(217000134, 1), 1);
 
                 }               
-                else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && !visitPagFromId[0].Contains("INK4"))
+                else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && !codeAndMultNo[0].Contains("INK4"))
                 {
                     long visitPagNum = 1;
-                    if (visitPagFromId.Length > 1 && !long.TryParse(visitPagFromId[1], out visitPagNum))
+                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out visitPagNum))
                     {
                         // The id is parsed the same way as for the 370 sheet: "4313-2" means page
                         // 2, and no dash or a non-numeric page part means page 1.
                         visitPagNum = 1;
                     }
-                    if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && visitPagFromId[0].Trim() == "4620")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && codeAndMultNo[0].Trim() == "4620")
                     {
                         // As on the 370 sheet, form 412 is read from page 1 only and supplies just
                         // 375000015.
                         WinSkattMain.Instance.AnyForm.SetField(375000015, WinSkattMain.Instance.AnyForm.GetField(412005039, 1), 1);
                     }
-                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && visitPagFromId[0].Trim() == "4313")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && codeAndMultNo[0].Trim() == "4313")
                     {
                         WinSkattMain.Instance.AnyForm.SetField(375000170, WinSkattMain.Instance.AnyForm.GetField(409000052, visitPagNum), 1);
                         WinSkattMain.Instance.AnyForm.SetField(375000060, WinSkattMain.Instance.AnyForm.GetField(409000057, visitPagNum), 1);

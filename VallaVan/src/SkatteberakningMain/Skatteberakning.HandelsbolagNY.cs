@@ -215,15 +215,15 @@ namespace SkatteberakningMain
             }
             // Same parsing as above; the copy number must match the open form's copy before that
             // form is refreshed.
-            string[] sCh = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
+            string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
             long chMult = 1;
-            if (sCh.Length > 1 && !long.TryParse(sCh[1], out chMult))
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out chMult))
             {
                 chMult = 1;
             }
             // Only refreshes an open form 846 with the same copy number; INK4 choices never
             // refresh it.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && chMult == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !sCh[0].Contains("INK4"))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && chMult == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK4"))
             {
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).PreProcessForm();
                 WinSkattMain.Instance.ActiveForm.UpdateCtrls();

@@ -551,52 +551,52 @@ namespace SkatteberakningMain
             // only "12" is used.
             long dnr = 1;
             bool fysiker = false;
-            string[] ss = null;
+            string[] codeAndMultNo = null;
 
             switch (typeOfBerakning)
             {
                 case TypeOfBerakning.Aktiebolag:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(905010003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(905010003,1).Split('-');
                     fysiker = false;
                     break;
 
                 case TypeOfBerakning.AktiebolagNY:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(915010003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(915010003,1).Split('-');
                     fysiker = false;
                     break;
                 case TypeOfBerakning.Stiftelse:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(920010003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(920010003,1).Split('-');
                     fysiker = false;
                     break;
                 case TypeOfBerakning.StiftelseNY:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(925010003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(925010003,1).Split('-');
                     fysiker = false;
                     break;
                 case TypeOfBerakning.Handelsbolag:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(370000003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(370000003,1).Split('-');
                     fysiker = false;
                     break;
                 case TypeOfBerakning.HandelsbolagNY:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(375000003,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(375000003,1).Split('-');
                     fysiker = false;
                     break;
                 case TypeOfBerakning.Fysiker:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(900010037,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(900010037,1).Split('-');
                     fysiker = true;
 
                     break;
                 case TypeOfBerakning.FysikerNY:
-                    ss = WinSkattMain.Instance.AnyForm.GetXField(910010037,1).Split('-');
+                    codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(910010037,1).Split('-');
                     fysiker = true;
 
                     break;
             }
-            // Split never returns null; ss is null only when no case matched.
-            if (ss != null)
-                if (ss.Length > 1)
+            // Split never returns null; codeAndMultNo is null only when no case matched.
+            if (codeAndMultNo != null)
+                if (codeAndMultNo.Length > 1)
                 {
                     long parsed;
-                    if (long.TryParse(ss[1], out parsed))
+                    if (long.TryParse(codeAndMultNo[1], out parsed))
                         dnr = parsed;
                 }
 

@@ -67,19 +67,19 @@ namespace SkatteberakningMain
             }
             else if ((WinSkattMain.Instance.AnyForm.GetField(370000005, 1, null) == 0) && (WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null) != "INK4"))
             {
-                // A value such as "4313-2" gives Rec[0] "4313" and MultNo 2. Without a dash, or
+                // A value such as "4313-2" gives codeAndMultNo[0] "4313" and MultNo 2. Without a dash, or
                 // when the part after the first dash is not a whole number, MultNo is 1.
-                string[] Rec = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null).Split('-');
+                string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null).Split('-');
                 long MultNo = 1;
-                if (Rec.Length > 1 && !long.TryParse(Rec[1], out MultNo))
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out MultNo))
                     MultNo = 1;
 
                 // Form 412 is always read at instance 1, whatever MultNo is.
-                if (((WinSkattMain.Instance.AnyForm.FormExist(412, 1))) && (Rec[0].Trim() == "4620"))
+                if (((WinSkattMain.Instance.AnyForm.FormExist(412, 1))) && (codeAndMultNo[0].Trim() == "4620"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(412005039, 1, null), 1);
                 }
-                if (((WinSkattMain.Instance.AnyForm.FormExist(409, MultNo))) && (Rec[0].Trim() == "4313"))
+                if (((WinSkattMain.Instance.AnyForm.FormExist(409, MultNo))) && (codeAndMultNo[0].Trim() == "4313"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, MultNo, null), 1);
                     WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, MultNo, null), 1);

@@ -38,7 +38,7 @@ namespace SkatteberakningMain {
             string valdBilaga;
             bool found;
             int i;
-            string[] Resrultatpostnummer_split;
+            string[] codeAndMultNo;
             long Resulatpostnummer;
 
             // Runs only the first time 920 is created. These starting values are never reapplied,
@@ -602,9 +602,9 @@ namespace SkatteberakningMain {
             // The text after the first dash is taken as the attachment number, and 1 is used when
             // there is no dash or that part is empty or not a number, as with "AB-". For example,
             // "AB-3" gives 3 and "AB-2-5" gives 2.
-            Resrultatpostnummer_split = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1).Split('-');
+            codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1).Split('-');
             Resulatpostnummer = 1;
-            if (Resrultatpostnummer_split.Length > 1 && !Int64.TryParse(Resrultatpostnummer_split[1], out Resulatpostnummer))
+            if (codeAndMultNo.Length > 1 && !Int64.TryParse(codeAndMultNo[1], out Resulatpostnummer))
             {
                 Resulatpostnummer = 1;
             }
@@ -612,7 +612,7 @@ namespace SkatteberakningMain {
             // Refreshes the open attachment only when it is form 846, its MultNo equals the number
             // above, and the first part of the text does not contain "INK3". The null check comes
             // first so the cast is never attempted on a null form.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && Resulatpostnummer == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !Resrultatpostnummer_split[0].Contains("INK3"))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && Resulatpostnummer == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK3"))
             {
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).PreProcessForm();
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).UpdateCtrls();

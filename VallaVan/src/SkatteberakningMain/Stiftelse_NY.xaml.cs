@@ -33,7 +33,7 @@ namespace SkatteberakningMain
             string chooseBilaga;
 
 
-            bool hittat; int i; string[] multipleKeys;
+            bool hittat; int i; string[] codeAndMultNo;
             long multiplikator;
 
             // Form 925 is set up only on its first use. The listed fields start at 0, the
@@ -609,12 +609,12 @@ namespace SkatteberakningMain
             //Preliminarskatt
 
 
-            multipleKeys = WinSkattMain.Instance.AnyForm.GetXField(925010003, 1).Split(new char[] { '-' });
+            codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(925010003, 1).Split(new char[] { '-' });
             multiplikator = 1;
             // The part after the first '-' is the multiplier. For example, a key "X-2" gives 2,
             // and a key with no '-' or with a part that isn't a whole number keeps 1. Anything
             // after a second '-' is ignored.
-            if (multipleKeys.Length > 1 && !long.TryParse(multipleKeys[1], out multiplikator))
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out multiplikator))
             {
                 multiplikator = 1;
             }
@@ -622,7 +622,7 @@ namespace SkatteberakningMain
             // The open form is refreshed only when it is form 846 with the same multiplier as the
             // chosen key, and the key's first part doesn't contain "INK3". The null check must
             // come before FormNo is read.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && multiplikator == WinSkattMain.Instance.ActiveForm.MultNo && !(multipleKeys[0].Contains("INK3")))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && multiplikator == WinSkattMain.Instance.ActiveForm.MultNo && !(codeAndMultNo[0].Contains("INK3")))
             {
                 WinSkattMain.Instance.ActiveForm.PreProcessForm();
                 WinSkattMain.Instance.ActiveForm.UpdateCtrls();
