@@ -1585,17 +1585,17 @@ namespace SkatteberakningMain
             // '-', or when the second part is not a whole number, the number is 1.
             string[] codeAndMultNo = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField(900010037, 1).Split('-');
 
-            long deligaNr = 1;
+            long bilagaMultNo = 1;
             
-            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out deligaNr))
-                deligaNr = 1;
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
+                bilagaMultNo = 1;
 
-            // The active form is reprocessed only if it is form 840, its MultNo equals deligaNr,
+            // The active form is reprocessed only if it is form 840, its MultNo equals bilagaMultNo,
             // and the first part of the bilaga text does not contain "INK1". The null test comes
             // first, and && stops evaluation there, so FormNo and MultNo are never read on a null
             // ActiveForm.
             if (WinSkattMainClass.WinSkattMain.Instance.ActiveForm != null && WinSkattMainClass.WinSkattMain.Instance.ActiveForm.FormNo == 840
-                && deligaNr == WinSkattMainClass.WinSkattMain.Instance.ActiveForm.MultNo && !codeAndMultNo[0].Contains("INK1"))
+                && bilagaMultNo == WinSkattMainClass.WinSkattMain.Instance.ActiveForm.MultNo && !codeAndMultNo[0].Contains("INK1"))
             {
                 WinSkattMainClass.WinSkattMain.Instance.ActiveForm.PreProcessForm();
                 WinSkattMainClass.WinSkattMain.Instance.ActiveForm.UpdateCtrls();

@@ -85,14 +85,14 @@ namespace SkatteberakningMain
                 }
                 else if (WinSkattMain.Instance.AnyForm.GetField(370000005, 1) == 1 && !codeAndMultNo[0].Contains("INK4"))
                 {
-                    long visitPagNum = 1;
-                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out visitPagNum))
+                    long bilagaMultNo = 1;
+                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
                     {
                         // The attachment id is read as "name-page", so "4313-2" selects page 2 of
                         // form 409, and an id without a dash keeps page 1. A non-numeric page part
                         // such as "4313-b" also gives page 1; surrounding spaces are accepted, so
                         // "4313 - 2" still gives page 2 and the name matches after Trim.
-                        visitPagNum = 1;
+                        bilagaMultNo = 1;
                     }
                     // Form 412 is always read from page 1, whatever page the id names, and only
                     // field 370000015 is taken from it. All other sheet fields keep their earlier
@@ -103,23 +103,23 @@ namespace SkatteberakningMain
                     }
                     // Both names are compared after Trim and cannot match at once, so at most one
                     // of these two blocks runs. A name matching neither copies nothing.
-                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && codeAndMultNo[0].Trim() == "4313")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(409, bilagaMultNo) && codeAndMultNo[0].Trim() == "4313")
                     {
-                        WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000061, WinSkattMain.Instance.AnyForm.GetField(409000058, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000062, WinSkattMain.Instance.AnyForm.GetField(409000059, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000063, WinSkattMain.Instance.AnyForm.GetField(409000050, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000064, WinSkattMain.Instance.AnyForm.GetField(409000051, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000067, WinSkattMain.Instance.AnyForm.GetField(409000055, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000065, WinSkattMain.Instance.AnyForm.GetField(409000053, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000066, WinSkattMain.Instance.AnyForm.GetField(409000054, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(409000056, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(409000034, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(409000033, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(409000032, visitPagNum), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000061, WinSkattMain.Instance.AnyForm.GetField(409000058, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000062, WinSkattMain.Instance.AnyForm.GetField(409000059, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000063, WinSkattMain.Instance.AnyForm.GetField(409000050, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000064, WinSkattMain.Instance.AnyForm.GetField(409000051, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000067, WinSkattMain.Instance.AnyForm.GetField(409000055, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000065, WinSkattMain.Instance.AnyForm.GetField(409000053, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000066, WinSkattMain.Instance.AnyForm.GetField(409000054, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(409000056, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(409000034, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(409000033, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(409000032, bilagaMultNo), 1);
                         // Only this source fills 370000032. The INK4 branches leave it as it was.
-                        WinSkattMain.Instance.AnyForm.SetField(370000032, WinSkattMain.Instance.AnyForm.GetField(409000035, visitPagNum), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(370000032, WinSkattMain.Instance.AnyForm.GetField(409000035, bilagaMultNo), 1);
                     }
                 }
                 return;
@@ -177,12 +177,12 @@ namespace SkatteberakningMain
                 }               
                 else if (WinSkattMain.Instance.AnyForm.GetField(375000005, 1) == 1 && !codeAndMultNo[0].Contains("INK4"))
                 {
-                    long visitPagNum = 1;
-                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out visitPagNum))
+                    long bilagaMultNo = 1;
+                    if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
                     {
                         // The id is parsed the same way as for the 370 sheet: "4313-2" means page
                         // 2, and no dash or a non-numeric page part means page 1.
-                        visitPagNum = 1;
+                        bilagaMultNo = 1;
                     }
                     if (WinSkattMain.Instance.AnyForm.FormExist(412, 1) && codeAndMultNo[0].Trim() == "4620")
                     {
@@ -190,23 +190,23 @@ namespace SkatteberakningMain
                         // 375000015.
                         WinSkattMain.Instance.AnyForm.SetField(375000015, WinSkattMain.Instance.AnyForm.GetField(412005039, 1), 1);
                     }
-                    if (WinSkattMain.Instance.AnyForm.FormExist(409, visitPagNum) && codeAndMultNo[0].Trim() == "4313")
+                    if (WinSkattMain.Instance.AnyForm.FormExist(409, bilagaMultNo) && codeAndMultNo[0].Trim() == "4313")
                     {
-                        WinSkattMain.Instance.AnyForm.SetField(375000170, WinSkattMain.Instance.AnyForm.GetField(409000052, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000060, WinSkattMain.Instance.AnyForm.GetField(409000057, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000061, WinSkattMain.Instance.AnyForm.GetField(409000058, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000062, WinSkattMain.Instance.AnyForm.GetField(409000059, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000063, WinSkattMain.Instance.AnyForm.GetField(409000050, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000064, WinSkattMain.Instance.AnyForm.GetField(409000051, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000067, WinSkattMain.Instance.AnyForm.GetField(409000055, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000065, WinSkattMain.Instance.AnyForm.GetField(409000053, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000066, WinSkattMain.Instance.AnyForm.GetField(409000054, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000068, WinSkattMain.Instance.AnyForm.GetField(409000056, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000010, WinSkattMain.Instance.AnyForm.GetField(409000034, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000011, WinSkattMain.Instance.AnyForm.GetField(409000033, visitPagNum), 1);
-                        WinSkattMain.Instance.AnyForm.SetField(375000015, WinSkattMain.Instance.AnyForm.GetField(409000032, visitPagNum), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000170, WinSkattMain.Instance.AnyForm.GetField(409000052, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000060, WinSkattMain.Instance.AnyForm.GetField(409000057, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000061, WinSkattMain.Instance.AnyForm.GetField(409000058, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000062, WinSkattMain.Instance.AnyForm.GetField(409000059, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000063, WinSkattMain.Instance.AnyForm.GetField(409000050, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000064, WinSkattMain.Instance.AnyForm.GetField(409000051, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000067, WinSkattMain.Instance.AnyForm.GetField(409000055, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000065, WinSkattMain.Instance.AnyForm.GetField(409000053, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000066, WinSkattMain.Instance.AnyForm.GetField(409000054, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000068, WinSkattMain.Instance.AnyForm.GetField(409000056, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000010, WinSkattMain.Instance.AnyForm.GetField(409000034, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000011, WinSkattMain.Instance.AnyForm.GetField(409000033, bilagaMultNo), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000015, WinSkattMain.Instance.AnyForm.GetField(409000032, bilagaMultNo), 1);
                         // Only the 409 source fills 375000032. The INK4 branches do not touch it.
-                        WinSkattMain.Instance.AnyForm.SetField(375000032, WinSkattMain.Instance.AnyForm.GetField(409000035, visitPagNum), 1);
+                        WinSkattMain.Instance.AnyForm.SetField(375000032, WinSkattMain.Instance.AnyForm.GetField(409000035, bilagaMultNo), 1);
                     }
                 }
                 return;

@@ -216,14 +216,14 @@ namespace SkatteberakningMain
             // Same parsing as above; the copy number must match the open form's copy before that
             // form is refreshed.
             string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(375000003, 1).Split('-');
-            long chMult = 1;
-            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out chMult))
+            long bilagaMultNo = 1;
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
             {
-                chMult = 1;
+                bilagaMultNo = 1;
             }
             // Only refreshes an open form 846 with the same copy number; INK4 choices never
             // refresh it.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && chMult == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK4"))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && bilagaMultNo == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK4"))
             {
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).PreProcessForm();
                 WinSkattMain.Instance.ActiveForm.UpdateCtrls();

@@ -547,9 +547,9 @@ namespace SkatteberakningMain
                 return;
             }
 
-            // dnr stays 1 when the type matches no case or the field has no '-'. With "x-12-y"
+            // bilagaMultNo stays 1 when the type matches no case or the field has no '-'. With "x-12-y"
             // only "12" is used.
-            long dnr = 1;
+            long bilagaMultNo = 1;
             bool fysiker = false;
             string[] codeAndMultNo = null;
 
@@ -597,15 +597,15 @@ namespace SkatteberakningMain
                 {
                     long parsed;
                     if (long.TryParse(codeAndMultNo[1], out parsed))
-                        dnr = parsed;
+                        bilagaMultNo = parsed;
                 }
 
             if (fysiker)
             {
-                WinSkattMain.Instance.ShowForm(840, dnr);
+                WinSkattMain.Instance.ShowForm(840, bilagaMultNo);
                 return;
             }
-            WinSkattMain.Instance.ShowForm(846,dnr);
+            WinSkattMain.Instance.ShowForm(846,bilagaMultNo);
         }
 
         /// <summary>

@@ -67,34 +67,34 @@ namespace SkatteberakningMain
             }
             else if ((WinSkattMain.Instance.AnyForm.GetField(370000005, 1, null) == 0) && (WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null) != "INK4"))
             {
-                // A value such as "4313-2" gives codeAndMultNo[0] "4313" and MultNo 2. Without a dash, or
-                // when the part after the first dash is not a whole number, MultNo is 1.
+                // A value such as "4313-2" gives codeAndMultNo[0] "4313" and bilagaMultNo 2. Without a dash, or
+                // when the part after the first dash is not a whole number, bilagaMultNo is 1.
                 string[] codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(370000003, 1, null).Split('-');
-                long MultNo = 1;
-                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out MultNo))
-                    MultNo = 1;
+                long bilagaMultNo = 1;
+                if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
+                    bilagaMultNo = 1;
 
-                // Form 412 is always read at instance 1, whatever MultNo is.
+                // Form 412 is always read at instance 1, whatever bilagaMultNo is.
                 if (((WinSkattMain.Instance.AnyForm.FormExist(412, 1))) && (codeAndMultNo[0].Trim() == "4620"))
                 {
                     WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(412005039, 1, null), 1);
                 }
-                if (((WinSkattMain.Instance.AnyForm.FormExist(409, MultNo))) && (codeAndMultNo[0].Trim() == "4313"))
+                if (((WinSkattMain.Instance.AnyForm.FormExist(409, bilagaMultNo))) && (codeAndMultNo[0].Trim() == "4313"))
                 {
-                    WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000061, WinSkattMain.Instance.AnyForm.GetField(409000058, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000062, WinSkattMain.Instance.AnyForm.GetField(409000059, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000063, WinSkattMain.Instance.AnyForm.GetField(409000050, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000064, WinSkattMain.Instance.AnyForm.GetField(409000051, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000067, WinSkattMain.Instance.AnyForm.GetField(409000055, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000065, WinSkattMain.Instance.AnyForm.GetField(409000053, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000066, WinSkattMain.Instance.AnyForm.GetField(409000054, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(409000056, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(409000034, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(409000033, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(409000032, MultNo, null), 1);
-                    WinSkattMain.Instance.AnyForm.SetField(370000032, WinSkattMain.Instance.AnyForm.GetField(409000035, MultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000170, WinSkattMain.Instance.AnyForm.GetField(409000052, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000060, WinSkattMain.Instance.AnyForm.GetField(409000057, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000061, WinSkattMain.Instance.AnyForm.GetField(409000058, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000062, WinSkattMain.Instance.AnyForm.GetField(409000059, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000063, WinSkattMain.Instance.AnyForm.GetField(409000050, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000064, WinSkattMain.Instance.AnyForm.GetField(409000051, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000067, WinSkattMain.Instance.AnyForm.GetField(409000055, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000065, WinSkattMain.Instance.AnyForm.GetField(409000053, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000066, WinSkattMain.Instance.AnyForm.GetField(409000054, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000068, WinSkattMain.Instance.AnyForm.GetField(409000056, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000010, WinSkattMain.Instance.AnyForm.GetField(409000034, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000011, WinSkattMain.Instance.AnyForm.GetField(409000033, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000015, WinSkattMain.Instance.AnyForm.GetField(409000032, bilagaMultNo, null), 1);
+                    WinSkattMain.Instance.AnyForm.SetField(370000032, WinSkattMain.Instance.AnyForm.GetField(409000035, bilagaMultNo, null), 1);
                 }
             }
 

@@ -39,7 +39,7 @@ namespace SkatteberakningMain {
             bool found;
             int i;
             string[] codeAndMultNo;
-            long Resulatpostnummer;
+            long bilagaMultNo;
 
             // Runs only the first time 920 is created. These starting values are never reapplied,
             // so later calls keep what is already stored.
@@ -603,16 +603,16 @@ namespace SkatteberakningMain {
             // there is no dash or that part is empty or not a number, as with "AB-". For example,
             // "AB-3" gives 3 and "AB-2-5" gives 2.
             codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(920010003, 1).Split('-');
-            Resulatpostnummer = 1;
-            if (codeAndMultNo.Length > 1 && !Int64.TryParse(codeAndMultNo[1], out Resulatpostnummer))
+            bilagaMultNo = 1;
+            if (codeAndMultNo.Length > 1 && !Int64.TryParse(codeAndMultNo[1], out bilagaMultNo))
             {
-                Resulatpostnummer = 1;
+                bilagaMultNo = 1;
             }
 
             // Refreshes the open attachment only when it is form 846, its MultNo equals the number
             // above, and the first part of the text does not contain "INK3". The null check comes
             // first so the cast is never attempted on a null form.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && Resulatpostnummer == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK3"))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && bilagaMultNo == ((FormControlEvent)WinSkattMain.Instance.ActiveForm).MultNo && !codeAndMultNo[0].Contains("INK3"))
             {
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).PreProcessForm();
                 ((FormControlEvent)WinSkattMain.Instance.ActiveForm).UpdateCtrls();

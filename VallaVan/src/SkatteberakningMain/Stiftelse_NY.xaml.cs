@@ -34,7 +34,7 @@ namespace SkatteberakningMain
 
 
             bool hittat; int i; string[] codeAndMultNo;
-            long multiplikator;
+            long bilagaMultNo;
 
             // Form 925 is set up only on its first use. The listed fields start at 0, the
             // manual-transfer flag 925000026 starts at 1, and the foundation flag takes the
@@ -610,19 +610,19 @@ namespace SkatteberakningMain
 
 
             codeAndMultNo = WinSkattMain.Instance.AnyForm.GetXField(925010003, 1).Split(new char[] { '-' });
-            multiplikator = 1;
+            bilagaMultNo = 1;
             // The part after the first '-' is the multiplier. For example, a key "X-2" gives 2,
             // and a key with no '-' or with a part that isn't a whole number keeps 1. Anything
             // after a second '-' is ignored.
-            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out multiplikator))
+            if (codeAndMultNo.Length > 1 && !long.TryParse(codeAndMultNo[1], out bilagaMultNo))
             {
-                multiplikator = 1;
+                bilagaMultNo = 1;
             }
 
             // The open form is refreshed only when it is form 846 with the same multiplier as the
             // chosen key, and the key's first part doesn't contain "INK3". The null check must
             // come before FormNo is read.
-            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && multiplikator == WinSkattMain.Instance.ActiveForm.MultNo && !(codeAndMultNo[0].Contains("INK3")))
+            if (WinSkattMain.Instance.ActiveForm != null && WinSkattMain.Instance.ActiveForm.FormNo == 846 && bilagaMultNo == WinSkattMain.Instance.ActiveForm.MultNo && !(codeAndMultNo[0].Contains("INK3")))
             {
                 WinSkattMain.Instance.ActiveForm.PreProcessForm();
                 WinSkattMain.Instance.ActiveForm.UpdateCtrls();
