@@ -386,8 +386,8 @@ namespace Forms
                 }
                 );
 
-                double dF = 0d;
-                double dG = 0d;
+                double plus = 0d;
+                double minus = 0d;
                 // Sums 595000047 by sign over the 595 instances linked to 182 mult 1. For example,
                 // 10 000, -3 000 and 2 000 give 182000021 = 12 000 and 182000031 = 3 000.
                 for ( long multNo = GetFirstMultNoInForm( 595 ) ; multNo != 0 ; multNo = GetNextMultNoInForm( 595 , multNo ) )
@@ -396,19 +396,19 @@ namespace Forms
                   {
                     double dValue = GetField( 595000047, multNo );
                     if ( dValue >= 0 )
-                      dF += dValue;
+                      plus += dValue;
                     else
-                      dG += CTMath.AbsNegValue( dValue );
+                      minus += CTMath.AbsNegValue( dValue );
                   }
                 }
 
-                double dIP = GetLinkValue( 182 , 595 , 595000055 );
-                double dKA = GetLinkValue( 182 , 595 , 595000193 );
+                double bls55Value = GetLinkValue( 182 , 595 , 595000055 );
+                double bls193Value = GetLinkValue( 182 , 595 , 595000193 );
 
-                SetField( 182000021 , dF );
-                SetField( 182000031 , dG );
-                SetField( 182000023 , dIP );
-                SetField( 182000024 , dKA );
+                SetField( 182000021 , plus );
+                SetField( 182000031 , minus );
+                SetField( 182000023 , bls55Value );
+                SetField( 182000024 , bls193Value );
             }
             else
             {
