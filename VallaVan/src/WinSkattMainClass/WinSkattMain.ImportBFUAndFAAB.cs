@@ -785,9 +785,9 @@ namespace WinSkattMainClass
                     }
 
                     WinSkattFaab.WinSkattFaab.Sum();
-                    //BL-1729 Visa fliken 19 som alltid är logisk
+                    //Visa fliken 19 som alltid är logisk
                     Instance.ShowForm(772, this.ActiveForetagFAAB.MultNo);
-                    //G-1450 lade till en parameter showCHKFAAB som vi skapar oss om showCHKFAAB ska visas.
+                    //showCHKFAAB anger om blankett CHKWINFAAB (778) ska skapas och visas.
                     if (showCHKFAAB)
                     {
                         // The conflict form is built only when entries were collected. The list is
