@@ -12,6 +12,16 @@ namespace SkatteberakningMain
     public partial class Skatteberakning : System.Windows.Window
     {
         /// <summary>
+        /// The year at characters 9 to 12 of field 409000001 of the given form 409, or "" when the
+        /// value is shorter than 13 characters.
+        /// </summary>
+        private static string GetYearOf409(long multNo)
+        {
+            string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, multNo);
+            return field409.Length >= 13 ? field409.Substring(9, 4) : "";
+        }
+
+        /// <summary>
         /// Rebuilds the current-year and next-year source lists for the given taxpayer type. It
         /// sets which lists are visible and may preselect or store a default. Any value other than
         /// "Fysiker", "Stiftelse" or "AktieBolag" falls through to the partnership branch.
@@ -170,8 +180,7 @@ namespace SkatteberakningMain
                     {
                         // Investment-form items store the year at characters 9 to 12 of the field
                         // value; a value shorter than 13 characters gives no year.
-                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
-                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
+                        froms = GetYearOf409(formIndex);
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();
@@ -241,8 +250,7 @@ namespace SkatteberakningMain
                     formIndex = WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(formNo);
                     while (formIndex != 0)
                     {
-                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
-                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
+                        froms = GetYearOf409(formIndex);
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();
@@ -310,8 +318,7 @@ namespace SkatteberakningMain
                     formIndex = WinSkattMain.Instance.AnyForm.GetFirstMultNoInForm(formNo);
                     while (formIndex != 0)
                     {
-                        string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, formIndex);
-                        froms = field409.Length >= 13 ? field409.Substring(9, 4) : "";
+                        froms = GetYearOf409(formIndex);
                         if (froms == "2013")
                         {
                             ComboBoxItem comboBoxItemINV4 = new ComboBoxItem();

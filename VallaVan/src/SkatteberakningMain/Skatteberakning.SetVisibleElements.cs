@@ -773,9 +773,7 @@ namespace SkatteberakningMain
                     {
                         // For form 409 the year is read as the four characters starting at index 9
                         // of that field; a field shorter than 13 characters gives 0.
-                        case 0:
-                            string field409 = WinSkattMainClass.WinSkattMain.Instance.AnyForm.GetXField( 409000001, ( ( FormControlEvent )WinSkattMainClass.WinSkattMain.Instance.ActiveForm ).MultNo );
-                            return field409.Length >= 13 ? FormatString.StringToLong( field409.Substring( 9, 4 ) ) : 0;
+                        case 0: return FormatString.StringToLong( GetYearOf409( ( ( FormControlEvent )WinSkattMainClass.WinSkattMain.Instance.ActiveForm ).MultNo ) );
                         // Forms 409 and 410 are read with the active form's MultNo, so the
                         // instance being edited is the one used. Forms 411 and 415 always read
                         // instance 1.

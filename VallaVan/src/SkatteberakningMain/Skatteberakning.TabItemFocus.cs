@@ -569,8 +569,7 @@ namespace SkatteberakningMain
                             {
                                 // The year is read from characters 9 to 12 of field 409000001; a
                                 // value shorter than 13 characters gives year 0.
-                                string field409 = WinSkattMain.Instance.AnyForm.GetXField(409000001, j);
-                                year = field409.Length >= 13 ? FormatString.StringToLong(field409.Substring(9, 4)) : 0;
+                                year = FormatString.StringToLong(GetYearOf409(j));
                                 if (year == 2013)
                                     year1 = year;
                                 else if (year == 2014)
