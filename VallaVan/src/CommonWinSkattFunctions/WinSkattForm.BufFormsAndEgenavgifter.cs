@@ -727,7 +727,7 @@ namespace CommonWinSkattFunctions
       bool isUndantagPension = false;
       bool isUngdom = false;
 
-      string aPersonNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
+      string aPersonNo = GetXField(pNrCNo);
 
       if (thisYear)
       {
@@ -749,9 +749,9 @@ namespace CommonWinSkattFunctions
           isBruttopensionarFritid = FormatString.DoubleToBool(GetField(910000068, 1));
         }
 
-        isPensionar = IsPensionarNextYear();
-        isUndantagPension = IsUndantagPensionNextYear();
-        isUngdom = IsUngdomNextYear();
+        isPensionar = IsPensionarNextYear(aPersonNo);
+        isUndantagPension = IsUndantagPensionNextYear(aPersonNo);
+        isUngdom = IsUngdomNextYear(aPersonNo);
       }
 
       // Bara om användaren inte har ändrat:

@@ -530,8 +530,9 @@ namespace CommonWinSkattFunctions {
 			}
 		}
 		// Nedanstående funktion kontrollerar för inkomstår 2014 ifall denna person är pensionär
-		public bool IsPensionarNextYear() {
-			string pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
+		public bool IsPensionarNextYear(string pNo = "") {
+			if (pNo.Length == 0)
+				pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
 			if (OverHundredYearsOld(pNo))
 				return true;
 			else {
@@ -545,9 +546,10 @@ namespace CommonWinSkattFunctions {
 			}
 		}
 		// Nedanstående funktion kontrollerar för nästkommande inkomstår 2014 ifall det gäller en undantagen pension returnerar true ifall detta gäller annars false.
-		public static bool IsUndantagPensionNextYear() {
+		public static bool IsUndantagPensionNextYear(string pNo = "") {
 			string aBirthYear = "";
-			string pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
+			if (pNo.Length == 0)
+				pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
 			if (pNo.Length > 2)
 				aBirthYear = "19" + pNo.Substring(0, 2);
 			double BirthYear = CoreCommonTypes.FormatString.StringToDouble(aBirthYear);
@@ -557,8 +559,9 @@ namespace CommonWinSkattFunctions {
 			return returnValue;
 		}
 		// Nedanstående funktion kontrollerar för nästkommande inkomstår 2014 ifall denna person är ungdom högst 26 år
-		public bool IsUngdomNextYear() {
-			string pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
+		public bool IsUngdomNextYear(string pNo = "") {
+			if (pNo.Length == 0)
+				pNo = WinSkattMainClass.WinSkattMain.Instance.BasInfo.PersonNo;
 			if (OverHundredYearsOld(pNo))
 				return false;
 			else {
