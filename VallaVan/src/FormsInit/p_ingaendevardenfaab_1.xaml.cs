@@ -55,8 +55,9 @@ namespace FormsInit
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            // Unlike the other pages, this one is released on every unload, even while the
-            // settings dialog is open.
+            // While the settings dialog is open, the form is kept rather than released, so it is
+            // still there when the dialog closes.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) { return; }
             form = GeneralFunctions.OnUnloaded(form) as P_INGAENDEVARDENFAAB_1;
         }
 
