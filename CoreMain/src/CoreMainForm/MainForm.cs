@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Media;
 using CoreMain;
@@ -77,11 +78,13 @@ namespace CoreMainForm
                 // 1234.
                 if (fieldType == (int)BL_EditType.Numeric || fieldType == (int)BL_EditType.Value || fieldType == (int)BL_EditType.XYC)
                 {
-                  if (txtbox.Text != "")
+                  double parsed;
+                  // The text is read as GetEditType read it to choose the type, in the current
+                  // culture; text that is not a number gives a null Value, as an empty box does.
+                  // Spaces are removed first, so grouped input still parses.
+                  if (txtbox.Text != "" && double.TryParse(txtbox.Text.Replace(" ", ""), NumberStyles.Any, CultureInfo.CurrentCulture, out parsed))
                   {
-                    // double.Parse throws on text that is not a number. Spaces are removed first,
-                    // so grouped input still parses.
-                    d = double.Parse(txtbox.Text.Replace(" ", ""));
+                    d = parsed;
                   }
 
 
