@@ -51,7 +51,9 @@ namespace FormsInit {
         }
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e) {
-            // Releases the form on every unload, whether or not a settings dialog is open.
+            // While the settings dialog is open, the form is kept rather than released, so it is
+            // still there when the dialog closes.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) { return; }
             form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as Forms.P_K10M_1;
         }
 

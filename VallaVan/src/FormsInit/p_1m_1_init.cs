@@ -73,6 +73,9 @@ namespace FormsInit
         /// <param name="e">Details for the event.</param>
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
+            // While the settings dialog is open, the form is kept rather than released, so it is
+            // still there when the dialog closes.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) { return; }
             form = GeneralFunctions.OnUnloaded(form) as Forms.P_1M_1;            
         }
 

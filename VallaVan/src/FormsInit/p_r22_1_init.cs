@@ -102,8 +102,9 @@ namespace FormsInit
 
         public void CanvasUnloaded(object sender, RoutedEventArgs e)
         {
-            // There is no guide dialog check here, so the form is handed to OnUnloaded on every
-            // unload.
+            // While the settings dialog is open, the form is kept rather than released, so it is
+            // still there when the dialog closes.
+            if (WinSkatt.Guides.VerktygInstallningar.GuideInstallningar.isDialogOpen) { return; }
             form = WorksheetInit.GeneralFunctions.OnUnloaded(form) as P_R22_1;
         }
 
