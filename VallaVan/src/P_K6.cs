@@ -183,22 +183,22 @@ public class P_K6 : WinSkattFormWorksheet
             }
         }
 
-        //uppdatera hela huvuduppslaget
-        if (uppskovsBelopp != GetField(195000069) || updateInk1)
-            SumLinkedForms(102, 195, false);
-
         //fält d1 = uppskovbelopp
         if (IsXSet(195000046) || IsXSet(195000047))
         {
             // The remaining deferral is the deferral minus the amount received and the amount
-            // requested. It is set after the relink check above, so that check compares against
-            // the value from before this call.
+            // requested. It is set before the relink check below, so that check compares the new
+            // value against the one from before this call.
             SetField(195000069, GetField(195000062) - GetField(195000067) - GetField(195000068));                                          //Uppskovsbeloppet
         }
         else
         {
             SetField(195000069, 0);
         }
+
+        //uppdatera hela huvuduppslaget
+        if (uppskovsBelopp != GetField(195000069) || updateInk1)
+            SumLinkedForms(102, 195, false);
     }
 
 }
