@@ -83,7 +83,8 @@ namespace Forms {
 			utdelningsberakning = WinSkattMain.Instance.ActiveForetagFAAB.TableModel.GetTable( "FaabUtdelningsBerakning" );
 
 			// The combo box is loaded from callMe only after the tables are in place; the fsg call
-			// comes first, while cbFsg is still empty.
+			// comes first, while cbFsg is still empty, and callMe reads the saved sale once the
+			// list is built.
 			ProcessControl( fsgFieldNo );
 			ProcessControl( callMeFieldNo );
 
@@ -101,6 +102,8 @@ namespace Forms {
 			switch ( controlNo ) {
 				case callMeFieldNo:
 					if ( IsXSet( callMeFieldNo ) ) {
+						// The saved sale is kept to be chosen again from the rebuilt list.
+						string savedFsg = GetXField( fsgFieldNo );
 						SetField( fsgFieldNo, 0 );
 						SetField( overlatelsevardeFieldNo, 0 );
 						SetField( andelarFieldNo, 0 );
@@ -148,6 +151,9 @@ namespace Forms {
 								cbItem.Tag = dr[3].ToString() + "¤" + tmpAndelar.ToString() + "¤" + tmpKapitalunderlag.ToString();
 								cbItem.Content = dr[2].ToString();
 								cbFsg.Items.Add( cbItem );
+								if ( cbIndex == -1 && dr[2].ToString() == savedFsg ) {
+									cbIndex = cbFsg.Items.Count - 1;
+								}
 								omkostnadThisYear += ( double )dr[5];
 							}
 							if ( ( dr[2].ToString() != "" ) && ( ( double )dr[3] < 0 ) ) {
@@ -157,8 +163,13 @@ namespace Forms {
 						}
 
 						// If the rebuilt list is shorter, the restored index may not select any
-						// item.
+						// item. With no earlier index the saved sale is chosen. A chosen sale is
+						// stored in the fsg field again and its values are read back.
 						cbFsg.SelectedIndex = cbIndex;
+						if ( cbFsg.SelectedItem != null ) {
+							SetField( fsgFieldNo, ( cbFsg.SelectedItem as ComboBoxItem ).Content.ToString() );
+							ProcessControl( fsgFieldNo );
+						}
 					} else {
 						EnableControls( true, overlatelsevardeFieldNo, andelarFieldNo, kapitalunderlagFieldNo, kapitalkravetFieldNo, omkostnadOverlatelsenFieldNo );
 						cbFsg.IsEditable = true;
