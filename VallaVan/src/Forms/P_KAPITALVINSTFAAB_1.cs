@@ -121,7 +121,9 @@ namespace Forms
                     if (IsXSet(786000900))
                     {
                         // Switching to sale mode zeroes the derived fields and the yearly cost,
-                        // then locks them for editing.
+                        // then locks them for editing. The sale saved in 786000001 is kept to be
+                        // chosen again from the rebuilt list.
+                        string savedSale = GetXField(786000001, null);
                         SetField(786000001, 0);
                         SetField(786000002, 0);
                         SetField(786000003, 0);
@@ -169,6 +171,8 @@ namespace Forms
                                 tmpCBI.Tag = dr[3] + "¤" + FMV + "¤" + FVP;
                                 tmpCBI.Content = dr[2];
                                 cbFsg.Items.Add(tmpCBI);
+                                if (cbIndex == -1 && dr[2].ToString() == savedSale)
+                                    cbIndex = cbFsg.Items.Count - 1;
                                 omkostnadThisYear += (Double)dr[5];
                             }
                             if (dr[2].ToString() != "" && (Double)dr[3] < 0)
@@ -178,8 +182,15 @@ namespace Forms
                             }
                         }
 
-                        // Restores the earlier index. -1 leaves nothing selected.
+                        // Restores the earlier index, or the saved sale. -1 leaves nothing
+                        // selected. A chosen sale is stored in 786000001 again and its values
+                        // are read back.
                         cbFsg.SelectedIndex = cbIndex;
+                        if (cbFsg.SelectedItem != null)
+                        {
+                            SetField(786000001, (cbFsg.SelectedItem as ComboBoxItem).Content.ToString());
+                            ProcessControl(786000001);
+                        }
                     }
                     else
                     {
