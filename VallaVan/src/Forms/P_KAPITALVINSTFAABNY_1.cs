@@ -131,8 +131,8 @@ namespace Forms {
 							// Positive rows with a date are acquisitions and are added to the
 							// running totals. Columns are read by position: 1 type, 2 date, 3
 							// share count, 5 amount.
-							if ( ( dr[2].ToString() != "" ) && ( ( double )dr[3] > 0 ) ) {
-								tmpAndelar += ( double )dr[3];
+							if ( ( dr[2].ToString() != "" ) && ( Convert.ToDouble( dr[3] ) > 0 ) ) {
+								tmpAndelar += Convert.ToDouble( dr[3] );
 								tmpKapitalunderlag += ( double )dr[5];
 							}
 							string fsg = dr[1].ToString();
@@ -146,7 +146,7 @@ namespace Forms {
 							// inheritances become choices. The tag stores the count, the shares
 							// held before the sale and the running amount, separated by '¤'. Every
 							// dated negative row is then added to the totals.
-							if ( ( datum == "2014" ) && ( ( double )dr[3] < 0 ) && ( fsg != "Gåva/arv (-)" ) ) {
+							if ( ( datum == "2014" ) && ( Convert.ToDouble( dr[3] ) < 0 ) && ( fsg != "Gåva/arv (-)" ) ) {
 								var cbItem = new ComboBoxItem();
 								cbItem.Tag = dr[3].ToString() + "¤" + tmpAndelar.ToString() + "¤" + tmpKapitalunderlag.ToString();
 								cbItem.Content = dr[2].ToString();
@@ -156,8 +156,8 @@ namespace Forms {
 								}
 								omkostnadThisYear += ( double )dr[5];
 							}
-							if ( ( dr[2].ToString() != "" ) && ( ( double )dr[3] < 0 ) ) {
-								tmpAndelar += ( double )dr[3];
+							if ( ( dr[2].ToString() != "" ) && ( Convert.ToDouble( dr[3] ) < 0 ) ) {
+								tmpAndelar += Convert.ToDouble( dr[3] );
 								tmpKapitalunderlag += ( double )dr[5];
 							}
 						}

@@ -149,8 +149,8 @@ namespace Forms
 
                             // Dated acquisitions (positive quantity) add to running quantity FMV
                             // and cost FVP.
-                            if (dr[2].ToString() != "" && (Double)dr[3] > 0) {
-                                FMV += (Double)dr[3];
+                            if (dr[2].ToString() != "" && Convert.ToDouble(dr[3]) > 0) {
+                                FMV += Convert.ToDouble(dr[3]);
                                 FVP += (Double)dr[5];
                             }
                             string händelsetyp = dr[1].ToString();
@@ -165,7 +165,7 @@ namespace Forms
                             // Its Tag records the totals before the sale, and then the totals are
                             // reduced. Example: 100 shares costing 5000, then a sale of −40, gives
                             // Tag "-40¤100¤5000".
-                            if (år == "2013" && (Double)dr[3] < 0 && händelsetyp != "Gåva/arv (-)")
+                            if (år == "2013" && Convert.ToDouble(dr[3]) < 0 && händelsetyp != "Gåva/arv (-)")
                             {
                                 ComboBoxItem tmpCBI = new ComboBoxItem();
                                 tmpCBI.Tag = dr[3] + "¤" + FMV + "¤" + FVP;
@@ -175,9 +175,9 @@ namespace Forms
                                     cbIndex = cbFsg.Items.Count - 1;
                                 omkostnadThisYear += (Double)dr[5];
                             }
-                            if (dr[2].ToString() != "" && (Double)dr[3] < 0)
+                            if (dr[2].ToString() != "" && Convert.ToDouble(dr[3]) < 0)
                             {
-                                FMV += (Double)dr[3];
+                                FMV += Convert.ToDouble(dr[3]);
                                 FVP += (Double)dr[5];
                             }
                         }
